@@ -1,0 +1,23 @@
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using MahApps.Metro.Controls;
+using DaldaLia.M5.LanguageServices;
+
+namespace DaldaLia.M5.Desktop
+{
+    /// <summary>
+    /// Interaction logic for ManualServerAddressView.xaml
+    /// </summary>
+    public partial class ManualServerAddressView : MetroWindow
+    {
+        public ManualServerAddressView(ManualServerAddressViewModel viewModel)
+        {
+            DataContext = viewModel;
+			// Takes the icon of the single active window; if none or several are active,
+			// SingleOrDefault yields null or throws before the window is built.
+			Icon = Application.Current.Windows.OfType<Window>().SingleOrDefault(x => x.IsActive)?.Icon;
+			InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace DaldaLia.M5.ODM
+{
+    /// <summary>
+    /// Zero means local data is present.
+    /// </summary>
+    public enum DataStorageState
+    {
+        LocalDataPresent = 0,
+        LocalDataMissing = 1
+    }
+}

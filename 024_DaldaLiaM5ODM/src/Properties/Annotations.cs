@@ -1,0 +1,46 @@
+using System;
+#pragma warning disable 1591
+
+namespace DaldaLia.M5.ODM.Properties
+{
+  /// <summary>
+  /// Bit flags combined with |, so each member beyond Default must stay a distinct power of two.
+  /// </summary>
+  [Flags]
+  public enum ImplicitUseKindFlags
+  {
+    /// <summary>
+    /// Default is 1 | 2 | 4 = 7, leaving out InstantiatedNoFixedConstructorSignature (8).
+    /// </summary>
+    Default = Access | Assign | InstantiatedWithFixedConstructorSignature,
+    /// <summary>Only entity marked with attribute considered used</summary>
+    Access = 1,
+    /// <summary>Indicates implicit assignment to a member</summary>
+    Assign = 2,
+    /// <summary>
+    /// Indicates implicit instantiation of a type with fixed constructor signature. 
+    /// That means any unused constructor parameters won't be reported as such.
+    /// </summary>
+    InstantiatedWithFixedConstructorSignature = 4,
+    /// <summary>Indicates implicit instantiation of a type</summary>
+    InstantiatedNoFixedConstructorSignature = 8,
+  }
+
+  /// <summary>
+  /// Specify what is considered to be used implicitly when marked
+  /// with <see cref="MeansImplicitUseAttribute"/> or <see cref="UsedImplicitlyAttribute"/>.
+  /// </summary>
+  [Flags]
+  public enum ImplicitUseTargetFlags
+  {
+    /// <summary>
+    /// Default is declared before Itself but has the same value, 1.
+    /// </summary>
+    Default = Itself,
+    Itself = 1,
+    /// <summary>Members of entity marked with attribute are considered used</summary>
+    Members = 2,
+    /// <summary> Entity marked with attribute and all its members considered used </summary>
+    WithMembers = Itself | Members
+  }
+}

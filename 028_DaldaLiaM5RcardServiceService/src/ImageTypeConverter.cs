@@ -1,0 +1,23 @@
+using AutoMapper;
+using DaldaLia.M5.ImageToolkit;
+using System.Drawing;
+
+namespace DaldaLia.M5.RcardService.Service {
+    /// <summary>
+    /// AutoMapper calls this whenever an Image member maps to a byte[] member; the conversion
+    /// itself is done by ImageSerializer.
+    /// </summary>
+    public class ImageTypeConverter : ITypeConverter<Image, byte[]> {
+        public byte[] Convert(ResolutionContext context) {
+            return ImageSerializer.ToByteArray((Image)context.SourceValue);
+        }
+    }
+
+    public class ByteTypeConverter : ITypeConverter<byte[], Image> {
+        public Image Convert(ResolutionContext context) {
+            // The cast throws if the source is not a byte array; it is the reverse of
+            // ImageTypeConverter.
+            return ImageSerializer.FromByteArray((byte[])context.SourceValue);
+        }
+    }
+}

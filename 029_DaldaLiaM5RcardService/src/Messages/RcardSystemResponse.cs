@@ -1,0 +1,30 @@
+using System.Runtime.Serialization;
+
+using DaldaLia.M5.RcardService.DataTransferObjects;
+using DaldaLia.M5.RcardService.MessageBase;
+
+namespace DaldaLia.M5.RcardService.Messages
+{
+    /// <summary>
+    /// Reply listing Rcard systems.
+    /// </summary>
+    [DataContract]
+    public class RcardSystemResponse : ResponseBase
+    {
+        public RcardSystemResponse()
+            : base()
+        { }
+
+        /// <summary>
+        /// The correlation id links this reply to the request it answers.
+        /// </summary>
+        public RcardSystemResponse(string correlationId)
+            : base(correlationId)
+        {
+        }
+
+        // No DataMemberAttribute(IsRequired = true) since IisM5Service is using this class for sending answers via interop.
+        [DataMember]
+        public RcardSystemTransferObject[] RCardSystems;
+    }
+}
