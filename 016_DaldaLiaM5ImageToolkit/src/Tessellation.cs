@@ -30,7 +30,7 @@ namespace DaldaLia.M5.ImageToolkit
         {
             StartCalculationEvent = new ManualResetEventSlim();
             CalculationReadyEvent = new ManualResetEventSlim();
-            WorkerThread = new Thread(TessellateWorker);
+            WorkerThread = new Thread(TessellateWorker) { IsBackground = true };
             WorkerThread.Start();
         }
 

@@ -374,8 +374,7 @@ namespace DaldaLia.M5.UtilsLib
             //Build file name with path
             string fileName = string.Format("EPL_{0}_{1}-{2}-{3}_{4}{5}{6}", this.workPlaceIdentity, this.exportDateTime.Substring(0, 4), this.exportDateTime.Substring(4, 2), this.exportDateTime.Substring(6, 2), this.exportDateTime.Substring(8, 2), this.exportDateTime.Substring(10, 2), this.exportDateTime.Substring(12, 2));
             fileName = System.IO.Path.Combine(filePath, fileName);
-            // The name has no extension yet, so this adds ".xml".
-            fileName = System.IO.Path.ChangeExtension(fileName, "xml");
+            fileName += ".xml";
 
             //save xml
             this.exportXmlDocument.Save(fileName);

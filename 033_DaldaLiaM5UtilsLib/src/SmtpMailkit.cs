@@ -103,10 +103,10 @@ namespace DaldaLia.M5.UtilsLib
             if (receivers.Contains(";"))
             {
                 InternetAddressList recvList = new InternetAddressList();
-                String[] receiverArray = receivers.Split(new char[] { ';' });
+                String[] receiverArray = receivers.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (String recv in receiverArray)
                 {
-                    recvList.Add(new MailboxAddress(recv, recv));
+                    recvList.Add(new MailboxAddress(recv.Trim(), recv.Trim()));
                 }
                 message.To.AddRange(recvList);
             }
@@ -129,7 +129,9 @@ namespace DaldaLia.M5.UtilsLib
             {
                 // The log file lives under the current user's LocalApplicationData folder, so each
                 // Windows user gets their own smtp.log.
-                client = new SmtpClient(new ProtocolLogger(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData) + @"\RCO Security AB\R-Card M5\Logs\smtp.log", true));
+                string logDirectory = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "RCO Security AB", "R-Card M5", "Logs");
+                System.IO.Directory.CreateDirectory(logDirectory);
+                client = new SmtpClient(new ProtocolLogger(System.IO.Path.Combine(logDirectory, "smtp.log"), true));
             }
             else
             {
@@ -176,7 +178,7 @@ namespace DaldaLia.M5.UtilsLib
                 ErrorMsg = exceptionMsg.ToString();
                 return false;
             }
-            catch (System.Threading.Tasks.TaskCanceledException)
+            catch (OperationCanceledException)
             {
                 // Cancellation after the 10 second timeout surfaces here, whichever step was
                 // running.
