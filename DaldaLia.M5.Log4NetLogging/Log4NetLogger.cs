@@ -1,7 +1,8 @@
 using System;
+using DaldaLia.M5.LoggingContract;
 using log4net;
 
-namespace DaldaLia.M5.AttendanceListsPrinter
+namespace DaldaLia.M5.Log4NetLogging
 {
     /// <summary>
     /// Each call checks that the logger exists and that the level is enabled before logging.
@@ -12,8 +13,8 @@ namespace DaldaLia.M5.AttendanceListsPrinter
 
         public Log4NetLogger()
         {
-            // All output is logged under the Program type, whichever class calls this.
-            _log4NetInstance = LogManager.GetLogger(typeof(Program));
+            // All output is logged under this type, whichever class calls this.
+            _log4NetInstance = LogManager.GetLogger(typeof(Log4NetLogger));
         }
 
         public void Fatal(object message)
@@ -36,9 +37,7 @@ namespace DaldaLia.M5.AttendanceListsPrinter
         {
             if (_log4NetInstance != null && _log4NetInstance.IsErrorEnabled)
             {
-                // Message and stack trace are joined into one entry; inner exceptions are not
-                // included.
-                _log4NetInstance.Error(exception.Message + Environment.NewLine + exception.StackTrace);
+                _log4NetInstance.Error(exception.Message, exception);
             }
         }
 
