@@ -56,9 +56,8 @@ namespace DaldaLia.HelpServices
             // The file name comes from the current language's texts, so each interface language
             // opens its own help file.
             var path = _languageService.GetText(CommonTexts.HelpFileName);
-            // The name is resolved against the parent of the working directory, not the
-            // executable's folder.
-            return Path.Combine(@"..", path);
+            // The name is resolved against the parent of the executable's folder.
+            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"..", path);
         }
     }
 

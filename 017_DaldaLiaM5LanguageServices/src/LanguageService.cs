@@ -30,8 +30,6 @@ namespace DaldaLia.M5.LanguageServices
       }
       else
       {
-        // With no installed languages this indexer throws ArgumentOutOfRangeException, and
-        // construction fails.
         CurrentLanguage = _installedLanguages[0];
       }
     }

@@ -20,7 +20,6 @@ using DaldaLia.M5.Helpers;
 using System.Linq;
 using System.ServiceModel.Discovery;
 using Newtonsoft.Json;
-using DaldaLia.M5.ApplicationConfiguration;
 using DaldaLia.M5.BusinessObjects.AlarmReport;
 using DaldaLia.M5.BusinessObjects.Drawings;
 using DaldaLia.M5.BusinessObjects.Input;

@@ -15,7 +15,6 @@ using Microsoft.Practices.Unity;
 using DaldaLia.DrawingConverter.Calm;
 using DaldaLia.DrawingConverter.ImageToolkit;
 using DaldaLia.M5.AesEncryption;
-using DaldaLia.M5.ApplicationConfiguration;
 using DaldaLia.M5.BusinessObjects;
 using DaldaLia.M5.DataAccessContract;
 using DaldaLia.M5.LoggingContract;

@@ -23,7 +23,6 @@ using DaldaLia.M5.RcardService.Messages.Unit;
 using DaldaLia.M5.RcardService.Messages.Voice;
 using DaldaLia.M5.RcardService.MessageBase;
 using DaldaLia.M5.RcardService.Service.Messages;
-using ConfigurationManager = ApplicationConfiguration.ConfigurationManager;
 using DaldaLia.M5.BusinessLogic;
 using DaldaLia.M5.BusinessLogic.Security;
 using DaldaLia.M5.BusinessObjects;

@@ -32,7 +32,6 @@ using DaldaLia.M5.BusinessObjects.DatabaseObjects.DrawingElement;
 using DaldaLia.M5.GeneralDataAccess;
 using DaldaLia.M5.DaldaLia.Database;
 using RcardService.Messages.Generals;
-using DaldaLia.M5.ApplicationConfiguration;
 using DaldaLia.M5.ElsWebAdminDataAccess;
 using DaldaLia.M5.RcardService.Messages.ElsWebAdmin;
 using DaldaLia.M5.RaEntityFrameDataAccess;

@@ -38,7 +38,8 @@ namespace DaldaLia.M5.UsageCounter
             // uncounted and no error is logged.
             if (string.IsNullOrEmpty(userSettingsDirectory)) return;
 
-            var entryAssembly = Assembly.GetEntryAssembly();
+            // A host with no entry assembly (a web host) counts under the caller's assembly.
+            var entryAssembly = Assembly.GetEntryAssembly() ?? Assembly.GetCallingAssembly();
             var entryName = entryAssembly.GetName().Name;
 
             // Each entry program keeps its own file in the shared settings folder, named after its

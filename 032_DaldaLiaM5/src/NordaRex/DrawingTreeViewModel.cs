@@ -1,6 +1,5 @@
 using System.Collections.ObjectModel;
 using Microsoft.Practices.Prism.ViewModel;
-using DaldaLia.M5.ApplicationConfigurationContract;
 using DaldaLia.M5.DataAccessContract;
 using DaldaLia.M5.LanguageServiceContract;
 using DaldaLia.M5.LoggingContract;

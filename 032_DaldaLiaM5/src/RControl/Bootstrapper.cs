@@ -1,4 +1,4 @@
-using DaldaLia.M5.ApplicationConfiguration;
+using ApplicationConfiguration;
 using DaldaLia.M5.Desktop;
 using DaldaLia.M5.Log4NetLogging;
 using DaldaLia.M5.LoggingContract;
