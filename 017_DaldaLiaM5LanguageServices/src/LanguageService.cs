@@ -69,7 +69,8 @@ namespace DaldaLia.M5.LanguageServices
         }
 
         _currentLanguage = value;
-        _currentLanguageFilePointer = WinApi.LoadLibrary( _currentLanguage.FullPath );
+        // A language with no file (the default when none is installed) loads nothing.
+        _currentLanguageFilePointer = _currentLanguage.FullPath == null ? IntPtr.Zero : WinApi.LoadLibrary( _currentLanguage.FullPath );
 
         _logger.Info( "Current language set to: " + $"'{_currentLanguage.Name}'/[{_currentLanguage.Language}] in {_currentLanguage.FileName} v{_currentLanguage.Version}" );
 
@@ -109,10 +110,10 @@ namespace DaldaLia.M5.LanguageServices
     {
       StringBuilder sb = new StringBuilder( 2000 );
 
-      // LoadString returns 0 when the ID has no string in the current library, and the enum name
-      // is then returned in its place. The ID is converted to uint, so an enum value outside the
-      // uint range throws.
-      if ( WinApi.LoadString( _currentLanguageFilePointer, (uint)Convert.ChangeType( id, typeof( uint ) ), sb, sb.Capacity + 1 ) != 0 )
+      // With no library loaded, or when LoadString returns 0 because the ID has no string in the
+      // current library, the enum name is returned in its place. The ID is converted to uint, so an
+      // enum value outside the uint range throws.
+      if ( _currentLanguageFilePointer != IntPtr.Zero && WinApi.LoadString( _currentLanguageFilePointer, (uint)Convert.ChangeType( id, typeof( uint ) ), sb, sb.Capacity + 1 ) != 0 )
       {
         // The count must start at 0 so that placeholders are numbered from {0}.
         int numArgsInFormat = 0;
