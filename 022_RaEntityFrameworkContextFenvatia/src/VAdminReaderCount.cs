@@ -1,4 +1,4 @@
-using RaEntityFrameworkContext.SystemResources;
+using SystemResources;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Runtime.Serialization;

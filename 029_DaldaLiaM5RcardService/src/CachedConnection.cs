@@ -1,7 +1,7 @@
 using System;
 
 using DaldaLia.M5.DataAccessContract;
-using DaldaLia.M5.DataAccessContract.M5ApplicationId;
+using static DaldaLia.M5.DataAccessContract.M5ApplicationId;
 
 namespace DaldaLia.M5.RcardService
 {

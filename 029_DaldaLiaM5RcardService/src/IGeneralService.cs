@@ -53,7 +53,7 @@ namespace DaldaLia.M5.RcardService
         DefaultResponse GetUnitStatesToString(DefaultRequest request);
 
         [OperationContract]
-        DefaultResponse GetRCOAccessLicUnits(DefaultRequest request);
+        DefaultResponse GetFENVATIAAccessLicUnits(DefaultRequest request);
 
         /// <summary>
         /// Pairs with UnsubscribeToAsyncEvents. New records then go to

@@ -1,5 +1,6 @@
 using System.Runtime.Serialization;
 using DaldaLia.M5.DataAccessContract;
+using DaldaLia.M5.DataAccessContract.RaCliCommand;
 
 namespace DaldaLia.M5.RcardService.DataTransferObjects {
 	[DataContract]

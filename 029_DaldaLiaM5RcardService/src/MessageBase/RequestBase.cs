@@ -2,7 +2,7 @@
 
 using System.Runtime.Serialization;
 
-using DaldaLia.M5.DataAccessContract.M5ApplicationId;
+using static DaldaLia.M5.DataAccessContract.M5ApplicationId;
 
 #endregion
 

@@ -2,7 +2,7 @@ using System;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Json;
 
-using DaldaLia.M5.DataAccessContract.M5ApplicationId;
+using static DaldaLia.M5.DataAccessContract.M5ApplicationId;
 using DaldaLia.M5.RcardService.DataTransferObjects;
 using DaldaLia.M5.RcardService.MessageBase;
 

@@ -1,0 +1,27 @@
+using System.ComponentModel.DataAnnotations.Schema;
+using System.Runtime.Serialization;
+using SystemResources;
+
+namespace RaEntityFrameworkContext.Fenvatia.Models
+{
+    /// <summary>
+    /// Base of every Fenvatia entity: its RaServer table number (sent with each change), its key and its security
+    /// groups. Entities travel to clients in DefaultResponse.EntityObjects.
+    /// </summary>
+    [DataContract]
+    public abstract class DbBase
+    {
+        protected DbBase(RaTable raTableNumber)
+        {
+            RaTableNumber = raTableNumber;
+        }
+
+        [NotMapped]
+        public RaTable RaTableNumber { get; }
+
+        public abstract int Id { get; set; }
+
+        [NotMapped]
+        public virtual byte[] RaSecurityGroups { get; set; }
+    }
+}
