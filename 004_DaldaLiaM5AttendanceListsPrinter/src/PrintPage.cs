@@ -107,9 +107,7 @@ namespace DaldaLia.M5.AttendanceListsPrinter
                 var boundsSize = new SizeF(width, height);
                 var measuredSize = _graphics.MeasureString(columnText, bodyFont, boundsSize);
                 rowHeight = Math.Max(rowHeight, measuredSize.Height);
-                // Casting to int truncates each column step, so cells can drift slightly left of
-                // the header positions, which do not truncate.
-                xLocationOnPaper += (int)thisColumnWidth.Width;
+                xLocationOnPaper += thisColumnWidth.Width;
             }
             _yLocationOnPaper = _yLocationOnPaper + rowHeight + 4;
         }

@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.Globalization;
 using DaldaLia.M5.AttendanceListsPrinter.Configuration;
+using DaldaLia.M5.LoggingContract;
 
 namespace DaldaLia.M5.AttendanceListsPrinter
 {
@@ -91,6 +92,14 @@ namespace DaldaLia.M5.AttendanceListsPrinter
         private void PrintPageHandler(object sender, PrintPageEventArgs args)
         {
             _currentPageNumber++;
+
+            // Mono's libgdiplus draws text on a printer page in points, whatever the page unit: there the page is
+            // laid out in points scaled to its hundredths of an inch, which text and lines then both follow.
+            if (Type.GetType("Mono.Runtime") != null && args.Graphics.PageUnit == GraphicsUnit.Display)
+            {
+                args.Graphics.PageUnit = GraphicsUnit.Point;
+                args.Graphics.ScaleTransform(0.72f, 0.72f);
+            }
 
             Table tableToPrint = GetCurrentTable();
             // This is only null when no table has rows left. On the first page, that means there

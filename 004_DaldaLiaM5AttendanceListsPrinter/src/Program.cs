@@ -6,6 +6,8 @@ using System.Reflection;
 using DaldaLia.M5.AttendanceListsPrinter.Configuration;
 using DaldaLia.M5.AttendanceListsPrinter.DataAccess;
 using DaldaLia.M5.AttendanceListsPrinter.Model;
+using DaldaLia.M5.Log4NetLogging;
+using DaldaLia.M5.LoggingContract;
 
 namespace DaldaLia.M5.AttendanceListsPrinter
 {
@@ -175,7 +177,7 @@ namespace DaldaLia.M5.AttendanceListsPrinter
                                                                    return true;
                                                                }
                                                            }
-                                                           _logger.Debug($"  - Removing attende '{attendee.UserDetails.FirstName} {attendee.UserDetails.LastName}' from the list of all users");
+                                                           _logger.Debug($"  - Removing attende '{attendee.GetValueFromField(FieldKey.FirstName)} {attendee.GetValueFromField(FieldKey.LastName)}' from the list of all users");
                                                            return false;
                                                        };
             _logger.Debug("Applying filter to users...");

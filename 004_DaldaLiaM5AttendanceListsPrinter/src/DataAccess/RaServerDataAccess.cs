@@ -6,6 +6,7 @@ using DaldaLia.M5.AttendanceListsPrinter.Configuration;
 using DaldaLia.M5.AttendanceListsPrinter.DataAccess.DbClasses;
 using DaldaLia.M5.AttendanceListsPrinter.DataAccess.Workers;
 using DaldaLia.M5.AttendanceListsPrinter.Model;
+using DaldaLia.M5.LoggingContract;
 
 namespace DaldaLia.M5.AttendanceListsPrinter.DataAccess
 {

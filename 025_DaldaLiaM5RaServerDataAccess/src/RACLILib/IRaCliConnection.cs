@@ -7,9 +7,6 @@ namespace RACLILib
 	/// COM resolves each call by its DispId and vtable slot, so declaration order and ids must stay
 	/// as they are.
 	/// </summary>
-	[TypeIdentifier]
-	[ComImport]
-	[Guid("B801694D-2CE9-11D5-89A6-0048545588B2")]
 	public interface IRaCliConnection
 	{
 		/// <summary>
@@ -17,18 +14,15 @@ namespace RACLILib
 		/// strings, and Options defaults to -1.
 		/// </summary>
 		[DispId(1)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		void Open([In] RaEventType EventsWanted, [In] [MarshalAs(UnmanagedType.BStr)] string SystemName, [In] [MarshalAs(UnmanagedType.BStr)] string ServerLocation = "", [In] [MarshalAs(UnmanagedType.BStr)] string UserID = "", [In] [MarshalAs(UnmanagedType.BStr)] string Password = "", [In] int Options = -1);
 
 		[DispId(2)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		void Close();
 
 		[DispId(5)]
 		string Version
 		{
 			[DispId(5)]
-			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 			[return: MarshalAs(UnmanagedType.BStr)]
 			get;
 		}
@@ -38,7 +32,6 @@ namespace RACLILib
 		/// optional out string.
 		/// </summary>
 		[DispId(9)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		void GetPermissions([In] [Out] [MarshalAs(UnmanagedType.Struct)] ref object varPermissions, [MarshalAs(UnmanagedType.BStr)][Out][Optional] out string Groups);
 
 		/// <summary>
@@ -46,18 +39,15 @@ namespace RACLILib
 		/// ServerLocation.
 		/// </summary>
 		[DispId(13)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		void SystemNames([MarshalAs(UnmanagedType.Struct)] ref object pArray, [MarshalAs(UnmanagedType.BStr)][In] string ServerLocation);
 
 		[DispId(16)]
 		string PersonalSettings
 		{
 			[DispId(16)]
-			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 			[return: MarshalAs(UnmanagedType.BStr)]
 			get;
 			[DispId(16)]
-			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 			[param: In]
 			[param: MarshalAs(UnmanagedType.BStr)]
 			set;
@@ -72,11 +62,9 @@ namespace RACLILib
 		string this[[In] [Optional] [MarshalAs(UnmanagedType.BStr)] string Name]
 		{
 			[DispId(18)]
-			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 			[return: MarshalAs(UnmanagedType.BStr)]
 			get;
 			[DispId(18)]
-			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 			[param: In]
 			[param: MarshalAs(UnmanagedType.BStr)]
 			set;
@@ -86,15 +74,12 @@ namespace RACLILib
 		/// Type is marshalled as a single byte, so larger values cannot be passed.
 		/// </summary>
 		[DispId(46)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		void DoorControl([In] int Unit, [In] byte Type, [In] int Time, [In] [MarshalAs(UnmanagedType.BStr)] string DisplayText);
 
 		[DispId(58)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		void GetAllAlarms();
 
 		[DispId(66)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		[return: MarshalAs(UnmanagedType.BStr)]
 		string GetSystemTime();
 
@@ -103,23 +88,18 @@ namespace RACLILib
 		/// input.
 		/// </summary>
 		[DispId(96)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		void ResetAlarmEx([In] int ID, [In] [MarshalAs(UnmanagedType.BStr)] string Password, [In] [MarshalAs(UnmanagedType.BStr)] string SignText);
 
 		[DispId(103)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		void AlarmZoneCommand([In] int PkZone, [In] int AlarmCmd, [In] int AlarmAuto);
 
 		[DispId(106)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		void GetMySecurityGroups([In][Out][MarshalAs(UnmanagedType.Struct)] ref object GroupNames);
 
 		[DispId(116)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		void InputControl([In] int Unit, [In] int Input, [In] int Manover, [In] int ExtraParam, [In] int Auto);
 
 		[DispId(127)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		void RefreshAllStates();
 
 		/// <summary>
@@ -127,7 +107,6 @@ namespace RACLILib
 		/// need.
 		/// </summary>
 		[DispId(132)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		[return: MarshalAs(UnmanagedType.IUnknown)]
 		object GetRaAdministratorObject();
 
@@ -135,44 +114,36 @@ namespace RACLILib
 		/// btRemove chooses whether events for the area are removed or subscribed.
 		/// </summary>
 		[DispId(191)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		void AttendanceAreaEvents([In] int PkAttendanceArea, [In] bool btRemove);
 
 		[DispId(192)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		void AttendanceAreaSetZero([In] int PkAttendanceArea);
 
 		[DispId(193)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		void AttendanceAreaSetUserZero([In] int PkAttendanceArea, [In] int PkCard);
 
 		[DispId(194)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		void AttendanceAreaSetCounters([In] int PkAttendanceArea, [In] int lCount);
 
 		/// <summary>
 		/// This method and AttendanceAreaStopAntipassback take a dwTime duration as an int.
 		/// </summary>
 		[DispId(195)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		void AttendanceAreaStopCounters([In] int PkAttendanceArea, [In] int dwTime);
 
 		[DispId(196)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		void AttendanceAreaStopAntipassback([In] int PkAttendanceArea, [In] int dwTime);
 
 		/// <summary>
 		/// lProgressId defaults to 0.
 		/// </summary>
 		[DispId(210)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		void PublishDrawingsToSystem([In] int lProgressId = 0);
 
 		[DispId(213)]
 		string UserName
 		{
 			[DispId(213)]
-			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 			[return: MarshalAs(UnmanagedType.BStr)]
 			get;
 		}
@@ -182,7 +153,6 @@ namespace RACLILib
 		/// credentials. It uses the same event mask and Options default of -1.
 		/// </summary>
 		[DispId(214)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		void OpenByGuid([In] RaEventType EventsWanted, [In] [MarshalAs(UnmanagedType.BStr)] string sourceClientGuid, [In] [MarshalAs(UnmanagedType.BStr)] string ServerLocation = "", [In] int Options = -1);
 
 		/// <summary>
@@ -190,7 +160,6 @@ namespace RACLILib
 		/// as strings, and the int result comes from the native call.
 		/// </summary>
 		[DispId(216)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		int CreateOfflineUnitSettingBlob([In] int PkUnit, [MarshalAs(UnmanagedType.Struct)] ref object pvBlobSettings, [MarshalAs(UnmanagedType.BStr)] out string pLastEventTime, [MarshalAs(UnmanagedType.BStr)] out string pUnitSyncTime);
 
 		/// <summary>
@@ -198,15 +167,12 @@ namespace RACLILib
 		/// being synchronised.
 		/// </summary>
 		[DispId(217)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		void SyncOfflineUnitEventsBlob([In] int PkUnit, [MarshalAs(UnmanagedType.Struct)] object vBlobEvents, [In] [MarshalAs(UnmanagedType.BStr)] string UnitSyncTime, [In] [MarshalAs(UnmanagedType.BStr)] string readerConfiguration, [In] int bootloaderVersion, [In] int hardwareRevision, [In] int firmwareVersion);
 
 		[DispId(218)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		void CreateOfflineDeploymentBlob([In] int PkUnit, [MarshalAs(UnmanagedType.Struct)] ref object pvBlob);
 
 		[DispId(224)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		void GetConnectionString([MarshalAs(UnmanagedType.BStr)][Out] out string connStr);
 
 		/// <summary>
@@ -214,33 +180,27 @@ namespace RACLILib
 		/// the native component.
 		/// </summary>
 		[DispId(225)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		void SignalDbChanges([In] [MarshalAs(UnmanagedType.BStr)] string SystemName, [In] int OpId, [In] int TableNr, [In] int PostId, [In] int EventType, [In] [MarshalAs(UnmanagedType.BStr)] string Changes);
 
 		[DispId(230)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		void OpenVerifyDualLogin([In] [MarshalAs(UnmanagedType.BStr)] string UserID, [In] [MarshalAs(UnmanagedType.BStr)] string Password);
 
 		[DispId(251)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		void DoorControlUser([In] int Unit, [In] byte Type, [In] int Time, [In] int PkUser, [In] [MarshalAs(UnmanagedType.BStr)] string ClientInfo);
 
 		/// <summary>
 		/// length sets the size of the token that comes back in outToken.
 		/// </summary>
 		[DispId(256)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		void GenerateRandomToken([In] int length, [MarshalAs(UnmanagedType.BStr)][Out] out string outToken);
 
 		[DispId(260)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		int ChangeOfflineUnitKey([In] int PkOfflineUnit, [In] int State);
 
 		/// <summary>
 		/// pvData is a VARIANT by reference that the call fills with the unit's key data.
 		/// </summary>
 		[DispId(261)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		int GetOfflineUnitKeys([In] int PkOfflineUnit, [MarshalAs(UnmanagedType.Struct)] ref object pvData);
 	}
 }

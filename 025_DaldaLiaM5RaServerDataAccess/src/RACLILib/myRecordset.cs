@@ -10,7 +10,6 @@ namespace RACLILib
 	/// Identity comes from this library id and name, so these values must match the COM type
 	/// library exactly.
 	/// </summary>
-	[TypeIdentifier("b8016941-2ce9-11d5-89a6-0048545588b2", "RACLILib.RaEventType")]
 	public enum RaEventType
 	{
 		/// <summary>
@@ -36,7 +35,6 @@ namespace RACLILib
 	/// Values are grouped in numeric ranges by area (reports 100+, units 200+, settings 400+ and so
 	/// on). New codes must reuse the native numbers, never renumber them.
 	/// </summary>
-	[TypeIdentifier("b8016941-2ce9-11d5-89a6-0048545588b2", "RACLILib.RaMenus")]
 	public enum RaMenus
 	{
 		RAMENU_USERS = 1,
@@ -167,7 +165,6 @@ namespace RACLILib
 	/// Read and grant flags use bits 1 to 32. Block flags use bits 64 to 2048, so a value can carry
 	/// both kinds.
 	/// </summary>
-	[TypeIdentifier("b8016941-2ce9-11d5-89a6-0048545588b2", "RACLILib.RaPermissionTypes")]
 	public enum RaPermissionTypes
 	{
 		/// <summary>
@@ -195,9 +192,6 @@ namespace RACLILib
 	/// COM binds members by these DispIds and by declaration order in the vtable. Reordering,
 	/// inserting or renumbering members breaks calls into the native component.
 	/// </summary>
-	[TypeIdentifier]
-	[ComImport]
-	[Guid("CB54C7A1-2D8C-11d5-89A6-0048545588B2")]
 	[DefaultMember("Fields")]
 	public interface IRaCliRecordset
 	{
@@ -206,14 +200,12 @@ namespace RACLILib
 		/// These defaults are compiled into callers.
 		/// </summary>
 		[DispId(1)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		void Open([Optional] [MarshalAs(UnmanagedType.Struct)] [In] object Source, [Optional] [MarshalAs(UnmanagedType.Interface)] [In] RaCliConnection ActiveConnection, [In] ADODB.CursorTypeEnum CursorType = ADODB.CursorTypeEnum.adOpenForwardOnly, [In] ADODB.LockTypeEnum LockType = ADODB.LockTypeEnum.adLockOptimistic, [In] int Options = -1);
 
 		[DispId(0)]
 		RaCliCollections Fields
 		{
 			[DispId(0)]
-			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 			[return: MarshalAs(UnmanagedType.Interface)]
 			get;
 		}
@@ -222,11 +214,9 @@ namespace RACLILib
 		/// The result comes back through both the return value and pRetVal.
 		/// </summary>
 		[DispId(3)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		int Update([Optional] [MarshalAs(UnmanagedType.Struct)] [In] object Fields, [Optional] [MarshalAs(UnmanagedType.Struct)] [In] object Values, [Optional] out int pRetVal);
 
 		[DispId(4)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		void AddNew([MarshalAs(UnmanagedType.Struct)] [Optional] [In] object FieldList, [MarshalAs(UnmanagedType.Struct)] [Optional] [In] object Values);
 
 		/// <summary>
@@ -236,12 +226,10 @@ namespace RACLILib
 		bool EOF
 		{
 			[DispId(6)]
-			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 			get;
 		}
 
 		[DispId(7)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		void MoveNext();
 
 		/// <summary>
@@ -251,7 +239,6 @@ namespace RACLILib
 		[DispId(11)]
 		RaCliConnection ActiveConnection
 		{
-			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 			[param: MarshalAs(UnmanagedType.Interface)]
 			[param: In]
 			[DispId(11)]
@@ -259,14 +246,12 @@ namespace RACLILib
 		}
 
 		[DispId(12)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		void Close();
 
 		/// <summary>
 		/// By default only the current record is deleted.
 		/// </summary>
 		[DispId(13)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		void Delete([In] ADODB.AffectEnum AffectRecords = ADODB.AffectEnum.adAffectCurrent);
 
 		/// <summary>
@@ -277,7 +262,6 @@ namespace RACLILib
 		string StoredProcedure
 		{
 			[DispId(14)]
-			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 			[param: In]
 			[param: MarshalAs(UnmanagedType.BStr)]
 			set;
@@ -288,14 +272,12 @@ namespace RACLILib
 		/// is passed as a VARIANT.
 		/// </summary>
 		[DispId(15)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		void NewParameter([Optional][DefaultParameterValue("")] [MarshalAs(UnmanagedType.BStr)] [In] string Name, [Optional][DefaultParameterValue(ADODB.DataTypeEnum.adEmpty)] [In] ADODB.DataTypeEnum Type, [Optional][DefaultParameterValue(ADODB.ParameterDirectionEnum.adParamInput)] [In] ADODB.ParameterDirectionEnum Direction, [Optional][DefaultParameterValue(0)] [In] int Size, [MarshalAs(UnmanagedType.Struct)] [Optional] [In] object Value);
 
 		/// <summary>
 		/// This takes the same cursor, lock and option defaults as Open.
 		/// </summary>
 		[DispId(16)]
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		void ExecuteStoredProc([Optional] [MarshalAs(UnmanagedType.Interface)] [In] RaCliConnection ActiveConnection, [In] ADODB.CursorTypeEnum CursorType = ADODB.CursorTypeEnum.adOpenForwardOnly, [In] ADODB.LockTypeEnum LockType = ADODB.LockTypeEnum.adLockOptimistic, [In] int Options = -1);
 	}
 }

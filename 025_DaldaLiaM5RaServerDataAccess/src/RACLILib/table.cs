@@ -6,7 +6,6 @@ namespace RACLILib {
     /// Embedded COM interop type matched to the server type library by the library guid and full
     /// type name, so the name and the numeric values must stay as the type library declares them.
     /// </summary>
-    [TypeIdentifierAttribute("b8016941-2ce9-11d5-89a6-0048545588b2", "RACLILib.RaTables")]
     public enum RaTables {
         
         /// <summary>
@@ -238,32 +237,27 @@ namespace RACLILib {
     /// Event handler delegate matched by name to the connection event interface; the parameter
     /// order and types must match the event signature in the type library.
     /// </summary>
-    [TypeIdentifierAttribute("b8016941-2ce9-11d5-89a6-0048545588b2", "RACLILib._IRaCliConnectionEvents_AttendanceAreaStateEventHandler")]
     public delegate void _IRaCliConnectionEvents_AttendanceAreaStateEventHandler([System.Runtime.InteropServices.InAttribute()] int MoveZoneNumber, [System.Runtime.InteropServices.InAttribute()] int btLevelNotZero, [System.Runtime.InteropServices.InAttribute()] int btLevelHigh, [System.Runtime.InteropServices.InAttribute()] int btMaxStayTimeAlarm, [System.Runtime.InteropServices.InAttribute()] int btStoppedCount, [System.Runtime.InteropServices.InAttribute()] int btStoppedAntipassback, [System.Runtime.InteropServices.InAttribute()] int dwCount, [System.Runtime.InteropServices.InAttribute()] int dwTotalInCount, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] string bstrZeroTime);
 
     /// <summary>
     /// The Param1 to Param3 and ParamEx values are plain integers and a string whose meaning
     /// depends on lType.
     /// </summary>
-    [TypeIdentifierAttribute("b8016941-2ce9-11d5-89a6-0048545588b2", "RACLILib._IRaCliConnectionEvents_RaServerEventExEventHandler")]
     public delegate void _IRaCliConnectionEvents_RaServerEventExEventHandler([System.Runtime.InteropServices.InAttribute()] int Index, [System.Runtime.InteropServices.InAttribute()] int Unit, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] string Tid, [System.Runtime.InteropServices.InAttribute()] int lType, [System.Runtime.InteropServices.InAttribute()] int Param1, [System.Runtime.InteropServices.InAttribute()] int Param2, [System.Runtime.InteropServices.InAttribute()] int Param3, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] string ParamEx, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] string TextParam, [System.Runtime.InteropServices.InAttribute()] int RaSystem, [System.Runtime.InteropServices.InAttribute()] int EvOptions, [System.Runtime.InteropServices.InAttribute()] int lPkCameraRelation);
 
     /// <summary>
     /// Result callback for a server job; ID and the Error code arrive as plain integers.
     /// </summary>
-    [TypeIdentifierAttribute("b8016941-2ce9-11d5-89a6-0048545588b2", "RACLILib._IRaCliConnectionEvents_ServerAscWorkResultEventHandler")]
     public delegate void _IRaCliConnectionEvents_ServerAscWorkResultEventHandler([System.Runtime.InteropServices.InAttribute()] int ID, [System.Runtime.InteropServices.InAttribute()] int Param1, [System.Runtime.InteropServices.InAttribute()] int Error, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] string TextInfo);
 
     /// <summary>
     /// Progress or information callback for a server job, keyed by ID, with the server error code
     /// in RaError.
     /// </summary>
-    [TypeIdentifierAttribute("b8016941-2ce9-11d5-89a6-0048545588b2", "RACLILib._IRaCliConnectionEvents_ServerWorkInfoEventHandler")]
     public delegate void _IRaCliConnectionEvents_ServerWorkInfoEventHandler([System.Runtime.InteropServices.InAttribute()] int ID, [System.Runtime.InteropServices.InAttribute()] int dwType, [System.Runtime.InteropServices.InAttribute()] int RaError, [System.Runtime.InteropServices.InAttribute()] int Param1, [System.Runtime.InteropServices.InAttribute()] int Param2, [System.Runtime.InteropServices.InAttribute()] int Param3, [System.Runtime.InteropServices.InAttribute()] int Param4, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] string TextInfo);
 
     /// <summary>
     /// Zone state change pushed by the server; all state values arrive as plain integers.
     /// </summary>
-    [TypeIdentifierAttribute("b8016941-2ce9-11d5-89a6-0048545588b2", "RACLILib._IRaCliConnectionEvents_ZoneStateEventHandler")]
     public delegate void _IRaCliConnectionEvents_ZoneStateEventHandler([System.Runtime.InteropServices.InAttribute()] int ZoneNumber, [System.Runtime.InteropServices.InAttribute()] int AlarmState, [System.Runtime.InteropServices.InAttribute()] int AlarmStateParams, [System.Runtime.InteropServices.InAttribute()] int ArmingError, [System.Runtime.InteropServices.InAttribute()] int DepZoneNr, [System.Runtime.InteropServices.InAttribute()] int bAlarmOnOptions);
 }

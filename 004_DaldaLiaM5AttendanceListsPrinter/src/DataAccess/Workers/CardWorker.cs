@@ -33,5 +33,13 @@ namespace DaldaLia.M5.AttendanceListsPrinter.DataAccess.Workers
             return _repository.ReadObjectsById<Card>(connection, "SP_2_Get_VisitorCard_By_Index", cardId);
         }
 
+        /// <summary>
+        /// The cards, of users and of visitors, that are inside the attendance area now.
+        /// </summary>
+        public List<Card> ReadCardsInAttendanceArea(RaCliConnection connection, int attendanceAreaId)
+        {
+            return _repository.ReadObjectsById<Card>(connection, "SP_2_Get_Cards_By_AttendanceArea", attendanceAreaId);
+        }
+
     }
 }
