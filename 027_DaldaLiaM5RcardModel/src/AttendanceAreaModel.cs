@@ -1,0 +1,11 @@
+
+namespace DaldaLia.M5.RcardModel
+{
+    public class AttendanceAreaModel : BaseModel
+    {
+        public int Id { get; set; }
+        public string Name { get; set; }
+        public int UnitId { get; set; }
+        public int CentralUnitConnectionId { get; set; }
+    }
+}

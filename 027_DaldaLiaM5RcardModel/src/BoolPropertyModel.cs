@@ -1,0 +1,8 @@
+
+namespace DaldaLia.M5.RcardModel
+{
+    public class BoolPropertyModel : PropertyItemModel
+    {
+        public bool IsActivated { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+
+namespace DaldaLia.M5.RcardModel
+{
+    public class BoolWithAccessLevelPropertyModel : BoolPropertyModel
+    {
+    }
+}

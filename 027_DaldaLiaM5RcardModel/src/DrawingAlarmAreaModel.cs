@@ -1,0 +1,8 @@
+
+namespace DaldaLia.M5.RcardModel
+{
+    public class DrawingAlarmAreaModel : DrawingItemModel
+    {
+        public AlarmAreaModel AlarmArea { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+
+namespace DaldaLia.M5.RcardModel
+{
+    public class DrawingAttendanceAreaModel : DrawingItemModel
+    {
+        public AttendanceAreaModel AttendanceArea { get; set; }
+        public BoolPropertyModel AllowAdjustCounter { get; set; }
+        public BoolPropertyModel AllowResetArea { get; set; }
+        public BoolPropertyModel AllowResetCard { get; set; }
+        public BoolPropertyModel AllowStopAntiPassback { get; set; }
+        public BoolPropertyModel AllowStopCounter { get; set; }
+    }
+}

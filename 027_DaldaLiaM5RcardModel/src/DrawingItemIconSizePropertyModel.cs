@@ -1,0 +1,8 @@
+
+namespace DaldaLia.M5.RcardModel
+{
+    public class DrawingItemIconSizePropertyModel : PropertyItemModel
+    {
+        public int IconSizeInPercent { get; set; }
+    }
+}
