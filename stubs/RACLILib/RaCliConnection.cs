@@ -2,7 +2,6 @@
 // data file (RaServerData) as one of its users, and answers what the callers ask of the server. Commands for
 // devices are recorded, not carried out.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Runtime.CompilerServices;
