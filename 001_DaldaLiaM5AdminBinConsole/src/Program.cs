@@ -118,9 +118,9 @@ namespace DaldaLia.M5.AdminBinConsole
     }
 
     /// <summary>
-    /// Always ends the process: with code 1 if disconnecting throws, and otherwise with code 0.
+    /// Always ends the process: with code 1 if disconnecting throws, and otherwise with the given code.
     /// </summary>
-    private static void Disconnect()
+    private static void Disconnect(int exitCode = 0)
     {
       try
       {
@@ -134,7 +134,7 @@ namespace DaldaLia.M5.AdminBinConsole
       }
       Logger.Info("Disconnected successfully.");
       Console.WriteLine("Disconnected successfully.");
-      Environment.Exit(0);
+      Environment.Exit(exitCode);
     }
 
     /// <summary>
@@ -250,7 +250,7 @@ namespace DaldaLia.M5.AdminBinConsole
               Logger.Fatal("Could not search and update db!");
               Console.WriteLine("Could not search and update db!\n" + aResponse.Message);
               LogOff();
-              Disconnect();
+              Disconnect(1);
             }
             else
             {
@@ -263,7 +263,8 @@ namespace DaldaLia.M5.AdminBinConsole
         ProcessExtraArgs(extra, aRequest);
         Logger.Info("");
         Console.WriteLine("");
-        CleanDb();
+        if (!CheckExtra(extra))
+          CleanDb();
         LogOff();
         Disconnect();
       }

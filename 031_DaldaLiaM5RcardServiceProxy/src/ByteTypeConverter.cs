@@ -9,9 +9,9 @@ namespace DaldaLia.M5.RcardService.Proxy
     /// </summary>
     public class ByteTypeConverter : ITypeConverter<byte[], Image>
     {
-        public Image Convert(ResolutionContext context)
+        public Image Convert(byte[] source, Image destination, ResolutionContext context)
         {
-            return ImageSerializer.FromByteArray((byte[])context.SourceValue);
+            return ImageSerializer.FromByteArray(source);
         }
     }
 }

@@ -298,10 +298,9 @@ namespace DaldaLia.M5.RcardService.Proxy
         /// <param name="templateObject">The type of object</param>
         public DrawingItemModel CreateDrawingItem(DrawingModel drawing, BaseModel templateObject)
         {
-            // The name passed in the exception does not match the parameter name templateObject.
             // drawing is not checked.
             if (templateObject == null)
-                throw new ArgumentNullException("modelObject");
+                throw new ArgumentNullException("templateObject");
 
             var request = _client.PrepareRequest(new DrawingItemRequest());
             request.CurrentDrawingId = drawing.Id;
@@ -341,7 +340,7 @@ namespace DaldaLia.M5.RcardService.Proxy
             request.IconToSet = ProxyDtoMapper.ToDataTransferObject<DrawingItemIconTransferObject>(icon);
             // Create and Update for icons send the same request type, so the server tells insert
             // from update by the icon's data.
-            request.RequestType = DrawingItemIconRequest.DrawingItemIconRequestTypes.Crudewires_Iu_Setdrawingiconitem;
+            request.RequestType = DrawingItemIconRequest.DrawingItemIconRequestTypes.Save;
 
             var response = _client.Instance.DrawingItemIconMessages(request);
             _client.VerifyResponse(response, request);
@@ -366,7 +365,7 @@ namespace DaldaLia.M5.RcardService.Proxy
 
             DrawingItemIconRequest request = _client.PrepareRequest(new DrawingItemIconRequest());
             request.IconToSet = ProxyDtoMapper.ToDataTransferObject<DrawingItemIconTransferObject>(icon);
-            request.RequestType = DrawingItemIconRequest.DrawingItemIconRequestTypes.Crudewires_Iu_Setdrawingiconitem;
+            request.RequestType = DrawingItemIconRequest.DrawingItemIconRequestTypes.Save;
 
             DrawingItemIconResponse response = _client.Instance.DrawingItemIconMessages(request);
             _client.VerifyResponse(response, request);
@@ -390,7 +389,7 @@ namespace DaldaLia.M5.RcardService.Proxy
             DrawingItemIconRequest request = _client.PrepareRequest(new DrawingItemIconRequest());
             // Only the Id is sent, so no time stamp check applies on delete.
             request.QueryId = icon.Id;
-            request.RequestType = DrawingItemIconRequest.DrawingItemIconRequestTypes.Crudewires_Iu_Deletedrawingiconitem;
+            request.RequestType = DrawingItemIconRequest.DrawingItemIconRequestTypes.Delete;
 
             var response = _client.Instance.DrawingItemIconMessages(request);
             _client.VerifyResponse(response, request);
@@ -403,7 +402,7 @@ namespace DaldaLia.M5.RcardService.Proxy
         public ObservableCollection<DrawingItemIconModel> GetAllDrawingItemIcons()
         {
             DrawingItemIconRequest request = _client.PrepareRequest(new DrawingItemIconRequest());
-            request.RequestType = DrawingItemIconRequest.DrawingItemIconRequestTypes.Crudewires_Iu_Selectall;
+            request.RequestType = DrawingItemIconRequest.DrawingItemIconRequestTypes.ReadAll;
 
             var response = _client.Instance.DrawingItemIconMessages(request);
             _client.VerifyResponse(response, request);
@@ -418,9 +417,9 @@ namespace DaldaLia.M5.RcardService.Proxy
         public ObservableCollection<DrawingUnitRelationModel> GetAllDrawingUnitRelations()
         {
             DrawingUnitRelationRequest request = _client.PrepareRequest(new DrawingUnitRelationRequest());
-            request.Action = RequestAction.Get;
+            request.Action = RequestAction.Read;
             request.RequestType =
-                DrawingUnitRelationRequest.DrawingUnitRelationRequestTypes.Crudewires_Iu_Getdrawingunitrelations;
+                DrawingUnitRelationRequest.DrawingUnitRelationRequestTypes.All;
 
             var response = _client.Instance.DrawingUnitRelations(request);
             _client.VerifyResponse(response, request);
@@ -438,9 +437,9 @@ namespace DaldaLia.M5.RcardService.Proxy
         public DrawingUnitRelationModel GetDrawingUnitRelation(int drawingId, int unitId)
         {
             DrawingUnitRelationRequest request = _client.PrepareRequest(new DrawingUnitRelationRequest());
-            request.Action = RequestAction.Get;
+            request.Action = RequestAction.Read;
             request.RequestType =
-                DrawingUnitRelationRequest.DrawingUnitRelationRequestTypes.Crudewires_Iu_Getdrawingunitrelation;
+                DrawingUnitRelationRequest.DrawingUnitRelationRequestTypes.SingleFromDrawingUnit;
             request.DrawingId = drawingId;
             request.UnitId = unitId;
 
@@ -497,7 +496,7 @@ namespace DaldaLia.M5.RcardService.Proxy
             var request = _client.PrepareRequest(new DrawingUnitRelationRequest());
             request.RequestType =
                 DrawingUnitRelationRequest.DrawingUnitRelationRequestTypes.
-                    Crudewires_Iu_Setdrawingunitrelation;
+                    Single;
             request.DrawingUnitRelationObjectToSet =
                 ProxyDtoMapper.ToDataTransferObject<DrawingUnitRelationTransferObject>(relation);
             // Set uses the Create action; Delete reuses the same Set request type and differs only
@@ -522,7 +521,7 @@ namespace DaldaLia.M5.RcardService.Proxy
             request.Action = RequestAction.Delete;
             request.RequestType =
                 DrawingUnitRelationRequest.DrawingUnitRelationRequestTypes.
-                    Crudewires_Iu_Setdrawingunitrelation;
+                    Single;
             request.DrawingUnitRelationObjectToSet =
                 ProxyDtoMapper.ToDataTransferObject<DrawingUnitRelationTransferObject>(relation);
 

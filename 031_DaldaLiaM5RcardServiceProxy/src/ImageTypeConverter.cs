@@ -9,9 +9,9 @@ namespace DaldaLia.M5.RcardService.Proxy
     /// </summary>
     public class ImageTypeConverter : ITypeConverter<Image, byte[]>
     {
-        public byte[] Convert(ResolutionContext context)
+        public byte[] Convert(Image source, byte[] destination, ResolutionContext context)
         {
-            return ImageSerializer.ToByteArray((Image)context.SourceValue);
+            return ImageSerializer.ToByteArray(source);
         }
     }
 }

@@ -212,7 +212,6 @@ namespace DaldaLia.M5.RcardService.Proxy.Annotations {
     /// Indicates that the marked symbol is used implicitly (e.g. via reflection, in external library),
     /// so this symbol will not be marked as unused (as well as by other usage inspections).
     /// </summary>
-    [MeansImplicitUse]
     public sealed class PublicAPIAttribute : Attribute {
         /// <summary>
         /// With no AttributeUsage of its own, this attribute takes the defaults: every target, one
