@@ -76,7 +76,7 @@ namespace RaClientSecurity
         /// </summary>
         public AuthError InitServerDefaultValues(string serverLocation, CliTransport cliTransport = CliTransport.UNKNOWN)
         {
-            var cls = (RACLILib.RaCliUtils)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("43FAC1DB-2196-43C1-8A07-1A742B75A851")));
+            var cls = new RACLILib.RaCliUtils();
             m_ServerLocation = serverLocation;
             int transport = (int)cliTransport;
             int authLevel = 0; int impLevel = 0; int port = 0; 

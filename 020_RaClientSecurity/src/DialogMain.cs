@@ -227,8 +227,7 @@ namespace RaClientSecurity
             // reuses. Creation throws if the class is not registered.
             if (m_RaCliUtils == null)
             {
-                Type objRaCliUtilsType = Type.GetTypeFromCLSID(new Guid("43FAC1DB-2196-43C1-8A07-1A742B75A851"));
-                m_RaCliUtils = (RaCliUtils)Activator.CreateInstance(objRaCliUtilsType);
+                m_RaCliUtils = new RaCliUtils();
             }
 
             string description;
@@ -512,8 +511,7 @@ namespace RaClientSecurity
             {
                 try
                 {
-                    Type objRaCliUtilsType = Type.GetTypeFromCLSID(new Guid("43FAC1DB-2196-43C1-8A07-1A742B75A851"));
-                    RaCliUtils raCliUtils = (RaCliUtils)Activator.CreateInstance(objRaCliUtilsType);
+                    RaCliUtils raCliUtils = new RaCliUtils();
                     int uiClientStatus = 0;
                     raCliUtils.CheckClientDependencies(ref uiClientStatus);
                     if ((uiClientStatus & (RaClientDependencies.RADEP_MSDTCPERMIT | RaClientDependencies.RADEP_MSDTCFIXED)) != 0)
@@ -726,8 +724,7 @@ namespace RaClientSecurity
 
                 try
                 {
-                    Type objRaUtilsExType = Type.GetTypeFromCLSID(new Guid("9150BE27-B663-440F-A747-C5C9BFFBE79C"));
-                    CRaSecurityHlp raUtilsEx = (CRaSecurityHlp)Activator.CreateInstance(objRaUtilsExType);
+                    CRaSecurityHlp raUtilsEx = new CRaSecurityHlp();
 
                     string anonName = raUtilsEx.GetAnonymousName();
                     raUtilsEx.SetDcomPermission("-ma\u00a4set\u00a4" + anonName + "\u00a4permit\u00a4level:l,r");
@@ -818,8 +815,7 @@ namespace RaClientSecurity
                 if (m_RaCliUtils == null)
                 {
                     //Initiate RaClient CLSID to use interface
-                    Type objRaCliUtilsType = Type.GetTypeFromCLSID(new Guid("43FAC1DB-2196-43C1-8A07-1A742B75A851"));
-                    m_RaCliUtils = (RaCliUtils)Activator.CreateInstance(objRaCliUtilsType);
+                    m_RaCliUtils = new RaCliUtils();
                 }
             }
             catch (Exception ex0)   //missing dll
@@ -908,7 +904,7 @@ namespace RaClientSecurity
                 return;
             }
 
-            string[] sysNames = sysNamesString.Split(',');
+            string[] sysNames = (sysNamesString ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             Utils.LogAppendText(INDENT + server + " Call and callback success");
 
             string sMsg = Utils.GetRaText(63534, server) + "\n\n" + Utils.GetRaText(63535) + " " + resolvedAddress + "\n\n";

@@ -1,6 +1,10 @@
 // Stands in for RaServer's COM client utilities (RACLILib.RaCliUtils): client settings, connection tests and the
-// system names of the stand-in's data file (RaServerData). No transport or encryption of the real client is rebuilt.
+// system names of the stand-in's data file (RaServerData). No transport or encryption of the real client is rebuilt:
+// the stand-in server is reached in-process, by any name that resolves to this machine.
+using System;
 using System.Linq;
+using System.Net;
+using System.Net.NetworkInformation;
 
 namespace RACLILib
 {
@@ -17,11 +21,16 @@ namespace RACLILib
         }
 
         /// <summary>
-        /// The stand-in's server is reached as given, with no authentication: every value 0, status 0.
+        /// A client's defaults: a transport not yet chosen (0 none, 1 unknown) becomes RPC (5); RPC port 5320 for a
+        /// server on this machine, else 5321; DCOM levels packet integrity (5) and impersonate (3); no certificate.
         /// </summary>
         public int InitServerDefaultValues(ref string serverLocation, ref int transport, out int authLevel, out int impLevel, out int port, out string certificate)
         {
-            authLevel = impLevel = port = 0;
+            if (transport == 0 || transport == 1)
+                transport = 5;
+            authLevel = 5;
+            impLevel = 3;
+            port = IsThisMachine(serverLocation) ? 5320 : 5321;
             certificate = "";
             return 0;
         }
@@ -31,30 +40,68 @@ namespace RACLILib
             text = $"RaServer stand-in error {error}";
         }
 
+        /// <summary>
+        /// The stand-in client needs no distributed-transaction service: no dependency flag is raised.
+        /// </summary>
         public void CheckClientDependencies(ref int status)
         {
             status = 0;
         }
 
-        public void GetServerVersion(string server, ref int resultState, ref string resolvedAddress)
+        /// <summary>
+        /// The RaServer stand-in runs on this machine: a server name that does not resolve fails at name resolution
+        /// (state 7), one that resolves to another machine at the server call (state 2). Else the data file's version.
+        /// </summary>
+        public void GetServerVersion(string server, ref int resultState, ref string version)
         {
-            resolvedAddress = server;
-            resultState = 0;
+            resultState = Reach(server);
+            if (resultState == 0)
+                version = RaServerData.Current.Version;
         }
 
-        public int CheckServerVersion(string server)
+        /// <summary>
+        /// 0 (OK) for any version the server answered, 1 when it answered none.
+        /// </summary>
+        public int CheckServerVersion(string version)
         {
-            return 0;
+            return string.IsNullOrEmpty(version) ? 1 : 0;
         }
 
         public void ServerCallTest(string server, ref int resultState)
         {
-            resultState = 0;
+            resultState = Reach(server);
         }
 
         public void GetSystemNames(string server, ref string systemNames)
         {
             systemNames = string.Join(",", RaServerData.Current.Systems.Select(s => s.Name));
+        }
+
+        private static int Reach(string server)
+        {
+            try
+            {
+                Dns.GetHostAddresses(server);
+            }
+            catch (Exception)
+            {
+                return 7;
+            }
+            return IsThisMachine(server) ? 0 : 2;
+        }
+
+        private static bool IsThisMachine(string server)
+        {
+            try
+            {
+                var local = NetworkInterface.GetAllNetworkInterfaces()
+                    .SelectMany(n => n.GetIPProperties().UnicastAddresses.Select(a => a.Address)).ToList();
+                return Dns.GetHostAddresses(server).Any(a => IPAddress.IsLoopback(a) || local.Contains(a));
+            }
+            catch (Exception)
+            {
+                return false;
+            }
         }
     }
 

@@ -13,7 +13,7 @@ namespace RaClientSecurity
     /// <summary>
     /// The RaBaseUtils object is created on first use and then reused by every call that needs it.
     /// </summary>
-    internal static class Utils
+    internal static partial class Utils
     {
         private static RaBaseUtils raUtils = null;
 
@@ -22,12 +22,6 @@ namespace RaClientSecurity
         /// GetComputerNameEx.
         /// </summary>
         private enum COMPUTER_NAME_FORMAT { ComputerNameNetBIOS, ComputerNameDnsHostname, ComputerNameDnsDomain, ComputerNameDnsFullyQualified, ComputerNamePhysicalNetBIOS, ComputerNamePhysicalDnsHostname, ComputerNamePhysicalDnsDomain, ComputerNamePhysicalDnsFullyQualified, ComputerNameMax };
-
-        [DllImport("kernel32.dll", EntryPoint = "GetComputerNameEx", CharSet = CharSet.Auto, BestFitMapping = false)]
-        internal static extern int GetComputerNameEx(
-        int NameType,
-        [Out] StringBuilder nameBuffer,
-        ref int bufferSize);
 
         private static string m_LocalComputerName = null;
 
@@ -173,9 +167,17 @@ namespace RaClientSecurity
         // RaServer service installed on local PC?
         public static bool IsRaServerInstalled()
         {
-            // This is an exact, case-sensitive match on the service name.
-            var raService = ServiceController.GetServices().FirstOrDefault(s => s.ServiceName == "RaServer");
-            return (raService != null);
+            // This is an exact, case-sensitive match on the service name. Without a service manager (Mono) there is
+            // no RaServer service.
+            try
+            {
+                var raService = ServiceController.GetServices().FirstOrDefault(s => s.ServiceName == "RaServer");
+                return (raService != null);
+            }
+            catch (NotImplementedException)
+            {
+                return false;
+            }
         }
         //------------------------------------------------------------------------
         public static string GetDefaultServer()
@@ -254,9 +256,6 @@ namespace RaClientSecurity
         }
         //-------------------------------------------------------------
         const uint SW_NORMAL = 1;
-        [DllImport("kernel32.dll")]
-        [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U4)]
-        private static extern uint WinExec(string lpCmdLine, uint uCmdShow);
         /// <summary>
         /// Returns WinExec's result; values above 31 mean the program started.
         /// </summary>
@@ -266,10 +265,6 @@ namespace RaClientSecurity
         }
         //-------------------------------------------------------------
         const int INI_VALUE_MAX = 2048;
-
-        [DllImport("kernel32")]
-        static extern int GetPrivateProfileString(String section, String key,
-            String def, StringBuilder retVal, int size, String filePath);
 
         public static string IniReadValue(string section, string key, string defaultValue, string path)
         {
@@ -282,10 +277,6 @@ namespace RaClientSecurity
             return temp.ToString();
         }
         //-------------------------------------------------------------
-        [DllImport("kernel32")]
-        static extern int WritePrivateProfileString(String section, String key,
-               String val, String filePath);
-
         public static bool IniWriteValue(string section, string key, string value, string path)
         {
             // The file and section are created if they are missing, and a null value deletes the

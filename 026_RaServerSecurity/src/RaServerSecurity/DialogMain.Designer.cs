@@ -382,7 +382,14 @@ namespace RaServerSecurity
             // 
             // imgIcons
             // 
-            this.imgIcons.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imgIcons.ImageStream")));
+            this.imgIcons.Images.Add((System.Drawing.Image)(resources.GetObject("imgIcons.index-0.png")));
+            this.imgIcons.Images.Add((System.Drawing.Image)(resources.GetObject("imgIcons.group.png")));
+            this.imgIcons.Images.Add((System.Drawing.Image)(resources.GetObject("imgIcons.user.png")));
+            this.imgIcons.Images.Add((System.Drawing.Image)(resources.GetObject("imgIcons.everyone.png")));
+            this.imgIcons.Images.Add((System.Drawing.Image)(resources.GetObject("imgIcons.interactive.png")));
+            this.imgIcons.Images.Add((System.Drawing.Image)(resources.GetObject("imgIcons.network.png")));
+            this.imgIcons.Images.Add((System.Drawing.Image)(resources.GetObject("imgIcons.restricted.png")));
+            this.imgIcons.Images.Add((System.Drawing.Image)(resources.GetObject("imgIcons.system.png")));
             this.imgIcons.TransparentColor = System.Drawing.Color.Transparent;
             this.imgIcons.Images.SetKeyName(0, "index-0.png");
             this.imgIcons.Images.SetKeyName(1, "group.png");

@@ -28,9 +28,7 @@ namespace RaServerSecurity
         public bool ReadIniFile()
         {
             //ini files is stored in the same directory as the RaServerSecurity.exe
-            m_PathIniFile = Path.GetDirectoryName(Application.ExecutablePath);
-            m_PathIniFile += @"\";
-            m_PathIniFile += "RaSettings.ini";
+            m_PathIniFile = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "RaSettings.ini");
             // The path is kept even when the file is missing. Reads then fall back to defaults,
             // and a write creates the file.
             return File.Exists(m_PathIniFile);
