@@ -276,7 +276,8 @@ namespace RaServerSecurity
                 DomainItem domain = (DomainItem)cboDomain.SelectedItem;
 
                 DirectoryEntry entry = new DirectoryEntry(domain.ToPath());
-                GetNestedOU(entry, domain);
+                // Where the directory cannot be read (Mono has no WinNT provider), the well-known groups still list.
+                try { GetNestedOU(entry, domain); } catch (Exception) { }
 
                 // Well-known groups are added only for the local machine entry. For a domain, the
                 // list holds just the directory users and groups.
