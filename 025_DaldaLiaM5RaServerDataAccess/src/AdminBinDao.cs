@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Reflection;
-using NDesk.Options;
+using Mono.Options;
 using DaldaLia.M5.BusinessObjects;
 using DaldaLia.M5.DataAccessContract;
 using DaldaLia.M5.LoggingContract;

@@ -6,7 +6,7 @@ using DaldaLia.M5.RaServerDataAccess.Converters;
 using DaldaLia.M5.RaServerDataAccess.DbClasses;
 using DaldaLia.M5.RaServerDataAccess.QueryClasses;
 using DaldaLia.M5.RaServerDataAccess.Storage;
-using SystemResources.Unit;
+using static SystemResources.Unit;
 
 namespace DaldaLia.M5.RaServerDataAccess
 {

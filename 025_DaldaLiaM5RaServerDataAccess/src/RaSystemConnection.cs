@@ -1,4 +1,4 @@
-using NDesk.Options;
+using Mono.Options;
 using DaldaLia.M5.DataAccessContract;
 using DaldaLia.M5.LanguageServices;
 using DaldaLia.M5.LoggingContract;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading;
-using System.Windows.Threading;
+using DaldaLia.M5.DataAccessContract.Threading;
 using RACLILib;
 using DaldaLia.M5.BusinessObjects;
 using DaldaLia.M5.DataAccessContract;
@@ -199,12 +199,25 @@ namespace DaldaLia.M5.RaServerDataAccess
         /// <param name="systemGuid"></param>
         public void Logon(string systemGuid)
         {
+            Logon(connection => connection.OpenByGuid(RaEventType.raEvNothing, systemGuid, "", -1));
+        }
+
+        /// <summary>
+        /// Logs in to the system as the given operator; the connection gets RaServer's events when wantEvents is set.
+        /// </summary>
+        public void Logon(RcardSystem system, string userName, string password, M5ApplicationId.M5Application applicationId, bool wantEvents)
+        {
+            Logon(connection => connection.Open(wantEvents ? RaEventType.raAll : RaEventType.raEvNothing, system.SystemName, _raServerIpAdress, userName, password, -1));
+        }
+
+        private void Logon(Action<RaCliConnection> open)
+        {
             try
             {
                 var connection = CreateRaCliConnectionSafe();
-                // _connection is set only after OpenByGuid succeeds, so a failed logon leaves any
+                // _connection is set only after the connection is open, so a failed logon leaves any
                 // earlier connection and system connection in place.
-                connection.OpenByGuid(RaEventType.raEvNothing, systemGuid, "", -1);
+                open(connection);
                 _connection = connection;
                 _raSystemConnection = new RaSystemConnection(this, _connection, _languageService, true);
             }
@@ -246,7 +259,7 @@ namespace DaldaLia.M5.RaServerDataAccess
                 // The COM reference is released right after Close. If Close throws, the release
                 // and the nulling are skipped, so _connection still points at the old object and
                 // later calls see it as connected.
-                Marshal.ReleaseComObject(_connection);
+                if (Marshal.IsComObject(_connection)) Marshal.ReleaseComObject(_connection);
                 _connection = null;
                 return true;
             }
@@ -419,6 +432,32 @@ namespace DaldaLia.M5.RaServerDataAccess
             OnServerAscWorkResultEvent(id, param1, error, textInfo);
         }
 
+        public void SubscribeToAsynWorkEvents()
+        {
+            if (_connection == null)
+            {
+                return;
+            }
+
+            _connection.ServerWorkInfo += RaCliOnServerWorkInfoEvent;
+            _connection.ServerAscWorkResult += RaCliOnServerAscWorkResultEvent;
+            _connection.ServerTime += RaCliOnServerTimeEvent;
+            _useServerTimeEvent = true;
+        }
+
+        public void UnsubscribeToAsynWorkEvents()
+        {
+            if (_connection == null)
+            {
+                return;
+            }
+
+            _connection.ServerWorkInfo -= RaCliOnServerWorkInfoEvent;
+            _connection.ServerAscWorkResult -= RaCliOnServerAscWorkResultEvent;
+            _connection.ServerTime -= RaCliOnServerTimeEvent;
+            _useServerTimeEvent = false;
+        }
+
         #endregion
 
         #region Private methods
@@ -445,8 +484,7 @@ namespace DaldaLia.M5.RaServerDataAccess
 
         private void SetRaCliLanguage()
         {
-            var rc = Type.GetTypeFromCLSID(new Guid("43FAC1DB-2196-43C1-8A07-1A742B75A851"));
-            var o = (RaCliUtils)Activator.CreateInstance(rc);
+            var o = new RaCliUtils();
             // The setting is made on a separately created utility object and no reference to it is
             // kept.
             o.RaLang = GetRaCliLanguageInt();

@@ -7,7 +7,7 @@ using DaldaLia.M5.RaServerDataAccess.Filters;
 using DaldaLia.M5.DataAccessContract;
 using DaldaLia.M5.RaServerDataAccess.UnitConverters;
 using DaldaLia.M5.BusinessObjects;
-using SystemResources.Unit;
+using static SystemResources.Unit;
 
 namespace DaldaLia.M5.RaServerDataAccess
 {

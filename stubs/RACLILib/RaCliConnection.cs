@@ -20,6 +20,9 @@ namespace RACLILib
         public event _IRaCliConnectionEvents_ServerAscWorkResultEventHandler ServerAscWorkResult;
         public event _IRaCliConnectionEvents_ServerWorkInfoEventHandler ServerWorkInfo;
         public event _IRaCliConnectionEvents_ZoneStateEventHandler ZoneState;
+        public event _IRaCliConnectionEvents_RaServerAlarmEventHandler RaServerAlarm;
+        public event _IRaCliConnectionEvents_EventExEventHandler EventEx;
+        public event _IRaCliConnectionEvents_ServerTimeEventHandler ServerTime;
 
         internal RaSystemData SystemData => _system ?? throw new COMException("The connection is not open", unchecked((int)0x800A0E78));
 
@@ -212,6 +215,12 @@ namespace RACLILib
             RaServerData.Current.Record($"{SystemData.Name}: {command}");
         }
     }
+
+    public delegate void _IRaCliConnectionEvents_RaServerAlarmEventHandler(int Index, int AlarmState, int Unit, string Tid, int AlarmType, int Param1, int Param2, int Param3, string ParamEx, string TextParam, int RaSystem, int AlarmOptions);
+
+    public delegate void _IRaCliConnectionEvents_EventExEventHandler(int EventExType, string bstrParam);
+
+    public delegate void _IRaCliConnectionEvents_ServerTimeEventHandler(string Time);
 
     /// <summary>
     /// The logged-on operator, as GetRaAdministratorObject gives it (callers reach it through dynamic).

@@ -5,7 +5,7 @@ namespace DaldaLia.M5.RaServerDataAccess.DbClasses
     /// <summary>
     /// No IDbBase, so this type can only be read from rows.
     /// </summary>
-    public class AlarmOutputTypeBase
+    public class AlarmOutputTypeBase : IDbBase
     {
         public int Number { get; set; }
 
@@ -30,5 +30,9 @@ namespace DaldaLia.M5.RaServerDataAccess.DbClasses
 
         public byte[] RaSecurityGroups { get; set; }
 
+        public string GetPrimaryKey()
+        {
+            return "Number";
+        }
     }
 }

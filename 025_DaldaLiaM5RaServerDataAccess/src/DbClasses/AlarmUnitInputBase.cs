@@ -1,6 +1,6 @@
 namespace DaldaLia.M5.RaServerDataAccess.DbClasses
 {
-    using SystemResources.Unit;
+    using static SystemResources.Unit;
 
     /// <summary>
     /// Enum property: the mapper has no null default for AlarmInputTypeNumber, and a null column

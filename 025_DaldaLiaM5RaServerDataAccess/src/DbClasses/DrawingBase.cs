@@ -1,4 +1,3 @@
-using RcSqlDbContext.Base;
 using RcSqlDbContext.Attributes;
 
 namespace DaldaLia.M5.RaServerDataAccess.DbClasses
@@ -318,7 +317,7 @@ namespace DaldaLia.M5.RaServerDataAccess.DbClasses
     /// Full unit row. Type is stored as a string that holds a number, and the converters parse it.
     /// </summary>
     [Table("Unit")]
-    public class UnitBase
+    public class UnitBase : IDbBase
     {
         public int PkUnitNumber { get; set; }
         public int ConNumber { get; set; }
@@ -349,6 +348,8 @@ namespace DaldaLia.M5.RaServerDataAccess.DbClasses
         public byte[] RaSecurityGroups { get; set; }
         public string ReaderConfig { get; set; }
         public int OpcNodeId { get; set; }
+
+        public string GetPrimaryKey() { return "PkUnitNumber"; }
     }
 
     /// <summary>

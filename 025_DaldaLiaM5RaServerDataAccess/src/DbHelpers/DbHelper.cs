@@ -69,7 +69,7 @@ namespace DaldaLia.M5.RaServerDataAccess.DbHelpers
                 raRec.Close();
                 // Releasing the COM object ensures the recordset is freed now rather than when the
                 // finalizer runs.
-                Marshal.ReleaseComObject(raRec);
+                if (Marshal.IsComObject(raRec)) Marshal.ReleaseComObject(raRec);
                 raRec = null;
 
                 return rows;
@@ -114,7 +114,7 @@ namespace DaldaLia.M5.RaServerDataAccess.DbHelpers
                 var rows = GetRows(raRec);
 
                 raRec.Close();
-                Marshal.ReleaseComObject(raRec);
+                if (Marshal.IsComObject(raRec)) Marshal.ReleaseComObject(raRec);
                 raRec = null;
 
                 return rows;

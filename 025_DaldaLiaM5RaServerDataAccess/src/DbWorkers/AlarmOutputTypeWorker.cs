@@ -40,5 +40,26 @@ namespace DaldaLia.M5.RaServerDataAccess.DbWorkers
         {
             return _repository.ReadObjects<AlarmOutputTypeBase>(connection, "SP_40_Get_By_TypeId");
         }
+    
+
+        public AlarmOutputTypeBase Create(IRaSystemConnection connection, AlarmOutputTypeBase alarmOutputTypeBase)
+        {
+            return _repository.CreateObject(connection, "SP_40_Get_By_Index", alarmOutputTypeBase, -1);
+        }
+
+        public AlarmOutputTypeBase Update(IRaSystemConnection connection, AlarmOutputTypeBase alarmOutputTypeBase)
+        {
+            return _repository.UpdateObject(connection, "SP_40_Get_By_Index", alarmOutputTypeBase, alarmOutputTypeBase.Number);
+        }
+
+        public bool Delete(IRaSystemConnection connection, AlarmOutputTypeBase alarmOutputTypeBase)
+        {
+            return DeleteById(connection, alarmOutputTypeBase.Number);
+        }
+
+        public bool DeleteById(IRaSystemConnection connection, int alarmOutputTypeId)
+        {
+            return _repository.DeleteObjectById(connection, "SP_40_Get_By_Index", alarmOutputTypeId);
+        }
     }
 }

@@ -82,5 +82,26 @@ namespace DaldaLia.M5.RaServerDataAccess.DbWorkers
 
             return _repository.ReadObjectsByParams<UnitBase>(connection, "SP_14_Units_By_ConNumber_And_Parent", myList);
         }
+    
+
+        public UnitBase Create(IRaSystemConnection connection, UnitBase unitBase)
+        {
+            return _repository.CreateObject(connection, "SP_14_Get_By_Index", unitBase, -1);
+        }
+
+        public UnitBase Update(IRaSystemConnection connection, UnitBase unitBase)
+        {
+            return _repository.UpdateObject(connection, "SP_14_Get_By_Index", unitBase, unitBase.PkUnitNumber);
+        }
+
+        public bool Delete(IRaSystemConnection connection, UnitBase unitBase)
+        {
+            return DeleteById(connection, unitBase.PkUnitNumber);
+        }
+
+        public bool DeleteById(IRaSystemConnection connection, int unitId)
+        {
+            return _repository.DeleteObjectById(connection, "SP_14_Get_By_Index", unitId);
+        }
     }
 }

@@ -16,7 +16,7 @@ namespace DaldaLia.M5.RaServerDataAccess.DrawingConverters
         /// <summary>
         ///     Maps a CameraBase to its business type Camera.
         /// </summary>
-        public static Camera ToCamera(CameraBase cameraBase)
+        public static Camera ToCamera(this CameraBase cameraBase)
         {
             if(cameraBase == null) return null;
             var camera = new Camera
@@ -51,7 +51,7 @@ namespace DaldaLia.M5.RaServerDataAccess.DrawingConverters
                 URL = camera.URL
             };
         }
-        public static VideoSystem ToVideoSystem(CameraBase cameraBase)
+        public static VideoSystem ToVideoSystem(this CameraBase cameraBase)
         {
             if(cameraBase == null) return null;
             var videoSystem = new VideoSystem

@@ -19,7 +19,7 @@ namespace DaldaLia.M5.RaServerDataAccess.DrawingConverters
         /// </summary>
         /// <param name="drawingsBase"> DrawingsBase to convert </param>
         /// <returns> The Drawings business object. </returns>
-        public static List<Drawing> ToBusiness(List<DrawingBase> drawingsBase)
+        public static List<Drawing> ToBusiness(this List<DrawingBase> drawingsBase)
         {
             return drawingsBase.Select(ToBusiness).ToList();
         }
@@ -27,7 +27,7 @@ namespace DaldaLia.M5.RaServerDataAccess.DrawingConverters
         /// <summary>
         ///     Maps a DrawingsBase to its business type Drawing.
         /// </summary>
-        public static Drawing ToBusiness(DrawingBase drawingBase)
+        public static Drawing ToBusiness(this DrawingBase drawingBase)
         {
             if (drawingBase == null) return null;
             var drawing = new Drawing
@@ -50,7 +50,7 @@ namespace DaldaLia.M5.RaServerDataAccess.DrawingConverters
         /// <summary>
         ///     Maps a Drawing to its database type DrawingBase.
         /// </summary>
-        public static DrawingBase ToBase(Drawing drawing)
+        public static DrawingBase ToBase(this Drawing drawing)
         {
             return new DrawingBase
             {

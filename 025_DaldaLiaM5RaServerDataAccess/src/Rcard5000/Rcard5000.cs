@@ -15,7 +15,7 @@ using DaldaLia.M5.RaServerDataAccess.Converters;
 using SystemResources;
 using Rasysev;
 using _clsSysEvents = Rasysev._clsSysEvents;
-using RaServerDataAccess.Storage;
+using Unit = DaldaLia.M5.BusinessObjects.Unit;
 
 namespace DaldaLia.M5.RaServerDataAccess.Rcard5000
 {
@@ -39,6 +39,26 @@ namespace DaldaLia.M5.RaServerDataAccess.Rcard5000
         }
 
         #region IRcard5000 members
+
+        public void SubscribeToEvents(IRaSystemConnection connection)
+        {
+            RaCliConnection targetClient = ((RaSystemConnection)connection).RaCliConnection;
+            targetClient.RaServerAlarm += RaCliAlarmHandler;
+            targetClient.RaServerEventEx += RaCliRaServerEventExHandler;
+            targetClient.AttendanceAreaState += RaCliRaServerAttendanceHandler;
+            targetClient.EventEx += RaCliOnEventEx;
+            targetClient.ZoneState += RaCliOnZoneState;
+        }
+
+        public void UnsubscribeToEvents(IRaSystemConnection connection)
+        {
+            RaCliConnection targetClient = ((RaSystemConnection)connection).RaCliConnection;
+            targetClient.RaServerAlarm -= RaCliAlarmHandler;
+            targetClient.RaServerEventEx -= RaCliRaServerEventExHandler;
+            targetClient.AttendanceAreaState -= RaCliRaServerAttendanceHandler;
+            targetClient.EventEx -= RaCliOnEventEx;
+            targetClient.ZoneState -= RaCliOnZoneState;
+        }
 
         public void DrawingConvertedChangedNotification(IRaSystemConnection connection, ConvertedTargetTable convertedTargetTable, int targetPrimeryKey, DrawingConvertedAction drawingConvertedAction, int workId)
         {

@@ -39,7 +39,7 @@ namespace DaldaLia.M5.RaServerDataAccess.SearchCriteria
                     id = -1,
                     ref_id = e.id,
                     code = (int)AdminItem.Action.Blocked,
-                    type = (int)AdminItem.CriteriaType.Users,
+                    type = (int)AdminItemType.Card,
                     updated = now,
 
                     LastName = e.LastName,

@@ -36,13 +36,12 @@ namespace DaldaLia.M5.RaServerDataAccess.SearchCriteria
             // id is skipped.
             foreach (var tmpu in tmp.Where(u => !lookup.ContainsKey(u.id)).AsParallel())
             {
-                // Type is Undefined here, unlike the other criteria which use Users.
                 result.Add(new AdminItem
                 {
                     id = -1,
                     ref_id = tmpu.id,
                     code = (int)AdminItem.Action.HasNoCard,
-                    type = (int)AdminItem.CriteriaType.Undefined,
+                    type = (int)AdminItemType.User,
                     updated = now,
                     LastName = tmpu.LastName,
                     FirstName = tmpu.FirstName,

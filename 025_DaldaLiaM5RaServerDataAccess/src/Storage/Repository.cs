@@ -6,6 +6,7 @@ namespace DaldaLia.M5.RaServerDataAccess.Storage
 
     using DaldaLia.M5.DataAccessContract;
     using DaldaLia.M5.LoggingContract;
+    using DaldaLia.M5.RaServerDataAccess.DataAccessExceptions;
     using DaldaLia.M5.RaServerDataAccess.DbClasses;
     using DaldaLia.M5.RaServerDataAccess.DbHelpers;
     using DaldaLia.M5.RaServerDataAccess.QueryClasses;
@@ -86,7 +87,7 @@ namespace DaldaLia.M5.RaServerDataAccess.Storage
             recordset.Close();
             // The COM recordset is released explicitly so the underlying client object is freed
             // now and not at some later finalization.
-            Marshal.ReleaseComObject(recordset);
+            if (Marshal.IsComObject(recordset)) Marshal.ReleaseComObject(recordset);
             recordset = null;
 
             this._logger.Debug($"Created object {sourceObject} in the database");
@@ -120,7 +121,7 @@ namespace DaldaLia.M5.RaServerDataAccess.Storage
             SetObjectChangedTimeStamp(sourceObject, recordset);
 
             recordset.Close();
-            Marshal.ReleaseComObject(recordset);
+            if (Marshal.IsComObject(recordset)) Marshal.ReleaseComObject(recordset);
             recordset = null;
 
             this._logger.Debug($"Created object {sourceObject} in the database");
@@ -260,7 +261,7 @@ namespace DaldaLia.M5.RaServerDataAccess.Storage
             SetObjectChangedTimeStamp(sourceObject, recordset);
 
             recordset.Close();
-            Marshal.ReleaseComObject(recordset);
+            if (Marshal.IsComObject(recordset)) Marshal.ReleaseComObject(recordset);
             recordset = null;
 
             this._logger.Debug($"Updated object {sourceObject} in the database");
@@ -390,7 +391,7 @@ namespace DaldaLia.M5.RaServerDataAccess.Storage
             SetObjectChangedTimeStamp(sourceObject, recordset);
 
             recordset.Close();
-            Marshal.ReleaseComObject(recordset);
+            if (Marshal.IsComObject(recordset)) Marshal.ReleaseComObject(recordset);
             recordset = null;
 
             this._logger.Debug($"Updated object {sourceObject} in the database");
@@ -444,7 +445,7 @@ namespace DaldaLia.M5.RaServerDataAccess.Storage
             finally
             {
                 recordset.Close();
-                Marshal.ReleaseComObject(recordset);
+                if (Marshal.IsComObject(recordset)) Marshal.ReleaseComObject(recordset);
                 recordset = null;
             }
         }

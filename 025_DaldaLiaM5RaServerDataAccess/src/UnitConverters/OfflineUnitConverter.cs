@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using DaldaLia.M5.BusinessObjects;
 using DaldaLia.M5.RaServerDataAccess.DbClasses;
-using SystemResources.Unit;
+using static SystemResources.Unit;
 
 namespace DaldaLia.M5.RaServerDataAccess.UnitConverters
 {

@@ -4,7 +4,7 @@ using System.Globalization;
 using System.Linq;
 using DaldaLia.M5.BusinessObjects;
 using DaldaLia.M5.RaServerDataAccess.DbClasses;
-using SystemResources.Unit;
+using static SystemResources.Unit;
 
 namespace DaldaLia.M5.RaServerDataAccess.UnitConverters
 {
@@ -58,8 +58,6 @@ namespace DaldaLia.M5.RaServerDataAccess.UnitConverters
 
         public static List<TerminalBusUnit> ToBusiness(List<UnitBase> terminalBusUnitsBase)
         {
-            // Needs a single-argument ToBusiness overload that is defined elsewhere in this
-            // partial class. The two-argument overload above does not fit Select.
             return terminalBusUnitsBase.Select(ToBusiness).ToList();
         }
 

@@ -4,7 +4,7 @@ using System.Globalization;
 using System.Linq;
 using DaldaLia.M5.BusinessObjects;
 using DaldaLia.M5.RaServerDataAccess.DbClasses;
-using SystemResources.Unit;
+using static SystemResources.Unit;
 
 namespace DaldaLia.M5.RaServerDataAccess.UnitConverters
 {

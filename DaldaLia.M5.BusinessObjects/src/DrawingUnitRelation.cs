@@ -1,0 +1,19 @@
+namespace DaldaLia.M5.BusinessObjects
+{
+    /// <summary>
+    /// The relation of a drawing to a unit.
+    /// </summary>
+    public class DrawingUnitRelation : BusinessObject
+    {
+        public int Id { get; set; }
+        public int DrawingId { get; set; }
+        public int UnitId { get; set; }
+        public SystemResources.DrawingUnitRelationType DrawingUnitRelationType { get; set; }
+        public bool IsDefaultDrawing { get; set; }
+        public bool IsEvacuationPlan { get; set; }
+        public bool IsLogonRequired { get; set; }
+        public bool BringToFrontOnAlarm { get; set; }
+        public bool IsPublicDoorStatePlan { get; set; }
+        public bool IsPublicAlarmZonePlan { get; set; }
+    }
+}
