@@ -1,0 +1,34 @@
+// Replaces Prism 4's Microsoft.Practices.Prism.ViewModel.NotificationObject.
+using System;
+using System.ComponentModel;
+using System.Linq.Expressions;
+
+namespace Microsoft.Practices.Prism.ViewModel
+{
+    /// <summary>
+    /// Base of view models: raises PropertyChanged with the name of the property an expression names. Holds no
+    /// public state, so derived classes serialize as before.
+    /// </summary>
+    [Serializable]
+    public abstract class NotificationObject : INotifyPropertyChanged
+    {
+        [field: NonSerialized]
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        protected virtual void RaisePropertyChanged(string propertyName)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        /// <summary>
+        /// The expression must name a property, as in () => Name.
+        /// </summary>
+        protected void RaisePropertyChanged<T>(Expression<Func<T>> propertyExpression)
+        {
+            var member = propertyExpression.Body as MemberExpression;
+            if (member == null)
+                throw new ArgumentException("The expression is not a member access expression.", nameof(propertyExpression));
+            RaisePropertyChanged(member.Member.Name);
+        }
+    }
+}
