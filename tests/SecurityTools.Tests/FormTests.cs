@@ -27,6 +27,7 @@ namespace SecurityTools.Tests
 
         private readonly List<string> _boxes = new List<string>();
         private readonly string _clientIni = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RaClientSys.ini");
+        private readonly string _serverIni = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "RaSettings.ini");
 
         private static void StartDisplay()
         {
@@ -42,6 +43,7 @@ namespace SecurityTools.Tests
         public void Dispose()
         {
             File.Delete(_clientIni);
+            File.Delete(_serverIni);
         }
 
         private static T Get<T>(object owner, string field)
@@ -73,7 +75,7 @@ namespace SecurityTools.Tests
             {
                 timer.Start();
                 try { steps(); }
-                finally { timer.Stop(); form.Close(); }
+                finally { form.Close(); timer.Stop(); }
             };
             Application.Run(form);
         }
@@ -118,13 +120,13 @@ namespace SecurityTools.Tests
         [Fact]
         public void ServerToolSavesThePortsAndTheDomainAccountsPermissions()
         {
+            File.Delete(_serverIni);
             var form = new server::RaServerSecurity.DialogMain();
-            string ini = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "RaSettings.ini");
             Run(form, open => { }, () =>
             {
                 Get<TextBox>(form, "txtPortLocal").Text = "6320";
                 Click(form, "btnSave_Click");
-                Assert.Contains("PortLocal=6320", File.ReadAllText(ini));
+                Assert.Contains("PortLocal=6320", File.ReadAllText(_serverIni));
 
                 Get<TabControl>(form, "tabConnection").SelectedTab = Get<TabPage>(form, "tabDCOM");
                 Get<RadioButton>(form, "rbtnDomain").Checked = true;
@@ -133,11 +135,10 @@ namespace SecurityTools.Tests
                 accounts.SelectedIndex = accounts.Items.Cast<object>().ToList().FindIndex(a => a.ToString() == "NETWORK");
                 Click(form, "btnAdd_Click");
                 Click(form, "btnSave_Click");
-                Assert.Contains("AllowAll=2", File.ReadAllText(ini));
+                Assert.Contains("AllowAll=2", File.ReadAllText(_serverIni));
                 Assert.Contains("-aa\u00a4{EB714762-EDFF-11D4-89A5-0048545588B2}\u00a4set\u00a4NETWORK\u00a4permit\u00a4level:l,r",
                     RaUtilsEx.CRaSecurityHlp.Commands);
             });
-            File.Delete(ini);
             Assert.Equal(new[] { "MessageBoxForm" }, _boxes);
         }
     }
