@@ -46,11 +46,49 @@ namespace DaldaLia.M5.Desktop
         }
 
         /// <summary>
-        /// Returns at once. The popup stays in parentView until the view raises Close.
+        /// Blocks the caller, while still pumping UI messages, until the view raises Close. The frame's close
+        /// button runs the view's Closing, its Ok button the view's OkCommand.
+        /// </summary>
+        public PopupResult ShowModalPopup<TView>(Panel parentView, TView view, string dialogTitle, PopupButton buttons) where TView : UIElement, IModalPopup
+        {
+            var wrappedView = WrapViewInDialogDrumSkinContainer(view, dialogTitle, buttons, new DelegateCommand(view.Closing), view.OkCommand);
+            var returnFocusElement = FocusManager.GetFocusedElement(Application.Current.Windows[0]);
+            var blockingFrame = new DispatcherFrame(true);
+            var popupResult = PopupResult.Close;
+
+            EventHandler<PopupClosedEventArgs> onPopupClosedEventHandler = (sender, e) =>
+            {
+                popupResult = e.PopupResult;
+                blockingFrame.Continue = false;
+            };
+
+            try
+            {
+                view.Close += onPopupClosedEventHandler;
+                parentView.Children.Add(wrappedView);
+                view.Displayed();
+                Dispatcher.PushFrame(blockingFrame);
+            }
+            finally
+            {
+                parentView.Children.Remove(wrappedView);
+                view.Close -= onPopupClosedEventHandler;
+                if (returnFocusElement != null)
+                {
+                    returnFocusElement.Focus();
+                }
+            }
+
+            return popupResult;
+        }
+
+        /// <summary>
+        /// Returns at once. The popup stays in parentView until the view raises Close or a button of its frame is
+        /// pressed.
         /// </summary>
         public void ShowModelessPopup<TView>(Panel parentView, TView view, string dialogTitle, PopupButton buttons) where TView : UIElement, IModelessPopup
         {
-            var wrappedView = WrapViewInDialogDrumSkinContainer(view, dialogTitle, buttons, null, null);
+            ViewDrumSkinContainer wrappedView = null;
 
             // Focus is captured before the popup is added, so it can be returned when the popup
             // goes. This needs at least one open window.
@@ -68,6 +106,9 @@ namespace DaldaLia.M5.Desktop
             };
             view.Close += onPopupClosedEventHandler;
 
+            // A button of the frame closes the popup as the view's Close does.
+            wrappedView = WrapViewInDialogDrumSkinContainer(view, dialogTitle, buttons,
+                new DelegateCommand(() => onPopupClosedEventHandler(view, new PopupClosedEventArgs(PopupResult.Cancel))), null);
             parentView.Children.Add(wrappedView);
         }
         
@@ -112,6 +153,14 @@ namespace DaldaLia.M5.Desktop
             return messageBoxView.MessageBoxResult;
         }
 
+        /// <summary>
+        /// Same as the four-argument overload with a single Ok button.
+        /// </summary>
+        public MessageBoxResult ShowMessageBox(Panel parentView, string messageBoxTitle, string message)
+        {
+            return ShowMessageBox(parentView, messageBoxTitle, message, DialogBoxButton.Ok);
+        }
+
         #region Show Popup Methods
         public void ShowToastMessage(Panel parentView, string message, Point location)
         {
@@ -154,6 +203,13 @@ namespace DaldaLia.M5.Desktop
                     wrappedView.OkButtonText = _languageService.GetText<TextTranslations>(TextTranslations.Ok);
                     wrappedView.OkCommand = new DelegateCommand(okAction);
                     wrappedView.OkButtonVisible = true;
+                    break;
+
+                case PopupButton.Abort:
+                    wrappedView.CloseButtonText = _languageService.GetText<TextTranslations>(TextTranslations.Cancel);
+                    wrappedView.ClosePopupCommand = closePopupCommand;
+                    wrappedView.CloseButtonVisible = true;
+                    wrappedView.OkButtonVisible = false;
                     break;
 
                 // With no buttons, only the view itself can close the popup.
@@ -204,6 +260,7 @@ namespace DaldaLia.M5.Desktop
             {
                 // OK uses the close-button slot, so Ok1 and Ok2 stay hidden.
                 case DialogBoxButton.Ok:
+                case DialogBoxButton.Continue:
                     wrappedView.CloseButtonText = _languageService.GetText<TextTranslations>(TextTranslations.Ok);
                     wrappedView.ClosePopupCommand = okCommand;
                     wrappedView.CloseButtonVisible = true;

@@ -9,14 +9,20 @@ namespace DaldaLia.M5.Desktop
     {
         Close,
         OkCancel,
-        None
+        None,
+        Abort
     }
     public enum DialogBoxButton
     {
         Ok,
         OkCancel,
         YesNo,
-        YesNoCancel
+        YesNoCancel,
+        /// <summary>
+        /// One button that goes on, as Ok does.
+        /// </summary>
+        Continue,
+        OK = Ok
     }
     
     public interface IDialogService
@@ -31,6 +37,7 @@ namespace DaldaLia.M5.Desktop
         /// not be mixed.
         /// </summary>
         MessageBoxPopup.MessageBoxResult ShowMessageBox(Panel parentView, string messageBoxTitle, string message, DialogBoxButton buttons);
+        MessageBoxPopup.MessageBoxResult ShowMessageBox(Panel parentView, string messageBoxTitle, string message);
         void ShowToastMessage(Panel parentView, string message, Point location);
         /// <summary>
         /// Returns nothing, so callers must subscribe to the view's Close event to learn the

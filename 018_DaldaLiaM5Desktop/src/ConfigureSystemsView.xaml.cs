@@ -2,9 +2,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using MahApps.Metro.Controls;
-using Microsoft.Practices.Prism.Interactivity.InteractionRequest;
 using DaldaLia.M5.LanguageServices;
-using DaldaLia.M5.UserControls;
 using DaldaLia.M5.Resources;
 
 namespace DaldaLia.M5.Desktop
@@ -70,9 +68,6 @@ namespace DaldaLia.M5.Desktop
         /// </summary>
         public string EnterSerevrAdressText => _languageService.GetText((int)MainWindowControlTranslationItems.EnterServerAdressManually);
         public string ConnectToSystemText => _languageService.GetText((int) MainWindowControlTranslationItems.ConnectToServer);
-        /// <summary>
-        /// Reads the same translation item as SearchSystemOnLocalText.
-        /// </summary>
-        public string ConnectToServerText => _languageService.GetText((int)MainWindowControlTranslationItems.SearchSystemOnLocal);
+        public string ConnectToServerText => _languageService.GetText((int)MainWindowControlTranslationItems.ConnectToServer);
     }
 }

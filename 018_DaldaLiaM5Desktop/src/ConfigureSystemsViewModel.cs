@@ -190,7 +190,7 @@ namespace DaldaLia.M5.Desktop
                             var savedSystemInfo = RcardSystems.SingleOrDefault(s => s.ServiceAddress.Equals(service.EndPointAddress,StringComparison.CurrentCultureIgnoreCase) && s.SystemName.Equals(system.SystemName, StringComparison.CurrentCultureIgnoreCase));
                             // Updates the version on entries already listed so the grid shows the
                             // current service version.
-                            if(savedSystemInfo!=null && !savedSystemInfo.ServiceVersion.Equals(serviceVersion.ToString())) {
+                            if(savedSystemInfo!=null && !string.Equals(savedSystemInfo.ServiceVersion, serviceVersion.ToString())) {
                                 savedSystemInfo.ServiceVersion = serviceVersion.ToString();
                                 serviceHasBeenUpdated = true;
                             }

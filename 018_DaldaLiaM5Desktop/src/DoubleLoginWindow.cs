@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using MahApps.Metro.Controls;
 using DaldaLia.M5.LanguageServices;
-using DaldaLia.M5.UserControls;
 using DaldaLia.M5.Resources;
 
 namespace DaldaLia.M5.Desktop

@@ -1,7 +1,7 @@
 using System.Windows;
 using Microsoft.Practices.Prism.Modularity;
 using Microsoft.Practices.Prism.Regions;
-using Microsoft.Practices.Unity;
+using Unity;
 using DaldaLia.M5.LoggingContract;
 
 namespace DaldaLia.M5.Desktop

@@ -36,6 +36,8 @@ namespace DaldaLia.M5.Desktop
             _dialogService = dialogService;
 		    this.DataContext = logonViewModel;
             _logonViewModel = logonViewModel;
+            // The view model ends the dialog through its DialogResult.
+            logonViewModel.PropertyChanged += (sender, e) => { if (e.PropertyName == nameof(LogonViewModel.DialogResult)) DialogResult = logonViewModel.DialogResult; };
             InitializeComponent();
             UserNameBox.Focus();
             // Places the caret after any prefilled user name so typing continues it.

@@ -32,6 +32,8 @@ namespace DaldaLia.M5.Desktop
             _logger = logger;
             _languageService = languageService;
             DataContext = viewModel;
+            // The view model ends the dialog through its DialogResult.
+            viewModel.PropertyChanged += (sender, e) => { if (e.PropertyName == nameof(LogonViewModel.DialogResult)) DialogResult = viewModel.DialogResult; };
             InitializeComponent();
         }
 

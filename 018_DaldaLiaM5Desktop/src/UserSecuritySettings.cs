@@ -113,26 +113,25 @@ namespace DaldaLia.M5.Desktop
 
         /// <summary>
         /// Rewrites the whole file in the layout LoadSelectedSystems reads. SelectedRcardSystems
-        /// must be non-null, and XAttribute rejects null values, so every name, Identity and
-        /// ServiceVersion written here must be non-null.
+        /// must be non-null; a null name, Identity or ServiceVersion is written as empty.
         /// </summary>
         public void SaveSelectedSystem()
         {
             var doc = new XDocument();
 
             var systems = new XElement("rcardsystems");
-            systems.Add(new XAttribute("ServerName", ServerName));
-            systems.Add(new XAttribute("LastSystemName", LastSystemName));
-            systems.Add(new XAttribute("LastServerName", LastServerName));
+            systems.Add(new XAttribute("ServerName", ServerName ?? ""));
+            systems.Add(new XAttribute("LastSystemName", LastSystemName ?? ""));
+            systems.Add(new XAttribute("LastServerName", LastServerName ?? ""));
            
 
             foreach(var sys in SelectedRcardSystems)
             {
                 systems.Add(new XElement("system", 
                     sys.ServiceAddress,
-                    new XAttribute("SystemName", sys.SystemName),
-                    new XAttribute("Identity", sys.Identity),
-                    new XAttribute("ServiceVersion", sys.ServiceVersion)));
+                    new XAttribute("SystemName", sys.SystemName ?? ""),
+                    new XAttribute("Identity", sys.Identity ?? ""),
+                    new XAttribute("ServiceVersion", sys.ServiceVersion ?? "")));
 
             }
 

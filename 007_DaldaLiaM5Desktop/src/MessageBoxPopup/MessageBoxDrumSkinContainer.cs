@@ -32,7 +32,7 @@ namespace DaldaLia.M5.Desktop.MessageBoxPopup
             DependencyProperty.Register("ClosePopupCommand", typeof(ICommand), typeof(MessageBoxDrumSkinContainer), new UIPropertyMetadata(null));
 
         public static readonly DependencyProperty CloseButtonVisibleProperty =
-            DependencyProperty.Register("CloseButtonVisible", typeof(bool), typeof(MessageBoxDrumSkinContainer), new UIPropertyMetadata(null));
+            DependencyProperty.Register("CloseButtonVisible", typeof(bool), typeof(MessageBoxDrumSkinContainer), new UIPropertyMetadata(false));
 
         public static readonly DependencyProperty Ok1ButtonTextProperty =
             DependencyProperty.Register("Ok1ButtonText", typeof(string), typeof(MessageBoxDrumSkinContainer), new UIPropertyMetadata(""));
@@ -41,7 +41,7 @@ namespace DaldaLia.M5.Desktop.MessageBoxPopup
             DependencyProperty.Register("Ok1Command", typeof(ICommand), typeof(MessageBoxDrumSkinContainer), new UIPropertyMetadata(null));
 
         public static readonly DependencyProperty Ok1ButtonVisibleProperty =
-            DependencyProperty.Register("Ok1ButtonVisible", typeof(bool), typeof(MessageBoxDrumSkinContainer), new UIPropertyMetadata(null));
+            DependencyProperty.Register("Ok1ButtonVisible", typeof(bool), typeof(MessageBoxDrumSkinContainer), new UIPropertyMetadata(false));
 
         public static readonly DependencyProperty Ok2ButtonTextProperty =
             DependencyProperty.Register("Ok2ButtonText", typeof(string), typeof(MessageBoxDrumSkinContainer), new UIPropertyMetadata(""));
@@ -50,7 +50,7 @@ namespace DaldaLia.M5.Desktop.MessageBoxPopup
             DependencyProperty.Register("Ok2Command", typeof(ICommand), typeof(MessageBoxDrumSkinContainer), new UIPropertyMetadata(null));
 
         public static readonly DependencyProperty Ok2ButtonVisibleProperty =
-            DependencyProperty.Register("Ok2ButtonVisible", typeof(bool), typeof(MessageBoxDrumSkinContainer), new UIPropertyMetadata(null));
+            DependencyProperty.Register("Ok2ButtonVisible", typeof(bool), typeof(MessageBoxDrumSkinContainer), new UIPropertyMetadata(false));
         #endregion
 
         /// <summary>

@@ -1,0 +1,63 @@
+using System;
+using System.Windows;
+using System.Windows.Input;
+
+namespace DaldaLia.M5.Resources.Behaviors.DragDropBehavior
+{
+    /// <summary>
+    /// Attached DragSource: a drag with the left mouse button out of the element starts a drag and drop of what the
+    /// drag source gives for the element's DataContext.
+    /// </summary>
+    public static class DragDropBehavior
+    {
+        public static readonly DependencyProperty DragSourceProperty = DependencyProperty.RegisterAttached(
+            "DragSource", typeof(IDragSource), typeof(DragDropBehavior), new PropertyMetadata(null, OnDragSourceChanged));
+
+        private static readonly DependencyProperty StartPointProperty = DependencyProperty.RegisterAttached(
+            "StartPoint", typeof(Point?), typeof(DragDropBehavior), new PropertyMetadata(null));
+
+        public static IDragSource GetDragSource(DependencyObject element)
+        {
+            return (IDragSource)element.GetValue(DragSourceProperty);
+        }
+
+        public static void SetDragSource(DependencyObject element, IDragSource value)
+        {
+            element.SetValue(DragSourceProperty, value);
+        }
+
+        private static void OnDragSourceChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var element = (UIElement)d;
+            element.PreviewMouseLeftButtonDown -= ElementMouseDown;
+            element.PreviewMouseMove -= ElementMouseMove;
+            if (e.NewValue == null) return;
+            element.PreviewMouseLeftButtonDown += ElementMouseDown;
+            element.PreviewMouseMove += ElementMouseMove;
+        }
+
+        private static void ElementMouseDown(object sender, MouseButtonEventArgs e)
+        {
+            var element = (UIElement)sender;
+            element.SetValue(StartPointProperty, e.GetPosition(element));
+        }
+
+        private static void ElementMouseMove(object sender, MouseEventArgs e)
+        {
+            var element = (FrameworkElement)sender;
+            var start = (Point?)element.GetValue(StartPointProperty);
+            if (start == null || e.LeftButton != MouseButtonState.Pressed) return;
+            var position = e.GetPosition(element);
+            if (Math.Abs(position.X - start.Value.X) < SystemParameters.MinimumHorizontalDragDistance
+                && Math.Abs(position.Y - start.Value.Y) < SystemParameters.MinimumVerticalDragDistance) return;
+            element.SetValue(StartPointProperty, null);
+
+            var source = GetDragSource(element);
+            var effects = source.GetDragEffects(element.DataContext);
+            if (effects == DragDropEffects.None) return;
+            var data = source.GetData(element.DataContext, start.Value);
+            if (data != null)
+                DragDrop.DoDragDrop(element, data, effects);
+        }
+    }
+}
