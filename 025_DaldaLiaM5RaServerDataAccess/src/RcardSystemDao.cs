@@ -473,11 +473,16 @@ namespace DaldaLia.M5.RaServerDataAccess
                     return RaTable.RA_TG_NR_STATEWINDOWS;
 
                 case ApplicationFeature.UnitIdent:
+                case ApplicationFeature.Unit:
                     return RaTable.RA_TG_NR_UNITS;
 
+                case ApplicationFeature.Drawing:
+                case ApplicationFeature.DrawingsOverview:
+                    return RaTable.RA_TG_NR_DRAWINGS;
+
                 default:
-                    // Only the two features above have tables. Any new ApplicationFeature needs a
-                    // case here before GetSecurityPermission can be used for it.
+                    // Any new ApplicationFeature needs a case here before GetSecurityPermission
+                    // can be used for it.
                     throw new ApplicationException("Unknown application feature");
             }
         }

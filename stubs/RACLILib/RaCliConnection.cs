@@ -7,6 +7,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
+using System.Threading;
 
 namespace RACLILib
 {
@@ -14,6 +15,7 @@ namespace RACLILib
     {
         private RaSystemData _system;
         private RaUserData _user;
+        private Timer _clock;
 
         public event _IRaCliConnectionEvents_AttendanceAreaStateEventHandler AttendanceAreaState;
         public event _IRaCliConnectionEvents_RaServerEventExEventHandler RaServerEventEx;
@@ -33,6 +35,7 @@ namespace RACLILib
             RaSystemData system = RaServerData.Current.FindSystem(s => string.Equals(s.Name, SystemName, StringComparison.OrdinalIgnoreCase), SystemName);
             _user = system.Logon(UserID, Password);
             _system = system;
+            StartClock(EventsWanted);
         }
 
         /// <summary>
@@ -43,6 +46,18 @@ namespace RACLILib
             RaSystemData system = RaServerData.Current.FindSystem(s => string.Equals(s.Guid, sourceClientGuid, StringComparison.OrdinalIgnoreCase), sourceClientGuid);
             _user = system.Users.FirstOrDefault() ?? throw new COMException("The system has no users");
             _system = system;
+            StartClock(EventsWanted);
+        }
+
+        /// <summary>
+        /// A connection that wants time events gets the server's time every second.
+        /// </summary>
+        private void StartClock(RaEventType eventsWanted)
+        {
+            if ((eventsWanted & RaEventType.raEvTime) != 0)
+            {
+                _clock = new Timer(_ => ServerTime?.Invoke(DateTime.Now.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture)), null, 0, 1000);
+            }
         }
 
         public void OpenVerifyDualLogin(string UserID, string Password)
@@ -52,6 +67,7 @@ namespace RACLILib
 
         public void Close()
         {
+            _clock?.Dispose();
             _system = null;
             _user = null;
         }
@@ -122,7 +138,14 @@ namespace RACLILib
             Record($"SignalDbChanges {SystemName} {OpId} {TableNr} {PostId} {EventType} {Changes}");
         }
 
-        public void PublishDrawingsToSystem(int lProgressId = 0) => Record($"PublishDrawingsToSystem {lProgressId}");
+        /// <summary>
+        /// The stand-in publishes at once and reports the work done (error 0) under its progress id.
+        /// </summary>
+        public void PublishDrawingsToSystem(int lProgressId = 0)
+        {
+            Record($"PublishDrawingsToSystem {lProgressId}");
+            ServerAscWorkResult?.Invoke(lProgressId, 0, 0, "");
+        }
 
         public void RefreshAllStates() => Record("RefreshAllStates");
 

@@ -10,6 +10,8 @@ using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 using System.Xml;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("RaServerDataAccess.Tests")]
+
 namespace RACLILib
 {
     internal class RaServerData
@@ -173,7 +175,8 @@ namespace RACLILib
         /// SP_&lt;table&gt;_&lt;name&gt; answers the rows of table &lt;table&gt; that match the parameters, in
         /// table order. A parameter "@Column" matches that column (DBNull matches any row); the parameters of a
         /// procedure that the data file lists match its Match columns in order ("A|B": either column, rows
-        /// matching A first); a single other parameter matches the table's key, the first column.
+        /// matching A first; "#StartRow" and "#PageSize" pick a page, the first row being 1); a single other
+        /// parameter matches the table's key, the first column.
         /// </summary>
         internal List<object[]> ExecuteProcedure(string procedure, List<KeyValuePair<string, object>> parameters, out RaTableData table)
         {
@@ -185,6 +188,7 @@ namespace RACLILib
             table = Table(int.Parse(name.Groups[1].Value, CultureInfo.InvariantCulture));
             RaTableData from = table;
             var conditions = new List<KeyValuePair<string[], object>>();
+            int skip = 0, take = int.MaxValue;
             for (int i = 0; i < parameters.Count; i++)
             {
                 string column;
@@ -204,7 +208,13 @@ namespace RACLILib
                 {
                     throw new COMException($"The stand-in's data file lists no Match columns for '{procedure}'");
                 }
-                if (parameters[i].Value != DBNull.Value)
+                if (column == "#StartRow" || column == "#PageSize")
+                {
+                    int number = Convert.ToInt32(parameters[i].Value, CultureInfo.InvariantCulture);
+                    skip = column == "#StartRow" ? Math.Max(number - 1, 0) : skip;
+                    take = column == "#PageSize" ? number : take;
+                }
+                else if (parameters[i].Value != DBNull.Value)
                 {
                     conditions.Add(new KeyValuePair<string[], object>(column.Split('|'), parameters[i].Value));
                 }
@@ -216,6 +226,8 @@ namespace RACLILib
                     .Where(r => r.rank.All(x => x >= 0))
                     .OrderBy(r => r.rank.Sum())
                     .Select(r => r.row)
+                    .Skip(skip)
+                    .Take(take)
                     .ToList();
             }
         }
@@ -287,10 +299,17 @@ namespace RACLILib
             return index >= 0 ? index : throw new COMException($"Item '{column}' cannot be found", unchecked((int)0x800A0CC1));
         }
 
+        /// <summary>
+        /// Values match as text, a bit as 1 or 0.
+        /// </summary>
         internal bool Equal(object[] row, string column, object value)
         {
-            return string.Equals(Convert.ToString(row[Index(column)], CultureInfo.InvariantCulture),
-                Convert.ToString(value, CultureInfo.InvariantCulture), StringComparison.OrdinalIgnoreCase);
+            return string.Equals(Text(row[Index(column)]), Text(value), StringComparison.OrdinalIgnoreCase);
+        }
+
+        private static string Text(object value)
+        {
+            return value is bool bit ? (bit ? "1" : "0") : Convert.ToString(value, CultureInfo.InvariantCulture);
         }
     }
 }

@@ -161,6 +161,11 @@ namespace DaldaLia.M5.RaServerDataAccess.DbHelpers
 
         private object GetDefaultValueForNullData(PropertyInfo propertyInfo)
         {
+            if (Nullable.GetUnderlyingType(propertyInfo.PropertyType) != null)
+            {
+                return null;
+            }
+
             if (propertyInfo.PropertyType == typeof(string))
             {
                 return string.Empty;
