@@ -3,6 +3,8 @@ namespace DaldaLia.M5.RcardModel
 {
     public class BoolPropertyModel : PropertyItemModel
     {
-        public bool IsActivated { get; set; }
+        private bool _isActivated;
+
+        public bool IsActivated { get { return _isActivated; } set { Set(ref _isActivated, value); } }
     }
 }

@@ -1,20 +1,4 @@
-using System.Windows;
-
 using DaldaLia.M5.LanguageServices;
-using Dorvetix.Wpf;
-using DaldaLia.M5.HmiCommon;
-using Dorvetix.Schematic;
-using Dorvetix.Schematic.FENVATIAStandardSymbol;
-using M5Model;
-using RHost.Rcard;
-using RhostInterface;
-using DaldaLia.M5.RCard;
-using DaldaLia.M5.GenesisServices;
-using DaldaLia.M5.VideoModel;
-using VideoServerCameraType = DaldaLia.M5.VideoModel.VideoServerCameraType;
-using VideoServerType = DaldaLia.M5.VideoModel.VideoServerType;
-using RCDoorControlType = DaldaLia.M5.RCard.RCDoorControlType;
-using RCDoorDetectType = DaldaLia.M5.RCard.RCDoorDetectType;
 
 namespace DaldaLia.M5.RcardModel {
     /// <summary>

@@ -3,7 +3,10 @@ namespace DaldaLia.M5.RcardModel
 {
     public class DrawingItemIconPropertyModel : PropertyItemModel
     {
-        public DrawingItemIconModel Icon { get; set; }
-        public bool IsUserAllowedToChangeIcon { get; set; }
+        private DrawingItemIconModel _icon;
+        private bool _isUserAllowedToChangeIcon;
+
+        public DrawingItemIconModel Icon { get { return _icon; } set { Set(ref _icon, value); } }
+        public bool IsUserAllowedToChangeIcon { get { return _isUserAllowedToChangeIcon; } set { Set(ref _isUserAllowedToChangeIcon, value); } }
     }
 }

@@ -3,6 +3,8 @@ namespace DaldaLia.M5.RcardModel
 {
     public class DrawingItemIconSizePropertyModel : PropertyItemModel
     {
-        public int IconSizeInPercent { get; set; }
+        private int _iconSizeInPercent;
+
+        public int IconSizeInPercent { get { return _iconSizeInPercent; } set { Set(ref _iconSizeInPercent, value); } }
     }
 }
