@@ -3,7 +3,7 @@ using System.Linq;
 using DaldaLia.M5.BusinessLogic.DrawingLogic;
 using DaldaLia.M5.BusinessObjects;
 using DaldaLia.M5.DataAccessContract;
-using SystemResources.Unit;
+using static SystemResources.Unit;
 using SystemResources;
 
 namespace DaldaLia.M5.BusinessLogic

@@ -3,7 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using DaldaLia.M5.BusinessObjects;
 using DaldaLia.M5.DataAccessContract;
-using SystemResources.Unit;
+using Unit = DaldaLia.M5.BusinessObjects.Unit;
+using static SystemResources.Unit;
 using SystemResources;
 
 namespace DaldaLia.M5.BusinessLogic

@@ -4,6 +4,7 @@ namespace DaldaLia.M5.BusinessLogic
     using BusinessObjects;
     using DataAccessContract;
     using SystemResources;
+    using Unit = BusinessObjects.Unit;
 
     /// <summary>
     /// Provides operations for getting children of a unit 

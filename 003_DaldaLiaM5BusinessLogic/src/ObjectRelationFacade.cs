@@ -4,6 +4,7 @@ using DaldaLia.M5.BusinessLogic.DrawingLogic;
 using DaldaLia.M5.BusinessObjects;
 using DaldaLia.M5.BusinessObjects.Drawings;
 using DaldaLia.M5.DataAccessContract;
+using Unit = DaldaLia.M5.BusinessObjects.Unit;
 using SystemResources;
 
 namespace DaldaLia.M5.BusinessLogic

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using DaldaLia.M5.BusinessObjects;
 using DaldaLia.M5.DataAccessContract;
+using Unit = DaldaLia.M5.BusinessObjects.Unit;
 using SystemResources;
 
 namespace DaldaLia.M5.BusinessLogic

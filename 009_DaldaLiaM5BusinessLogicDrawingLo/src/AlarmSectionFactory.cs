@@ -1,6 +1,6 @@
 using DaldaLia.M5.BusinessObjects;
 using DaldaLia.M5.DataAccessContract;
-using DaldaLia.M5.SystemResources.Unit;
+using static SystemResources.Unit;
 
 namespace DaldaLia.M5.BusinessLogic.DrawingLogic
 {

@@ -15,7 +15,7 @@ namespace DaldaLia.M5.BusinessLogic.DrawingLogic
 
     using LoggingContract;
 
-    using SystemResources.Unit;
+    using static SystemResources.Unit;
 
     public class DrawingLogic
     {

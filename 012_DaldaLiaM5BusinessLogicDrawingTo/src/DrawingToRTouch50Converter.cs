@@ -6,7 +6,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Xml.Linq;
-using M5ServerTypes.Types;
+using static M5ServerTypes.Types;
 using DaldaLia.M5.BusinessLogic.DrawingLogic;
 using DaldaLia.M5.BusinessObjects;
 using DaldaLia.M5.BusinessObjects.Drawings;

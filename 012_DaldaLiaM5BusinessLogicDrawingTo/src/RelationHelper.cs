@@ -10,14 +10,13 @@ internal class RelationHelper
 {
     internal static bool Equals(DrawingUnitRelation relation, DrawingConvertedUnitRelation convertedRelation)
     {
-        // Null flags on the source relation count as false, so a missing flag matches a converted
-        // false; the unit id must also be equal.
+        // The converted copy stores each flag as 1 or 0; the unit id must also be equal.
         return (relation.UnitId == convertedRelation.UnitId)
-             && ((relation.BringToFrontOnAlarm ?? false) == convertedRelation.BringToFrontOnAlarm)
-             && ((relation.IsDefaultDrawing ?? false) == convertedRelation.IsDefaultDrawing)
-             && ((relation.IsEvacuationPlan ?? false) == convertedRelation.IsEvacuationPlan)
-             && ((relation.IsLogonRequired ?? false) == convertedRelation.IsLogonRequired)
-             && ((relation.IsPublicDoorStatePlan ?? false) == convertedRelation.IsPublicDoorStatePlan)
-             && ((relation.IsPublicAlarmZonePlan ?? false) == convertedRelation.IsPublicAlarmZonePlan);
+             && ((relation.BringToFrontOnAlarm ? 1 : 0) == convertedRelation.BringToFrontOnAlarm)
+             && ((relation.IsDefaultDrawing ? 1 : 0) == convertedRelation.IsDefaultDrawing)
+             && ((relation.IsEvacuationPlan ? 1 : 0) == convertedRelation.IsEvacuationPlan)
+             && ((relation.IsLogonRequired ? 1 : 0) == convertedRelation.IsLogonRequired)
+             && ((relation.IsPublicDoorStatePlan ? 1 : 0) == convertedRelation.IsPublicDoorStatePlan)
+             && ((relation.IsPublicAlarmZonePlan ? 1 : 0) == convertedRelation.IsPublicAlarmZonePlan);
     }
 }

@@ -1753,7 +1753,22 @@ namespace M5ServerTypes
             MANOVER_TYPE_FUNC_PIN_ONLY = 20,
             MANOVER_TYPE_FUNC_CARD_ONLY = 21,
             MANOVER_TYPE_FUNC_CARD_AND_CODE = 22,
-            MANOVER_TYPE_FUNC_DOOR_CLOSED = 23
+            MANOVER_TYPE_FUNC_DOOR_CLOSED = 23,
+
+            // Names under which the rTouch 5.0 converter (012) writes these codes into a door's cmd attribute.
+            // The values are inferred from the names: the timed door states are the FUNC_* codes, the momentary
+            // commands the door codes above. They are not checked against a panel.
+            UNLOCK = MANOVER_TYPE_TIMECODE,
+            CARD_AND_CODE_REQUIRED_WITH_LONG_OPERATIONTIME = MANOVER_TYPE_BUTTON1,
+            CARD_AND_CODE_REQUIRED_WITH_DOUBLE_OPERATIONTIME = MANOVER_TYPE_BUTTON2,
+            LOCKED_BY_CARD_OR_CODE = MANOVER_TYPE_DOORLOCK,
+            UNLOCKED_BY_CARD_OR_CODE = MANOVER_TYPE_DOOR_RESTORE,
+            UNLOCKED = MANOVER_TYPE_FUNC_DOOR_OPEN,
+            UNLOCKED_BY_ONLY_CARD = MANOVER_TYPE_FUNC_CARD_ONLY,
+            UNLOCKED_BY_ONLY_PINCODE = MANOVER_TYPE_FUNC_PIN_ONLY,
+            UNLOCKED_BY_CARD_AND_PIN = MANOVER_TYPE_FUNC_CARD_AND_CODE,
+            FORCED_LOCKED = MANOVER_TYPE_FUNC_DOOR_CLOSED,
+            PINCODE_MODE = MANOVER_TYPE_FUNC_NONE
         }
 
         /// <summary>
