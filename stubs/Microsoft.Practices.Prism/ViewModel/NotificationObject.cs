@@ -9,16 +9,9 @@ namespace Microsoft.Practices.Prism.ViewModel
     /// Base of view models: raises PropertyChanged with the name of the property an expression names. Holds no
     /// public state, so derived classes serialize as before.
     /// </summary>
-    [Serializable]
     public abstract class NotificationObject : INotifyPropertyChanged
     {
-        [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;
-
-        protected virtual void RaisePropertyChanged(string propertyName)
-        {
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
-        }
 
         /// <summary>
         /// The expression must name a property, as in () => Name.
@@ -28,7 +21,7 @@ namespace Microsoft.Practices.Prism.ViewModel
             var member = propertyExpression.Body as MemberExpression;
             if (member == null)
                 throw new ArgumentException("The expression is not a member access expression.", nameof(propertyExpression));
-            RaisePropertyChanged(member.Member.Name);
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(member.Member.Name));
         }
     }
 }
