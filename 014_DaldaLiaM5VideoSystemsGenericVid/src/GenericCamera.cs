@@ -122,9 +122,10 @@ namespace DaldaLia.M5.VideoSystems.GenericVideoSystem
                 throw new VideoSystemConnectionFailedException(e.Message);
             }
 
-            // This matches only a content type that is exactly "text/", ignoring case; a value
-            // such as "text/html" falls through to the JPEG check below.
-            if (String.Equals(resp.ContentType, "text/", StringComparison.OrdinalIgnoreCase))
+            using (resp)
+            {
+            // A text answer (such as "text/html", ignoring case) means the camera found no image.
+            if (resp.ContentType.StartsWith("text/", StringComparison.OrdinalIgnoreCase))
             {
                 using (var ms = resp.GetResponseStream())
                 {
@@ -145,14 +146,19 @@ namespace DaldaLia.M5.VideoSystems.GenericVideoSystem
             {
                 throw new GenericResponseException(GenericErrorCode.NoResponse);
             }
+            // Decoded whole while the response is open, and frozen so the view can show a frame
+            // made on the timer thread.
             JpegBitmapDecoder imageTransformer = new JpegBitmapDecoder(
                 responseStream, 
-                BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.None
+                BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.OnLoad
                 );
+            var frame = imageTransformer.Frames[0];
+            frame.Freeze();
             
             // The timestamp is local time when decoding finished, not the time the camera took the
             // image.
-            return new GenericImage(DateTime.Now, imageTransformer.Frames[0]);
+            return new GenericImage(DateTime.Now, frame);
+            }
         }
 
         /// <summary>

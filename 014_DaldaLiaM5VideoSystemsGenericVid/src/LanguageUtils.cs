@@ -1,6 +1,5 @@
 using RaBaseLib;
 using System;
-using System.Runtime.InteropServices;
 
 namespace DaldaLia.M5.VideoSystems.GenericVideoSystem
 {
@@ -15,11 +14,10 @@ namespace DaldaLia.M5.VideoSystems.GenericVideoSystem
         {
             try
             {
-                // Creates the registered COM class by CLSID and casts it to the RaBaseUtils
-                // coclass type.
+                // Creates the RaBaseUtils coclass with new, as the interop type does (creation by
+                // CLSID aborts a Mono process).
                 return (_raBaseUtilsInstance ??
-                        (_raBaseUtilsInstance = (RaBaseUtils)Activator.CreateInstance(
-                            Marshal.GetTypeFromCLSID(new Guid("F2BC1754-5B63-4C17-84BF-10EBB20F94A5")))))
+                        (_raBaseUtilsInstance = new RaBaseUtils()))
                     .GetRaText((int)text);
             }
             catch
@@ -35,8 +33,7 @@ namespace DaldaLia.M5.VideoSystems.GenericVideoSystem
             try
             {
                 return (_raBaseUtilsInstance ??
-                        (_raBaseUtilsInstance = (RaBaseUtils)Activator.CreateInstance(
-                            Marshal.GetTypeFromCLSID(new Guid("F2BC1754-5B63-4C17-84BF-10EBB20F94A5")))))
+                        (_raBaseUtilsInstance = new RaBaseUtils()))
                     .GetRaText((int)text, parameter);
             }
             catch
