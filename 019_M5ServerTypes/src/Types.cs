@@ -1732,7 +1732,21 @@ namespace M5ServerTypes
             DOOR_CONTROL_UNLOCK = 130,
             DOOR_CONTROL_LOCK = 131,
             DOOR_CONTROL_TIMECODE = 132,
-            DOOR_CONTROL_USER_OK_IN = 133
+            DOOR_CONTROL_USER_OK_IN = 133,
+
+            // Names under which the drawing items (008) send these codes. Inferred from the names: the timed
+            // door modes are the FUNC_* codes, the momentary commands the control codes; reset returns the door
+            // to no function, lock as code locks it. They are not checked against a controller.
+            RESET = FUNC_NONE,
+            BLOCK = FUNC_DOOR_CLOSED,
+            OPEN1 = DOOR_CONTROL_BUTTON1,
+            OPEN2 = DOOR_CONTROL_BUTTON2,
+            LOCKASCODE = DOOR_CONTROL_LOCK,
+            CARDANDPIN = FUNC_CARD_AND_CODE,
+            CARDONLY = FUNC_CARD_ONLY,
+            PINONLY = FUNC_PIN_ONLY,
+            UNLOCK = DOOR_CONTROL_UNLOCK,
+            UNLOCKASTIMECODE = DOOR_CONTROL_TIMECODE
         }
 
         /// <summary>
@@ -1908,6 +1922,11 @@ namespace M5ServerTypes
             MANOVER_TYPE_INPUT_EVENT_SIGN  = (0x09),
             MANOVER_TYPE_INPUT_TEST  = (0x0A),
 
+            // Names the drawing items (008) send: include/omit carries the AlarmSectionOmitState in ExtraParam
+            // (0 none = included), reset restores the section after an alarm.
+            IncludeSection = MANOVER_TYPE_INPUT_OMIT,
+            ResetSection = MANOVER_TYPE_INPUT_RESTORE,
+
         }
 
         /// <summary>
@@ -1929,7 +1948,13 @@ namespace M5ServerTypes
             SECTIONSTATE_ALARM  = (0x09),
             SECTIONSTATE_ALARM_SIGNED  = (0x0a),
             SECTIONSTATE_ALARMNORMAL  = (0x0b),
-            SECTIONSTATE_WARNING  = (0x0c)
+            SECTIONSTATE_WARNING  = (0x0c),
+
+            // Names the drawing items (008) colour by: no alarm (grey), an alarm that occurred and is normal
+            // again, or signed and kept until the next arming (yellow).
+            NoAlarm = SECTIONSTATE_NORMAL,
+            AlarmOccured = SECTIONSTATE_ALARMNORMAL,
+            AlarmOccuredUntilNextAlarmOn = SECTIONSTATE_ALARM_SIGNED
         }
 
         /// <summary>
