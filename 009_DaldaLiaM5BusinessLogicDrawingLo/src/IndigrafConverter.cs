@@ -181,9 +181,8 @@ namespace DaldaLia.M5.BusinessLogic.DrawingLogic
 			var areaList = new List<DrawingAlarmArea>();
 			foreach (var opt in alarmAreas.Options)
 			{
-				// The check allows 15 values, yet index 15 is read below, so an entry with exactly
-				// 15 values throws.
-				if (opt.OptionValues.Count < 15) continue;
+				// Index 15 is read below, so an entry needs 16 values.
+				if (opt.OptionValues.Count < 16) continue;
 				int alarmAreaId, x, y;
 				int.TryParse(opt.OptionValues[0], out alarmAreaId);
 				int.TryParse(opt.OptionValues[1], out x);
@@ -217,8 +216,8 @@ namespace DaldaLia.M5.BusinessLogic.DrawingLogic
 			var sectionList = new List<DrawingAlarmSection>();
 			foreach (var opt in alarmSections.Options)
 			{
-				// Index 10 is read below, so an entry with exactly 10 values throws.
-				if (opt.OptionValues.Count < 10) continue;
+				// Index 10 is read below, so an entry needs 11 values.
+				if (opt.OptionValues.Count < 11) continue;
 				int sectionId, alarmAreaId, x, y, iconId;
 				int.TryParse(opt.OptionValues[0], out sectionId);
 				int.TryParse(opt.OptionValues[1], out alarmAreaId);
@@ -251,8 +250,8 @@ namespace DaldaLia.M5.BusinessLogic.DrawingLogic
 			var areaList = new List<DrawingCamera>();
 			foreach (var opt in cameras.Options)
 			{
-				// The direction angle is at index 3, so an entry with exactly 3 values throws.
-				if (opt.OptionValues.Count < 3) continue;
+				// The direction angle is at index 3, so an entry needs 4 values.
+				if (opt.OptionValues.Count < 4) continue;
 				int cameraId, x, y, directionAngle;
 				int.TryParse(opt.OptionValues[0], out cameraId);
 				int.TryParse(opt.OptionValues[1], out x);

@@ -73,7 +73,7 @@ namespace DaldaLia.M5.BusinessLogic.DrawingToRTouch50Converter
             {
                 return RaTable.INT_DAT_DRAWING_TYPES;
             }
-            return RaTable.NONE;
+            return RaTable.DRAWING_ITEM_ICON;
         }
 
         //pk pointing to the items source table

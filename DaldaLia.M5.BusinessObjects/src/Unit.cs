@@ -12,6 +12,7 @@ namespace DaldaLia.M5.BusinessObjects
         public Unit(int id)
         {
             Id = id;
+            UnitId = id;
         }
 
         public int Id { get; set; }
