@@ -11,6 +11,7 @@ using System.Text.RegularExpressions;
 using System.Xml;
 
 [assembly: System.Runtime.CompilerServices.InternalsVisibleTo("RaServerDataAccess.Tests")]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("DrawingLogic.Tests")]
 
 namespace RACLILib
 {
@@ -94,6 +95,10 @@ namespace RACLILib
                 foreach (XmlElement procedureNode in systemNode.SelectNodes("Procedure"))
                 {
                     system.Procedures[Attr(procedureNode, "Name")] = List(Attr(procedureNode, "Match"));
+                    if (Attr(procedureNode, "Table") != null)
+                    {
+                        system.ProcedureTables[Attr(procedureNode, "Name")] = int.Parse(Attr(procedureNode, "Table"), CultureInfo.InvariantCulture);
+                    }
                 }
                 foreach (XmlElement tableNode in systemNode.SelectNodes("Table"))
                 {
@@ -156,6 +161,7 @@ namespace RACLILib
         internal readonly List<RaUserData> Users = new List<RaUserData>();
         internal readonly Dictionary<int, RaTableData> Tables = new Dictionary<int, RaTableData>();
         internal readonly Dictionary<string, List<string>> Procedures = new Dictionary<string, List<string>>(StringComparer.OrdinalIgnoreCase);
+        internal readonly Dictionary<string, int> ProcedureTables = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
         internal readonly Dictionary<int, byte[]> OfflineUnitKeys = new Dictionary<int, byte[]>();
 
         internal RaUserData Logon(string userName, string password)
@@ -175,8 +181,9 @@ namespace RACLILib
         /// SP_&lt;table&gt;_&lt;name&gt; answers the rows of table &lt;table&gt; that match the parameters, in
         /// table order. A parameter "@Column" matches that column (DBNull matches any row); the parameters of a
         /// procedure that the data file lists match its Match columns in order ("A|B": either column, rows
-        /// matching A first; "#StartRow" and "#PageSize" pick a page, the first row being 1); a single other
-        /// parameter matches the table's key, the first column.
+        /// matching A first; "#StartRow" and "#PageSize" pick a page, the first row being 1; "#Any" matches any
+        /// row; "Column>Table.Other": the row of that table whose key is Column holds the value in Other); a single
+        /// other parameter matches the table's key, the first column. A procedure line may name another Table.
         /// </summary>
         internal List<object[]> ExecuteProcedure(string procedure, List<KeyValuePair<string, object>> parameters, out RaTableData table)
         {
@@ -185,7 +192,7 @@ namespace RACLILib
             {
                 throw new COMException($"Unknown stored procedure '{procedure}'");
             }
-            table = Table(int.Parse(name.Groups[1].Value, CultureInfo.InvariantCulture));
+            table = Table(ProcedureTables.TryGetValue(procedure, out int tableNumber) ? tableNumber : int.Parse(name.Groups[1].Value, CultureInfo.InvariantCulture));
             RaTableData from = table;
             var conditions = new List<KeyValuePair<string[], object>>();
             int skip = 0, take = int.MaxValue;
@@ -214,7 +221,7 @@ namespace RACLILib
                     skip = column == "#StartRow" ? Math.Max(number - 1, 0) : skip;
                     take = column == "#PageSize" ? number : take;
                 }
-                else if (parameters[i].Value != DBNull.Value)
+                else if (column != "#Any" && parameters[i].Value != DBNull.Value)
                 {
                     conditions.Add(new KeyValuePair<string[], object>(column.Split('|'), parameters[i].Value));
                 }
@@ -222,7 +229,7 @@ namespace RACLILib
             lock (this)
             {
                 return from.Rows
-                    .Select(row => new { row, rank = conditions.Select(c => Array.FindIndex(c.Key, col => from.Equal(row, col, c.Value))).ToList() })
+                    .Select(row => new { row, rank = conditions.Select(c => Array.FindIndex(c.Key, col => Equal(from, row, col, c.Value))).ToList() })
                     .Where(r => r.rank.All(x => x >= 0))
                     .OrderBy(r => r.rank.Sum())
                     .Select(r => r.row)
@@ -230,6 +237,18 @@ namespace RACLILib
                     .Take(take)
                     .ToList();
             }
+        }
+
+        private bool Equal(RaTableData table, object[] row, string column, object value)
+        {
+            Match reference = Regex.Match(column, @"^(\w+)>(\d+)\.(\w+)$");
+            if (!reference.Success)
+            {
+                return table.Equal(row, column, value);
+            }
+            RaTableData referenced = Table(int.Parse(reference.Groups[2].Value, CultureInfo.InvariantCulture));
+            object key = row[table.Index(reference.Groups[1].Value)];
+            return referenced.Rows.Any(r => Equals(r[0], key) && referenced.Equal(r, reference.Groups[3].Value, value));
         }
 
         /// <summary>
