@@ -248,7 +248,21 @@ namespace DrawingLogic.Tests
             RaTableData relations = RaServerData.Current.FindSystem(s => s.Name == "Demo", "Demo").Table(82);
             relations.Rows.Single(r => (int)r[0] == relation.Id)[relations.Index("RelationStatus")] = (int)RelationStatus.Published;
             Assert.Equal(RelationStatus.Published, _drawings.GetRelationStatus(_connection, relation));
+
+            Drawing renamed = _drawings.ReadDrawing(_connection, drawing.Id);
+            renamed.Name = "Published again";
+            renamed.Items.OfType<DrawingAlarmArea>().Single().AreaCorners = new List<Point> { new Point(0, 0), new Point(20, 0), new Point(20, 10), new Point(10, 10), new Point(10, 20), new Point(0, 20) };
+            System.Threading.Thread.Sleep(1000);
+            _drawings.UpdateDrawing(_connection, renamed);
+            _drawings.RefreshAllDrawingUnitRelations(_connection, 22);
+            DrawingConverted republished = Container.Resolve<IDrawingConvertedDao>().Read(_connection).Single(c => c.DrawingId == drawing.Id);
+            Assert.Equal("Published again", (string)XElement.Parse(Encoding.UTF8.GetString(republished.DrawingData)).Attribute("name"));
+            Assert.Equal(4, BitConverter.ToInt32(Container.Resolve<IDrawingConvertedGraphicDao>().Read(_connection).Single(g => g.Id == area.Id).GraphicObject, 0));
+
             _drawings.DeleteUnitRelationsById(_connection, relation.Id);
+            _drawings.RefreshAllDrawingUnitRelations(_connection, 23);
+            Assert.DoesNotContain(Container.Resolve<IDrawingConvertedDao>().Read(_connection), c => c.DrawingId == drawing.Id);
+            Assert.Null(Container.Resolve<IDrawingConvertedUnitRelationDao>().ReadByRelation(_connection, drawing.Id, 4098));
         }
 
         [Fact]
