@@ -1909,6 +1909,19 @@ namespace M5ServerTypes
             RA_STATE_ON  =             6, /* Låsentill nästa ok */
             RA_ALARM_ON_MUSTRESET_PASSWORD  = 7, /* LARM PÅ, MÅSTE RESETAS MED PASSWORD*/
             RA_ALARM_OFF_MUSTRESET_PASSWORD  = 8, /* LARM AV,  MÅSTE RESETAS MED PASSWORD*/
+
+            // Names R-Control (032) handles alarms and colours areas and links by. Inferred from the states' texts
+            // and from how 032 uses them: an area with alarms to sign is Active, or NoPassword when one needs a
+            // password, as the must-reset states are; a link to password alarms that are no longer on is
+            // Cancelled; an alarm that went off without needing a reset leaves the list.
+            NotActive = RA_ALARM_OFF_UNDEFINED,
+            ActiveFollowedByNormal = RA_ALARM_OFF,
+            OffNormal = RA_ALARM_OFF_MUSTRESET,
+            NoChangeInAlarmState = RA_ALARM_ON,
+            Active = RA_ALARM_ON_MUSTRESET,
+            Signed = RA_ALARM_ON_RESETED,
+            NoPassword = RA_ALARM_ON_MUSTRESET_PASSWORD,
+            Cancelled = RA_ALARM_OFF_MUSTRESET_PASSWORD,
         }
 
         /// <summary>
@@ -1926,6 +1939,8 @@ namespace M5ServerTypes
             // (0 none = included), reset restores the section after an alarm.
             IncludeSection = MANOVER_TYPE_INPUT_OMIT,
             ResetSection = MANOVER_TYPE_INPUT_RESTORE,
+            // R-Control (032) signs an alarm of the input; the data access (025) resets the alarm on 9.
+            Sign = MANOVER_TYPE_INPUT_EVENT_SIGN,
 
         }
 
@@ -1954,7 +1969,23 @@ namespace M5ServerTypes
             // again, or signed and kept until the next arming (yellow).
             NoAlarm = SECTIONSTATE_NORMAL,
             AlarmOccured = SECTIONSTATE_ALARMNORMAL,
-            AlarmOccuredUntilNextAlarmOn = SECTIONSTATE_ALARM_SIGNED
+            AlarmOccuredUntilNextAlarmOn = SECTIONSTATE_ALARM_SIGNED,
+
+            // Names R-Control (032) computes from a section's omit code and state bits (DataManager): the four omit
+            // modes as AlarmSectionOmitState numbers them (1 return, 2 zone on, 3 infinite, 4 zone on dir), an
+            // arming error 3 shown as door open, armed without alarm as normal.
+            Undetermined = SECTIONSTATE_NONE,
+            Omitted = SECTIONSTATE_OMITED_RETURN,
+            OmittedSmal = SECTIONSTATE_OMITED_ZONEON,
+            OmittedPermanent = SECTIONSTATE_OMITED_INFINITE,
+            OmittedTill = SECTIONSTATE_OMITED_ZONEON_DIR,
+            Disarmed = SECTIONSTATE_UNARMED,
+            DoorOpen = SECTIONSTATE_ARMINGERROR,
+            Armed = SECTIONSTATE_NORMAL,
+            Alarm = SECTIONSTATE_ALARM,
+            AlarmSigned = SECTIONSTATE_ALARM_SIGNED,
+            AlarmNormal = SECTIONSTATE_ALARMNORMAL,
+            Warning = SECTIONSTATE_WARNING
         }
 
         /// <summary>
@@ -1991,6 +2022,24 @@ namespace M5ServerTypes
         }
 
         #endregion
+
+        /// <summary>
+        /// The extra events (EventEx) that R-Control (032) reads: the EVENTEX_TYPE codes of EventType.
+        /// </summary>
+        public enum RaExtraEventType
+        {
+            AttendanceCardIn = EventType.EVENTEX_TYPE_ATTENDANCE_USER,
+            AlarmSectionStatusChanged = EventType.EVENTEX_TYPE_INPUTEX_STATUS,
+            DoorUnitStatusChanged = EventType.EVENTEX_TYPE_UNIT_STATUS
+        }
+
+        /// <summary>
+        /// Kinds of an alarm reference; an input's reference has type 1.
+        /// </summary>
+        public enum AlarmRefType
+        {
+            Input = 1
+        }
 
         #endregion
     }
