@@ -8,6 +8,7 @@ namespace DaldaLia.M5.RcardModel
         private string _name;
         private Image _backgroundImage;
         private bool _showInRcontrol;
+        private int _zoomLevel;
 
         public DrawingModel()
         {
@@ -19,9 +20,21 @@ namespace DaldaLia.M5.RcardModel
         public string Description { get; set; }
         public bool ShowInRcontrol { get => _showInRcontrol; set { _showInRcontrol = value; OnPropertyChanged(); } }
         public bool OperationalModeRequiresPassword { get; set; }
-        public Image BackgroundImage { get => _backgroundImage; set { _backgroundImage = value; OnPropertyChanged(); } }
+        public Image BackgroundImage { get => _backgroundImage; set { _backgroundImage = value; OnPropertyChanged(); OnPropertyChanged(nameof(Width)); OnPropertyChanged(nameof(Height)); } }
         public byte[] BackgroundImageBytes { get; set; }
-        public int ZoomLevel { get; set; }
+        public int ZoomLevel { get => _zoomLevel; set { _zoomLevel = value; OnPropertyChanged(); OnPropertyChanged(nameof(ZoomMultiplicator)); } }
+
+        /// <summary>
+        /// The drawing editor (008) scales the drawing by this: ZoomLevel in percent as a factor.
+        /// </summary>
+        public double ZoomMultiplicator => ZoomLevel / 100.0;
+
+        /// <summary>
+        /// The size of the drawing is the size of its background image (0 while none is loaded).
+        /// </summary>
+        public int Width => BackgroundImage?.Width ?? 0;
+
+        public int Height => BackgroundImage?.Height ?? 0;
         /// <summary>-1 or 0: a root drawing.</summary>
         public int ParentModelId { get; set; }
         public ObservableCollection<DrawingItemModel> Items { get; set; }
