@@ -308,6 +308,7 @@ namespace DrawingLogic.Tests
             Assert.Contains(domain, o => o is AlarmArea a && a.Id == 2);
             Assert.True(tree.HasChildren(_connection, new Domain { Id = 1 }, ChildRelationObjectTypes.CentralUnitConnection));
             Assert.Contains(tree.GetChildren(_connection, new AlarmArea { Id = 1 }, all), o => o is AlarmSection s && s.AlarmAddress == 103);
+            Assert.Contains(tree.GetChildren(_connection, domain.OfType<AlarmSystem>().Single(), all), o => o is AlarmArea a && a.Id == 1 && a.UnitLite != null);
             List<BusinessObject> connection = tree.GetChildren(_connection, new CentralUnitConnection { Id = 1 }, all);
             Assert.Contains(connection, o => o is CentralUnit c && c.Id == 4097);
             Assert.Equal(new[] { 1 }, connection.OfType<AttendanceArea>().Select(a => a.Id));
