@@ -5,6 +5,7 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Shapes;
+using DaldaLia.M5.RcardModel;
 using DaldaLia.M5.DrawingEditorModule.ListBoxEx;
 // ReSharper disable PossibleNullReferenceException
 
@@ -72,6 +73,27 @@ namespace DaldaLia.M5.DrawingEditorModule
             {
                 uiElement.SetValue(Draggable, value);
             }
+        }
+
+        /// <summary>
+        /// CanBeResized attached property: whether an item may be resized on the canvas (the editor sets it
+        /// with CanBeDragged).
+        /// </summary>
+        public static readonly DependencyProperty CanBeResizedProperty =
+            DependencyProperty.RegisterAttached(
+                "CanBeResized",
+                typeof(bool),
+                typeof(DragCanvas),
+                new FrameworkPropertyMetadata(false));
+
+        public static bool GetCanBeResized(UIElement element)
+        {
+            return Convert.ToBoolean(element.GetValue(CanBeResizedProperty));
+        }
+
+        public static void SetCanBeResized(UIElement element, bool value)
+        {
+            element.SetValue(CanBeResizedProperty, value);
         }
 
         public bool IsArea(object area)

@@ -153,8 +153,7 @@ namespace DaldaLia.M5.DrawingEditorModule
             set
             {
                 //max zoom is between 20% and 300%, zoom step is +-10
-                value = Math.Min(value + 10, 300);
-                value = Math.Max(value - 10, 20);
+                value = Math.Max(Math.Min(value, 300), 20);
                 if (Drawing.ZoomLevel == value)
                 {
                     return;
@@ -163,6 +162,11 @@ namespace DaldaLia.M5.DrawingEditorModule
                 OnPropertyChanged("ZoomLevel");
             }
         }
+
+        /// <summary>
+        /// The zoom levels offered in the tool bar: 20 % to 300 % in steps of 10.
+        /// </summary>
+        public IEnumerable<int> ZoomLevels => Enumerable.Range(2, 29).Select(step => step * 10);
 
         public static readonly DependencyProperty DrawingProperty =
             DependencyProperty.Register("Drawing", typeof(DrawingModel), typeof(DrawingEditView), 

@@ -1,6 +1,6 @@
 using Microsoft.Practices.Prism.Modularity;
 using Microsoft.Practices.Prism.Regions;
-using Microsoft.Practices.Unity;
+using Unity;
 using DaldaLia.M5.LanguageServices;
 
 namespace DaldaLia.M5.DrawingEditorModule

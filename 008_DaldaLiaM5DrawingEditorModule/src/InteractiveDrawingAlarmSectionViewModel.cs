@@ -3,7 +3,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
-using M5ServerTypes.Types;
+using static M5ServerTypes.Types;
 using Microsoft.Practices.Prism.ViewModel;
 using DaldaLia.M5.DataAccessContract;
 using DaldaLia.M5.DataAccessContract.RaCliCommand;

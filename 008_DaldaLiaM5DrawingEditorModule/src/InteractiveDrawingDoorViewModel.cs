@@ -10,7 +10,7 @@ using Microsoft.Practices.Prism.ViewModel;
 using DaldaLia.M5.RcardModel;
 using DaldaLia.M5.RcardService.Proxy;
 using DaldaLia.M5.DataAccessContract;
-using M5ServerTypes.Types;
+using static M5ServerTypes.Types;
 using DaldaLia.M5.DataAccessContract.RaCliCommand;
 using System;
 

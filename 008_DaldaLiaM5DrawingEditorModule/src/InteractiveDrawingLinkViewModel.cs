@@ -4,7 +4,7 @@ using System.Linq.Expressions;
 using System.Windows.Input;
 using Microsoft.Practices.Prism.ViewModel;
 using DaldaLia.M5.RcardModel;
-using DaldaLia.M5.RcardServiceProxy;
+using DaldaLia.M5.RcardService.Proxy;
 
 namespace DaldaLia.M5.DrawingEditorModule
 {

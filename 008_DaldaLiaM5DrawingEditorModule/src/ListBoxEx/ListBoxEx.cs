@@ -56,5 +56,14 @@ namespace DaldaLia.M5.DrawingEditorModule.ListBoxEx
         #endregion
         #endregion
 
+        protected override DependencyObject GetContainerForItemOverride()
+        {
+            return new ListBoxExItem();
+        }
+
+        protected override bool IsItemItsOwnContainerOverride(object item)
+        {
+            return item is ListBoxExItem;
+        }
     }
 }

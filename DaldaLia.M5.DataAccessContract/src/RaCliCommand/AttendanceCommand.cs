@@ -14,7 +14,8 @@ namespace DaldaLia.M5.DataAccessContract.RaCliCommand
             ADJUST_COUNTER = 0,
             STOP_COUNTER = 1,
             STOP_APB = 2,
-            RESET = 3
+            RESET = 3,
+            RESET_CARD = 4
         }
 
         public AttendanceCommand(int areaId, CommandType type)

@@ -1,0 +1,32 @@
+using System.Collections.ObjectModel;
+using System.Windows;
+using Microsoft.Practices.Prism.ViewModel;
+using DaldaLia.M5.RcardModel;
+
+namespace DaldaLia.M5.DrawingEditorModule
+{
+    /// <summary>
+    /// The cards of an attendance area for AttendanceListView, and whether its reset button shows.
+    /// </summary>
+    public class AttendanceListViewModel : NotificationObject
+    {
+        private Visibility _visibleReset = Visibility.Collapsed;
+
+        public AttendanceListViewModel(ObservableCollection<AttendanceStatus.AttendanceCard> attendanceList)
+        {
+            AttendanceList = attendanceList;
+        }
+
+        public ObservableCollection<AttendanceStatus.AttendanceCard> AttendanceList { get; private set; }
+
+        public Visibility VisibleReset
+        {
+            get { return _visibleReset; }
+            set
+            {
+                _visibleReset = value;
+                RaisePropertyChanged(() => VisibleReset);
+            }
+        }
+    }
+}
