@@ -7,7 +7,7 @@ using System.Reflection;
 using System.Threading;
 using ApplicationConfiguration;
 using Microsoft.Practices.Prism.UnityExtensions;
-using Microsoft.Practices.Unity;
+using Unity;
 using DaldaLia.M5.AesEncryption;
 using DaldaLia.M5.Desktop;
 using DaldaLia.M5.LanguageServices;

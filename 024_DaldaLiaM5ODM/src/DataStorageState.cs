@@ -6,6 +6,11 @@ namespace DaldaLia.M5.ODM
     public enum DataStorageState
     {
         LocalDataPresent = 0,
-        LocalDataMissing = 1
+        LocalDataMissing = 1,
+        IsEmpty = LocalDataMissing,
+        Empty = LocalDataMissing,
+        HaveValues = LocalDataPresent,
+        NoneEmpty = LocalDataPresent,
+        DatabaseExists = LocalDataPresent
     }
 }

@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using DaldaLia.M5.LoggingContract;
 using DaldaLia.M5.ODM.LocalData;
 using DaldaLia.M5.ODM.Views;

@@ -4,7 +4,6 @@ using System.Windows.Input;
 using System.Windows.Interop;
 using DaldaLia.M5.LoggingContract;
 using DaldaLia.M5.ODM.USB.USBController;
-using DaldaLia.M5.RcardM5.Resources;
 using DaldaLia.M5.ODM.USB.USBController.Usb;
 
 namespace DaldaLia.M5.ODM.InternalDeviceTest

@@ -118,9 +118,9 @@ namespace DaldaLia.M5.ODM.LocalData
         {
             XDocument xmlDoc;
 
-            if (File.Exists(_baseDirectory + @"\DomainSettings.xml"))
+            if (File.Exists(Path.Combine(_baseDirectory, "DomainSettings.xml")))
             {
-                xmlDoc = XDocument.Load(_baseDirectory + @"\DomainSettings.xml");
+                xmlDoc = XDocument.Load(Path.Combine(_baseDirectory, "DomainSettings.xml"));
             }
             else
             {
@@ -133,14 +133,14 @@ namespace DaldaLia.M5.ODM.LocalData
 
         private void SetXmlData(XDocument document)
         {
-            string path = _baseDirectory + @"\DomainSettings.xml";
+            string path = Path.Combine(_baseDirectory, "DomainSettings.xml");
 
             document.Save(path);
         }
 
         private void DeleteXmlData()
         {
-            File.Delete(_baseDirectory + @"\DomainSettings.xml");
+            File.Delete(Path.Combine(_baseDirectory, "DomainSettings.xml"));
         }
 
         public IEnumerable<string> GetObjectKeysFromXml()

@@ -95,7 +95,7 @@ namespace DaldaLia.M5.ODM.USB
             // byte 13.
             Array.Copy(buffer, 1, headerBytes, 0, Message.HeaderLength);
 
-            Int16 messageTypeValue = BitConverter.ToInt16(headerBytes, 4);
+            UInt16 messageTypeValue = BitConverter.ToUInt16(headerBytes, 4);
             MessageType messageType = (MessageType)messageTypeValue;
             UInt16 sequenceNumber = (UInt16)BitConverter.ToInt16(headerBytes, 6);
             // Reads two bytes as a char, then keeps only the low byte as the length.

@@ -1,7 +1,7 @@
 using ApplicationConfiguration;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.ViewModel;
-using Microsoft.Practices.Unity;
+using Unity;
 using DaldaLia.M5.RcardService.Proxy;
 using DaldaLia.M5.LanguageServices;
 using System;

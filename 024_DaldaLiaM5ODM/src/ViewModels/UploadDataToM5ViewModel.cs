@@ -6,7 +6,7 @@ using System.Windows;
 using System.Windows.Input;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.ViewModel;
-using Microsoft.Practices.Unity;
+using Unity;
 using DaldaLia.M5.Desktop;
 using DaldaLia.M5.LanguageServices;
 using DaldaLia.M5.ODM.LocalData;
