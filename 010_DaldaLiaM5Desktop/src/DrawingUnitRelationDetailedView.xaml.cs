@@ -64,6 +64,11 @@ namespace DaldaLia.M5.Desktop
 
         public bool IsLogonRequired { get; set; }
 
+        /// <summary>
+        /// Shown to all units without logon: the opposite of IsLogonRequired.
+        /// </summary>
+        public bool IsPublicDrawing { get { return !IsLogonRequired; } set { IsLogonRequired = !value; } }
+
         public bool BringToFrontOnAlarm { get; set; }
 
         public bool IsPublicDoorStatePlan { get; set; }

@@ -8,10 +8,8 @@ using System.Windows.Markup;
 
 namespace DaldaLia.M5.Desktop
 {
-	public class DrawingsSelectionView : UserControl, IComponentConnector
+	public partial class DrawingsSelectionView : UserControl
 	{
-		private bool _contentLoaded;
-
 		public DrawingsSelectionView(DrawingsSelectionViewModel viewModel)
 		{
 			InitializeComponent();
@@ -26,30 +24,6 @@ namespace DaldaLia.M5.Desktop
         {
             ((DrawingsSelectionViewModel)DataContext).Dispose();
             GC.Collect();
-        }
-
-        [DebuggerNonUserCode, GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-		public void InitializeComponent()
-		{
-            if (_contentLoaded)
-            {
-                return;
-            }
-            _contentLoaded = true;
-            Uri resourceLocater = new Uri("/DrawingModule;component/drawingsselectionview.xaml", UriKind.Relative);
-			Application.LoadComponent(this, resourceLocater);
-		}
-        [DebuggerNonUserCode, GeneratedCode("PresentationBuildTasks", "4.0.0.0"), EditorBrowsable(EditorBrowsableState.Never)]
-        void IComponentConnector.Connect(int connectionId, object target)
-        {
-            if (connectionId == 1)
-            {
-                // Connection 1 wires the Unloaded hook that triggers the disposal above.
-                Unloaded += DrawingsSelectionView_OnUnloaded;
-            }
-            else {
-                _contentLoaded = true;
-            }
         }
 	}
 }

@@ -10,7 +10,7 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media;
-using Microsoft.Practices.Unity;
+using Unity;
 using DaldaLia.HelpServices;
 using DaldaLia.M5.Desktop.MessageBoxPopup;
 using DaldaLia.M5.LanguageServices;
@@ -21,17 +21,12 @@ namespace DaldaLia.M5.Desktop
     /// Lists drawings in three kinds of column: one for the name, one for R-Control, and one per
     /// target unit. The columns are rebuilt whenever the target units change.
     /// </summary>
-    public class DrawingsView : UserControl, IComponentConnector
+    public partial class DrawingsView : UserControl
     {
         private readonly IUnityContainer _container;
         private readonly ILanguageService _languageService;
         private readonly IHelpService _helpService;
         private readonly IDialogService _dialogService;
-        internal DrawingsView view;
-        internal Grid DialogRoot;
-        internal Grid LayoutRoot;
-        internal DataGrid dataGrid;
-        private bool _contentLoaded;
         private readonly DrawingsViewModel _viewModel;
 
         public static ILanguageService LanguageService { get; private set; }
@@ -155,7 +150,7 @@ namespace DaldaLia.M5.Desktop
         {
             // Binding<DrawingRcontrolRelationView>(Instance)
             var relationRControlTemplate = new FrameworkElementFactory(typeof(DrawingRcontrolRelationView));
-            var relationRControlDataTemplateBinding = new Binding(nameof(UnitRelationViewModel.Instance))
+            var relationRControlDataTemplateBinding = new Binding(nameof(DrawingViewModel.Instance))
             {
                 Mode = BindingMode.OneWay
             };
@@ -307,56 +302,6 @@ namespace DaldaLia.M5.Desktop
 
             popup.Child = border;
             popup.IsOpen = true;
-        }
-
-        [DebuggerNonUserCode, GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent()
-        {
-            if (_contentLoaded)
-            {
-                return;
-            }
-            _contentLoaded = true;
-            Uri resourceLocater = new Uri("/DrawingModule;component/drawingsview.xaml", System.UriKind.Relative);
-            Application.LoadComponent(this, resourceLocater);
-        }
-
-        [DebuggerNonUserCode, GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        internal Delegate _CreateDelegate(Type delegateType, string handler)
-        {
-            return Delegate.CreateDelegate(delegateType, this, handler);
-        }
-
-        [DebuggerNonUserCode, GeneratedCode("PresentationBuildTasks", "4.0.0.0"), EditorBrowsable(EditorBrowsableState.Never)]
-        void IComponentConnector.Connect(int connectionId, object target)
-        {
-            // Connection ids follow the order of named or event-wired elements in the markup, so
-            // changing the markup changes the numbering.
-            switch (connectionId)
-            {
-                case 1:
-                    view = (DrawingsView)target;
-                    return;
-                case 2:
-                    DialogRoot = (Grid)target;
-                    return;
-                case 3:
-                    LayoutRoot = (Grid)target;
-                    return;
-                case 4:
-                    ((Button)target).Click += ManageIconLibraryButtonClick;
-                    return;
-                case 5:
-                    dataGrid = (DataGrid)target;
-                    dataGrid.CurrentCellChanged += DataGridCurrentCellChanged;
-                    dataGrid.MouseLeftButtonUp += DataGridMouseButtonUp;
-                    dataGrid.MouseRightButtonUp += DataGridMouseButtonUp;
-                    dataGrid.PreviewMouseDoubleClick += DataGridPreviewMouseDoubleClick;
-                    return;
-                default:
-                    _contentLoaded = true;
-                    return;
-            }
         }
     }
 }

@@ -14,8 +14,6 @@ using DaldaLia.M5.RcardService;
 using DaldaLia.M5.RcardService.DataTransferObjects;
 using DaldaLia.M5.RcardService.Proxy;
 using DaldaLia.M5.RcardModel;
-using DaldaLia.M5.Desktop.Utilities;
-using DaldaLia.M5.Desktop.Views;
 
 namespace DaldaLia.M5.Desktop
 {
@@ -432,9 +430,10 @@ namespace DaldaLia.M5.Desktop
             if (_timeTimeOut)
             {
                 _log.Debug("Timeout waiting for PublishDrawings()");
-                 MessageBox.Show("Timeout waiting for drawings to publish",
+                 // On the UI thread, like the rest of the method's screen work.
+                 System.Windows.Application.Current.Dispatcher.Invoke(new Action(() => MessageBox.Show("Timeout waiting for drawings to publish",
                     _languageService.GetText(EditDrawingView.TextTranslations.ErrorMessage),
-                    MessageBoxButton.OK, MessageBoxImage.Hand);
+                    MessageBoxButton.OK, MessageBoxImage.Hand)));
             }
 
             _drawingProvider.OnProgressChangeEvent(false, 0);

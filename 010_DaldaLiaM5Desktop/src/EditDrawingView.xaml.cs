@@ -8,7 +8,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
-using Microsoft.Practices.Unity;
+using Unity;
 using DaldaLia.HelpServices;
 using DaldaLia.M5.DrawingEditorModule;
 using DaldaLia.M5.LanguageServices;
@@ -277,6 +277,12 @@ namespace DaldaLia.M5.Desktop
         {
             var grid = sender as DataGrid;
             DrawingEditView.SetSelection(grid.SelectedItems.Cast<DrawingItemModel>().ToList());
+            // The view model edits and deletes what is selected here (and, through SetDataGridSelection, on the canvas).
+            _viewModel.SelectedDrawingItems.Clear();
+            foreach (var item in grid.SelectedItems.Cast<DrawingItemModel>().ToList())
+            {
+                _viewModel.SelectedDrawingItems.Add(item);
+            }
         }
 
         private void DrawingEditViewSelectionChanged(object sender, RoutedEventArgs e)

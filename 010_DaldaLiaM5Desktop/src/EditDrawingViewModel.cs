@@ -424,7 +424,8 @@ namespace DaldaLia.M5.Desktop
 
             try
             {
-                var image = System.Drawing.Image.FromStream(new MemoryStream(File.ReadAllBytes(fileName)));
+                var imageBytes = File.ReadAllBytes(fileName);
+                var image = System.Drawing.Image.FromStream(new MemoryStream(imageBytes));
 
                 // Limits apply regardless of orientation: the short side may be up to 1024 and the
                 // long side up to 2048, so 2048x1024 and 1024x2048 both pass quietly.
@@ -437,6 +438,8 @@ namespace DaldaLia.M5.Desktop
                     OnWarningShowMessage(_languageService.GetText(TextTranslations.BackgroundImageToLarge, "2048", "1024"));
                 }
 
+                // The bytes too, which the drawing editor and R-Control show.
+                Drawing.BackgroundImageBytes = imageBytes;
                 Drawing.BackgroundImage = image;
             }
             catch (Exception)

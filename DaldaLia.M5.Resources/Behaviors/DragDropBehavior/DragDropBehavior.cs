@@ -16,6 +16,56 @@ namespace DaldaLia.M5.Resources.Behaviors.DragDropBehavior
         private static readonly DependencyProperty StartPointProperty = DependencyProperty.RegisterAttached(
             "StartPoint", typeof(Point?), typeof(DragDropBehavior), new PropertyMetadata(null));
 
+        public static readonly DependencyProperty DropTargetProperty = DependencyProperty.RegisterAttached(
+            "DropTarget", typeof(IDropTarget), typeof(DragDropBehavior), new PropertyMetadata(null, OnDropTargetChanged));
+
+        public static IDropTarget GetDropTarget(DependencyObject element)
+        {
+            return (IDropTarget)element.GetValue(DropTargetProperty);
+        }
+
+        public static void SetDropTarget(DependencyObject element, IDropTarget value)
+        {
+            element.SetValue(DropTargetProperty, value);
+        }
+
+        private static void OnDropTargetChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var element = (UIElement)d;
+            element.DragOver -= ElementDragOver;
+            element.Drop -= ElementDrop;
+            element.AllowDrop = e.NewValue != null;
+            if (e.NewValue == null) return;
+            element.DragOver += ElementDragOver;
+            element.Drop += ElementDrop;
+        }
+
+        /// <summary>
+        /// The dragged object as DragSource hands it to DoDragDrop (stored under its type's name).
+        /// </summary>
+        private static object GetDraggedObject(IDataObject data)
+        {
+            var formats = data.GetFormats();
+            return formats.Length > 0 ? data.GetData(formats[0]) : null;
+        }
+
+        private static void ElementDragOver(object sender, DragEventArgs e)
+        {
+            var target = GetDropTarget((DependencyObject)sender);
+            e.Effects = target == null ? DragDropEffects.None : target.GetDropEffects(GetDraggedObject(e.Data)) & e.AllowedEffects;
+            e.Handled = true;
+        }
+
+        private static void ElementDrop(object sender, DragEventArgs e)
+        {
+            var element = (UIElement)sender;
+            var target = GetDropTarget(element);
+            var data = GetDraggedObject(e.Data);
+            if (target == null || target.GetDropEffects(data) == DragDropEffects.None) return;
+            target.Drop(data, element.PointToScreen(e.GetPosition(element)));
+            e.Handled = true;
+        }
+
         public static IDragSource GetDragSource(DependencyObject element)
         {
             return (IDragSource)element.GetValue(DragSourceProperty);
