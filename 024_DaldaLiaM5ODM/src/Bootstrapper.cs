@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel;
-using System.Configuration;
+using System.IO;
 using System.Windows;
 using System.Collections.Generic;
 using System.Reflection;
@@ -94,6 +94,7 @@ namespace DaldaLia.M5.ODM
         {
             try
             {
+                log4net.Config.XmlConfigurator.Configure(new FileInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "log4net.config")));
                 // The logger is resolved and the handlers are hooked before anything else can
                 // throw, so later startup failures reach the fatal log.
                 _logger = Container.Resolve<ILogger>();
@@ -105,9 +106,6 @@ namespace DaldaLia.M5.ODM
                 var configuration = Container.Resolve<ApplicationConfiguration.ApplicationConfiguration>();
                 var oDMVersion = Assembly.GetExecutingAssembly().GetName();
                 configuration.SetOdmApplicationDetails("R-CARD M5", oDMVersion.Name, oDMVersion.Version);
-                // This only changes the in-memory settings collection of this process; the
-                // configuration file is not written.
-                ConfigurationManager.AppSettings.Set("ApplicationId", "ODM");
                 var languageService = Container.Resolve<ILanguageService>();
                 // An empty stored value falls back to the language service's current language,
                 // through the default passed to `ToEnum`.
@@ -123,7 +121,9 @@ namespace DaldaLia.M5.ODM
                 {
                     return Container.Resolve<RtcTestWindow>();
                 }
-                
+                // The device view model is the one listener for readers plugged in or out, so it is made
+                // before any device view needs it.
+                Container.Resolve<DeviceViewModel>();
                 return Container.Resolve<MainWindow>();
             }
             catch (Exception ex)

@@ -60,6 +60,14 @@ namespace DaldaLia.M5.ODM.LocalData
 			_isAttachedToUsb = true;
 		}
 
+		/// <summary>
+		/// Looks once for a reader that was plugged in before the device notifications were registered.
+		/// </summary>
+		public void RefreshConnectedDevice()
+		{
+			_usbHidDeviceController.RefreshConnectedDevice(true);
+		}
+
 		public bool IsUsbDeviceNotificationEnabled
 		{
 			get

@@ -44,7 +44,7 @@ namespace DaldaLia.M5.ODM.LocalData
             string result = Guid.NewGuid().ToString("N");
             if (Directory.Exists(Path.Combine(_baseDirectory, result)))
             {
-                GenerateUniqueFolderName();
+                return GenerateUniqueFolderName();
             }
             return result;
         }
@@ -108,6 +108,11 @@ namespace DaldaLia.M5.ODM.LocalData
         /// </summary>
         internal string InsertData(SecureString password, OdmFileType dataType, string path, string deviceAddress, byte[] data)
         {
+            // A blob that the service did not send is not written, so it reads back as missing.
+            if (data == null)
+            {
+                return null;
+            }
             byte[] cipheredContent = _fileEncryption.Encrypt(data, password);
             string filePath = GetFilePath(dataType, path, deviceAddress);
             using (var fs = new FileStream(filePath, FileMode.Create, FileAccess.Write))

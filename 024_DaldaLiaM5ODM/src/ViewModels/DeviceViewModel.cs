@@ -1312,6 +1312,7 @@ namespace DaldaLia.M5.ODM.ViewModels
 		private void USBHidDeviceControllerConnectedDeviceChanged(object sender, EventArgs e)
 		{
 			this._connectedUsbHidDevice = this._usbHidDeviceController.ConnectedUsbHidDevice;
+			this._navigation.SetUsbConnection(this._connectedUsbHidDevice != null ? UsbConnectionState.Connected : UsbConnectionState.NotConnected);
 			if (this._connectedUsbHidDevice != null)
 			{
 				this._logger.Info("ConnectedDeviceChanged: Connected");

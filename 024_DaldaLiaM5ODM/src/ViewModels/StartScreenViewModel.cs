@@ -57,6 +57,7 @@ namespace DaldaLia.M5.ODM.ViewModels
 					// The password is needed to decrypt the locally stored unit data.
 					var password = _passwordManager.GetPassword();
 					_dataStorageFactory.CreateFromLocalData(password);
+					_coreUsbManager.RefreshConnectedDevice();
 				}
 			};
 			delayedStartTimer.Start();
