@@ -1,21 +1,17 @@
 using System.Collections.ObjectModel;
 using Microsoft.Practices.Prism.ViewModel;
 using DaldaLia.M5.DataAccessContract;
-using DaldaLia.M5.LanguageServiceContract;
 using DaldaLia.M5.LoggingContract;
-using DaldaLia.M5.LogonContract;
 using DaldaLia.M5.RcardModel;
 using DaldaLia.M5.RcardService.Proxy;
-using DaldaLia.M5.RcardServiceContracts;
 using System.Windows.Threading;
-using DaldaLia.M5.Types;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 
 
-namespace DaldaLia.M5.NordaRex
+namespace DaldaLia.M5.RControl
 {
     /// <summary>
     /// Holds the root items of the drawing tree and the localized watermark for the search box.
@@ -24,17 +20,17 @@ namespace DaldaLia.M5.NordaRex
     {
         private readonly ObservableCollection<TreeViewItem> _drawingRoot;
         public ObservableCollection<TreeViewItem> DrawingRoot { get { return _drawingRoot; } }
-        private readonly NordarexViewModel _rvm;
+        private readonly RcontrolViewModel _rvm;
         public string SearchWaterMark
         {
             get
             {
-                return NordarexViewModel.LanguageService.GetText(62084); //Search...
+                return RcontrolViewModel.LanguageService.GetText(62084); //Search...
             }
         }
 
 
-        public DrawingTreeViewModel(NordarexViewModel rvm)
+        public DrawingTreeViewModel(RcontrolViewModel rvm)
         {
             _rvm = rvm;
             // The collection is created once and never replaced, so bindings to DrawingRoot keep

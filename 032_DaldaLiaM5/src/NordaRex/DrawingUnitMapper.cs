@@ -6,7 +6,7 @@ using System.Runtime.CompilerServices;
 using DaldaLia.M5.RcardModel;
 using DaldaLia.M5.RcardService.Proxy;
 
-namespace DaldaLia.M5.NordaRex
+namespace DaldaLia.M5.RControl
 {
     /// <summary>
     /// Maps alarms, events and drawing items to the live unit statuses held by the main view model.
@@ -15,7 +15,7 @@ namespace DaldaLia.M5.NordaRex
     /// </summary>
     public class DrawingUnitMapper
     {
-        private readonly NordarexViewModel _rvm;
+        private readonly RcontrolViewModel _rvm;
 
         [MethodImpl(MethodImplOptions.Synchronized)]
         public IEnumerable<AlarmSectionModel> GetAllAlarmSections()
@@ -23,40 +23,40 @@ namespace DaldaLia.M5.NordaRex
             // The shared status table is read twice, so a change between the Any check and the
             // Select can be seen. When there are no matches, a new empty list is returned rather
             // than null.
-            return NordarexViewModel.GetUnitStatuses().Values.OfType<AlarmSectionStatus>().Any() 
-                ? NordarexViewModel.GetUnitStatuses().Values.OfType<AlarmSectionStatus>().Select(x => x.GetInnerModel()).Distinct()
+            return RcontrolViewModel.GetUnitStatuses().Values.OfType<AlarmSectionStatus>().Any() 
+                ? RcontrolViewModel.GetUnitStatuses().Values.OfType<AlarmSectionStatus>().Select(x => x.GetInnerModel()).Distinct()
                 : new List<AlarmSectionModel>();
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
         public IEnumerable<AlarmAreaModel> GetAllAlarmAreas()
         {
-            return NordarexViewModel.GetUnitStatuses().Values.OfType<AlarmAreaStatus>().Any() 
-                ? NordarexViewModel.GetUnitStatuses().Values.OfType<AlarmAreaStatus>().Select(x => x.GetInnerModel()).Distinct()
+            return RcontrolViewModel.GetUnitStatuses().Values.OfType<AlarmAreaStatus>().Any() 
+                ? RcontrolViewModel.GetUnitStatuses().Values.OfType<AlarmAreaStatus>().Select(x => x.GetInnerModel()).Distinct()
                 : new List<AlarmAreaModel>();
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
         public IEnumerable<UnitLiteModel> GetAllDoors()
         {
-            return NordarexViewModel.GetUnitStatuses().Values.OfType<DoorStatus>().Any() 
-                ? NordarexViewModel.GetUnitStatuses().Values.OfType<DoorStatus>().Select(x => x.GetInnerModel()).Distinct()
+            return RcontrolViewModel.GetUnitStatuses().Values.OfType<DoorStatus>().Any() 
+                ? RcontrolViewModel.GetUnitStatuses().Values.OfType<DoorStatus>().Select(x => x.GetInnerModel()).Distinct()
                 : new List<UnitLiteModel>();
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
         public IEnumerable<CameraModel> GetAllCameras()
         {
-            return NordarexViewModel.GetUnitStatuses().Values.OfType<CameraStatus>().Any()
-                ? NordarexViewModel.GetUnitStatuses().Values.OfType<CameraStatus>().Select(x => x.GetInnerModel()).Distinct()
+            return RcontrolViewModel.GetUnitStatuses().Values.OfType<CameraStatus>().Any()
+                ? RcontrolViewModel.GetUnitStatuses().Values.OfType<CameraStatus>().Select(x => x.GetInnerModel()).Distinct()
                 : new List<CameraModel>();
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
         public IEnumerable<AttendanceAreaModel> GetAllAttendanceAreas()
         {
-            return NordarexViewModel.GetUnitStatuses().Values.OfType<AttendanceStatus>().Any()
-                ? NordarexViewModel.GetUnitStatuses().Values.OfType<AttendanceStatus>().Select(x => x.GetInnerModel()).Distinct()
+            return RcontrolViewModel.GetUnitStatuses().Values.OfType<AttendanceStatus>().Any()
+                ? RcontrolViewModel.GetUnitStatuses().Values.OfType<AttendanceStatus>().Select(x => x.GetInnerModel()).Distinct()
                 : new List<AttendanceAreaModel>();
         }
 
@@ -174,7 +174,7 @@ namespace DaldaLia.M5.NordaRex
         [MethodImpl(MethodImplOptions.Synchronized)]
         public AbstractUnitStatus GetUnitStatus(BaseModel model)
         {
-            var dict = NordarexViewModel.GetUnitStatuses();
+            var dict = RcontrolViewModel.GetUnitStatuses();
             // Returns null when the model has no status entry, so callers must check for null.
             if (!dict.ContainsKey(model))
             {
@@ -191,27 +191,27 @@ namespace DaldaLia.M5.NordaRex
             // type returns null.
             if (model is DrawingAlarmSectionModel)
             {
-                return NordarexViewModel.GetUnitStatuses()[((DrawingAlarmSectionModel)model).AlarmSection];
+                return RcontrolViewModel.GetUnitStatuses()[((DrawingAlarmSectionModel)model).AlarmSection];
             }
             if (model is DrawingAlarmAreaModel)
             {
-                return NordarexViewModel.GetUnitStatuses()[((DrawingAlarmAreaModel)model).AlarmArea];
+                return RcontrolViewModel.GetUnitStatuses()[((DrawingAlarmAreaModel)model).AlarmArea];
             }
             if (model is DrawingDoorModel)
             {
-                return NordarexViewModel.GetUnitStatuses()[((DrawingDoorModel)model).Unit];
+                return RcontrolViewModel.GetUnitStatuses()[((DrawingDoorModel)model).Unit];
             }
             if (model is DrawingAttendanceAreaModel)
             {
-                return NordarexViewModel.GetUnitStatuses()[((DrawingAttendanceAreaModel)model).AttendanceArea];
+                return RcontrolViewModel.GetUnitStatuses()[((DrawingAttendanceAreaModel)model).AttendanceArea];
             }
             if (model is DrawingCameraModel)
             {
-                return NordarexViewModel.GetUnitStatuses()[((DrawingCameraModel)model).Camera];
+                return RcontrolViewModel.GetUnitStatuses()[((DrawingCameraModel)model).Camera];
             }
             if (model is DrawingLinkToDrawingModel)
             {
-                return NordarexViewModel.GetUnitStatuses()[model];
+                return RcontrolViewModel.GetUnitStatuses()[model];
             }
             return null;
         }
@@ -241,14 +241,14 @@ namespace DaldaLia.M5.NordaRex
             {
                 return _rvm.GetDrawingDoorTable()[id];
             }
-            if (typeof(T) == typeof(DrawingLinkStatus) && _rvm.GetDrawingLinkTable().ContainsKey(id))
+            if (typeof(T) == typeof(DrawingLinkToDrawingModel) && _rvm.GetDrawingLinkTable().ContainsKey(id))
             {
                 return _rvm.GetDrawingLinkTable()[id];
             }
             return null;
         }
 
-        public DrawingUnitMapper(NordarexViewModel rvm)
+        public DrawingUnitMapper(RcontrolViewModel rvm)
         {
             _rvm = rvm;
         }

@@ -1,10 +1,9 @@
 using System.Linq.Expressions;
 using Microsoft.Practices.Prism.ViewModel;
-using DaldaLia.M5.Resources.Utilities;
 using DaldaLia.M5.RcardModel;
 using DaldaLia.M5.RcardService.Proxy;
 
-namespace DaldaLia.M5.NordaRex
+namespace DaldaLia.M5.RControl
 {
     /// <summary>
     /// View model for the alarm-sign dialog; it exposes the OK button state and the localized
@@ -33,7 +32,7 @@ namespace DaldaLia.M5.NordaRex
         {
             get
             {
-                return NordarexViewModel.LanguageService.GetText(62107); //Password
+                return RcontrolViewModel.LanguageService.GetText(62107); //Password
             }
         }
 
@@ -41,7 +40,7 @@ namespace DaldaLia.M5.NordaRex
         {
             get
             {
-                return NordarexViewModel.LanguageService.GetText(62181); //Alarm Sign
+                return RcontrolViewModel.LanguageService.GetText(62181); //Alarm Sign
             }
         }
 

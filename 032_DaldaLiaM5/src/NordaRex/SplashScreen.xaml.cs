@@ -2,21 +2,21 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Threading;
 
-namespace DaldaLia.M5.NordaRex
+namespace DaldaLia.M5.RControl
 {
     /// <summary>
     /// Interaction logic for SplashScreen.xaml
     /// </summary>
     public partial class SplashScreen
     {
-        private readonly NordarexViewModel _model;
+        private readonly RcontrolViewModel _model;
         public BackgroundWorker Worker { get; set; }
 
         /// <summary>
         /// The worker is created here with cancellation support so that code holding this window
         /// can stop the wait through Worker.CancelAsync before loading finishes.
         /// </summary>
-        public SplashScreen(NordarexViewModel model)
+        public SplashScreen(RcontrolViewModel model)
         {
             _model = model;
             Worker = new BackgroundWorker {WorkerSupportsCancellation = true};

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Linq;
-using M5ServerTypes.Types;
+using static M5ServerTypes.Types;
 using DaldaLia.M5.RcardModel;
 using DaldaLia.M5.RcardService.DataTransferObjects;
 using DaldaLia.M5.RcardService.Proxy;

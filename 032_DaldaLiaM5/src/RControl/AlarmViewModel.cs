@@ -6,7 +6,6 @@ using Microsoft.Practices.Prism.ViewModel;
 using DaldaLia.M5.DrawingEditorModule;
 using DaldaLia.M5.LanguageServices;
 using DaldaLia.M5.LoggingContract;
-using DaldaLia.M5.M5ServerTypes;
 using DaldaLia.M5.RcardModel;
 using DaldaLia.M5.RcardService.Proxy;
 using System.Linq;
@@ -194,8 +193,8 @@ namespace DaldaLia.M5.RControl
                             var status = GetFirstAlarmAreaStatusForAlarm();
                             if (status != null && status.Drawing != null)
                             {
-                                _ivModel.DisplayDrawing(status.Drawing, null, displayChildAreas: false,
-                                    updateLastSearch: true);
+                                _ivModel.DisplayDrawing(status.Drawing, null, referencedDrawing: false,
+                                    userClick: true);
                             }
                         }
                         break;
@@ -214,8 +213,8 @@ namespace DaldaLia.M5.RControl
                             {
                                 return;
                             }
-                            _ivModel.DisplayDrawing(status.Drawing, status.DrawingItem, displayChildAreas: false,
-                                updateLastSearch: true);
+                            _ivModel.DisplayDrawing(status.Drawing, status.DrawingItem, referencedDrawing: false,
+                                userClick: true);
                             // The second call is queued onto the UI dispatcher, so the drawing is
                             // displayed once more after the first display has been processed.
                             new System.Threading.Thread(
@@ -225,8 +224,8 @@ namespace DaldaLia.M5.RControl
                                         // The sleep runs inside the dispatcher callback and
                                         // briefly blocks the UI thread.
                                         System.Threading.Thread.Sleep(50);
-										_ivModel.DisplayDrawing(status.Drawing, status.DrawingItem, displayChildAreas: false,
-							                updateLastSearch: true);
+										_ivModel.DisplayDrawing(status.Drawing, status.DrawingItem, referencedDrawing: false,
+							                userClick: true);
                                     })))
                                 .Start();
                         }
@@ -272,14 +271,14 @@ namespace DaldaLia.M5.RControl
                                     return;
                                 }
                                 _ivModel.DisplayDrawing(foundStatus.Drawing, foundStatus.DrawingItem,
-                                    displayChildAreas: false, updateLastSearch: true);
+                                    referencedDrawing: false, userClick: true);
                                 new System.Threading.Thread(
                                     () =>
                                         System.Windows.Application.Current.Dispatcher.Invoke((Action) (() =>
                                         {
                                             System.Threading.Thread.Sleep(50);
                                             _ivModel.DisplayDrawing(foundStatus.Drawing, foundStatus.DrawingItem,
-                                                displayChildAreas: false, updateLastSearch: true);
+                                                referencedDrawing: false, userClick: true);
                                         })))
                                     .Start();
                             }

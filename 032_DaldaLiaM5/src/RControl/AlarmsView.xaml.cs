@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
-using RControl.Alarms;
 using RcontrolLanguage;
 
 namespace DaldaLia.M5.RControl
@@ -51,6 +50,17 @@ namespace DaldaLia.M5.RControl
 
 			AlarmViewModel alarmViewModel = (AlarmViewModel)AlarmGrid.SelectedItem;
 			alarmViewModel?.ShowDrawing();
+		}
+
+		/// <summary>
+		/// The grid's selection is what signing acts on.
+		/// </summary>
+		private void AlarmGrid_OnSelectionChanged(object sender, SelectionChangedEventArgs e)
+		{
+			foreach (AlarmViewModel alarm in e.RemovedItems)
+				_viewModel.SelectedAlarms.Remove(alarm);
+			foreach (AlarmViewModel alarm in e.AddedItems)
+				_viewModel.SelectedAlarms.Add(alarm);
 		}
 
 		private void SignButtonClick(object sender, RoutedEventArgs e)

@@ -12,7 +12,7 @@ namespace DaldaLia.M5.RControl {
   using LanguageServices;
   using Microsoft.Practices.Prism.Modularity;
   using Microsoft.Practices.Prism.UnityExtensions;
-  using Microsoft.Practices.Unity;
+  using Unity;
 
   /// <summary>
   /// Startup order: logger, exception hooks, configuration, logon dialog, licence checks, then the
@@ -48,7 +48,6 @@ namespace DaldaLia.M5.RControl {
       // Explicit shutdown stops the application from ending when the logon dialog closes before
       // any main window exists.
       Application.Current.ShutdownMode = ShutdownMode.OnExplicitShutdown;
-      ConfigurationManager.AppSettings.Set("ApplicationId", "RControl");
 
       var logonView = Container.Resolve<LogonView>();
       logonView.Title += " / " + GetProgramName();

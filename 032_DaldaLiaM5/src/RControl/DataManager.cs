@@ -12,7 +12,7 @@ using Microsoft.Practices.Prism;
 using DaldaLia.M5.RcardModel;
 using DaldaLia.M5.RcardService.DataTransferObjects;
 using DaldaLia.M5.RcardService.Proxy;
-using M5ServerTypes.Types;
+using static M5ServerTypes.Types;
 using M5ServerTypes.Utilities;
 
 namespace DaldaLia.M5.RControl

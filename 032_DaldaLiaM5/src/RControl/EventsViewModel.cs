@@ -10,7 +10,7 @@ using System.ComponentModel;
 using System.Windows.Data;
 using Microsoft.Practices.Prism;
 using Microsoft.Practices.Prism.ViewModel;
-using DaldaLia.M5.RControl.EventsView;
+using static DaldaLia.M5.RControl.EventsView;
 
 namespace DaldaLia.M5.RControl
 {
@@ -120,8 +120,8 @@ namespace DaldaLia.M5.RControl
             var t = (RaEvent) o;
             var r1 = t.Message.IndexOf(FilterString, StringComparison.OrdinalIgnoreCase) != -1;
             var r2 = t.DisplayUnitNumber.IndexOf(FilterString, StringComparison.OrdinalIgnoreCase) != -1;
-            // Uses a 12-hour hh format, so a 14:05 event matches the search text "02:05".
-            var r3 = t.TimeStamp.ToString("yyyy-MM-dd hh:mm:ss").IndexOf(FilterString, StringComparison.OrdinalIgnoreCase) != -1;
+            // The 24-hour clock, so the search text "14:05" finds an event at 14:05.
+            var r3 = t.TimeStamp.ToString("yyyy-MM-dd HH:mm:ss").IndexOf(FilterString, StringComparison.OrdinalIgnoreCase) != -1;
             var r4 = t.DomainName.IndexOf(FilterString, StringComparison.OrdinalIgnoreCase) != -1;
             var result = (r1 || r2 || r3 || r4);
             if (SelectedEventWindow == null || SelectedEventWindow.Ewto == null) return (FilterString.Length == 0) || result;

@@ -739,7 +739,7 @@ namespace DaldaLia.M5.RControl
         void PlayLoadEffect(Window window)
         {
             if (window == null) return;
-            if (!(window.FindResource("BlinkStoryboard") is Storyboard runStory)) return;
+            if (!(window.TryFindResource("BlinkStoryboard") is Storyboard runStory)) return;
             if (!_playOnceEffect) return;
             runStory.Begin();
             _playOnceEffect = false;

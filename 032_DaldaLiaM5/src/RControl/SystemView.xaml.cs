@@ -152,7 +152,7 @@ namespace DaldaLia.M5.RControl
 
             // The Windows Forms wait cursor and DoEvents let the cursor appear before UpdatePage
             // blocks the UI thread.
-            Cursor.Current = Cursors.WaitCursor;
+            System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
             System.Windows.Forms.Application.DoEvents();
 
             var button = (Button)sender;
@@ -173,7 +173,7 @@ namespace DaldaLia.M5.RControl
 
             ctx.UpdatePage(ctx.FilterString, ctx.CurrentPage);
 
-            Cursor.Current = Cursors.Default;
+            System.Windows.Forms.Cursor.Current = Cursors.Default;
             System.Windows.Forms.Application.DoEvents();
         }
 
