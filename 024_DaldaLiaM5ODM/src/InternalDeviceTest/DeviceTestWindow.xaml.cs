@@ -43,6 +43,9 @@ namespace DaldaLia.M5.ODM.InternalDeviceTest
             var hWnd = source.Handle;
             source.AddHook(UsbDeviceNotificationHandler); // add Windows message handler
             UsbNotification.RegisterUsbDeviceNotification(hWnd);
+            // A reader plugged in before the start sends no notification: it is taken as arrived now.
+            var handled = false;
+            UsbDeviceNotificationHandler(hWnd, (int)WindowsMessages.DEVICECHANGE, (IntPtr)DeviceChangeNotificationCodes.DEVICE_ARRIVAL, IntPtr.Zero, ref handled);
         }
 
         IntPtr UsbDeviceNotificationHandler(IntPtr hwnd, int msg, IntPtr wparam, IntPtr lparam, ref bool handled)

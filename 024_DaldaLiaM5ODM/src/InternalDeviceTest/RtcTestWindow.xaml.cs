@@ -43,6 +43,9 @@ namespace DaldaLia.M5.ODM.InternalDeviceTest
             source.AddHook(UsbDeviceNotificationHandler);
 
             UsbNotification.RegisterUsbDeviceNotification(hwndParent);
+            // A reader plugged in before the start sends no notification: it is taken as arrived now.
+            var handled = false;
+            UsbDeviceNotificationHandler(hwndParent, UsbNotification.WmDevicechange, (IntPtr)UsbNotification.DbtDevicearrival, IntPtr.Zero, ref handled);
         }
 
         // Handle incoming device notification messages

@@ -454,7 +454,7 @@ namespace DaldaLia.M5.ODM.ViewModels
 						{
 							if (this.ReaderStatusExt1.IsConfigMode)
 							{
-								return this.LanguageService.GetText<DeviceViewModelTexts>(DeviceViewModelTexts.HeaderProgressFactoryReset);
+								return this.LanguageService.GetText<DeviceViewModelTexts>(DeviceViewModelTexts.StatusConfigMode);
 							}
 							if (this.ReaderStatusExt1.IsDeployCompleted)
 							{

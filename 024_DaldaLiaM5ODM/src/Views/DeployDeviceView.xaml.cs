@@ -62,18 +62,15 @@ namespace DaldaLia.M5.ODM.Views
                     }
                 }
                 // Each read moves an existing selection to the first listed device; with no
-                // selection, items are neither relabelled nor selected.
-                if (_viewModel.SelectedDeviceToDeploy != null)
+                // selection, no item is selected. The items are always relabelled for the list.
+                if (_viewModel.SelectedDeviceToDeploy != null && list.Count > 0)
                 {
-                    if (list.Count > 0)
-                    {
-                        _viewModel.SelectedDeviceToDeploy = list[0];
-                    }
-                    foreach (var info in list)
-                    {
-                        info.AddressHeaderAndValue = _viewModel.LanguageService.GetText(DownloadDataViewTexts.HeaderAddress) + ": " + info.DeviceAddress;
-                        info.PositionHeaderAndValue = _viewModel.LanguageService.GetText(DownloadDataViewTexts.HeaderPosition) + ": " + info.Position;
-                    }
+                    _viewModel.SelectedDeviceToDeploy = list[0];
+                }
+                foreach (var info in list)
+                {
+                    info.AddressHeaderAndValue = _viewModel.LanguageService.GetText(DownloadDataViewTexts.HeaderAddress) + ": " + info.DeviceAddress;
+                    info.PositionHeaderAndValue = _viewModel.LanguageService.GetText(DownloadDataViewTexts.HeaderPosition) + ": " + info.Position;
                 }
                 return list;
             }
