@@ -413,23 +413,24 @@ namespace DaldaLia.M5.DrawingEditorModule
             _initialCursorLocation = cursorLocation;
             
             // Only one horizontal and one vertical offset is written; Left wins over Right and Top
-            // over Bottom when both are set.
+            // over Bottom when both are set. SetCurrentValue keeps the item's position binding, so
+            // the new offset reaches the drawing item.
             if (_modificationDirection.HasFlag(ModificationDirection.Left))
             {
-                SetLeft(_draggedElement, dragWidth);
+                _draggedElement.SetCurrentValue(LeftProperty, dragWidth);
             }
             else if (_modificationDirection.HasFlag(ModificationDirection.Right))
             {
-                SetRight(_draggedElement, dragWidth);
+                _draggedElement.SetCurrentValue(RightProperty, dragWidth);
             }
 
             if (_modificationDirection.HasFlag(ModificationDirection.Top))
             {
-                SetTop(_draggedElement, dragHeight);
+                _draggedElement.SetCurrentValue(TopProperty, dragHeight);
             }
             else if (_modificationDirection.HasFlag(ModificationDirection.Bottom))
             {
-                SetBottom(_draggedElement, dragHeight);
+                _draggedElement.SetCurrentValue(BottomProperty, dragHeight);
             }
         }
 
