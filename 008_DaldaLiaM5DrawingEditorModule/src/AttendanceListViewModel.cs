@@ -1,5 +1,6 @@
 using System.Collections.ObjectModel;
 using System.Windows;
+using System.Windows.Data;
 using Microsoft.Practices.Prism.ViewModel;
 using DaldaLia.M5.RcardModel;
 
@@ -15,6 +16,8 @@ namespace DaldaLia.M5.DrawingEditorModule
         public AttendanceListViewModel(ObservableCollection<AttendanceStatus.AttendanceCard> attendanceList)
         {
             AttendanceList = attendanceList;
+            // Cards come and go from R-Control's event thread, under a lock on the list (AttendanceStatus).
+            BindingOperations.EnableCollectionSynchronization(attendanceList, attendanceList);
         }
 
         public ObservableCollection<AttendanceStatus.AttendanceCard> AttendanceList { get; private set; }
