@@ -8,16 +8,16 @@ namespace DaldaLia.M5.RcardService.Service {
     /// itself is done by ImageSerializer.
     /// </summary>
     public class ImageTypeConverter : ITypeConverter<Image, byte[]> {
-        public byte[] Convert(ResolutionContext context) {
-            return ImageSerializer.ToByteArray((Image)context.SourceValue);
+        public byte[] Convert(Image source, byte[] destination, ResolutionContext context) {
+            return ImageSerializer.ToByteArray(source);
         }
     }
 
     public class ByteTypeConverter : ITypeConverter<byte[], Image> {
-        public Image Convert(ResolutionContext context) {
+        public Image Convert(byte[] source, Image destination, ResolutionContext context) {
             // The cast throws if the source is not a byte array; it is the reverse of
             // ImageTypeConverter.
-            return ImageSerializer.FromByteArray((byte[])context.SourceValue);
+            return ImageSerializer.FromByteArray(source);
         }
     }
 }

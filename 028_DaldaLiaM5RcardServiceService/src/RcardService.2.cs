@@ -4,36 +4,24 @@ using System.Data;
 using System.Reflection;
 using System.ServiceModel;
 using DaldaLia.M5.BusinessLogic;
-using DaldaLia.M5.DataAccess;
 using DaldaLia.M5.DataAccessContract;
-using DaldaLia.M5.DrawingToRTouch50Converter;
 using DaldaLia.M5.LanguageServices;
 using DaldaLia.M5.LoggingContract;
 using DaldaLia.M5.RcardService.DataTransferObjects;
 using DaldaLia.M5.RcardService.DataTransferObjects.Drawing;
 using DaldaLia.M5.RcardService.Messages;
 using DaldaLia.M5.RcardService.MessageBase;
-using ImageArchiveResponse = DaldaLia.M5.RcardService.Messages.ImageArchiveResponse;
 using RaEntityFrameworkContext.Fenvatia.Models;
 using RaEntityFrameDataAccess.Helpers;
-using DaldaLia.M5.Helpers;
 using System.Linq;
 using System.ServiceModel.Discovery;
 using Newtonsoft.Json;
-using DaldaLia.M5.BusinessObjects.AlarmReport;
 using DaldaLia.M5.BusinessObjects.Drawings;
-using DaldaLia.M5.BusinessObjects.Input;
-using DaldaLia.M5.BusinessObjects.LiteImageArchive;
-using DaldaLia.M5.BusinessObjects.VideoArchive;
-using DaldaLia.M5.RaSystemService;
 
 namespace DaldaLia.M5.RcardService.Service
 {
     using System.Security.Principal;
-    using DrawingToRTouch50Converter.Converter;
     using BusinessObjects;
-    using BusinessObjects.Services;
-    using DaldaLia.M5.Rcard.ImageDatabase;
 
     public partial class RcardService : IAlarmService, IEventService, IRcardService, IRControlService, IGeneralService, IAttendanceService, 
         IDrawingService, IRaSystemService, IUnitService, IVideoSystemService, IOfflineUnitService, IAdminBinService, 
@@ -477,7 +465,7 @@ namespace DaldaLia.M5.RcardService.Service
 
                 return response;
             }
-            catch (OptimisticConcurrencyException optimisticEx)
+            catch (System.Data.Entity.Core.OptimisticConcurrencyException optimisticEx)
             {
                 _log.Error(optimisticEx);
                 return this.CreateFailureResponse(
@@ -532,7 +520,7 @@ namespace DaldaLia.M5.RcardService.Service
 
                 return response;
             }
-            catch (OptimisticConcurrencyException optimisticEx)
+            catch (System.Data.Entity.Core.OptimisticConcurrencyException optimisticEx)
             {
                 _log.Error(optimisticEx);
                 return this.CreateFailureResponse(
@@ -571,7 +559,7 @@ namespace DaldaLia.M5.RcardService.Service
 
                 return response;
             }
-            catch (OptimisticConcurrencyException oEx) {
+            catch (System.Data.Entity.Core.OptimisticConcurrencyException oEx) {
                 _log.Debug(oEx.StackTrace);
                 return this.CreateFailureResponse(
                     response,
@@ -615,15 +603,15 @@ namespace DaldaLia.M5.RcardService.Service
                     case RequestAction.Read:
                         switch (request.RequestType)
                         {
-                            case DrawingUnitRelationRequest.DrawingUnitRelationRequestTypes.ReadAll:
+                            case DrawingUnitRelationRequest.DrawingUnitRelationRequestTypes.All:
                                 var all = this._drawingFacade.ReadUnitRelations(this._rcardSystemDao.RaSystemConnection);
                                 response.DrawingUnitRelations = ServiceDtoMapper.ToDataTransferObjects(all);
                                 break;
-                            case DrawingUnitRelationRequest.DrawingUnitRelationRequestTypes.ReadById:
+                            case DrawingUnitRelationRequest.DrawingUnitRelationRequestTypes.Single:
                                 var temp = this._drawingFacade.ReadUnitRelationById( this._rcardSystemDao.RaSystemConnection, request.QueryId);
                                 response.DrawingUnitRelation = ServiceDtoMapper.ToDataTransferObject(temp);
                                 break;
-                            case DrawingUnitRelationRequest.DrawingUnitRelationRequestTypes.ReadByDrawingAndUnitId:
+                            case DrawingUnitRelationRequest.DrawingUnitRelationRequestTypes.SingleFromDrawingUnit:
                                 var drawingItem = this._drawingFacade.ReadUnitRelation(this._rcardSystemDao.RaSystemConnection, request.DrawingId, request.UnitId);
                                 response.DrawingUnitRelation = ServiceDtoMapper.ToDataTransferObject(drawingItem);
                                 break;
@@ -635,10 +623,10 @@ namespace DaldaLia.M5.RcardService.Service
                     case RequestAction.Delete:
                         switch (request.RequestType)
                         {
-                            case DrawingUnitRelationRequest.DrawingUnitRelationRequestTypes.ReadAll:
+                            case DrawingUnitRelationRequest.DrawingUnitRelationRequestTypes.All:
                                 this._drawingFacade.DeleteUnitRelations(this._rcardSystemDao.RaSystemConnection);
                                 break;
-                            case DrawingUnitRelationRequest.DrawingUnitRelationRequestTypes.ReadById:
+                            case DrawingUnitRelationRequest.DrawingUnitRelationRequestTypes.Single:
                                 this._drawingFacade.DeleteUnitRelationsById(this._rcardSystemDao.RaSystemConnection, request.DrawingUnitRelationObjectToSet.Id);
                                 break;
                             default:

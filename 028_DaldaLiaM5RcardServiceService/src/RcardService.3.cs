@@ -8,10 +8,8 @@ namespace DaldaLia.M5.RcardService.Service
     using BusinessObjects.Drawings;
     using M5.DataAccessContract;
     using M5.DataAccessContract.DataObjects;
-    using M5.SystemResources.Exceptions;
     using Messages;
     using MessageBase;
-    using Utility;
 
     public partial class RcardService : IAlarmService, IEventService, IRcardService, IRControlService,
         IGeneralService, IAttendanceService, IDrawingService, IRaSystemService, IUnitService, IVideoSystemService,
@@ -62,11 +60,11 @@ namespace DaldaLia.M5.RcardService.Service
                 if (!ValidateRequest(request, response)) return response;
                 switch (request.RequestType)
                 {
-                    case DrawingItemIconRequest.DrawingItemIconRequestTypes.ReadById:
+                    case DrawingItemIconRequest.DrawingItemIconRequestTypes.Single:
                         response.Icon = ServiceDtoMapper.ToDataTransferObject(
                             _drawingItemIconDao.ReadById(_rcardSystemDao.RaSystemConnection, request.QueryId));
                         break;
-                    case DrawingItemIconRequest.DrawingItemIconRequestTypes.Read:
+                    case DrawingItemIconRequest.DrawingItemIconRequestTypes.ReadAll:
                         response.Icons = ServiceDtoMapper.ToDataTransferObjects(
                             _drawingItemIconDao.Read(_rcardSystemDao.RaSystemConnection));
                         break;
@@ -85,7 +83,7 @@ namespace DaldaLia.M5.RcardService.Service
                         break;
                     case DrawingItemIconRequest.DrawingItemIconRequestTypes.Delete:
                         var deleted = _drawingItemIconDao.Delete(_rcardSystemDao.RaSystemConnection, request.QueryId);
-                        response.MessageResponse = deleted ? MessageResponseType.Success : MessageResponseType.Fail;
+                        response.MessageResponse = deleted ? MessageResponseType.Success : MessageResponseType.Error;
                         break;
                     default:
                         throw new ArgumentOutOfRangeException();

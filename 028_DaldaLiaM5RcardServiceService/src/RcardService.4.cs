@@ -1,9 +1,6 @@
 using AutoMapper;
 using Newtonsoft.Json;
-using DaldaLia.M5.ApplicationFacade;
 using DaldaLia.M5.BusinessObjects;
-using VellaRio;
-using DaldaLia.M5.Configuration;
 using DaldaLia.M5.DataAccessContract;
 using DaldaLia.M5.LoggingContract;
 using DaldaLia.M5.LanguageServices;
@@ -14,13 +11,10 @@ using System.Data;
 using System.Linq;
 using System.Timers;
 using System.Resources;
-using DaldaLia.M5.EntityFrameworkDataAccess;
 using DaldaLia.M5.RcardService.MessageBase;
 using DaldaLia.M5.RcardService.Messages;
-using DaldaLia.M5.RcardService.Service.Middleware.ExceptionHandling;
 using DaldaLia.M5.UsageCounterContract;
 using System.Diagnostics;
-using DaldaLia.M5.Sec.Rco;
 using System.ServiceModel;
 
 namespace DaldaLia.M5.RcardService.Service
@@ -736,10 +730,10 @@ namespace DaldaLia.M5.RcardService.Service
 
                 switch (request.RequestType)
                 {
-                    case (DomainRequestType.GetAll):
+                    case (DomainRequestType.All):
                         response.Domains = ServiceDtoMapper.ToDataTransferObjects(this._domainDao.GetDomains(this._rcardSystemDao.RaSystemConnection));
                         break;
-                    case (DomainRequestType.GetById):
+                    case (DomainRequestType.Single):
                         response.Domain = ServiceDtoMapper.ToDataTransferObject(this._domainDao.GetDomainById(this._rcardSystemDao.RaSystemConnection, request.QueryId));
                         break;
                     default:
@@ -779,17 +773,17 @@ namespace DaldaLia.M5.RcardService.Service
 
                 switch (request.RequestType)
                 {
-                    case (CentralUnitConnectionRequestType.GetByCentralUnitId):
+                    case (CentralUnitConnectionRequestType.Domain):
                         // For GetByCentralUnitId, QueryId is the central unit id. For GetById, it
                         // is the connection's own id.
                         var centralUnitConnections = this._centralUnitConnectionDao.ReadCentralUnitConnections(this._rcardSystemDao.RaSystemConnection, request.QueryId);
                         response.CentralUnitConnections = ServiceDtoMapper.ToDataTransferObjects(centralUnitConnections);
                         break;
-                    case (CentralUnitConnectionRequestType.GetAll):
+                    case (CentralUnitConnectionRequestType.All):
                         var allCentralUnitConnections = this._centralUnitConnectionDao.ReadAllCentralUnitConnetions(this._rcardSystemDao.RaSystemConnection);
                         response.CentralUnitConnections = ServiceDtoMapper.ToDataTransferObjects(allCentralUnitConnections);
                         break;
-                    case (CentralUnitConnectionRequestType.GetById):
+                    case (CentralUnitConnectionRequestType.Single):
                         var centralUnitConnection = this._centralUnitConnectionDao.ReadCentralUnitConnection(this._rcardSystemDao.RaSystemConnection, request.QueryId);
                         // A missing connection gives a localized "not found" failure instead of
                         // mapping null. The id is written to the debug log.

@@ -9,33 +9,14 @@ using System.ServiceModel;
 using System.Text;
 using System.Xml.Linq;
 using AutoMapper;
-using ChipCard;
-using ElsWebAdminInterfacesContract;
-using Microsoft.Practices.Unity;
-using DaldaLia.DrawingConverter.Calm;
-using DaldaLia.DrawingConverter.ImageToolkit;
 using DaldaLia.M5.AesEncryption;
 using DaldaLia.M5.BusinessObjects;
 using DaldaLia.M5.DataAccessContract;
 using DaldaLia.M5.LoggingContract;
-using DaldaLia.M5.RcardService.Assembler;
-using DaldaLia.M5.RcardService.Messages.Cards;
-using DaldaLia.M5.RcardService.Messages.Drawings;
 using DaldaLia.M5.RcardService.Messages.OfflineUnits;
-using DaldaLia.M5.RcardService.Messages.Units;
-using DaldaLia.M5.RcardServiceContracts;
 using SystemResources;
-using RacOnVidSharedMemory;
-using DaldaLia.M5.ApplicationFacade.SharedMemory.Vvm;
 using DaldaLia.M5.BusinessObjects.Enum;
-using DaldaLia.M5.RcardService.Messages.Service;
-using DaldaLia.M5.RcardService.Messages.UserRole;
-using DaldaLia.M5.RcardService.Messages.Events;
 using System.Security.Cryptography;
-using SecurityFacade;
-using SecurityServiceFacade;
-using DaldaLia.M5.RcardService.Messages.Privileges;
-using DaldaLia.M5.Utilities.Logging;
 
 #endregion
 

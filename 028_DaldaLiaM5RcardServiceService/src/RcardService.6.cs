@@ -3,70 +3,22 @@ using System.Collections.Generic;
 using System.IO;
 using System.ServiceModel;
 using DaldaLia.M5.AesEncryption;
-using DaldaLia.M5.AlarmSystemFacade;
 using DaldaLia.M5.RcardService.DataTransferObjects;
-using DaldaLia.M5.RcardService.DataTransferObjects.Alarm;
-using DaldaLia.M5.RcardService.DataTransferObjects.Event;
-using DaldaLia.M5.RcardService.DataTransferObjects.Graphics;
-using DaldaLia.M5.RcardService.DataTransferObjects.Sipo;
-using DaldaLia.M5.RcardService.DataTransferObjects.Video;
 using DaldaLia.M5.RcardService.DataTransferObjects.VideoSystems;
-using DaldaLia.M5.RcardService.EventArguments;
 using DaldaLia.M5.RcardService.Messages;
-using DaldaLia.M5.RcardService.Messages.Alarm;
-using DaldaLia.M5.RcardService.Messages.AlarmLog;
-using DaldaLia.M5.RcardService.Messages.Event;
-using DaldaLia.M5.RcardService.Messages.Graphics;
-using DaldaLia.M5.RcardService.Messages.RaSystem;
-using DaldaLia.M5.RcardService.Messages.Sipo;
 using DaldaLia.M5.RcardService.Messages.Unit;
-using DaldaLia.M5.RcardService.Messages.Voice;
 using DaldaLia.M5.RcardService.MessageBase;
-using DaldaLia.M5.RcardService.Service.Messages;
 using DaldaLia.M5.BusinessLogic;
-using DaldaLia.M5.BusinessLogic.Security;
 using DaldaLia.M5.BusinessObjects;
-using DaldaLia.M5.BusinessObjects.Alarm;
-using DaldaLia.M5.BusinessObjects.Common;
-using DaldaLia.M5.BusinessObjects.Contracts;
 using DaldaLia.M5.BusinessObjects.Drawings;
-using DaldaLia.M5.BusinessObjects.Events;
-using DaldaLia.M5.BusinessObjects.Graphics;
-using DaldaLia.M5.BusinessObjects.Rcard5000;
-using DaldaLia.M5.BusinessObjects.Security;
-using DaldaLia.M5.BusinessObjects.Sipo;
-using DaldaLia.M5.BusinessObjects.UnitConfiguration;
 using DaldaLia.M5.BusinessObjects.Video;
-using DaldaLia.M5.DataAccess.Dao.Rcard5000;
-using DaldaLia.M5.DataAccess.Drawings;
 using DaldaLia.M5.DataAccessContract;
 using DaldaLia.M5.LanguageServices;
-using DaldaLia.M5.RcardService.DataConverter;
-using DaldaLia.M5.RcardService.DataTransferObjects.Unit;
-using DaldaLia.M5.ApplicationFacade;
-using DaldaLia.M5.RcardService.Messages.DataLock;
-using DaldaLia.M5.IntrusionSystemFacade;
 using System.Linq;
 using System.Security;
 using System.Security.Principal;
 using Microsoft.Win32;
-using DaldaLia.M5.BusinessObjects.Drawings.UnitLocationDrawings;
-using DaldaLia.M5.BusinessObjects.Unit.SystemItems;
 using DaldaLia.M5.RcardService.DataTransferObjects.Drawing;
-using DaldaLia.M5.RcardService.DataTransferObjects.Drawing.UnitLocationDrawings;
-using DaldaLia.M5.RcardService.Messages.Database;
-using DaldaLia.M5.RcardService.Messages.Drawings;
-using DaldaLia.M5.ElsWebFacade;
-using DaldaLia.M5.RcardService.DataTransferObjects.IntrusionSystem;
-using DaldaLia.M5.RcardService.Messages.IntrusionSystem;
-using DaldaLia.M5.RcardService.Messages.ElsWeb;
-using DaldaLia.M5.RcardService.Service.Messages.ElsWeb;
-using HearingPost = DaldaLia.M5.BusinessObjects.HearingPost;
-using DaldaLia.M5.RcardService.Messages.Hearing;
-using DaldaLia.M5.RcardService.DataTransferObjects.Hearing;
-using RcCore = DaldaLia.M5.BusinessObjects.Sipo.RcCore;
-using DaldaLia.M5.RcardService.DataTransferObjects.Sipo;
-using DaldaLia.M5.RcardService.Messages.EventLog;
 
 namespace DaldaLia.M5.RcardService.Service
 {
@@ -301,30 +253,30 @@ namespace DaldaLia.M5.RcardService.Service
 
                 switch (request.RequestType)
                 {
-                    case UnitRequestType.All:
+                    case UnitRequestType.Domain:
                         var allUnits = _unitDao.GetAllUnitsByDomainId(_rcardSystemDao.RaSystemConnection, request.QueryId);
                         response.Units = ServiceDtoMapper.ToDataLiteTransferObjects(allUnits);
                         break;
-                    case UnitRequestType.AllNoneFiltered:
+                    case UnitRequestType.All:
                         var allUnitsNoneFiltered = _unitDao.GetAllUnits(_rcardSystemDao.RaSystemConnection);
                         response.Units = ServiceDtoMapper.ToDataLiteTransferObjects(allUnitsNoneFiltered);
                         break;
-                    case UnitRequestType.ById:
+                    case UnitRequestType.Single:
                         var unit = _unitDao.GetUnitById(_rcardSystemDao.RaSystemConnection, request.QueryId);
                         response.Unit = ServiceDtoMapper.ToDataTransferObject<UnitTransferObject>(unit);
                         // ById fills Unit instead of Units, and this flag tells the client which
                         // one to read.
                         response.IsSingleUnitResponse = true;
                         break;
-                    case UnitRequestType.GetByOnlyCentralUnitConnection:
+                    case UnitRequestType.CentralUnitConnection:
                         var byCentralUnitConnection = _unitDao.GetAllUnitsByCentralUnitConnection(_rcardSystemDao.RaSystemConnection, request.QueryId);
                         response.Units = ServiceDtoMapper.ToDataLiteTransferObjects(byCentralUnitConnection);
                         break;
-                    case UnitRequestType.GetUnitsInCentralUnitConnection:
+                    case UnitRequestType.Child:
                         var unitChildren = _unitDao.GetUnitsChild(_rcardSystemDao.RaSystemConnection, request.QueryId);
                         response.Units = ServiceDtoMapper.ToDataLiteTransferObjects(unitChildren);
                         break;
-                    case UnitRequestType.GetAllDrawingEnabled:
+                    case UnitRequestType.SupportsDrawing:
                         var drawingEnabled = _unitDao.GetUnitsSupportsDrawings(_rcardSystemDao.RaSystemConnection);
                         response.Units = ServiceDtoMapper.ToDataLiteTransferObjects(drawingEnabled);
                         break;
@@ -398,7 +350,7 @@ namespace DaldaLia.M5.RcardService.Service
 
                 switch (request.RequestType)
                 {
-                    case CentralUnitRequest.CentralUnitRequestTypes.ByDomainId:
+                    case CentralUnitRequest.CentralUnitRequestTypes.Domain:
                         var byDomainId = _centralUnitDao.ReadByDomain(_rcardSystemDao.RaSystemConnection, request.QueryId);
                         response.CentralUnits = ServiceDtoMapper.ToDataTransferObjects(byDomainId);
                         break;
@@ -406,19 +358,19 @@ namespace DaldaLia.M5.RcardService.Service
                         var allCentralUnits = _centralUnitDao.Read(_rcardSystemDao.RaSystemConnection);
                         response.CentralUnits = ServiceDtoMapper.ToDataTransferObjects(allCentralUnits);
                         break;
-                    case CentralUnitRequest.CentralUnitRequestTypes.ById:
+                    case CentralUnitRequest.CentralUnitRequestTypes.Single:
                         var centralUnit = _centralUnitDao.ReadById(_rcardSystemDao.RaSystemConnection, request.QueryId);
                         response.CentralUnit = ServiceDtoMapper.ToDataTransferObject(centralUnit);
                         break;
-                    case CentralUnitRequest.CentralUnitRequestTypes.ByParentId:
+                    case CentralUnitRequest.CentralUnitRequestTypes.Parent:
                         var byParentid = _centralUnitDao.ReadByParentId(_rcardSystemDao.RaSystemConnection, request.QueryId);
                         response.CentralUnits = ServiceDtoMapper.ToDataTransferObjects(byParentid);
                         break;
-                    case CentralUnitRequest.CentralUnitRequestTypes.ByCentralUnitConnection:
+                    case CentralUnitRequest.CentralUnitRequestTypes.Connection:
                         var byCentralUnitConnection = _centralUnitDao.ReadByCentralUnitConnection(_rcardSystemDao.RaSystemConnection, request.QueryId);
                         response.CentralUnits = ServiceDtoMapper.ToDataTransferObjects(byCentralUnitConnection);
                         break;
-                    case CentralUnitRequest.CentralUnitRequestTypes.ByCentralUnitConnectionAndParent:
+                    case CentralUnitRequest.CentralUnitRequestTypes.ParentAndConnection:
                         var byCentralUnitConnectionAndParent = _centralUnitDao.ReadByCentralUnitConnectionAndParent(_rcardSystemDao.RaSystemConnection, request.QueryId, request.QueryIdTwo);
                         response.CentralUnits = ServiceDtoMapper.ToDataTransferObjects(byCentralUnitConnectionAndParent);
                         break;
@@ -448,11 +400,11 @@ namespace DaldaLia.M5.RcardService.Service
 
                 switch (request.RequestType)
                 {
-                    case TerminalBusUnitRequest.TerminalBusUnitRequestTypes.ByCentralUnitConnectionId:
+                    case TerminalBusUnitRequest.TerminalBusUnitRequestTypes.All:
                         var byCentralUnitConnectionString = _terminalBusUnitDao.Read(_rcardSystemDao.RaSystemConnection, request.QueryId);
                         response.TerminalBusUnits = ServiceDtoMapper.ToDataTransferObjects(byCentralUnitConnectionString);
                         break;
-                    case TerminalBusUnitRequest.TerminalBusUnitRequestTypes.ById:
+                    case TerminalBusUnitRequest.TerminalBusUnitRequestTypes.Single:
                         var terminalBusUnit = _terminalBusUnitDao.ReadById(_rcardSystemDao.RaSystemConnection, request.QueryId);
                         response.TerminalBusUnit = ServiceDtoMapper.ToDataTransferObject(terminalBusUnit);
                         break;

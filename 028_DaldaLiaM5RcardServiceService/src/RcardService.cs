@@ -15,7 +15,6 @@ using DaldaLia.M5.LanguageServices;
 using DaldaLia.M5.LoggingContract;
 using DaldaLia.M5.RcardService.DataTransferObjects;
 using DaldaLia.M5.RcardService.Messages;
-using DaldaLia.M5.RcardServiceContracts;
 
 namespace DaldaLia.M5.RcardService.Service
 {
@@ -72,14 +71,14 @@ namespace DaldaLia.M5.RcardService.Service
         /// These caches are static, so every session on this host shares them. They are keyed by
         /// access token, and any session may add or remove entries at any time.
         /// </summary>
-        private static readonly ConcurrentDictionary<string, CachedConnection> CachedConnections;
-        private static readonly ConcurrentDictionary<string, CachedUserSession> CachedUserSessions;
+        private static readonly ConcurrentDictionary<string, CachedConnection> CachedConnections = new ConcurrentDictionary<string, CachedConnection>();
+        private static readonly ConcurrentDictionary<string, CachedUserSession> CachedUserSessions = new ConcurrentDictionary<string, CachedUserSession>();
 
         private bool _disposed;
         private readonly IAlarmServiceCallback _alarmServiceCallback;
         private readonly IEventServiceCallback _eventServiceCallback;
         private readonly IRcardServiceCallback _rcardServiceCallback;
-        private static readonly int UserSessionTimeoutSeconds;
+        private static readonly int UserSessionTimeoutSeconds = 300;
         private readonly IOfflineUnitDao _offlineUnitDao;
         private const int UnitResetSize = 352;
 

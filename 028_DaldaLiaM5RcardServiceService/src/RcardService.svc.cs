@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DaldaLia.M5.ApplicationFacade;
-using DaldaLia.M5.ApplicationFacade.IOC;
-using DaldaLia.M5.ApplicationFacade.Session;
 using DaldaLia.M5.BusinessObjects;
 using DaldaLia.M5.DataAccessContract;
 using DaldaLia.M5.LanguageServices;
@@ -11,35 +8,10 @@ using DaldaLia.M5.LoggingContract;
 using DaldaLia.M5.RcardService.DataTransferObjects;
 using DaldaLia.M5.RcardService.MessageBase;
 using DaldaLia.M5.RcardService.Messages;
-using DaldaLia.M5.RcardService.Messages.Instructions;
 using DaldaLia.M5.RcardService.Messages.OfflineUnits;
-using DaldaLia.M5.RcardServiceContracts;
-using DaldaLia.M5.RaCardConverter.DataAccess;
-using DaldaLia.M5.DrawingDataAccess;
-using RaDrawing.Common.Messages;
 using System.ServiceModel;
 using System.Collections.Concurrent;
-using DaldaLia.M5.RcardService.Messages.Attendance;
-using RasConfiguration=DaldaLia.M5.ApplicationFacade.RasConfiguration;
-using DaldaLia.M5.RcardService.Messages.System;
-using RcardServiceContext=DaldaLia.M5.RcardService.Context.RcardServiceContext;
-using System.ServiceModel.Web;
-using DaldaLia.M5.RcardService.DataTransferObjects.Instructions;
-using RaDrawing.Converter.DrawingToRTouch50Converter.ElsWebAdmin;
-using DrawingToRTouch50Converter.Converter;
-using ImageToolkit;
-using DaldaLia.M5.BusinessObjects.DatabaseObjects.DrawingElement;
-using DaldaLia.M5.GeneralDataAccess;
-using DaldaLia.M5.DaldaLia.Database;
-using RcardService.Messages.Generals;
-using DaldaLia.M5.ElsWebAdminDataAccess;
-using DaldaLia.M5.RcardService.Messages.ElsWebAdmin;
-using DaldaLia.M5.RaEntityFrameDataAccess;
 using DaldaLia.M5.RaServerDataAccess;
-using DaldaLia.M5.RcardService.Database;
-using DaldaLia.M5.SystemResources;
-using DaldaLia.M5.DaldaLia.Database.AccessAuthorization;
-using WindowsSecurity;
 
 namespace DaldaLia.M5.RcardService.Service
 {
@@ -47,6 +19,11 @@ namespace DaldaLia.M5.RcardService.Service
             IRaSystemService, IUnitService, IVideoSystemService, IOfflineUnitService, IAdminBinService, IDatabaseService, IElsWebAdminService, IDisposable
     {
         public LogonResponse LogonUserEx(LogonRequest request)
+        {
+            return LogonWebUser(request, true);
+        }
+
+        private LogonResponse LogonWebUser(LogonRequest request, bool leaseDevice)
         {
             var response = new LogonResponse(request.RequestId);
             if (!ValidateRequest(request, response, ValidateProperties.ApplicationId | ValidateProperties.AccessToken)) return response;
@@ -122,11 +99,7 @@ namespace DaldaLia.M5.RcardService.Service
 
                 #endregion
 
-                _rcard5000.AlarmAdded += Rcard5000AlarmAdded;
-                _rcard5000.EventAdded += Rcard5000EventAdded;
-                _rcard5000.AttendanceEventAdded += Rcard5000OnAttendanceEventAdded;
-                _rcard5000.ExtraEventAdded += Rcard5000OnExtraEventAdded;
-                _rcard5000.ZoneStateAdded += Rcard5000AlarmAreaEventAdded;
+                AttachEventHandlers();
 
                 _webUser = request.WebUser;
                 _secType = request.SecType;
@@ -154,7 +127,7 @@ namespace DaldaLia.M5.RcardService.Service
 
                 string clientInfoDevid;
                 var devid  = GetDeviceId(request.ClientInfo,out clientInfoDevid);
-                if (!string.IsNullOrEmpty(devid))
+                if (leaseDevice && !string.IsNullOrEmpty(devid))
                 {
 
                     var isOk =_generalDao.GetWebDeviceLease(_rcardSystemDao.RaSystemConnection, _pkUser,  devid, clientInfoDevid);
@@ -171,7 +144,7 @@ namespace DaldaLia.M5.RcardService.Service
                             $"GetDeviceLease failed, ClientInfo={request.ClientInfo}"); 
                     }
                 }
-                else
+                else if (leaseDevice)
                 {
                     _log.Error("LogonUserEx failed, ClientInfo-DeviceId parameter is empty");
                     return CreateFailureResponse(response,
@@ -655,11 +628,11 @@ namespace DaldaLia.M5.RcardService.Service
             {
                 switch (request.RequestType)
                 {
-                    case OfflineUnitRequestType.OfflineUnits:
+                    case OfflineUnitRequestType.Domain:
                         var list = _offlineUnitDao.GetAllUnitsByDomainId(_rcardSystemDao.RaSystemConnection, request.QueryId);
                         response.OfflineUnits = ServiceDtoMapper.ToDataTransferObjects(list);
                         break;
-                    case OfflineUnitRequestType.OfflineUnit:
+                    case OfflineUnitRequestType.Single:
                         var unit = _offlineUnitDao.GetUnitById(_rcardSystemDao.RaSystemConnection, request.QueryId);
                         response.OfflineUnit = ServiceDtoMapper.ToDataTransferObject(unit);
                         break;

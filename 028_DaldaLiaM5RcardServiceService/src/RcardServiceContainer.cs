@@ -1,6 +1,7 @@
 using ApplicationConfiguration;
-using Microsoft.Practices.Unity;
 using RaEntityFrameDataAccess;
+using Unity;
+using Unity.Lifetime;
 using DaldaLia.M5.BusinessLogic;
 using DaldaLia.M5.BusinessLogic.DrawingToRTouch50Converter;
 using DaldaLia.M5.DataAccessContract;
@@ -33,7 +34,7 @@ namespace DaldaLia.M5.RcardService.Service
 
         public void Release(object instance)
         {
-            _container.Teardown(instance);
+            (instance as System.IDisposable)?.Dispose();
         }
 
         public T Resolve<T>()

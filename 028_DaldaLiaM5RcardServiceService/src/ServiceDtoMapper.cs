@@ -13,6 +13,7 @@ using Domain = DaldaLia.M5.BusinessObjects.Domain;
 using RcardSystem = DaldaLia.M5.BusinessObjects.RcardSystem;
 using TransferObject = DaldaLia.M5.RcardService.DataTransferObjects.TransferObject;
 using UnitLite = DaldaLia.M5.BusinessObjects.UnitLite;
+using Unit = DaldaLia.M5.BusinessObjects.Unit;
 using System;
 using System.Collections.Generic;
 using DaldaLia.M5.BusinessObjects.Video;
@@ -31,37 +32,40 @@ namespace DaldaLia.M5.RcardService.Service
         /// </summary>
         public static void ConfigureAutoMapper()
         {
+            // AutoMapper 8 takes every map in one static configuration.
+            Mapper.Initialize(cfg =>
+            {
             // These helpers run before the base-type maps below. The DrawingItem and
             // BusinessObject Include lists name derived maps that must all exist before the
             // configuration is asserted or first used.
-            ConfigureDrawingItemsMapping();
-            ConfigureVideoSystemMapping();
-            ConfigureAttendanceAreaMapping();
+            ConfigureDrawingItemsMapping(cfg);
+            ConfigureVideoSystemMapping(cfg);
+            ConfigureAttendanceAreaMapping(cfg);
 
             // The Include makes mapping through the base type follow the runtime type. An
             // AttendanceArea passed as a BusinessObject becomes an AttendanceAreaTransferObject,
             // not a bare TransferObject. Each new derived pair that should map through the base
             // needs its own Include here and on the reverse map.
-            Mapper.CreateMap<BusinessObject, TransferObject>()
+            cfg.CreateMap<BusinessObject, TransferObject>()
                 .Include<AttendanceArea, AttendanceAreaTransferObject>();
 
-            Mapper.CreateMap<TransferObject, BusinessObject>()
+            cfg.CreateMap<TransferObject, BusinessObject>()
                 .Include<AttendanceAreaTransferObject, AttendanceArea>();
 
-            Mapper.CreateMap<RcardSystem, RcardSystemTransferObject>();
-            Mapper.CreateMap<RcardSystemTransferObject, RcardSystem>();
+            cfg.CreateMap<RcardSystem, RcardSystemTransferObject>();
+            cfg.CreateMap<RcardSystemTransferObject, RcardSystem>();
 
-            Mapper.CreateMap<UnitLite, UnitLiteTransferObject>();
-            Mapper.CreateMap<UnitLiteTransferObject, UnitLite>();
+            cfg.CreateMap<UnitLite, UnitLiteTransferObject>();
+            cfg.CreateMap<UnitLiteTransferObject, UnitLite>();
 
             // The outgoing direction needs no ignores. Members of Unit that the lite object lacks
             // are simply not copied.
-            Mapper.CreateMap<Unit, UnitLiteTransferObject>();
+            cfg.CreateMap<Unit, UnitLiteTransferObject>();
 
             // These members are absent from the lite transfer object. A Unit built from one keeps
             // the defaults for all of them, such as DomainId 0 and no ParentUnitId. Persist such a
             // Unit only with those values filled in from elsewhere.
-            Mapper.CreateMap<UnitLiteTransferObject, Unit>()
+            cfg.CreateMap<UnitLiteTransferObject, Unit>()
                 .ForMember(x => x.CentralUnitConnectionId, opt => opt.Ignore())
                 .ForMember(x => x.BusType, opt => opt.Ignore())
                 .ForMember(x => x.Version, opt => opt.Ignore())
@@ -76,138 +80,140 @@ namespace DaldaLia.M5.RcardService.Service
 
             // A plain BoolProperty has no access level, so both access-level members of the
             // transfer object stay at their defaults.
-            Mapper.CreateMap<BoolProperty, BoolPropertyTransferObject>()
+            cfg.CreateMap<BoolProperty, BoolPropertyTransferObject>()
                 .ForMember(x => x.IsAccessLevelSecurity, opt => opt.Ignore())
                 .ForMember(x => x.AccessLevel, opt => opt.Ignore());
-            Mapper.CreateMap<AngleProperty, AnglePropertyTransferObject>();
+            cfg.CreateMap<AngleProperty, AnglePropertyTransferObject>();
             // This map and the next ignore only the security flag, so AccessLevel is still copied
             // where the source has one.
-            Mapper.CreateMap<BoolWithAccessLevelProperty, BoolPropertyTransferObject>()
+            cfg.CreateMap<BoolWithAccessLevelProperty, BoolPropertyTransferObject>()
                 .ForMember(x => x.IsAccessLevelSecurity, opt => opt.Ignore());
-            Mapper.CreateMap<BoolWithTimeSpanProperty, BoolWithTimeSpanPropertyTransferObject>()
+            cfg.CreateMap<BoolWithTimeSpanProperty, BoolWithTimeSpanPropertyTransferObject>()
                 .ForMember(x => x.IsAccessLevelSecurity, opt => opt.Ignore());
             // Casting a double to int truncates toward zero, so the fraction is lost. For example,
             // (3.7, -2.5) becomes (3, -2). A value beyond the int range does not throw in
             // unchecked code, and the result is undefined.
-            Mapper.CreateMap<System.Windows.Point, System.Drawing.Point>()
+            cfg.CreateMap<System.Windows.Point, System.Drawing.Point>()
                 .ForMember(dest => dest.X, opt => opt.MapFrom(src => (int)src.X))
                 .ForMember(dest => dest.Y, opt => opt.MapFrom(src => (int)src.Y));
             // Widening int to double is exact, so this direction loses nothing. A Windows point
             // that went through the map above comes back without its fraction.
-            Mapper.CreateMap<System.Drawing.Point, System.Windows.Point>()
+            cfg.CreateMap<System.Drawing.Point, System.Windows.Point>()
                 .ForMember(dest => dest.X, opt => opt.MapFrom(src => (double)src.X))
                 .ForMember(dest => dest.Y, opt => opt.MapFrom(src => (double)src.Y));
 
 
 
 
-            Mapper.CreateMap<BoolPropertyTransferObject, BoolProperty>();
-            Mapper.CreateMap<AnglePropertyTransferObject, AngleProperty>();
-            Mapper.CreateMap<BoolPropertyTransferObject, BoolWithAccessLevelProperty>();
-            Mapper.CreateMap<BoolWithTimeSpanPropertyTransferObject, BoolWithTimeSpanProperty>();
+            cfg.CreateMap<BoolPropertyTransferObject, BoolProperty>();
+            cfg.CreateMap<AnglePropertyTransferObject, AngleProperty>();
+            cfg.CreateMap<BoolPropertyTransferObject, BoolWithAccessLevelProperty>();
+            cfg.CreateMap<BoolWithTimeSpanPropertyTransferObject, BoolWithTimeSpanProperty>();
 
             //Alarm area
-            Mapper.CreateMap<AlarmAreaTransferObject, AlarmArea>();
-            Mapper.CreateMap<AlarmArea, AlarmAreaTransferObject>();
+            cfg.CreateMap<AlarmAreaTransferObject, AlarmArea>();
+            cfg.CreateMap<AlarmArea, AlarmAreaTransferObject>();
 
             //Domain
-            Mapper.CreateMap<DomainTransferObject, Domain>();
-            Mapper.CreateMap<Domain, DomainTransferObject>();
+            cfg.CreateMap<DomainTransferObject, Domain>();
+            cfg.CreateMap<Domain, DomainTransferObject>();
 
             // AlarmSystem
-            Mapper.CreateMap<AlarmSystemTransferObject, AlarmSystem>();
-            Mapper.CreateMap<AlarmSystem, AlarmSystemTransferObject>();
+            cfg.CreateMap<AlarmSystemTransferObject, AlarmSystem>();
+            cfg.CreateMap<AlarmSystem, AlarmSystemTransferObject>();
 
             //CentralUnitConnection
-            Mapper.CreateMap<CentralUnitConnectionTransferObject, CentralUnitConnection>();
-            Mapper.CreateMap<CentralUnitConnection, CentralUnitConnectionTransferObject>();
+            cfg.CreateMap<CentralUnitConnectionTransferObject, CentralUnitConnection>();
+            cfg.CreateMap<CentralUnitConnection, CentralUnitConnectionTransferObject>();
 
             //AttendanceArea
-            Mapper.CreateMap<AttendanceArea, AttendanceAreaTransferObject>();
-            Mapper.CreateMap<AttendanceAreaTransferObject, AttendanceArea>();
+            cfg.CreateMap<AttendanceArea, AttendanceAreaTransferObject>();
+            cfg.CreateMap<AttendanceAreaTransferObject, AttendanceArea>();
 
             //CentralUnit
-            Mapper.CreateMap<CentralUnit, CentralUnitTransferObject>();
-            Mapper.CreateMap<CentralUnitTransferObject, CentralUnit>();
+            cfg.CreateMap<CentralUnit, CentralUnitTransferObject>();
+            cfg.CreateMap<CentralUnitTransferObject, CentralUnit>();
 
             //Unit
-            Mapper.CreateMap<Unit, UnitTransferObject>();
-            Mapper.CreateMap<UnitTransferObject, Unit>();
+            cfg.CreateMap<Unit, UnitTransferObject>();
+            cfg.CreateMap<UnitTransferObject, Unit>();
 
             //TerminalBusUnit
-            Mapper.CreateMap<TerminalBusUnit, TerminalBusUnitTransferObject>();
-            Mapper.CreateMap<TerminalBusUnitTransferObject, TerminalBusUnit>();
+            cfg.CreateMap<TerminalBusUnit, TerminalBusUnitTransferObject>();
+            cfg.CreateMap<TerminalBusUnitTransferObject, TerminalBusUnit>();
 
             //AlarmSection
-            Mapper.CreateMap<AlarmSection, AlarmSectionTransferObject>();
-            Mapper.CreateMap<AlarmSectionTransferObject, AlarmSection>();
+            cfg.CreateMap<AlarmSection, AlarmSectionTransferObject>();
+            cfg.CreateMap<AlarmSectionTransferObject, AlarmSection>();
 
             //AlarmSectionCompositeId
-            Mapper.CreateMap<AlarmSectionCompositeId, AlarmSectionCompositeIdTransferObject>();
-            Mapper.CreateMap<AlarmSectionCompositeIdTransferObject, AlarmSectionCompositeId>();
+            cfg.CreateMap<AlarmSectionCompositeId, AlarmSectionCompositeIdTransferObject>();
+            cfg.CreateMap<AlarmSectionCompositeIdTransferObject, AlarmSectionCompositeId>();
 
             //DrawingUnitRelation
-            Mapper.CreateMap<DrawingUnitRelation, DrawingUnitRelationTransferObject>();
-            Mapper.CreateMap<DrawingUnitRelationTransferObject, DrawingUnitRelation>();
+            cfg.CreateMap<DrawingUnitRelation, DrawingUnitRelationTransferObject>();
+            cfg.CreateMap<DrawingUnitRelationTransferObject, DrawingUnitRelation>();
 
             //ChildRelation
-            Mapper.CreateMap<ChildRelationTransferObject, ChildRelation>();
-            Mapper.CreateMap<ChildRelation, ChildRelationTransferObject>();
+            cfg.CreateMap<ChildRelationTransferObject, ChildRelation>();
+            cfg.CreateMap<ChildRelation, ChildRelationTransferObject>();
 
             //SecurityPermission
-            Mapper.CreateMap<SecurityPermissionTransferObject, SecurityPermission>();
+            cfg.CreateMap<SecurityPermissionTransferObject, SecurityPermission>();
             // The time stamp is not sent back for permissions, so the transfer object carries its
             // default value there.
-            Mapper.CreateMap<SecurityPermission, SecurityPermissionTransferObject>()
+            cfg.CreateMap<SecurityPermission, SecurityPermissionTransferObject>()
                 .ForMember(dest => dest.ChangedTimeStamp, opt => opt.Ignore());
 
 
             // Offline Units Mapping
-            Mapper.CreateMap<OfflineUnitTransferObject, OfflineUnit>()
+            cfg.CreateMap<OfflineUnitTransferObject, OfflineUnit>()
                 .ForMember(o => o.Address, opt => opt.MapFrom(src => int.Parse(src.Address)))
                 .ForMember(o => o.DomainId, opt => opt.MapFrom(src => int.Parse(src.DomainId)));
 
             // This is the reverse of the parse above, so the text it writes parses back to the
             // same int. For example, 42 becomes "42".
-            Mapper.CreateMap<OfflineUnit, OfflineUnitTransferObject>()
+            cfg.CreateMap<OfflineUnit, OfflineUnitTransferObject>()
                 .ForMember(o => o.Address, opt => opt.MapFrom(src => src.Address.ToString()))
                 .ForMember(o => o.DomainId, opt => opt.MapFrom(src => src.DomainId.ToString()));
 
             //AdminItems
-            Mapper.CreateMap<AdminItemTransferObject, AdminItem>();
-            Mapper.CreateMap<AdminItem, AdminItemTransferObject>();
+            cfg.CreateMap<AdminItemTransferObject, AdminItem>();
+            cfg.CreateMap<AdminItem, AdminItemTransferObject>();
 
             //EventParts
-            Mapper.CreateMap<EventParts, EventPartsTransferObject>();
-            Mapper.CreateMap<EventPartsTransferObject, EventParts>();
+            cfg.CreateMap<EventParts, EventPartsTransferObject>();
+            cfg.CreateMap<EventPartsTransferObject, EventParts>();
 
             //Users
-            Mapper.CreateMap<Users, UsersTransferObject>();
-            Mapper.CreateMap<UsersTransferObject, Users>();
+            cfg.CreateMap<Users, UsersTransferObject>();
+            cfg.CreateMap<UsersTransferObject, Users>();
 
             //Cards
-            Mapper.CreateMap<Cards, CardsTransferObject>();
-            Mapper.CreateMap<CardsTransferObject, Cards>();
+            cfg.CreateMap<Cards, CardsTransferObject>();
+            cfg.CreateMap<CardsTransferObject, Cards>();
 
             //Department 
-            Mapper.CreateMap<Department, DepartmentTransferObject>();
-            Mapper.CreateMap<DepartmentTransferObject, Department>();
+            cfg.CreateMap<Department, DepartmentTransferObject>();
+            cfg.CreateMap<DepartmentTransferObject, Department>();
 
             //UserGroup
-            Mapper.CreateMap<UserGroup, UserGroupTransferObject>();
-            Mapper.CreateMap<UserGroupTransferObject, UserGroup>();
+            cfg.CreateMap<UserGroup, UserGroupTransferObject>();
+            cfg.CreateMap<UserGroupTransferObject, UserGroup>();
 
             // EventWindow
-            Mapper.CreateMap<EventWindow, EventWindowTransferObject>();
-            Mapper.CreateMap<EventWindowTransferObject, EventWindow>();
+            cfg.CreateMap<EventWindow, EventWindowTransferObject>();
+            cfg.CreateMap<EventWindowTransferObject, EventWindow>();
 
             // DisconnectedSectionInfo
-            Mapper.CreateMap<DisconnectedSectionInfo, DisconnectedSectionInfoTransferObject>();
-            Mapper.CreateMap<DisconnectedSectionInfoTransferObject, DisconnectedSectionInfo>();
+            cfg.CreateMap<DisconnectedSectionInfo, DisconnectedSectionInfoTransferObject>();
+            cfg.CreateMap<DisconnectedSectionInfoTransferObject, DisconnectedSectionInfo>();
 
             // StateWindow
-            Mapper.CreateMap<StateWindow, StateWindowTransferObject>();
-            Mapper.CreateMap<StateWindowTransferObject, StateWindow>();
+            cfg.CreateMap<StateWindow, StateWindowTransferObject>();
+            cfg.CreateMap<StateWindowTransferObject, StateWindow>();
+
+            });
 
             //Alle Mappings müssen hier angegeben werden, damit beim Startup ein AutoMapper.AssertConfigurationIsValid aufgerufen werden kann
             if (Debugger.IsAttached)
@@ -222,19 +228,19 @@ namespace DaldaLia.M5.RcardService.Service
         /// <summary>
         /// Mapping für Floorplan Elemente
         /// </summary>
-        static void ConfigureDrawingItemsMapping()
+        static void ConfigureDrawingItemsMapping(IMapperConfigurationExpression cfg)
         {
             // Drawing maps by matching member names only. Any item list on it uses the DrawingItem
             // map with its Includes.
-            Mapper.CreateMap<Drawing, DrawingTransferObject>();
-            Mapper.CreateMap<DrawingTransferObject, Drawing>();
-            Mapper.CreateMap<DrawingItemIcon, DrawingItemIconTransferObject>();
-            Mapper.CreateMap<DrawingItemIconTransferObject, DrawingItemIcon>();
+            cfg.CreateMap<Drawing, DrawingTransferObject>();
+            cfg.CreateMap<DrawingTransferObject, Drawing>();
+            cfg.CreateMap<DrawingItemIcon, DrawingItemIconTransferObject>();
+            cfg.CreateMap<DrawingItemIconTransferObject, DrawingItemIcon>();
 
             // The nested location is flattened into plain X and Y members on the transfer object.
             // The Include list sends each derived drawing item to its matching transfer type, so a
             // DrawingDoor in a DrawingItem list comes out as a DrawingDoorTransferObject.
-            Mapper.CreateMap<DrawingItem, DrawingItemTransferObject>()
+            cfg.CreateMap<DrawingItem, DrawingItemTransferObject>()
                 .ForMember(dest => dest.X, opt => opt.MapFrom(src => src.LocationOnDrawing.X))
                 .ForMember(dest => dest.Y, opt => opt.MapFrom(src => src.LocationOnDrawing.Y))
                 .Include<DrawingAlarmArea, DrawingAlarmAreaTransferObject>()
@@ -246,7 +252,7 @@ namespace DaldaLia.M5.RcardService.Service
 
             // The flat X and Y are rebuilt into a new Point. Any other value of LocationOnDrawing
             // is replaced, never merged.
-            Mapper.CreateMap<DrawingItemTransferObject, DrawingItem>()
+            cfg.CreateMap<DrawingItemTransferObject, DrawingItem>()
                 .ForMember(dest => dest.LocationOnDrawing, opt => opt.MapFrom(src => new Point(src.X, src.Y)))
                 .Include<DrawingAlarmAreaTransferObject, DrawingAlarmArea>()
                 .Include<DrawingAlarmSectionTransferObject, DrawingAlarmSection>()
@@ -257,79 +263,79 @@ namespace DaldaLia.M5.RcardService.Service
 
             // The label coordinates are truncated to whole numbers for the client. For example,
             // 12.9 is sent as 12, so a round trip can move a label by less than one unit.
-            Mapper.CreateMap<DrawingAlarmArea, DrawingAlarmAreaTransferObject>()
+            cfg.CreateMap<DrawingAlarmArea, DrawingAlarmAreaTransferObject>()
                 .ForMember(o => o.LabelX, opt => opt.MapFrom(src => (int)src.LabelX))
                 .ForMember(o => o.LabelY, opt => opt.MapFrom(src => (int)src.LabelY));
 
             // The int from the client widens implicitly to the internal label type, with no
             // rounding.
-            Mapper.CreateMap<DrawingAlarmAreaTransferObject, DrawingAlarmArea>()
+            cfg.CreateMap<DrawingAlarmAreaTransferObject, DrawingAlarmArea>()
                 .ForMember(o => o.LabelX, opt => opt.MapFrom(src => src.LabelX))
                 .ForMember(o => o.LabelY, opt => opt.MapFrom(src => src.LabelY));
 
-            Mapper.CreateMap<DrawingAlarmSection, DrawingAlarmSectionTransferObject>();
-            Mapper.CreateMap<DrawingAlarmSectionTransferObject, DrawingAlarmSection>();
+            cfg.CreateMap<DrawingAlarmSection, DrawingAlarmSectionTransferObject>();
+            cfg.CreateMap<DrawingAlarmSectionTransferObject, DrawingAlarmSection>();
 
             // The corner collection is copied into an array for the transfer object, and the
             // reverse map turns it back into a list. The order of the corners is kept both ways.
-            Mapper.CreateMap<DrawingAttendanceArea, DrawingAttendanceAreaTransferObject>()
+            cfg.CreateMap<DrawingAttendanceArea, DrawingAttendanceAreaTransferObject>()
                 .ForMember(dest => dest.AreaCorners, opt => opt.MapFrom(src => src.AreaCorners.ToArray()))
                 .ForMember(o => o.LabelX, opt => opt.MapFrom(src => (int)src.LabelX))
                 .ForMember(o => o.LabelY, opt => opt.MapFrom(src => (int)src.LabelY));
 
-            Mapper.CreateMap<DrawingAttendanceAreaTransferObject, DrawingAttendanceArea>()
+            cfg.CreateMap<DrawingAttendanceAreaTransferObject, DrawingAttendanceArea>()
                 .ForMember(dest => dest.AreaCorners, opt => opt.MapFrom(src => src.AreaCorners.ToList()))
                 .ForMember(o => o.LabelX, opt => opt.MapFrom(src => src.LabelX))
                 .ForMember(o => o.LabelY, opt => opt.MapFrom(src => src.LabelY));
             
 
-            Mapper.CreateMap<DrawingCamera, DrawingCameraTransferObject>();
-            Mapper.CreateMap<DrawingCameraTransferObject, DrawingCamera>();
+            cfg.CreateMap<DrawingCamera, DrawingCameraTransferObject>();
+            cfg.CreateMap<DrawingCameraTransferObject, DrawingCamera>();
             
 
-            Mapper.CreateMap<DrawingDoor, DrawingDoorTransferObject>();
-            Mapper.CreateMap<DrawingDoorTransferObject, DrawingDoor>();
+            cfg.CreateMap<DrawingDoor, DrawingDoorTransferObject>();
+            cfg.CreateMap<DrawingDoorTransferObject, DrawingDoor>();
 
             
 
             // This map truncates the labels the same way as the alarm area map: 7.5 is sent as 7.
-            Mapper.CreateMap<DrawingLinkDrawing, DrawingLinkToDrawingTransferObject>()
+            cfg.CreateMap<DrawingLinkDrawing, DrawingLinkToDrawingTransferObject>()
                 .ForMember(o => o.LabelX, opt => opt.MapFrom(src => (int)src.LabelX))
                 .ForMember(o => o.LabelY, opt => opt.MapFrom(src => (int)src.LabelY));
 
-            Mapper.CreateMap<DrawingLinkToDrawingTransferObject, DrawingLinkDrawing>()
+            cfg.CreateMap<DrawingLinkToDrawingTransferObject, DrawingLinkDrawing>()
                 .ForMember(o => o.LabelX, opt => opt.MapFrom(src => src.LabelX))
                 .ForMember(o => o.LabelY, opt => opt.MapFrom(src => src.LabelY));
 
             // The icon property maps copy members by name only, with no conversion.
-            Mapper.CreateMap<DrawingItemIconProperty, DrawingItemIconPropertyTransferObject>();
-            Mapper.CreateMap<DrawingItemIconPropertyTransferObject, DrawingItemIconProperty>();
-            Mapper.CreateMap<DrawingItemIconSizeProperty, DrawingItemIconSizePropertyTransferObject>();
-            Mapper.CreateMap<DrawingItemIconSizePropertyTransferObject, DrawingItemIconSizeProperty>();
+            cfg.CreateMap<DrawingItemIconProperty, DrawingItemIconPropertyTransferObject>();
+            cfg.CreateMap<DrawingItemIconPropertyTransferObject, DrawingItemIconProperty>();
+            cfg.CreateMap<DrawingItemIconSizeProperty, DrawingItemIconSizePropertyTransferObject>();
+            cfg.CreateMap<DrawingItemIconSizePropertyTransferObject, DrawingItemIconSizeProperty>();
         }
 
         /// <summary>
         /// Mapping für Videosysteme und Kameras
         /// </summary>
-        static void ConfigureVideoSystemMapping()
+        static void ConfigureVideoSystemMapping(IMapperConfigurationExpression cfg)
         {
-            Mapper.CreateMap<VideoSystem, VideoSystemTransferObject>();
-            Mapper.CreateMap<VideoSystemTransferObject, VideoSystem>();
+            cfg.CreateMap<VideoSystem, VideoSystemTransferObject>();
+            cfg.CreateMap<VideoSystemTransferObject, VideoSystem>();
 
-            Mapper.CreateMap<Camera, CameraTransferObject>();
-            Mapper.CreateMap<CameraTransferObject, Camera>();
+            cfg.CreateMap<Camera, CameraTransferObject>();
+            cfg.CreateMap<CameraTransferObject, Camera>();
         }
 
 
         /// <summary>
         /// Mapping für Anwesenheitsbereiche
         /// </summary>
-        static void ConfigureAttendanceAreaMapping()
+        static void ConfigureAttendanceAreaMapping(IMapperConfigurationExpression cfg)
         {
             // This registers the same pair as the block in ConfigureAutoMapper. The Include on the
             // BusinessObject map relies on this pair being present.
-            Mapper.CreateMap<AttendanceArea, AttendanceAreaTransferObject>();
-            Mapper.CreateMap<AttendanceAreaTransferObject, AttendanceArea>();
+            cfg.CreateMap<AttendanceArea, AttendanceAreaTransferObject>();
+            cfg.CreateMap<AttendanceAreaTransferObject, AttendanceArea>();
         }
 
         public static IList<UserTransferObject> ToDataTransferObjects(IEnumerable<User> users)

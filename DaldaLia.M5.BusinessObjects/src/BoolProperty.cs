@@ -11,5 +11,6 @@ namespace DaldaLia.M5.BusinessObjects
         }
 
         public bool IsActivated { get; set; }
+        public string ChangedTimeStamp { get; set; }
     }
 }

@@ -1,3 +1,5 @@
+using System.Collections.Concurrent;
+
 namespace DaldaLia.M5.DataAccessContract
 {
     /// <summary>
@@ -5,5 +7,9 @@ namespace DaldaLia.M5.DataAccessContract
     /// </summary>
     public interface IEventBufferDao
     {
+        BlockingCollection<AsyncServerEventArgs> AsyncServerEventQueue { get; }
+        void SubscribeToAsyncEvents();
+        void UnsubscribeToAsyncEvents();
+        int GetAttendanceRevision();
     }
 }

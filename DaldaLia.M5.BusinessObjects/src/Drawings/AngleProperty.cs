@@ -6,5 +6,6 @@ namespace DaldaLia.M5.BusinessObjects.Drawings
     public class AngleProperty
     {
         public int Angle { get; set; }
+        public string ChangedTimeStamp { get; set; }
     }
 }

@@ -13,5 +13,9 @@ namespace DaldaLia.M5.BusinessObjects.Drawings
         public DrawingItemIconSizeProperty IconSize { get; set; }
         public BoolProperty ShowNameOnDrawing { get; set; }
         public BoolProperty ShowIndexOnDrawing { get; set; }
+        public BoolProperty AllowActivate { get; set; }
+        public BoolProperty AllowInActivate { get; set; }
+        public BoolProperty AllowShowImage { get; set; }
+        public BoolProperty AllowHideImage { get; set; }
     }
 }

@@ -16,5 +16,6 @@ namespace DaldaLia.M5.BusinessObjects.Drawings
 
         public DrawingItemIcon Icon { get; set; }
         public bool IsUserAllowedToChangeIcon { get; set; }
+        public string ChangedTimeStamp { get; set; }
     }
 }

@@ -15,5 +15,6 @@ namespace DaldaLia.M5.BusinessObjects.Drawings
         }
 
         public int IconSizeInPercent { get; set; }
+        public string ChangedTimeStamp { get; set; }
     }
 }
