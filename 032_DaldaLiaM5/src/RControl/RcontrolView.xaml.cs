@@ -79,7 +79,7 @@ namespace DaldaLia.M5.RControl
 
         /// <summary>
         /// The program ends with its main window (the start shuts down only explicitly): the worker threads stop
-        /// and the session on the server ends.
+        /// and the session on the server ends. After an error the central handler shuts down with its own exit code.
         /// </summary>
         private void RcontrolView_OnClosed(object sender, EventArgs e)
         {
@@ -92,7 +92,8 @@ namespace DaldaLia.M5.RControl
             {
                 _viewModel.Logger.Error(ex);
             }
-            Application.Current.Shutdown();
+            if (!Bootstrapper.ExceptionOccured)
+                Application.Current.Shutdown();
         }
     }
 }
