@@ -105,6 +105,8 @@ namespace DaldaLia.M5.RcardService.Service
         private static void PreloadHeavyComponents(IUnityContainer container)
         {
             ServiceDtoMapper.ConfigureAutoMapper();
+            // The usage counter (003's facades) writes to the settings of the application named here.
+            container.Resolve<IApplicationConfiguration>().SetApplicationDetails("R-CARD M5", typeof(RcardService).Assembly.GetName().Name, typeof(RcardService).Assembly.GetName().Version);
             container.Resolve<ILogger>();
         }
     }

@@ -38,20 +38,32 @@ namespace DaldaLia.M5.RcardService.Service
                 throw new ArgumentException("serviceType");
             }
 
-            baseAddresses = new[] { new Uri($"net.tcp://{Environment.MachineName}:{_portNumber}/RcardServices/") };
+            var serviceHost = CreateRcardServiceHost(Environment.MachineName);
+
+            serviceHost.AddServiceEndpoint(new UdpDiscoveryEndpoint());
+            
+            serviceHost.Description.Behaviors.Add(new ServiceDiscoveryBehavior());
+
+            return serviceHost;
+        }
+
+        /// <summary>
+        /// The host on net.tcp://{hostName}:{port}/RcardServices/ with the service's endpoint and certificate (Server.pfx
+        /// beside the program, its password in the appSetting "CertificatePassword"), without discovery.
+        /// </summary>
+        internal RcardServiceHost CreateRcardServiceHost(string hostName)
+        {
+            var baseAddresses = new[] { new Uri($"net.tcp://{hostName}:{_portNumber}/RcardServices/") };
 
             var serviceHost = new RcardServiceHost(_container, typeof(RcardService), baseAddresses.ToArray());
 
             var netTcpBinding = CreateNetTcpBinding();
 
             _ = serviceHost.AddServiceEndpoint(typeof(IRcardService), netTcpBinding, "RcardService");
-            serviceHost.AddServiceEndpoint(new UdpDiscoveryEndpoint());
-            
-            serviceHost.Description.Behaviors.Add(new ServiceDiscoveryBehavior());
 
             var certPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Server.pfx");
 
-            serviceHost.Credentials.ServiceCertificate.Certificate = new X509Certificate2(certPath, "<certificate-password>", X509KeyStorageFlags.Exportable);
+            serviceHost.Credentials.ServiceCertificate.Certificate = new X509Certificate2(certPath, ConfigurationManager.AppSettings["CertificatePassword"], X509KeyStorageFlags.Exportable);
             serviceHost.Credentials.ClientCertificate.Authentication.CertificateValidationMode = X509CertificateValidationMode.ChainTrust;
 
             return serviceHost;

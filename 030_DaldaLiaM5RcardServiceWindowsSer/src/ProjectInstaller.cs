@@ -46,25 +46,25 @@ namespace DaldaLia.M5.RcardService.WindowsServiceHost
 
     internal class RcardWindowsService : ServiceBase
     {
-        private readonly ServiceHostBase _rcardServiceHost;
+        private ServiceHostBase _rcardServiceHost;
         public RcardWindowsService()
         {
             ServiceName = ProjectInstaller.ServiceName;
-            // The host is built once here, before ServiceBase.Run, with an empty constructor
-            // string and no base addresses, so its endpoints must come from configuration.
-            _rcardServiceHost = (new RcardServiceHostFactory()).CreateServiceHost(
-            "", new Uri[] { });
         }
 
         public static void Main()
         {
+            // The log4net section of the exe's .config.
+            log4net.Config.XmlConfigurator.Configure();
             ServiceBase.Run(new RcardWindowsService());
         }
 
         protected override void OnStart(string[] args)
         {
-            // Open and Close act on the same host instance, so a stop followed by a start in one
-            // process would reuse a closed host.
+            // Each start builds its own host with an empty constructor string and no base addresses (the factory
+            // sets the address), so a stop followed by a start in one process opens a new host.
+            _rcardServiceHost = (new RcardServiceHostFactory()).CreateServiceHost(
+            "", new Uri[] { });
             _rcardServiceHost.Open();
         }
 

@@ -95,6 +95,7 @@ namespace RACLILib
                 foreach (XmlElement procedureNode in systemNode.SelectNodes("Procedure"))
                 {
                     system.Procedures[Attr(procedureNode, "Name")] = List(Attr(procedureNode, "Match"));
+                    system.ProcedureUnless[Attr(procedureNode, "Name")] = List(Attr(procedureNode, "Unless"));
                     if (Attr(procedureNode, "Table") != null)
                     {
                         system.ProcedureTables[Attr(procedureNode, "Name")] = int.Parse(Attr(procedureNode, "Table"), CultureInfo.InvariantCulture);
@@ -162,6 +163,7 @@ namespace RACLILib
         internal readonly Dictionary<int, RaTableData> Tables = new Dictionary<int, RaTableData>();
         internal readonly Dictionary<string, List<string>> Procedures = new Dictionary<string, List<string>>(StringComparer.OrdinalIgnoreCase);
         internal readonly Dictionary<string, int> ProcedureTables = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
+        internal readonly Dictionary<string, List<string>> ProcedureUnless = new Dictionary<string, List<string>>(StringComparer.OrdinalIgnoreCase);
         internal readonly Dictionary<int, byte[]> OfflineUnitKeys = new Dictionary<int, byte[]>();
 
         internal RaUserData Logon(string userName, string password)
@@ -231,12 +233,33 @@ namespace RACLILib
                 return from.Rows
                     .Select(row => new { row, rank = conditions.Select(c => Array.FindIndex(c.Key, col => Equal(from, row, col, c.Value))).ToList() })
                     .Where(r => r.rank.All(x => x >= 0))
+                    .Where(r => !LeftOut(procedure, from, r.row))
                     .OrderBy(r => r.rank.Sum())
                     .Select(r => r.row)
                     .Skip(skip)
                     .Take(take)
                     .ToList();
             }
+        }
+
+        /// <summary>
+        /// A procedure line's "Unless" leaves out the rows for which one of its conditions holds: "Col=NN.Other" (a row
+        /// of table NN holds the row's Col in its column Other) or "Col!=value".
+        /// </summary>
+        private bool LeftOut(string procedure, RaTableData table, object[] row)
+        {
+            foreach (string condition in ProcedureUnless.TryGetValue(procedure, out List<string> unless) ? unless : new List<string>())
+            {
+                Match reference = Regex.Match(condition, @"^(\w+)=(\d+)\.(\w+)$");
+                string[] differs = condition.Split(new[] { "!=" }, 2, StringSplitOptions.None);
+                RaTableData other = reference.Success ? Table(int.Parse(reference.Groups[2].Value, CultureInfo.InvariantCulture)) : null;
+                if (reference.Success ? other.Rows.Any(r => other.Equal(r, reference.Groups[3].Value, row[table.Index(reference.Groups[1].Value)]))
+                                      : differs.Length == 2 && !table.Equal(row, differs[0], differs[1]))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         private bool Equal(RaTableData table, object[] row, string column, object value)
