@@ -12,6 +12,9 @@ namespace DaldaLia.M5.Drawings
     {
         protected override void OnStartup(StartupEventArgs e)
         {
+            // The logger (log4net) writes once configured from the program's config file.
+            log4net.Config.XmlConfigurator.Configure();
+
             // WPF formats bound values as en-US unless told otherwise. Overriding the default
             // Language makes every element use the current culture instead.
             FrameworkPropertyMetadata metaData =

@@ -13,7 +13,7 @@ namespace DaldaLia.M5.Drawings
 
     using Microsoft.Practices.Prism.Modularity;
     using Microsoft.Practices.Prism.UnityExtensions;
-    using Microsoft.Practices.Unity;
+    using Unity;
 
     using DaldaLia.HelpServices;
     using DaldaLia.M5.Desktop;

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using DaldaLia.HelpServices;
+using DaldaLia.M5.Desktop;
 using DaldaLia.M5.LanguageServices;
 using DaldaLia.M5.LoggingContract;
 using DaldaLia.M5.RcardService.Proxy;
