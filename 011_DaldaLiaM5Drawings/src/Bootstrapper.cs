@@ -1,6 +1,7 @@
 namespace DaldaLia.M5.Drawings
 {
     using System;
+    using System.Collections;
     using System.Collections.Generic;
     using System.Linq;
     using System.Reflection;
@@ -98,7 +99,7 @@ namespace DaldaLia.M5.Drawings
                 configuration.SetApplicationDetails("R-CARD M5", Assembly.GetExecutingAssembly().GetName().Name, Assembly.GetExecutingAssembly().GetName().Version);
 
                 // Parsing is done after the assembly has been read.
-                if (!ParseCommandLineArguments(Environment.GetCommandLineArgs()))
+                if (!ParseCommandLineArguments(Environment.GetCommandLineArgs(), Application.Current.Properties))
                 {
                     // Parsing does not stop at an unknown argument. Recognised arguments before
                     // and after it have already taken effect.
@@ -170,9 +171,10 @@ namespace DaldaLia.M5.Drawings
         /// <summary>
         /// Each argument is a prefix followed directly by its value, for example "-lhost;id".
         /// Prefixes match without regard to case. A repeated argument overwrites the earlier value.
-        /// Returns false if any argument has an unknown prefix.
+        /// Returns false if any argument has an unknown prefix. The -l and -n values go into the
+        /// properties (the application's), where the silent logon reads them.
         /// </summary>
-        private bool ParseCommandLineArguments(IList<string> arguments)
+        private bool ParseCommandLineArguments(IList<string> arguments, IDictionary properties)
         {
             var allArgumentsValid = true;
 
@@ -194,8 +196,8 @@ namespace DaldaLia.M5.Drawings
                     // Parts after the second ';' are ignored.
                     var guid = splittedText[1];
 
-                    Application.Current.Properties["AutoLogonGuid"] = guid;
-                    Application.Current.Properties["AutoLogonServiceAddress"] = serviceAddress;
+                    properties["AutoLogonGuid"] = guid;
+                    properties["AutoLogonServiceAddress"] = serviceAddress;
                 }
                 else if (argument.StartsWith("-s", StringComparison.CurrentCultureIgnoreCase))
                 {
@@ -212,7 +214,7 @@ namespace DaldaLia.M5.Drawings
                 else if (argument.StartsWith("-n", StringComparison.CurrentCultureIgnoreCase))
                 {
                     var identity = argument.Substring("-n".Length).Trim();
-                    Application.Current.Properties["AutoLogonIdentity"] = identity;
+                    properties["AutoLogonIdentity"] = identity;
                 }
                 else
                 {
