@@ -149,7 +149,15 @@ namespace RACLILib
 
         public void RefreshAllStates() => Record("RefreshAllStates");
 
-        public void GetAllAlarms() => Record("GetAllAlarms");
+        public void GetAllAlarms()
+        {
+            Record("GetAllAlarms");
+            foreach (var alarm in SystemData.Alarms)
+            {
+                RaServerAlarm?.Invoke(int.Parse(alarm["Index"]), int.Parse(alarm["State"]), int.Parse(alarm["Unit"]), alarm["Time"],
+                    int.Parse(alarm["Type"]), 0, 0, 0, "", alarm["Text"], 1, 0);
+            }
+        }
 
         public void DoorControl(int Unit, byte Type, int Time, string DisplayText) => Record($"DoorControl {Unit} {Type} {Time} {DisplayText}");
 

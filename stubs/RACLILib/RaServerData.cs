@@ -12,6 +12,7 @@ using System.Xml;
 
 [assembly: System.Runtime.CompilerServices.InternalsVisibleTo("RaServerDataAccess.Tests")]
 [assembly: System.Runtime.CompilerServices.InternalsVisibleTo("DrawingLogic.Tests")]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("RcardService.Tests")]
 
 namespace RACLILib
 {
@@ -120,6 +121,10 @@ namespace RACLILib
                     }
                     system.Tables[table.Number] = table;
                 }
+                foreach (XmlElement alarmNode in systemNode.SelectNodes("Alarm"))
+                {
+                    system.Alarms.Add(alarmNode.Attributes.Cast<XmlAttribute>().ToDictionary(a => a.Name, a => a.Value));
+                }
                 data.Systems.Add(system);
             }
             return data;
@@ -165,6 +170,12 @@ namespace RACLILib
         internal readonly Dictionary<string, int> ProcedureTables = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
         internal readonly Dictionary<string, List<string>> ProcedureUnless = new Dictionary<string, List<string>>(StringComparer.OrdinalIgnoreCase);
         internal readonly Dictionary<int, byte[]> OfflineUnitKeys = new Dictionary<int, byte[]>();
+
+        /// <summary>
+        /// The active alarms (the data file's Alarm lines: Index, State, Unit, Time, Type, Text), which a connection
+        /// that asks for all alarms gets as alarm events.
+        /// </summary>
+        internal readonly List<Dictionary<string, string>> Alarms = new List<Dictionary<string, string>>();
 
         internal RaUserData Logon(string userName, string password)
         {

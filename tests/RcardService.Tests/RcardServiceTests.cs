@@ -1,0 +1,199 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using DaldaLia.M5.DataAccessContract;
+using DaldaLia.M5.DataAccessContract.RaCliCommand;
+using DaldaLia.M5.OutputWindowLogging;
+using DaldaLia.M5.RcardModel;
+using DaldaLia.M5.RcardService;
+using DaldaLia.M5.RcardService.MessageBase;
+using DaldaLia.M5.RcardService.Messages;
+using DaldaLia.M5.RcardService.Proxy;
+using DaldaLia.M5.RcardService.Service;
+using M5ServerTypes;
+using RACLILib;
+using Xunit;
+
+namespace RcardService.Tests
+{
+    /// <summary>
+    /// The service as its host and container build it, on 127.0.0.1 (port and certificate from App.config), reached
+    /// through the proxy, on the RaServer stand-in (RaServerData.xml, the loopback example's data). Each test logs
+    /// on to a fresh copy of the data.
+    /// </summary>
+    public class RcardServiceTests : IDisposable
+    {
+        private static readonly string Folder = Path.GetDirectoryName(new Uri(typeof(RcardServiceTests).Assembly.CodeBase).LocalPath);
+        private static readonly RcardServiceHost Host = Open();
+        private static readonly string Address = Host.Description.Endpoints[0].Address.Uri.ToString();
+        private readonly Provider _provider = new Provider(new Proxy(new OutputWindowLogger(), new ProxyFactory(new OutputWindowLogger())),
+            new OutputWindowLogger(), new ProxyFactory(new OutputWindowLogger()), new ProxyDtoMapper());
+
+        public RcardServiceTests()
+        {
+            string data = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            File.Copy(Path.Combine(Folder, "RaServerData.xml"), data);
+            Environment.SetEnvironmentVariable("RASERVER_DATA", data);
+            _provider.Connect(Address, null);
+        }
+
+        private static RcardServiceHost Open()
+        {
+            var host = new RcardServiceHostFactory().CreateRcardServiceHost("127.0.0.1");
+            host.Open();
+            return host;
+        }
+
+        public void Dispose()
+        {
+            _provider.Proxy.Disconnect();
+        }
+
+        private IRcardService Service => _provider.Proxy.Instance;
+
+        private T Stamped<T>(T request) where T : RequestBase => _provider.Proxy.PrepareRequest(request);
+
+        private void LogOn() => _provider.Logon(new RcardSystemModel { SystemName = "Demo" }, 0, "operator", "secret");
+
+        private static RaServerData StandIn => RaServerData.Current;
+
+        [Fact]
+        public void ASessionNeedsItsTokenAndALogonAndEndsWithTheLogoff()
+        {
+            Assert.Equal("According to the ApplicationId this is an unknown, and therefor unauthorized, client",
+                Service.GetToken(new TokenRequest()).Message);
+            Assert.Equal(typeof(ResponseBase).Assembly.GetName().Version, _provider.GetServiceVersion());
+            Assert.Equal(new[] { "Demo", "Branch" }, Service.GetRcardSystems(Stamped(new DefaultRequest())).RCardSystems.Select(s => s.SystemName));
+
+            var foreign = Stamped(new DefaultRequest());
+            foreign.AccessToken = "another session's";
+            Assert.Equal("Invalid or expired OperatorAccessToken. Call GetToken()", Service.GetSystemTime(foreign).Message);
+            Assert.Equal("Please login and provide user credentials before accessing these methods.", Service.GetSystemTime(Stamped(new DefaultRequest())).Message);
+            Assert.Equal("Invalid user name or password", Assert.Throws<ApplicationException>(() =>
+                _provider.Logon(new RcardSystemModel { SystemName = "Demo" }, 0, "operator", "wrong")).Message);
+
+            LogOn();
+            Assert.Equal(new[] { "Demo", "operator" }, new[] { _provider.ConnectionDetails.RcardSystemName, _provider.ConnectionDetails.UserName });
+            Assert.True(Math.Abs((_provider.GetSystemTime() - DateTime.Now).TotalMinutes) < 1);
+            Assert.Equal(MessageResponseType.Success, Service.Ping(Stamped(new DefaultRequest())).MessageResponse);
+
+            _provider.Logoff();
+            Assert.Equal(MessageResponseType.Error, Service.GetSystemTime(Stamped(new DefaultRequest())).MessageResponse);
+        }
+
+        [Fact]
+        public void TheSystemTreeListsDomainsConnectionsUnitsAndTheirInputs()
+        {
+            LogOn();
+            var domain = _provider.GetAllDomains().Single();
+            Assert.Equal("Head office", domain.Name);
+            var connection = _provider.GetCentralUnitConnections(domain).Single();
+            Assert.Equal("Main building", connection.Name);
+            var units = _provider.GetCentralUnits(connection.Id).ToList();
+            Assert.Equal(new[] { "Central", "Door 1", "Door 2" }, units.Select(u => u.Name));
+            var central = units[0];
+            Assert.Equal(new[] { "Door 1", "Door 2" }, _provider.GetUnits(central.Id).Select(u => u.Name));
+            Assert.Equal(3, _provider.GetAllUnits().Count());
+            Assert.Equal(new[] { 103 }, _provider.GetUnitsInputsByAlarmArea(4098, 1).Select(s => s.AlarmAddress));
+        }
+
+        [Fact]
+        public void RControlReadsItsListsAndControlsADoor()
+        {
+            LogOn();
+            Assert.Equal(new[] { "Shop", "Store" }, _provider.GetZones().Select(z => z.Name));
+            Assert.Equal("Call the guard", _provider.GetAlarmTextRefs().Single().ActionMessage);
+            Assert.Equal("Doors", _provider.GetEventWindows().Single().EventWindowName);
+            Assert.Equal(new[] { "Office", "Meeting room" }, Service.GetAttendanceAreas(Stamped(new AttendanceAreaRequest { ConnectionId = 1 })).AttendanceAreas.Select(a => a.Name));
+
+            _provider.ControlUnit(new DoorCommand(4098, Types.DoorControl.FUNC_DOOR_OPEN));
+            Assert.Contains($"Demo: DoorControl 4098 {(byte)Types.DoorControl.FUNC_DOOR_OPEN} 0 ", StandIn.Commands);
+        }
+
+        [Fact]
+        public void VideoSystemsListTheirCameras()
+        {
+            LogOn();
+            var recorder = _provider.GetAllVideoSystems().Single();
+            Assert.Equal("Recorder", recorder.Name);
+            Assert.Equal("Gate camera", _provider.GetCameras(recorder).Single().Name);
+        }
+
+        [Fact]
+        public void ADrawingIsSavedReadAndPublishedWithTheWorkReportedBack()
+        {
+            LogOn();
+            var drawings = new DrawingProvider(_provider.Proxy, new OutputWindowLogger());
+            var drawing = new DrawingModel { Name = "Ground floor", Description = "Hall", BackgroundImage = new Bitmap(40, 30) };
+            drawings.Create(drawing);
+            Assert.Equal(new object[] { "Ground floor", 40 }, new object[] { drawings.GetDrawing(drawing.Id).Name, drawings.GetDrawing(drawing.Id).Width });
+
+            var done = new ManualResetEventSlim();
+            int workId = 0;
+            _provider.ServerAscWorkResultEvents += (s, e) => { workId = e.Id; done.Set(); };
+            _provider.SubscribeToAsynWorkEvents();
+            drawings.PublishDrawings(77);
+            Assert.True(done.Wait(TimeSpan.FromSeconds(20)));
+            Assert.Equal(77, workId);
+        }
+
+        [Fact]
+        public void TheServersAlarmsArePushedToTheClient()
+        {
+            LogOn();
+            var pushed = new ManualResetEventSlim();
+            RaAlarm alarm = null;
+            _provider.AlarmAdded += (s, a) => { alarm = a; pushed.Set(); };
+            Assert.Equal(MessageResponseType.Success, Service.ForceRefreshAllStates(Stamped(new DefaultRequest())).MessageResponse);
+            Assert.True(pushed.Wait(TimeSpan.FromSeconds(20)));
+            Assert.Equal(new object[] { 42, "Sabotage", 7 }, new object[] { alarm.Id, alarm.AlarmText, alarm.AlarmType });
+        }
+
+        [Fact]
+        public void OfflineUnitsAreListedByDomain()
+        {
+            LogOn();
+            Assert.Equal("Lock 9", _provider.GetOfflineUnits(1).Single().Name);
+        }
+
+        [Fact]
+        public void GeneralProceduresAnswerAndDatabaseJobsReachTheSystemsDatabase()
+        {
+            LogOn();
+            var token = Stamped(new DefaultRequest());
+            token.Parameters["length"] = new DataClass { Data = 8 };
+            Assert.Matches("^[0-9A-F]{16}$", (string)Service.GenerateRandomToken(token).Data);
+
+            // No SQL Server here: the entity and web-admin jobs get as far as opening the system's database.
+            var count = Service.Count(Stamped(new DefaultRequest()), "RaEntityFrameworkContext.Fenvatia.Models.VAdminCard");
+            Assert.Equal(MessageResponseType.Error, count.MessageResponse);
+            Assert.Equal("Exception has been thrown by the target of an invocation.", count.Message);
+        }
+
+        [Fact]
+        public void TheAdminBinConsoleSearchesAndCleansTheBinOfALiveService()
+        {
+            var start = new ProcessStartInfo("mono", $"DaldaLia.M5.AdminBinConsole.exe {Address} Demo operator secret -b")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            };
+            string output;
+            using (var process = Process.Start(start))
+            {
+                output = process.StandardOutput.ReadToEnd();
+                Assert.True(process.WaitForExit(60000));
+                Assert.Equal(0, process.ExitCode);
+            }
+            Assert.Contains("Batch [search] processed 1 rows", output);
+            Assert.Contains("Cleaned admin bin successfully.", output);
+
+            LogOn();
+            var bin = Service.GetAdminBinItems(Stamped(new AdminBinRequest { Paging = true, StartRow = 1, PageSize = 10 }));
+            Assert.Equal(new[] { 101 }, bin.AdminItemObjectsToSet.Select(i => i.ref_id));
+        }
+    }
+}
