@@ -66,9 +66,13 @@ namespace RaEntityFramework.Extension
             int n = 0;
             
             ObjectContext objContext = ((IObjectContextAdapter)dbContext).ObjectContext;
-            // Only entries passing the row-access check are stamped, checked, counted or
-            // signalled.
+            // Only entries passing the row-access check are stamped, checked, counted,
+            // signalled and saved: the others are detached.
             List<DbEntityEntry> entities = dbContext.ChangeTracker.Entries().Where(dbEntityEntry => SecurityExtension.CheckRowAccess(connection, dbEntityEntry.Entity)).ToList();
+            foreach (DbEntityEntry denied in dbContext.ChangeTracker.Entries().Except(entities).ToList())
+            {
+                denied.State = EntityState.Detached;
+            }
 
             List<DbEntityEntry> modifiedEntities = entities.Where(e => e.State == EntityState.Modified).ToList();
             List<DbEntityEntry> deletedEntities = entities.Where(e => e.State == EntityState.Deleted).ToList();
@@ -387,7 +391,7 @@ namespace RaEntityFramework.Extension
                 var val = curValues.GetValue((curValues.GetOrdinal(propName)));
 
                 var origVal = orgValues.GetValue(orgValues.GetOrdinal(propName));
-                if (!origVal.Equals(val))
+                if (origVal is byte[] origBytes && val is byte[] bytes ? !origBytes.SequenceEqual(bytes) : !origVal.Equals(val))
                 {
                     string columnName = TableMapping.GetColumnName(dbContext, entity.Entity.GetType(), propName);
                     if (entity.Entity != null && !columnName.Equals("RaStamp") && !columnName.Equals("RaSecurityGroups"))

@@ -11,6 +11,7 @@ using DaldaLia.M5.RcardService.DataTransferObjects;
 using DaldaLia.M5.RcardService.DataTransferObjects.Drawing;
 using DaldaLia.M5.RcardService.Messages;
 using DaldaLia.M5.RcardService.MessageBase;
+using DaldaLia.M5.RaServerDataAccess.DataAccessExceptions;
 using RaEntityFrameworkContext.Fenvatia.Models;
 using RaEntityFrameDataAccess.Helpers;
 using System.Linq;
@@ -334,7 +335,7 @@ namespace DaldaLia.M5.RcardService.Service
                     }
                     if (request.ReturnCopyOfDrawing)
                     {
-                        _log.Debug("No drawing with the id '" + request.DrawingId + "' was found");
+                        _log.Debug("A copy of the drawing with the id '" + request.DrawingId + "' is returned");
                         this._drawingFacade.TransformToCopyOfDrawing(drawing);
                     }
                     response.Item = ServiceDtoMapper.ToDataTransferObject(drawing);
@@ -465,7 +466,7 @@ namespace DaldaLia.M5.RcardService.Service
 
                 return response;
             }
-            catch (System.Data.Entity.Core.OptimisticConcurrencyException optimisticEx)
+            catch (Exception optimisticEx) when (optimisticEx is System.Data.Entity.Core.OptimisticConcurrencyException || optimisticEx is DataAccessConcurrencyException)
             {
                 _log.Error(optimisticEx);
                 return this.CreateFailureResponse(
@@ -520,7 +521,7 @@ namespace DaldaLia.M5.RcardService.Service
 
                 return response;
             }
-            catch (System.Data.Entity.Core.OptimisticConcurrencyException optimisticEx)
+            catch (Exception optimisticEx) when (optimisticEx is System.Data.Entity.Core.OptimisticConcurrencyException || optimisticEx is DataAccessConcurrencyException)
             {
                 _log.Error(optimisticEx);
                 return this.CreateFailureResponse(
@@ -559,7 +560,7 @@ namespace DaldaLia.M5.RcardService.Service
 
                 return response;
             }
-            catch (System.Data.Entity.Core.OptimisticConcurrencyException oEx) {
+            catch (Exception oEx) when (oEx is System.Data.Entity.Core.OptimisticConcurrencyException || oEx is DataAccessConcurrencyException) {
                 _log.Debug(oEx.StackTrace);
                 return this.CreateFailureResponse(
                     response,

@@ -208,7 +208,7 @@ namespace DaldaLia.M5.RcardService.Service
                 Array.Copy(logData, i, chunk, 0, blockSize);
 
                 //Device address
-                if (BitConverter.ToInt16(chunk, 8) != deviceAddress)
+                if (BitConverter.ToUInt16(chunk, 8) != deviceAddress)
                     throw new Exception("Invalid device address");
 
                 //First 4 bytes is CRC-32, extract CRC and set to 0 before calculating the CRC-32 value.

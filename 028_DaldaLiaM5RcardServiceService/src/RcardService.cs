@@ -383,7 +383,7 @@ namespace DaldaLia.M5.RcardService.Service
                 List<AdminItem> adminItemObjects = ServiceDtoMapper.FromDataTransferObjects(request.AdminItemObjectsToSet).ToList();
                 if (!_adminBinDao.DeleteAdminItems(_rcardSystemDao.RaSystemConnection, adminItemObjects))
                 {
-                    CreateFailureResponse(response, "Could not update admin bin!");
+                    CreateFailureResponse(response, "Could not delete admin bin items!");
                 }
             }
             catch (Exception e)
@@ -453,7 +453,7 @@ namespace DaldaLia.M5.RcardService.Service
                 // to the DAO, in that order.
                 foreach (AdminItemTransferObject failedItem in request.AdminItemObjectsToSet.Where(ai => !_adminBinDao.UnBlockCard(_rcardSystemDao.RaSystemConnection, ai.ref_id, ai.id)))
                 {
-                    CreateFailureResponse(response, "Could not remove card(s)!");
+                    CreateFailureResponse(response, "Could not restore card(s)!");
                 }
             }
             catch (Exception e)
@@ -487,7 +487,7 @@ namespace DaldaLia.M5.RcardService.Service
                 // CreateFailureResponse.
                 foreach (AdminItemTransferObject failedItem in request.AdminItemObjectsToSet.Where(ai => !_adminBinDao.RemoveUser(_rcardSystemDao.RaSystemConnection, ai.ref_id)))
                 {
-                    CreateFailureResponse(response, "Could not remove card(s)!");
+                    CreateFailureResponse(response, "Could not remove user(s)!");
                 }
             }
             catch (Exception e)
@@ -648,9 +648,9 @@ namespace DaldaLia.M5.RcardService.Service
                     // The check and the read are two separate steps on a dictionary that all
                     // sessions share. If another session removes the entry in between, the indexer
                     // throws KeyNotFoundException, which the catch reports.
-                    if (CachedConnections.ContainsKey(request.AccessToken))
+                    if (CachedConnections.ContainsKey(_operatorAccessToken))
                     {
-                        response.Data = CachedConnections[request.AccessToken].EventBufferDao.GetAttendanceRevision();
+                        response.Data = CachedConnections[_operatorAccessToken].EventBufferDao.GetAttendanceRevision();
                     }
                     else
                     {

@@ -81,7 +81,7 @@ namespace DaldaLia.M5.RcardService.Service
                         ApplicationId = request.ApplicationId,
                         Language = request.Language
                     });
-                    _log.Info($"M5UserAPI operator '{_userName}' logged on");
+                    _log.Info($"M5UserAPI operator '{request.UserName}' logged on");
                 }
                 else
                 {
@@ -339,13 +339,24 @@ namespace DaldaLia.M5.RcardService.Service
             if (!ValidateRequest(request, response, ValidateProperties.ApplicationId | ValidateProperties.AccessToken)) return response;
             
             
-            if (_rcard5000 != null)
-                _rcard5000.UnsubscribeToEvents(_rcardSystemDao.RaSystemConnection);
+            try
+            {
+                if (_rcard5000 != null)
+                    _rcard5000.UnsubscribeToEvents(_rcardSystemDao.RaSystemConnection);
 
-            _rcardSystemDao.UnsubscribeToAsynWorkEvents();
+                _rcardSystemDao.UnsubscribeToAsynWorkEvents();
 
-            if (!_rcardSystemDao.Logoff())
-                return CreateFailureResponse(response, _languageService.GetText(ErrorMessages.UnableToSignOff));
+                if (!_rcardSystemDao.Logoff())
+                    return CreateFailureResponse(response, _languageService.GetText(ErrorMessages.UnableToSignOff));
+
+                // The session's cached connection is logged off with it.
+                CachedConnection loggedOff;
+                CachedConnections.TryRemove(_operatorAccessToken, out loggedOff);
+            }
+            catch (Exception e)
+            {
+                return CreateFailureResponse(response, e);
+            }
 
             _log.Info($"User '{_userName}' logged off");
             _userName = null;
@@ -359,7 +370,7 @@ namespace DaldaLia.M5.RcardService.Service
 
             _log.Info("UserAccessToken logged off");
 
-            if (CachedUserSessions.ContainsKey(_userAccessToken))
+            if (_userAccessToken != null && CachedUserSessions.ContainsKey(_userAccessToken))
             {
                 try {
                     CachedUserSession tempCachedUserSession;

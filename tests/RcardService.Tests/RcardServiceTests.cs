@@ -130,6 +130,8 @@ namespace RcardService.Tests
             var drawing = new DrawingModel { Name = "Ground floor", Description = "Hall", BackgroundImage = new Bitmap(40, 30) };
             drawings.Create(drawing);
             Assert.Equal(new object[] { "Ground floor", 40 }, new object[] { drawings.GetDrawing(drawing.Id).Name, drawings.GetDrawing(drawing.Id).Width });
+            drawings.SetDrawingToUnitRelation(new DrawingUnitRelationModel { DrawingId = drawing.Id, UnitId = 4097, IsDefaultDrawing = true });
+            Assert.True(drawings.GetDrawingUnitRelation(drawing.Id, 4097).IsDefaultDrawing);
 
             var done = new ManualResetEventSlim();
             int workId = 0;

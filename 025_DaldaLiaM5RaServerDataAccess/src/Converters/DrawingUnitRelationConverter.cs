@@ -39,7 +39,7 @@ namespace DaldaLia.M5.RaServerDataAccess.Converters
             // Cast assumes the stored integer matches a defined enum member; an unknown value
             // still converts without error.
             drawingUnitRelation.DrawingUnitRelationType =
-                (SystemResources.DrawingUnitRelationType) drawingUnitRelationBase.UnitType;
+                (SystemResources.Unit.UnitType) drawingUnitRelationBase.UnitType;
             // FindValue's fallback is a bool, so the cast relies on it returning a bool for both
             // found and missing keys.
             drawingUnitRelation.IsDefaultDrawing =

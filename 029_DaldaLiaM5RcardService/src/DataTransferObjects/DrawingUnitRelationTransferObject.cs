@@ -10,7 +10,7 @@ namespace DaldaLia.M5.RcardService.DataTransferObjects {
 		/// <summary>
 		/// This enum comes from SystemResources; undefined values are rejected.
 		/// </summary>
-		[DataMember(IsRequired = true)] public DrawingUnitRelationType DrawingUnitRelationType { get; set; }
+		[DataMember(IsRequired = true)] public SystemResources.Unit.UnitType DrawingUnitRelationType { get; set; }
 		/// <summary>
 		/// These flags are independent of each other; the contract does not stop several of them
 		/// from being true together.
