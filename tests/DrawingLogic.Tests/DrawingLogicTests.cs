@@ -23,8 +23,7 @@ using DaldaLia.M5.UsageCounter;
 using DaldaLia.M5.UsageCounterContract;
 using RACLILib;
 using SystemResources;
-using Unity;
-using Unity.Lifetime;
+using DaldaLia.M5.RcardService.Service;
 using Xunit;
 using Unit = DaldaLia.M5.BusinessObjects.Unit;
 
@@ -37,7 +36,7 @@ namespace DrawingLogic.Tests
     /// </summary>
     public class DrawingLogicTests
     {
-        private static readonly IUnityContainer Container = new UnityContainer();
+        private static readonly RcardServiceContainer Container;
         private readonly IRaSystemConnection _connection;
         private readonly IDrawingFacade _drawings;
 
@@ -46,41 +45,8 @@ namespace DrawingLogic.Tests
             string folder = Path.GetDirectoryName(new Uri(typeof(DrawingLogicTests).Assembly.CodeBase).LocalPath);
             Environment.SetEnvironmentVariable("RASERVER_DATA", Path.Combine(folder, "RaServerData.xml"));
 
-            Container.RegisterType<ILogger, Log4NetLogger>(new ContainerControlledLifetimeManager());
-            Container.RegisterType<ILanguageService, LanguageService>(new ContainerControlledLifetimeManager());
-            Container.RegisterType<IApplicationConfiguration, ApplicationConfiguration.ApplicationConfiguration>(new ContainerControlledLifetimeManager());
-            Container.RegisterType<IUsageCounter, UsageCounterToIniFile>(new ContainerControlledLifetimeManager());
-            Container.RegisterType<IRepository, Repository>();
-            Container.RegisterType<IVideoSystemDao, VideoSystemDao>();
-            Container.RegisterType<IAlarmSystemDao, AlarmSystemDao>();
-            Container.RegisterType<ICentralUnitConnectionDao, CentralUnitConnectionDao>();
-            Container.RegisterType<IUnitDao, UnitDao>();
-            Container.RegisterType<ICentralUnitDao, CentralUnitDao>();
-            Container.RegisterType<IAlarmAreaDao, AlarmAreaDao>();
-            Container.RegisterType<IAlarmRefDao, AlarmRefDao>();
-            Container.RegisterType<IAttendanceAreaDao, AttendanceAreaDao>();
-            Container.RegisterType<IDrawingAlarmAreaDao, DrawingAlarmAreaDao>();
-            Container.RegisterType<IDrawingAlarmSectionDao, DrawingAlarmSectionDao>();
-            Container.RegisterType<IDrawingAttendanceAreaDao, DrawingAttendanceAreaDao>();
-            Container.RegisterType<IDrawingCameraDao, DrawingCameraDao>();
-            Container.RegisterType<IDrawingDoorDao, DrawingDoorDao>();
-            Container.RegisterType<IDrawingLinkDrawingDao, DrawingLinkDrawingDao>();
-            Container.RegisterType<IDrawingDao, DrawingDao>();
-            Container.RegisterType<IDrawingItemIconDao, DrawingItemIconDao>();
-            Container.RegisterType<IDrawingUnitRelationDao, DrawingUnitRelationDao>();
-            Container.RegisterType<IDrawingConvertedGraphicDao, DrawingConvertedGraphicDao>();
-            Container.RegisterType<IDrawingConvertedGraphicRelationDao, DrawingConvertedGraphicRelationDao>();
-            Container.RegisterType<IDrawingConvertedDao, DrawingConvertedDao>();
-            Container.RegisterType<IDrawingConvertedUnitRelationDao, DrawingConvertedUnitRelationDao>();
-            Container.RegisterType<IRcard5000, Rcard5000>();
-            Container.RegisterType<IDrawingFacade, DrawingFacade>();
-            Container.RegisterType<IAlarmFacade, AlarmFacade>();
-            Container.RegisterType<IAttendanceAreaFacade, AttendanceAreaFacade>();
-            Container.RegisterType<IObjectRelationFacade, ObjectRelationFacade>();
-            Container.RegisterType<IDomainChildRelationFacade, DomainChildRelationFacade>();
-            Container.RegisterType<IAlarmSystemChildRelationFacade, AlarmSystemChildRelationFacade>();
-            Container.RegisterType<IAlarmAreaChildRelationFacade, AlarmAreaChildRelationFacade>();
-            Container.RegisterType<IDrawingToRTouch50Converter, DrawingToRTouch50Converter>();
+            // The service's own container (028), which joins the data access, facades and converter.
+            Container = new RcardServiceContainer();
         }
 
         public DrawingLogicTests()
