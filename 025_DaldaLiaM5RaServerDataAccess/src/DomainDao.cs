@@ -46,7 +46,8 @@ namespace DaldaLia.M5.RaServerDataAccess
                 return null;
 
             var RaCliUtils = new RaCliUtils();
-            string domainKeySecret = "<DOMAIN_KEY_SECRET>";
+            // The secret is the service's appSetting "DomainKeySecret" (not in the code).
+            string domainKeySecret = System.Configuration.ConfigurationManager.AppSettings["DomainKeySecret"];
             // The key is read from the strDomainKey option, with an empty string when the option
             // is missing, and decrypted through the COM RaCliUtils helper.
             return RaCliUtils.DecryptString(domainKeySecret, domains.First().Options.FindValue("strDomainKey", "").ToString(), "/");
