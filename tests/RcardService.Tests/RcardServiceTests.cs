@@ -3,7 +3,9 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Security.Cryptography;
 using System.Threading;
+using DaldaLia.M5.AesEncryption;
 using DaldaLia.M5.DataAccessContract;
 using DaldaLia.M5.DataAccessContract.RaCliCommand;
 using DaldaLia.M5.OutputWindowLogging;
@@ -15,6 +17,7 @@ using DaldaLia.M5.RcardService.Proxy;
 using DaldaLia.M5.RcardService.Service;
 using M5ServerTypes;
 using RACLILib;
+using SystemResources;
 using Xunit;
 
 namespace RcardService.Tests
@@ -155,10 +158,19 @@ namespace RcardService.Tests
         }
 
         [Fact]
-        public void OfflineUnitsAreListedByDomain()
+        public void AnOfflineUnitGetsItsDataEncryptedWithItsDomainsKey()
         {
             LogOn();
             Assert.Equal("Lock 9", _provider.GetOfflineUnits(1).Single().Name);
+
+            var data = _provider.GetOfflineUnitBinaryData(1, 9, true);
+            byte[] domainKey = Enumerable.Range(1, 16).Select(b => (byte)b).ToArray();
+            byte[] iv = Enumerable.Range(0, 16).Select(b => (byte)b).ToArray();
+            byte[] identification = RcoAesEncryption.Decrypt(data.IdentificationData, domainKey, iv, PaddingMode.Zeros, CipherMode.CBC);
+            Assert.Equal(12, BitConverter.ToUInt16(identification, 8));
+            Assert.Equal(BitConverter.ToUInt32(identification, 0), Crc32.CalculateCrc(identification.Take(4).Select(b => (byte)0).Concat(identification.Skip(4)).ToArray()));
+            Assert.Equal(new[] { 0, 0, 32 }, new[] { data.ErrorCode, data.DeploymentData.Length % 16, data.LogDataRequest.Length });
+            Assert.False(string.IsNullOrEmpty(data.SyncStamp));
         }
 
         [Fact]
