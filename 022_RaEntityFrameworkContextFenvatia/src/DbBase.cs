@@ -1,4 +1,7 @@
+using System;
+using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;
+using System.Linq;
 using System.Runtime.Serialization;
 using SystemResources;
 
@@ -9,6 +12,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
     /// groups. Entities travel to clients in DefaultResponse.EntityObjects.
     /// </summary>
     [DataContract]
+    [KnownType(nameof(Entities))]
     public abstract class DbBase
     {
         protected DbBase(RaTable raTableNumber)
@@ -23,5 +27,13 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
 
         [NotMapped]
         public virtual byte[] RaSecurityGroups { get; set; }
+
+        /// <summary>
+        /// The entities of this part, which travel as DbBase (DefaultRequest/DefaultResponse).
+        /// </summary>
+        private static IEnumerable<Type> Entities()
+        {
+            return typeof(DbBase).Assembly.GetTypes().Where(type => type.IsSubclassOf(typeof(DbBase)));
+        }
     }
 }

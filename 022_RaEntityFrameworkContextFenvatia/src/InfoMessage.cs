@@ -10,6 +10,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
     /// Entity for the InfoMessages table; the base constructor tags every instance with
     /// RaTable.InfoMessage, so this tag never varies per object.
     /// </summary>
+    [DataContract]
     [Table("InfoMessages")]
     public class InfoMessage : DbBase
     {

@@ -8,6 +8,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
     /// <summary>
     /// Entity for the Languages table, tagged with RaTable.Languages by the base constructor.
     /// </summary>
+    [DataContract]
     [Table("Languages")]
     public class Language : DbBase
     {

@@ -9,6 +9,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
     /// One top-up transaction row in LoadBalanceTransactions, tagged with
     /// RaTable.LoadBalanceTransactions.
     /// </summary>
+    [DataContract]
     [Table("LoadBalanceTransactions")]
     public class LoadBalanceTransaction : DbBase
     {

@@ -7,6 +7,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
 {
     // The entities that the others reach through navigation properties; only their keys are known from the uses.
 
+    [DataContract]
     [Table("Documents")]
     public class Document : DbBase
     {
@@ -14,6 +15,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
         [DataMember, Key, Column("PkDocument")] public override int Id { get; set; }
     }
 
+    [DataContract]
     [Table("VMessageUnits")]
     public class VMessageUnit : DbBase
     {
@@ -21,6 +23,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
         [DataMember, Key] public override int Id { get; set; }
     }
 
+    [DataContract]
     [Table("VMessageUsers")]
     public class VMessageUser : DbBase
     {
@@ -28,6 +31,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
         [DataMember, Key] public override int Id { get; set; }
     }
 
+    [DataContract]
     [Table("VMessageInfos")]
     public class VMessageInfo : DbBase
     {
@@ -35,6 +39,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
         [DataMember, Key] public override int Id { get; set; }
     }
 
+    [DataContract]
     [Table("Users")]
     public class User : DbBase
     {
@@ -42,6 +47,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
         [DataMember, Key, Column("PkUserNumber")] public override int Id { get; set; }
     }
 
+    [DataContract]
     [Table("VAdminUsers")]
     public class VAdminUser : DbBase
     {
@@ -49,6 +55,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
         [DataMember, Key, Column("PkUserNumber")] public override int Id { get; set; }
     }
 
+    [DataContract]
     [Table("DEBPriceLists")]
     public class DEBPriceList : DbBase
     {
@@ -56,6 +63,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
         [DataMember, Key] public override int Id { get; set; }
     }
 
+    [DataContract]
     [Table("Connections")]
     public class Connection : DbBase
     {
@@ -63,6 +71,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
         [DataMember, Key, Column("PkConNr")] public override int Id { get; set; }
     }
 
+    [DataContract]
     [Table("Units")]
     public class Unit : DbBase
     {

@@ -4,6 +4,7 @@ using System.Runtime.Serialization;
 
 namespace RaEntityFrameworkContext.Fenvatia.Models
 {
+    [DataContract]
     [Table("VAdminAccessAlarms")]
     public class VAdminAccessAlarm : DbBase
     {

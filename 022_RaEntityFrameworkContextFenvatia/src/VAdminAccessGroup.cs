@@ -10,6 +10,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
     /// <summary>
     /// Access group entity for VAdminAccessGroups, tagged with RaTable.AccessLevel.
     /// </summary>
+    [DataContract]
     [Table("VAdminAccessGroups")]
     public class VAdminAccessGroup : DbBase
     {

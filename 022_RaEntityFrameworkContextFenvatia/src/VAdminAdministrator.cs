@@ -9,6 +9,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
     /// <summary>
     /// Administrator account entity for VAdminAdministrators, tagged with RaTable.Administrator.
     /// </summary>
+    [DataContract]
     [Table("VAdminAdministrators")]
     public class VAdminAdministrator : DbBase
     {

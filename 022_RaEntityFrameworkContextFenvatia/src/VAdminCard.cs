@@ -11,6 +11,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
     /// Maps the VAdminCards table. The base constructor receives RaTable.VadminCards so DbBase
     /// logic knows which table this entity belongs to.
     /// </summary>
+    [DataContract]
     [Table("VAdminCards")]
     public class VAdminCard : DbBase
     {

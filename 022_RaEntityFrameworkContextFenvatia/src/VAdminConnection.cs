@@ -9,6 +9,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
     /// <summary>
     /// Maps the VAdminConnections table through RaTable.VadminConnections.
     /// </summary>
+    [DataContract]
     [Table("VAdminConnections")]
     public class VAdminConnection : DbBase
     {

@@ -6,6 +6,7 @@ using SystemResources;
 
 namespace RaEntityFrameworkContext.Fenvatia.Models
 {
+    [DataContract]
     [Table("VAdminDates")]
     public class VAdminDate : DbBase
     {

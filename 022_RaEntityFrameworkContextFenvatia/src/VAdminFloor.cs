@@ -7,6 +7,7 @@ using SystemResources;
 
 namespace RaEntityFrameworkContext.Fenvatia.Models
 {
+    [DataContract]
     [Table("VAdminFloors")]
     public class VAdminFloor : DbBase
     {

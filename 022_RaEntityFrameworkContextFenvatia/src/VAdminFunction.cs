@@ -6,6 +6,7 @@ using SystemResources;
 
 namespace RaEntityFrameworkContext.Fenvatia.Models
 {
+    [DataContract]
     [Table("VAdminFunctions")]
     public class VAdminFunction : DbBase
     {

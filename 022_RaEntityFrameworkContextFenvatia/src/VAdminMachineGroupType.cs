@@ -11,6 +11,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
     /// Maps the VAdminMachineGroupTypes table. Each type can own many machine groups through
     /// FkMachineGroupType.
     /// </summary>
+    [DataContract]
     [Table("VAdminMachineGroupTypes")]
     public class VAdminMachineGroupType : DbBase
     {

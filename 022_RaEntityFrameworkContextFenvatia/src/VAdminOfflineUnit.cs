@@ -9,6 +9,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
 	/// <summary>
 	/// Description for VAdminOfflineUnit
 	/// </summary>
+	[DataContract]
 	[Table("VAdminOfflineUnits")]
 	public class VAdminOfflineUnit : DbBase
 	{

@@ -9,6 +9,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
 	/// <summary>
 	/// Description for VAdminPreselection
 	/// </summary>
+	[DataContract]
 	[Table("VAdminPreselections")]
 	public class VAdminPreselection : DbBase
 	{

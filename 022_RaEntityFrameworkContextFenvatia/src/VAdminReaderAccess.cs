@@ -8,6 +8,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
 	/// <summary>
 	/// Description for VAdminReaderAccesses
 	/// </summary>
+	[DataContract]
 	[Table("VAdminReaderAccess")]
 	public class VAdminReaderAccess : DbBase
 	{

@@ -8,6 +8,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
 	/// <summary>
 	/// Description for VAdminReaderCounts
 	/// </summary>
+	[DataContract]
 	[Table("VAdminReaderCount")]
 	public class VAdminReaderCount : DbBase
 	{

@@ -8,6 +8,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
 	/// <summary>
 	/// Description for VAdminSettings
 	/// </summary>
+	[DataContract]
 	[Table("VAdminSettings")]
 	public class VAdminSetting : DbBase
 	{

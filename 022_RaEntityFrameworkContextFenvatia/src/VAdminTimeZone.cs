@@ -8,6 +8,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
 	/// <summary>
 	/// Description for VAdminTimeZones
 	/// </summary>
+	[DataContract]
 	[Table("VAdminTimeZones")]
 	public class VAdminTimeZone : DbBase
 	{

@@ -9,6 +9,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
 	/// <summary>
 	/// Description for VAdminUnits
 	/// </summary>
+	[DataContract]
 	[Table("VAdminUnits")]
 	public class VAdminUnit : DbBase
 	{

@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Security.Cryptography;
 using System.Threading;
 using DaldaLia.M5.AesEncryption;
@@ -17,6 +19,7 @@ using DaldaLia.M5.RcardService.Proxy;
 using DaldaLia.M5.RcardService.Service;
 using M5ServerTypes;
 using RACLILib;
+using RaEntityFrameworkContext.Fenvatia.Models;
 using SystemResources;
 using Xunit;
 
@@ -185,6 +188,13 @@ namespace RcardService.Tests
             var count = Service.Count(Stamped(new DefaultRequest()), "RaEntityFrameworkContext.Fenvatia.Models.VAdminCard");
             Assert.Equal(MessageResponseType.Error, count.MessageResponse);
             Assert.Equal("Exception has been thrown by the target of an invocation.", count.Message);
+
+            // What a read hands back travels as DbBase.
+            var serializer = new DataContractSerializer(typeof(DefaultResponse));
+            var stream = new MemoryStream();
+            serializer.WriteObject(stream, new DefaultResponse { EntityObjects = new List<DbBase> { new VAdminCard { Id = 101, Name = "Card 101" } } });
+            stream.Position = 0;
+            Assert.Equal("Card 101", ((VAdminCard)((DefaultResponse)serializer.ReadObject(stream)).EntityObjects.Single()).Name);
         }
 
         [Fact]
