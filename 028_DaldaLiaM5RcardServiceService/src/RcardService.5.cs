@@ -54,6 +54,10 @@ namespace DaldaLia.M5.RcardService.Service
                     response.FactoryResetRequest = CreateFactoryResetRequestBlobGen2(offlineUnit);
                     response.LogDataRequest = CreateLogRequestBlobGen2(offlineUnit);
                 }
+                else
+                {
+                    return CreateFailureResponse(response, $"Unit type {offlineUnit.Type} is no offline unit");
+                }
 
                 int warning = 0;
 
