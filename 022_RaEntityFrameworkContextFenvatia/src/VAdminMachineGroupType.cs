@@ -58,7 +58,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
         /// <summary>
         /// Unlike the other references, this one carries no DataMember, so it is not serialized.
         /// </summary>
-        [ForeignKey("FkBookZone")]
+        [ForeignKey("FkPreselection")]
         public VAdminPreselection Preselection { get; set; }
 
         /// <summary>

@@ -184,10 +184,14 @@ namespace RcardService.Tests
             token.Parameters["length"] = new DataClass { Data = 8 };
             Assert.Matches("^[0-9A-F]{16}$", (string)Service.GenerateRandomToken(token).Data);
 
-            // No SQL Server here: the entity and web-admin jobs get as far as opening the system's database.
+            // No SQL Server here: the entity and web-admin jobs build the model and get as far as opening the
+            // system's database.
             var count = Service.Count(Stamped(new DefaultRequest()), "RaEntityFrameworkContext.Fenvatia.Models.VAdminCard");
             Assert.Equal(MessageResponseType.Error, count.MessageResponse);
             Assert.Equal("Exception has been thrown by the target of an invocation.", count.Message);
+            var search = Stamped(new DefaultRequest());
+            search.Parameters["sqlinject"] = new DataClass { Data = "it.Blocked = 1" };
+            Assert.Equal("The underlying provider failed on Open.", Service.ElsWebAdmin_SearchCard(search).Message);
 
             // What a read hands back travels as DbBase.
             var serializer = new DataContractSerializer(typeof(DefaultResponse));
