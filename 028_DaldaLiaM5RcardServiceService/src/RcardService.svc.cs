@@ -351,7 +351,8 @@ namespace DaldaLia.M5.RcardService.Service
 
                 // The session's cached connection is logged off with it.
                 CachedConnection loggedOff;
-                CachedConnections.TryRemove(_operatorAccessToken, out loggedOff);
+                if (_operatorAccessToken != null)
+                    CachedConnections.TryRemove(_operatorAccessToken, out loggedOff);
             }
             catch (Exception e)
             {
