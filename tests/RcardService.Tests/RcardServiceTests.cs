@@ -78,6 +78,9 @@ namespace RcardService.Tests
             foreign.AccessToken = "another session's";
             Assert.Equal("Invalid or expired OperatorAccessToken. Call GetToken()", Service.GetSystemTime(foreign).Message);
             Assert.Equal("Please login and provide user credentials before accessing these methods.", Service.GetSystemTime(Stamped(new DefaultRequest())).Message);
+            Assert.Equal("Invalid or expired UserAccessToken. Call LogonUserEx()", Service.GetUserToken(Stamped(new TokenRequest())).Message);
+            Assert.Equal("LogonUserEx is only for M5UserAPI calls", Service.LogonUserEx(Stamped(new LogonRequest())).Message);
+            Assert.Equal(MessageResponseType.Success, Service.LogoffUser(Stamped(new LogoffRequest())).MessageResponse);
             Assert.Equal("Invalid user name or password", Assert.Throws<ApplicationException>(() =>
                 _provider.Logon(new RcardSystemModel { SystemName = "Demo" }, 0, "operator", "wrong")).Message);
 
