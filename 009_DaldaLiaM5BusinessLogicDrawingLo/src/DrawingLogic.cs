@@ -387,6 +387,10 @@ namespace DaldaLia.M5.BusinessLogic.DrawingLogic
         public Drawing ReadDrawing(IRaSystemConnection connection, int drawingId)
         {
             var dr = _drawingDao.ReadById(connection, drawingId);
+            if (dr == null)
+            {
+                return null;
+            }
             dr.Items = ReadDrawingItems(connection, drawingId);
             return dr;
         }

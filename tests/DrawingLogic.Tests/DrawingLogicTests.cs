@@ -89,6 +89,7 @@ namespace DrawingLogic.Tests
 
             Drawing read = _drawings.ReadDrawing(_connection, saved.Id);
             Assert.Equal("Read me", read.Name);
+            Assert.Null(_drawings.ReadDrawing(_connection, 99999));
             Assert.Equal(new[] { typeof(DrawingAlarmArea), typeof(DrawingAlarmSection), typeof(DrawingCamera), typeof(DrawingDoor), typeof(DrawingAttendanceArea) }, read.Items.Select(i => i.GetType()));
             var door = (DrawingDoor)read.Items[3];
             Assert.Equal(new object[] { "Door 1", "Hall", new byte[] { 1, 2, 3 }, new byte[] { 4, 5, 6 }, true, 5 },
