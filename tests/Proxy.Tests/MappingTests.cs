@@ -98,29 +98,18 @@ namespace Proxy.Tests
             }
         }
 
-        /// <summary>
-        /// Called in process: SystemResources.DrawingUnitRelationType has no member yet, so a relation cannot
-        /// cross the channel.
-        /// </summary>
         [Fact]
         public void DeletingADrawingToUnitMapAsksForThatOneRelation()
         {
-            var proxy = new LocalProxy { Instance = TestService.Local((operation, request) => { _requests.Add(request); return new DrawingUnitRelationResponse(); }) };
-            new DrawingProvider(proxy, new OutputWindowLogger()).DeleteDrawingToUnitMap(new DrawingUnitRelationModel { DrawingId = 3, UnitId = 4 });
+            using (var service = Serve(op => new DrawingUnitRelationResponse()))
+            {
+                new DrawingProvider(Connect(service), new OutputWindowLogger()).DeleteDrawingToUnitMap(new DrawingUnitRelationModel { DrawingId = 3, UnitId = 4 });
 
-            var sent = _requests.OfType<DrawingUnitRelationRequest>().Single();
-            Assert.Equal(RequestAction.Delete, sent.Action);
-            Assert.Equal(DrawingUnitRelationRequest.DrawingUnitRelationRequestTypes.Single, sent.RequestType);
-            Assert.Equal(4, sent.DrawingUnitRelationObjectToSet.UnitId);
-        }
-
-        private class LocalProxy : IProxy
-        {
-            public DaldaLia.M5.RcardService.IRcardService Instance { get; set; }
-            public void Connect(string address, DaldaLia.M5.RcardService.IRcardServiceCallback callback, string identity) { }
-            public void Disconnect() { }
-            public T PrepareRequest<T>(T request) where T : RequestBase => request;
-            public void VerifyResponse(ResponseBase response, RequestBase request) { }
+                var sent = _requests.OfType<DrawingUnitRelationRequest>().Single();
+                Assert.Equal(RequestAction.Delete, sent.Action);
+                Assert.Equal(DrawingUnitRelationRequest.DrawingUnitRelationRequestTypes.Single, sent.RequestType);
+                Assert.Equal(4, sent.DrawingUnitRelationObjectToSet.UnitId);
+            }
         }
 
         [Fact]

@@ -39,13 +39,6 @@ namespace Proxy.Tests
 
         public string Address { get; }
 
-        /// <summary>The same implementation called in this process, without the channel.</summary>
-        public static IRcardService Local(Func<string, object, object> handler)
-        {
-            _handler = handler;
-            return (IRcardService)Activator.CreateInstance(ServiceType);
-        }
-
         /// <summary>The calling client's callback, for use inside the handler.</summary>
         public static IRcardServiceCallback Callback => OperationContext.Current.GetCallbackChannel<IRcardServiceCallback>();
 
