@@ -10,15 +10,19 @@ namespace Foundation.Tests
         [Fact]
         public void ImageSerializerRoundTripsThroughPng()
         {
-            var bitmap = new Bitmap(3, 2);
-            bitmap.SetPixel(1, 1, Color.Red);
-
-            var bytes = ImageSerializer.ToByteArray(bitmap);
+            byte[] bytes;
+            using (var bitmap = new Bitmap(3, 2))
+            {
+                bitmap.SetPixel(1, 1, Color.Red);
+                bytes = ImageSerializer.ToByteArray(bitmap);
+            }
             Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, new[] { bytes[0], bytes[1], bytes[2], bytes[3] });
 
-            var image = (Bitmap)ImageSerializer.FromByteArray(bytes);
-            Assert.Equal(new Size(3, 2), image.Size);
-            Assert.Equal(Color.Red.ToArgb(), image.GetPixel(1, 1).ToArgb());
+            using (var image = (Bitmap)ImageSerializer.FromByteArray(bytes))
+            {
+                Assert.Equal(new Size(3, 2), image.Size);
+                Assert.Equal(Color.Red.ToArgb(), image.GetPixel(1, 1).ToArgb());
+            }
             Assert.Null(ImageSerializer.FromByteArray(null));
         }
 
