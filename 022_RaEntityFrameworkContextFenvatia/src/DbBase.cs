@@ -21,7 +21,8 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
         }
 
         [NotMapped]
-        public RaTable RaTableNumber { get; }
+        [DataMember]
+        public RaTable RaTableNumber { get; private set; }
 
         public abstract int Id { get; set; }
 

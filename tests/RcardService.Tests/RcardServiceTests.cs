@@ -196,12 +196,13 @@ namespace RcardService.Tests
             search.Parameters["sqlinject"] = new DataClass { Data = "it.Blocked = 1" };
             Assert.Equal("The underlying provider failed on Open.", Service.ElsWebAdmin_SearchCard(search).Message);
 
-            // What a read hands back travels as DbBase.
+            // What a read hands back travels as DbBase, with the table number that a save's signals name.
             var serializer = new DataContractSerializer(typeof(DefaultResponse));
             var stream = new MemoryStream();
             serializer.WriteObject(stream, new DefaultResponse { EntityObjects = new List<DbBase> { new VAdminCard { Id = 101, Name = "Card 101" } } });
             stream.Position = 0;
-            Assert.Equal("Card 101", ((VAdminCard)((DefaultResponse)serializer.ReadObject(stream)).EntityObjects.Single()).Name);
+            var card = (VAdminCard)((DefaultResponse)serializer.ReadObject(stream)).EntityObjects.Single();
+            Assert.Equal(new object[] { "Card 101", RaTable.VadminCards }, new object[] { card.Name, card.RaTableNumber });
         }
 
         [Fact]
