@@ -72,12 +72,13 @@ namespace DaldaLia.M5.RcardService.Service
                 {
                     _operatorAccessToken = Guid.NewGuid().ToString();
                     _rcardSystemDao.Logon(rcardSystem, request.UserName, request.Password, myAppId, true);
+                    _eventBufferDao = new EventBufferDao(_rcardSystemDao.RaSystemConnection, _log);
                     CachedConnections.TryAdd(_operatorAccessToken, new CachedConnection
                     {
                         Created = DateTime.Now,
                         LastUsed = DateTime.Now,
                         RcardSystemDao = _rcardSystemDao,
-                        EventBufferDao = new EventBufferDao(_rcardSystemDao.RaSystemConnection, _log),
+                        EventBufferDao = _eventBufferDao,
                         ApplicationId = request.ApplicationId,
                         Language = request.Language
                     });
