@@ -7,7 +7,8 @@ namespace DaldaLia.M5.RaServerDataAccess
 {
     /// <summary>
     /// Buffers the asynchronous work results of one cached connection until a web client polls them. The
-    /// attendance revision counts the results received (inferred: a web client reloads attendance when it changes).
+    /// attendance revision counts the connection's attendance events (inferred: a web client reloads attendance when
+    /// it changes).
     /// </summary>
     public class EventBufferDao : IEventBufferDao
     {
@@ -19,6 +20,7 @@ namespace DaldaLia.M5.RaServerDataAccess
         {
             _connection = connection;
             _log = log;
+            ((RaSystemConnection)connection).RaCliConnection.AttendanceAreaState += OnAttendanceAreaState;
         }
 
         public BlockingCollection<AsyncServerEventArgs> AsyncServerEventQueue { get; } = new BlockingCollection<AsyncServerEventArgs>();
@@ -45,6 +47,11 @@ namespace DaldaLia.M5.RaServerDataAccess
         {
             _log.Debug("Buffered async event " + e.Id);
             AsyncServerEventQueue.Add(e);
+        }
+
+        private void OnAttendanceAreaState(int moveZoneNumber, int btLevelNotZero, int btLevelHigh, int btMaxStayTimeAlarm,
+            int btStoppedCount, int btStoppedAntipassback, int dwCount, int dwTotalInCount, string bstrZeroTime)
+        {
             Interlocked.Increment(ref _revision);
         }
     }
