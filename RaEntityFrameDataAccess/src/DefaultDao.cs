@@ -20,10 +20,10 @@ namespace RaEntityFrameDataAccess
             using (var context = CreateContext(conn))
             {
                 ObjectQuery<T> query = Query<T>(context, expression, includes);
-                IQueryable<T> rows = string.IsNullOrEmpty(orderBy) ? query.OrderBy("it.Id") : query.OrderBy("it." + orderBy + (descending ? " DESC" : ""));
+                IEnumerable<T> rows = (string.IsNullOrEmpty(orderBy) ? query.OrderBy("it.Id") : query.OrderBy("it." + orderBy + (descending ? " DESC" : ""))).ToList().WithSecGroups(conn);
                 if (startRow > 0) rows = rows.Skip(startRow);
                 if (pageSize > 0) rows = rows.Take(pageSize);
-                return rows.ToList().WithSecGroups(conn).ToList();
+                return rows.ToList();
             }
         }
 
