@@ -67,7 +67,7 @@ namespace DaldaLia.M5.Desktop
                 }
                 catch (Exception)
                 {
-                    supportsSnapshot = false;
+                    supportsSnapshot = true;
                 }
                 if (!supportsSnapshot)
                 {

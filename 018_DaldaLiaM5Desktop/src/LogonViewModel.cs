@@ -127,6 +127,8 @@ namespace DaldaLia.M5.Desktop
 
                 _provider.InitServerInfo(UserName.Trim(), passwordBox.Password.Trim());
 
+                DialogResult = true;
+
                 // The version reported here is stored on the entry, so SaveSelectedSystem writes
                 // it to the settings file.
                 Version serviceVersion = _provider.GetServiceVersion();
@@ -134,10 +136,6 @@ namespace DaldaLia.M5.Desktop
                 UserSecuritySettings.LastServerName = SelectedRcardSystem.ServerName;
                 UserSecuritySettings.LastSystemName = SelectedRcardSystem.RcardSystem.SystemName;
                 UserSecuritySettings.SaveSelectedSystem();
-
-                // Set last: it closes the logon window, which must not report success before the
-                // choice is saved.
-                DialogResult = true;
             }
             catch (ApplicationException ex)
             {
