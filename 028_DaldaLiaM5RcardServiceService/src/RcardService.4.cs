@@ -774,8 +774,8 @@ namespace DaldaLia.M5.RcardService.Service
                 switch (request.RequestType)
                 {
                     case (CentralUnitConnectionRequestType.Domain):
-                        // For GetByCentralUnitId, QueryId is the central unit id. For GetById, it
-                        // is the connection's own id.
+                        // For Domain, QueryId is the domain id. For Single, it is the connection's
+                        // own id.
                         var centralUnitConnections = this._centralUnitConnectionDao.ReadCentralUnitConnections(this._rcardSystemDao.RaSystemConnection, request.QueryId);
                         response.CentralUnitConnections = ServiceDtoMapper.ToDataTransferObjects(centralUnitConnections);
                         break;
