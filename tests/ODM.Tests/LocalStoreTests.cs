@@ -54,6 +54,21 @@ namespace ODM.Tests
         }
 
         [Fact]
+        public void The_password_prompt_takes_any_password_for_a_new_store_and_only_its_own_for_a_stored_one()
+        {
+            using (var store = new StoreHelper())
+            {
+                var storage = new DataStorageFactory(store.Repository);
+                Assert.True(storage.CheckPassword(StoreHelper.Password("nytt")));
+
+                store.SaveDomain("hemligt");
+                Assert.False(storage.CheckPassword(StoreHelper.Password("fel!")));
+                Assert.True(storage.CheckPassword(StoreHelper.Password("hemligt")));
+                Assert.Equal("Kontor", store.Repository.LoadDomains(StoreHelper.Password("hemligt")).Single().DomainName);
+            }
+        }
+
+        [Fact]
         public void Encrypted_files_read_back_only_with_their_password()
         {
             var encryption = new AesAndHmacEncryption();
