@@ -83,12 +83,11 @@ namespace DaldaLia.M5.Desktop
         }
 
         /// <summary>
-        /// Returns at once. The popup stays in parentView until the view raises Close or a button of its frame is
-        /// pressed.
+        /// Returns at once. The popup stays in parentView until the view raises Close.
         /// </summary>
         public void ShowModelessPopup<TView>(Panel parentView, TView view, string dialogTitle, PopupButton buttons) where TView : UIElement, IModelessPopup
         {
-            ViewDrumSkinContainer wrappedView = null;
+            var wrappedView = WrapViewInDialogDrumSkinContainer(view, dialogTitle, buttons, null, null);
 
             // Focus is captured before the popup is added, so it can be returned when the popup
             // goes. This needs at least one open window.
@@ -106,9 +105,6 @@ namespace DaldaLia.M5.Desktop
             };
             view.Close += onPopupClosedEventHandler;
 
-            // A button of the frame closes the popup as the view's Close does.
-            wrappedView = WrapViewInDialogDrumSkinContainer(view, dialogTitle, buttons,
-                new DelegateCommand(() => onPopupClosedEventHandler(view, new PopupClosedEventArgs(PopupResult.Cancel))), null);
             parentView.Children.Add(wrappedView);
         }
         
@@ -203,13 +199,6 @@ namespace DaldaLia.M5.Desktop
                     wrappedView.OkButtonText = _languageService.GetText<TextTranslations>(TextTranslations.Ok);
                     wrappedView.OkCommand = new DelegateCommand(okAction);
                     wrappedView.OkButtonVisible = true;
-                    break;
-
-                case PopupButton.Abort:
-                    wrappedView.CloseButtonText = _languageService.GetText<TextTranslations>(TextTranslations.Cancel);
-                    wrappedView.ClosePopupCommand = closePopupCommand;
-                    wrappedView.CloseButtonVisible = true;
-                    wrappedView.OkButtonVisible = false;
                     break;
 
                 // With no buttons, only the view itself can close the popup.
