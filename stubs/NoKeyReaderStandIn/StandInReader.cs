@@ -4,10 +4,13 @@
 // field zeroed) and up to 32 data bytes; every request gets one answer of the same sequence number, Abort for what
 // it refuses. Blobs come as a start message (length, identity index) and data messages; the last is answered by
 // WriteSuccess with 1 (accepted) or 0. The server-made blobs are opaque here: a deployed second-generation reader
-// accepts the identification it was deployed under in that slot; a first-generation one accepts any.
+// accepts the identification it was deployed under in that slot; a first-generation one accepts any. The log it
+// hands over is its recorded events in the blocks that the service's upload decodes, encrypted with the key it was
+// given at deployment (Key, Iv).
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Security.Cryptography;
 using SystemResources;
 
 namespace NoKeyReaderStandIn
@@ -34,6 +37,7 @@ namespace NoKeyReaderStandIn
         private bool _resetAccepted;
         private byte[] _readBuffer;
         private int _readOffset;
+        private int _readEvents;
 
         /// <summary>
         /// The reader on the cable; a test plugs in another by setting it before the ODM opens the reader.
@@ -63,6 +67,18 @@ namespace NoKeyReaderStandIn
         /// Eight bytes an event: message type (UInt16), two zero bytes, the reader's time in seconds since 2000.
         /// </summary>
         public List<byte> Log { get; } = new List<byte>();
+
+        /// <summary>
+        /// The AES-128 key of the log: the domain's key for a first-generation reader, one of the unit's keys for a
+        /// second-generation one. A reader gets it with its deployment; the RaServer stand-in's deployment blob does
+        /// not carry it, so whoever deploys the stand-in hands it over here. Without it the log request is refused.
+        /// </summary>
+        public byte[] Key { get; set; }
+
+        /// <summary>
+        /// The CBC initial vector that readers and the service share (the service's appSetting OfflineUnitAesIv).
+        /// </summary>
+        public byte[] Iv { get; set; }
 
         private DateTime Clock => DateTime.Now.Add(ClockOffset);
 
@@ -159,7 +175,7 @@ namespace NoKeyReaderStandIn
                     _readOffset += answer.Length;
                     return ReadData;
                 case ReadSuccess when _readBuffer != null:
-                    Log.RemoveRange(0, _readBuffer.Length);
+                    Log.RemoveRange(0, _readEvents);
                     _readBuffer = null;
                     return Ack;
                 case FactoryResetPerform when _resetAccepted:
@@ -179,7 +195,8 @@ namespace NoKeyReaderStandIn
         }
 
         /// <summary>
-        /// A blob is complete: act on it and answer WriteSuccess with the result (and, for a log request, the log's length).
+        /// A blob is complete: act on it and answer WriteSuccess with the result (and, for a log request, the log's length
+        /// and the number of bytes that carry it).
         /// </summary>
         private ushort Finish(ref byte[] answer)
         {
@@ -226,12 +243,14 @@ namespace NoKeyReaderStandIn
                     }
                     break;
                 case ReadStart:
-                    accepted = IsDeployed && identified;
+                    accepted = IsDeployed && identified && Key != null;
                     if (accepted)
                     {
-                        _readBuffer = Log.ToArray();
+                        _readEvents = Log.Count;
+                        int length;
+                        _readBuffer = PackLog(Log.ToArray(), out length);
                         _readOffset = 0;
-                        extra = BitConverter.GetBytes(_readBuffer.Length);
+                        extra = BitConverter.GetBytes(length).Concat(BitConverter.GetBytes(_readBuffer.Length)).ToArray();
                     }
                     break;
                 case FactoryReset:
@@ -271,6 +290,56 @@ namespace NoKeyReaderStandIn
                 (byte)clock.Second, (byte)clock.Minute, (byte)clock.Hour, (byte)clock.Day, (byte)clock.Month,
                 (byte)(clock.Year - 2000), (byte)(clock.IsDaylightSavingTime() ? 1 : 0)
             };
+        }
+
+        /// <summary>
+        /// The log as the service's upload reads it: a 14-byte header (CRC-32 of the header, 4 random bytes, the
+        /// address, CRC-32 of all events) encrypted on its own as 32 bytes, then the events in blocks of up to 32
+        /// bytes (CRC-32 of the block, 4 random bytes, the address, up to 22 bytes of events) encrypted together;
+        /// AES-CBC with zero padding. Its length counts the header and the blocks before encryption; no events
+        /// give an empty log.
+        /// </summary>
+        private byte[] PackLog(byte[] events, out int length)
+        {
+            length = 0;
+            if (events.Length == 0)
+            {
+                return NoData;
+            }
+            var random = new Random();
+            var blocks = new List<byte>();
+            for (var i = 0; i < events.Length; i += 22)
+            {
+                var block = new byte[10 + Math.Min(22, events.Length - i)];
+                random.NextBytes(block);
+                Array.Clear(block, 0, 4);
+                Array.Copy(BitConverter.GetBytes(Address), 0, block, 8, 2);
+                Array.Copy(events, i, block, 10, block.Length - 10);
+                Array.Copy(BitConverter.GetBytes(Crc32.CalculateCrc(block)), 0, block, 0, 4);
+                blocks.AddRange(block);
+            }
+            length = 14 + blocks.Count;
+            var header = new byte[14];
+            random.NextBytes(header);
+            Array.Clear(header, 0, 4);
+            Array.Copy(BitConverter.GetBytes(Address), 0, header, 8, 2);
+            Array.Copy(BitConverter.GetBytes(Crc32.CalculateCrc(events)), 0, header, 10, 4);
+            Array.Copy(BitConverter.GetBytes(Crc32.CalculateCrc(header)), 0, header, 0, 4);
+            Array.Resize(ref header, 32);
+            return Encrypt(header).Concat(Encrypt(blocks.ToArray())).ToArray();
+        }
+
+        private byte[] Encrypt(byte[] data)
+        {
+            using (var aes = Aes.Create())
+            {
+                aes.Padding = PaddingMode.Zeros;
+                aes.Mode = CipherMode.CBC;
+                using (var encryptor = aes.CreateEncryptor(Key, Iv))
+                {
+                    return encryptor.TransformFinalBlock(data, 0, data.Length);
+                }
+            }
         }
 
         private void AddLog(ushort type)

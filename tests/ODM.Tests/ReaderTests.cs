@@ -20,6 +20,7 @@ namespace ODM.Tests
         private static readonly byte[] Settings = StoreHelper.Blob(3, 100);
         private static readonly byte[] LogRequest = StoreHelper.Blob(4, 16);
         private static readonly byte[] Reset = StoreHelper.Blob(5, 33);
+        private static readonly byte[] Key = StoreHelper.Blob(6, 16);
 
         private static NoKeyUnitDriver Plug(StandInReader reader)
         {
@@ -44,7 +45,7 @@ namespace ODM.Tests
         [Fact]
         public void A_first_generation_reader_is_deployed_updated_with_its_log_read_its_clock_set_and_reset()
         {
-            var reader = new StandInReader();
+            var reader = new StandInReader { Key = Key, Iv = new byte[16] };
             var driver = Plug(reader);
             var status = driver.GetStatus();
             Assert.False(status.UseStatusExt1);
@@ -69,10 +70,11 @@ namespace ODM.Tests
             Assert.True(driver.Identify(Identity));
             Assert.True(driver.UpdateDevice(Settings));
             int logLength;
+            // Five events of 8 bytes: a 14-byte header and blocks of 10 + 22 and 10 + 18 bytes; encrypted, the header
+            // takes 32 bytes and the blocks 64.
             var log = driver.UploadLogData(LogRequest, out logLength);
-            Assert.Equal(5 * 8, logLength);
-            Assert.Equal(logLength, log.Length);
-            Assert.Equal((int)MessageType.SetRealTimeClock, BitConverter.ToInt32(log, 0));
+            Assert.Equal(14 + 32 + 28, logLength);
+            Assert.Equal(32 + 64, log.Length);
             Assert.Empty(driver.UploadLogData(LogRequest, out logLength));
             Assert.Equal(0, logLength);
 
@@ -88,7 +90,7 @@ namespace ODM.Tests
         [Fact]
         public void A_second_generation_reader_takes_its_identity_slot_at_deployment_and_waits_for_the_application()
         {
-            var reader = new StandInReader { SecondGeneration = true, Address = 17 };
+            var reader = new StandInReader { SecondGeneration = true, Address = 17, Key = Key, Iv = new byte[16] };
             var driver = Plug(reader);
             Assert.True(driver.GetStatus().UseStatusExt1);
             var ext1 = driver.GetStatusExt1();
@@ -119,8 +121,8 @@ namespace ODM.Tests
             Assert.False(driver.UpdateDeviceGen2(Settings, 0));
             int logLength;
             var log = driver.UploadLogDataGen2(LogRequest, out logLength, 1);
-            Assert.Equal(logLength, log.Length);
-            Assert.True(logLength > 0);
+            Assert.True(logLength > 14);
+            Assert.Equal(0, log.Length % 16);
 
             Assert.True(driver.FactoryResetGen2(Reset, 1));
             Assert.True(driver.GetStatusExt1().IsFactoryResetPending);

@@ -30,7 +30,7 @@ namespace RcardService.Tests
     /// through the proxy, on the RaServer stand-in (RaServerData.xml, the loopback example's data). Each test logs
     /// on to a fresh copy of the data.
     /// </summary>
-    public class RcardServiceTests : IDisposable
+    public partial class RcardServiceTests : IDisposable
     {
         private static readonly string Folder = Path.GetDirectoryName(new Uri(typeof(RcardServiceTests).Assembly.CodeBase).LocalPath);
         private static readonly RcardServiceHost Host = Open();

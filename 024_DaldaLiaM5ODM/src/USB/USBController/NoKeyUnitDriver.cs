@@ -138,8 +138,9 @@ namespace DaldaLia.M5.ODM.USB.USBController
         }
 
         /// <summary>
-        /// The log request goes as a blob after ReadStart; an accepting WriteSuccess carries the log's length
-        /// (UInt32 LE after the result byte). The log is read with ReadData messages and confirmed with ReadSuccess.
+        /// The log request goes as a blob after ReadStart; an accepting WriteSuccess carries the log's length and
+        /// then the number of bytes that carry it, encrypted (UInt32 LE each, after the result byte). The log is read
+        /// with ReadData messages and confirmed with ReadSuccess.
         /// Null when the reader refuses the request or the exchange fails.
         /// </summary>
         public byte[] UploadLogDataGen2(byte[] logDataRequest, out int logDataLength, int identityIndex)
@@ -150,7 +151,7 @@ namespace DaldaLia.M5.ODM.USB.USBController
             {
                 return null;
             }
-            var length = BitConverter.ToInt32(accepted.Data, 1);
+            var length = BitConverter.ToInt32(accepted.Data, 5);
             var log = new List<byte>(length);
             while (log.Count < length)
             {
@@ -165,7 +166,7 @@ namespace DaldaLia.M5.ODM.USB.USBController
             {
                 return null;
             }
-            logDataLength = length;
+            logDataLength = BitConverter.ToInt32(accepted.Data, 1);
             return log.ToArray();
         }
 
