@@ -166,6 +166,12 @@ namespace DaldaLia.M5.ODM.ViewModels
 			backgroundWorker.RunWorkerCompleted += (a, d) =>
 			{
 				_progressManager.HideProgressView();
+				// A failed upload (the service refusing a log) stops the run and keeps the domain stored.
+				if (d.Error != null)
+				{
+					MainWindow.ShowMessageBox(d.Error.Message);
+					return;
+				}
 				// The exit prompt appears only when no domains remain; No is the default button.
 				if (StoredDomains.Count == 0 && MessageBox.Show(
 					LanguageService.GetText(UploadViewModelTexts.TransferDone) + Environment.NewLine + LanguageService.GetText(UploadViewModelTexts.ExitApplication),
