@@ -56,6 +56,7 @@ namespace DaldaLia.M5.RcardService.Proxy
         IEnumerable<BaseModel> GetReferencingObjects(DrawingModel target, ReferencingObjectTypes types);
         UnitTransferObject GetUnit(int unitId);
         ObservableCollection<UnitLiteModel> GetUnitsThatSupportDrawings();
+        IEnumerable<AttendanceAreaModel> GetAttendanceAreas();
         SecurityPermission GetSecurityPermission(ApplicationFeature feature);
         void ControlUnit(AbstractRaCliCommand command);
 

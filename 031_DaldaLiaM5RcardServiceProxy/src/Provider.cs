@@ -259,6 +259,17 @@ namespace DaldaLia.M5.RcardService.Proxy
             return new ObservableCollection<UnitLiteModel>(Map<UnitLiteModel>(response.Units));
         }
 
+        /// <summary>
+        /// The attendance areas of the system logged on to (the service reads them through its own connection).
+        /// </summary>
+        public IEnumerable<AttendanceAreaModel> GetAttendanceAreas()
+        {
+            var request = Proxy.PrepareRequest(new AttendanceAreaRequest());
+            var response = Proxy.Instance.GetAttendanceAreas(request);
+            Proxy.VerifyResponse(response, request);
+            return Map<AttendanceAreaModel>(response.AttendanceAreas);
+        }
+
         public SecurityPermission GetSecurityPermission(ApplicationFeature feature)
         {
             var request = Proxy.PrepareRequest(new SecurityPermissionRequest { Feature = feature });
