@@ -1,5 +1,6 @@
 using System.Collections.ObjectModel;
 using System.Drawing;
+using DaldaLia.M5.ImageToolkit;
 
 namespace DaldaLia.M5.RcardModel
 {
@@ -7,6 +8,7 @@ namespace DaldaLia.M5.RcardModel
     {
         private string _name;
         private Image _backgroundImage;
+        private byte[] _backgroundImageBytes;
         private bool _showInRcontrol;
         private int _zoomLevel;
 
@@ -20,8 +22,13 @@ namespace DaldaLia.M5.RcardModel
         public string Description { get; set; }
         public bool ShowInRcontrol { get => _showInRcontrol; set { _showInRcontrol = value; OnPropertyChanged(); } }
         public bool OperationalModeRequiresPassword { get; set; }
-        public Image BackgroundImage { get => _backgroundImage; set { _backgroundImage = value; OnPropertyChanged(); OnPropertyChanged(nameof(Width)); OnPropertyChanged(nameof(Height)); } }
-        public byte[] BackgroundImageBytes { get; set; }
+        public Image BackgroundImage { get => _backgroundImage; set { _backgroundImage = value; BackgroundImageBytes = ImageSerializer.ToByteArray(value); OnPropertyChanged(); OnPropertyChanged(nameof(Width)); OnPropertyChanged(nameof(Height)); } }
+
+        /// <summary>
+        /// The background as the views draw it: the image's PNG bytes whenever the image is set; R-Control sets
+        /// the bytes alone when it loads a background.
+        /// </summary>
+        public byte[] BackgroundImageBytes { get => _backgroundImageBytes; set { _backgroundImageBytes = value; OnPropertyChanged(); } }
         public int ZoomLevel { get => _zoomLevel; set { _zoomLevel = value; OnPropertyChanged(); OnPropertyChanged(nameof(ZoomMultiplicator)); } }
 
         /// <summary>

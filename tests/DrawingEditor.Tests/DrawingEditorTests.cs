@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using DaldaLia.M5.Desktop;
+using DaldaLia.M5.ImageToolkit;
 using DaldaLia.M5.LanguageServices;
 using DaldaLia.M5.LoggingContract;
 using DaldaLia.M5.RcardModel;
@@ -67,6 +68,24 @@ namespace DrawingEditor.Tests
             Assert.False(editor.AddObjectToDrawing(new UnitLiteModel(), new Point(), out var full));
             Assert.Equal("text 59114", full);
             Assert.Equal(300, _drawing.Items.Count);
+        }
+
+        /// <summary>
+        /// The editor draws BackgroundImageBytes, while a new drawing (DrawingsViewModel.NewDrawing) and a chosen
+        /// background set BackgroundImage.
+        /// </summary>
+        [Fact]
+        public void TheBackgroundTheEditorDrawsFollowsTheDrawingsImage()
+        {
+            var changed = new List<string>();
+            _drawing.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+
+            using (var image = new System.Drawing.Bitmap(650, 400))
+                _drawing.BackgroundImage = image;
+
+            Assert.Contains(nameof(DrawingModel.BackgroundImageBytes), changed);
+            using (var background = ImageSerializer.FromByteArray(_drawing.BackgroundImageBytes))
+                Assert.Equal(new[] { 650, 400 }, new[] { background.Width, background.Height });
         }
 
         [Fact]
