@@ -16,7 +16,7 @@ namespace DaldaLia.M5.DrawingEditorModule
         /// Re-measures, re-renders and binds two-way by default; the callback moves the change
         /// subscription from the old collection to the new one.
         /// </summary>
-        static readonly DependencyProperty PointsProperty =
+        public static readonly DependencyProperty PointsProperty =
             DependencyProperty.Register("Points", typeof(ObservableCollection<Point>), typeof(BindablePolygon),
                 new FrameworkPropertyMetadata(null,
                     FrameworkPropertyMetadataOptions.AffectsMeasure
