@@ -1,11 +1,12 @@
 using System;
+using M5ServerTypes;
 using M5ServerTypes.Utilities;
 
 namespace DaldaLia.M5.RcardService.Proxy
 {
     /// <summary>
     /// An alarm pushed by the service (AlarmRaised callback). UnitId is the unit that raised it, GlobalUnitId the unit
-    /// that reported it; domain and unit names are filled in by the client.
+    /// that reported it; domain and unit names, and the type's name, group and priority, are filled in by the client.
     /// </summary>
     public class RaAlarm
     {
@@ -22,19 +23,17 @@ namespace DaldaLia.M5.RcardService.Proxy
             IoNumber = int.TryParse(paramEx, out paramExNumber) ? M5Converter.ParamExToInputIoNumber(paramExNumber) : 0;
             TimeStamp = timestamp;
             AlarmText = alarmText;
-            AlarmTypeText = alarmText;
             AlarmOptions = alarmOptions;
             AlarmState = alarmState;
             AlarmType = alarmType;
-            AlarmGroup = alarmType;
             TextParam = textParam;
         }
 
         public int Id { get; }
         public int AlarmType { get; }
         public string AlarmText { get; }
-        public string AlarmTypeText { get; }
-        public int AlarmGroup { get; }
+        public string AlarmTypeText { get; set; } = "";
+        public string AlarmGroup { get; set; } = "";
         public int AlarmOptions { get; }
         public int AlarmState { get; set; }
         /// <summary>-1: the alarm belongs to no alarm area.</summary>
@@ -49,8 +48,14 @@ namespace DaldaLia.M5.RcardService.Proxy
         public DateTime TimeStamp { get; }
         /// <summary>'¤'-separated alarm parameters.</summary>
         public string TextParam { get; }
-        public bool NeedSigning { get; set; }
-        public bool NeedPassword { get; set; }
+        /// <summary>
+        /// The alarm must be reset (signed) by the operator.
+        /// </summary>
+        public bool NeedSigning => AlarmState == (int)Types.AlarmState.RA_ALARM_OFF_MUSTRESET || AlarmState == (int)Types.AlarmState.RA_ALARM_ON_MUSTRESET || NeedPassword;
+        /// <summary>
+        /// The alarm must be reset with a password.
+        /// </summary>
+        public bool NeedPassword => AlarmState == (int)Types.AlarmState.RA_ALARM_ON_MUSTRESET_PASSWORD || AlarmState == (int)Types.AlarmState.RA_ALARM_OFF_MUSTRESET_PASSWORD;
         public RaEvent.Prio Priority { get; set; } = RaEvent.Prio.Low;
         public bool DisplayInGui { get; set; } = true;
         public string DomainName { get; set; } = "";

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -9,9 +10,13 @@ using System.Runtime.Serialization;
 using System.Windows.Input;
 using System.Xml.Serialization;
 using ApplicationConfiguration;
+using DaldaLia.M5.LoggingContract;
 using DaldaLia.M5.RControl;
 using DaldaLia.M5.RcardModel;
+using DaldaLia.M5.RcardService.Messages;
+using DaldaLia.M5.RcardService.Proxy;
 using Moq;
+using Proxy.Tests;
 using Xunit;
 using static M5ServerTypes.Types;
 
@@ -160,6 +165,44 @@ namespace RControl.Tests
             system.PageSize = 2;
             Assert.Equal(0, system.GetNrOfPages());
             Assert.Equal((false, false), (system.HasMoreElements, system.HasLessElements));
+        }
+
+        [Fact]
+        public void An_alarm_pushed_through_the_proxy_in_a_must_reset_state_is_one_to_sign_in_the_alarm_list_with_a_password_for_the_password_states()
+        {
+            var states = new[] { AlarmState.RA_ALARM_OFF_MUSTRESET, AlarmState.RA_ALARM_ON_MUSTRESET, AlarmState.RA_ALARM_ON_MUSTRESET_PASSWORD,
+                AlarmState.RA_ALARM_OFF_MUSTRESET_PASSWORD, AlarmState.RA_ALARM_ON, AlarmState.RA_ALARM_ON_RESETED };
+            using (var service = new TestService((operation, request) =>
+            {
+                switch (operation)
+                {
+                    case "GetToken": return new TokenResponse { AccessToken = "t" };
+                    case "Logon": return new LogonResponse();
+                    case "SubscribeToEvents":
+                        for (var id = 0; id < states.Length; id++)
+                            TestService.Callback.AlarmRaised(1, 0x1000, DateTime.Now, "Alarm", 0, (int)states[id], 7, id, 0, 0, 0, "0", "");
+                        return new DefaultResponse();
+                    default: return new DefaultResponse();
+                }
+            }))
+            {
+                var logger = new Mock<ILogger>().Object;
+                var proxyFactory = new ProxyFactory(logger);
+                var provider = new Provider(new DaldaLia.M5.RcardService.Proxy.Proxy(logger, proxyFactory), logger, proxyFactory, new ProxyDtoMapper());
+                // R-Control's DataManager hands each pushed alarm to the AlarmManager, which lists it as an AlarmViewModel;
+                // both need the main view model, which does not load under Mono (WPF fields), so the rows are made here.
+                var rows = new BlockingCollection<AlarmViewModel>();
+                provider.AlarmAdded += (sender, alarm) => rows.Add(Create<AlarmViewModel>(("_alarm", alarm)));
+                provider.Connect(service.Address, null);
+                provider.Logon(new RcardSystemModel(), 1, "operator", "secret");
+
+                var received = new List<AlarmViewModel>();
+                while (received.Count < states.Length && rows.TryTake(out var row, TimeSpan.FromSeconds(20)))
+                    received.Add(row);
+                // The rows to sign blink; the signing dialog asks for a password when one of its alarms needs it.
+                Assert.Equal(new[] { (0, true, false), (1, true, false), (2, true, true), (3, true, true), (4, false, false), (5, false, false) },
+                    received.Select(r => (r.Alarm.Id, r.NeedsSigning, r.Alarm.NeedPassword)).OrderBy(r => r.Id));
+            }
         }
 
         [Fact]

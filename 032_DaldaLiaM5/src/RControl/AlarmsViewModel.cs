@@ -213,6 +213,14 @@ namespace DaldaLia.M5.RControl
         /// </summary>
         public byte[] GetAlarmSound(RaAlarm alarm)
         {
+            return GetAlarmType(alarm)?.WavData;
+        }
+
+        /// <summary>
+        /// The loaded alarm type of the alarm (its name, group, priority and sound), or null
+        /// </summary>
+        public IAlarmTypesTransferObject GetAlarmType(RaAlarm alarm)
+        {
             if (_iAlarmTypesList == null) return null;
             var actualType = alarm.AlarmType;
             // If any bit in 0xFF0000 is set, only the low byte is used as the type. For example,
@@ -223,11 +231,9 @@ namespace DaldaLia.M5.RControl
             }
             // SingleOrDefault throws if more than one type matches the type, connection and
             // domain.
-            var soundType = _iAlarmTypesList.SingleOrDefault(x => x.Type == actualType
+            return _iAlarmTypesList.SingleOrDefault(x => x.Type == actualType
                 && x.FkConnection ==  alarm.ExtensionNumber
                 && x.RaSystem == alarm.DomainId);
-            if (soundType == null) return null;
-            return soundType.WavData;
         }
 
         /// <summary>

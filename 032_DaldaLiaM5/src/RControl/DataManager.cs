@@ -638,6 +638,15 @@ namespace DaldaLia.M5.RControl
                 a.UnitName = _rvm.UnitTable[a.GlobalUnitId].Name;
                 a.Position = _rvm.UnitTable[a.GlobalUnitId].Position;
             }
+            // The alarm type's name, group and priority (a lower number is more urgent, as the
+            // alarm list sorts) come from the loaded alarm types.
+            var alarmType = _rvm.AlarmsViewModel.GetAlarmType(a);
+            if (alarmType != null)
+            {
+                a.AlarmTypeText = alarmType.Name;
+                a.AlarmGroup = alarmType.AlarmGroupName;
+                a.Priority = (RaEvent.Prio)alarmType.AlarmPriority;
+            }
             _rvm.AlarmsViewModel.GetManager().ManageAlarm(a);
             _rvm.AlarmsViewModel.SortAlarmGrid();
         }
