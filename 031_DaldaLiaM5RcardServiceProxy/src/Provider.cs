@@ -13,6 +13,7 @@ using DaldaLia.M5.RcardService.MessageBase;
 using DaldaLia.M5.RcardService.Messages;
 using DaldaLia.M5.RcardService.Messages.OfflineUnits;
 using DaldaLia.M5.RcardService.Messages.Unit;
+using M5ServerTypes;
 using SystemResources;
 
 namespace DaldaLia.M5.RcardService.Proxy
@@ -436,6 +437,10 @@ namespace DaldaLia.M5.RcardService.Proxy
 
         public void ExtraEventRaised(int eventExType, string bstrParam)
         {
+            // The server logs an idle session out and tells it with this extra event; R-Control then asks for the
+            // password again (InAppLoginView), and a new logon clears the flag.
+            if (eventExType == (int)Types.EventType.EVENTEX_TYPE_MAX_IDLE_TIMEOUT)
+                IsAutoLoggedOut = true;
             ExtraEventAdded?.Invoke(this, new ExtraEvent(eventExType, bstrParam));
         }
 

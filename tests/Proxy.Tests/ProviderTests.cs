@@ -9,6 +9,7 @@ using DaldaLia.M5.RcardService.DataTransferObjects;
 using DaldaLia.M5.RcardService.MessageBase;
 using DaldaLia.M5.RcardService.Messages;
 using DaldaLia.M5.RcardService.Proxy;
+using M5ServerTypes;
 using Xunit;
 
 namespace Proxy.Tests
@@ -85,6 +86,36 @@ namespace Proxy.Tests
                 var watch = Stopwatch.StartNew();
                 provider.Proxy.Disconnect();
                 Assert.True(watch.Elapsed < TimeSpan.FromSeconds(10));
+            }
+        }
+
+        [Fact]
+        public void TheIdleLogoutExtraEventMarksTheProviderAutomaticallyLoggedOut()
+        {
+            using (var service = new TestService((operation, request) => Reply(operation, request, op =>
+            {
+                switch (op)
+                {
+                    case "GetToken": return new TokenResponse { AccessToken = "t" };
+                    case "Logon": return new LogonResponse();
+                    case "SubscribeToEvents":
+                        TestService.Callback.ExtraEventRaised((int)Types.EventType.EVENTEX_TYPE_INPUTEX_STATUS, "1,2");
+                        TestService.Callback.ExtraEventRaised((int)Types.EventType.EVENTEX_TYPE_MAX_IDLE_TIMEOUT, "");
+                        return new DefaultResponse();
+                    default: return new DefaultResponse();
+                }
+            })))
+            {
+                var provider = NewProvider();
+                var flags = new List<bool>();
+                var pushed = new CountdownEvent(2);
+                provider.ExtraEventAdded += (s, e) => { flags.Add(provider.IsAutoLoggedOut); pushed.Signal(); };
+
+                provider.Connect(service.Address, null);
+                provider.Logon(new RcardSystemModel(), 1, "operator", "secret");
+
+                Assert.True(pushed.Wait(TimeSpan.FromSeconds(20)));
+                Assert.Equal(new[] { false, true }, flags);
             }
         }
 
