@@ -10,6 +10,7 @@ using System.Runtime.Serialization;
 using System.Windows.Input;
 using System.Xml.Serialization;
 using ApplicationConfiguration;
+using DaldaLia.M5.LanguageServices;
 using DaldaLia.M5.LoggingContract;
 using DaldaLia.M5.RControl;
 using DaldaLia.M5.RcardModel;
@@ -203,6 +204,23 @@ namespace RControl.Tests
                 Assert.Equal(new[] { (0, true, false), (1, true, false), (2, true, true), (3, true, true), (4, false, false), (5, false, false) },
                     received.Select(r => (r.Alarm.Id, r.NeedsSigning, r.Alarm.NeedPassword)).OrderBy(r => r.Id));
             }
+        }
+
+        [Fact]
+        public void A_section_in_the_system_list_shows_its_kind_its_drawing_and_its_alarm_state()
+        {
+            // Its name goes through a WPF converter and its location, the domain, through the main view model's tables:
+            // neither loads under Mono.
+            var section = new DrawingAlarmSectionModel { Id = 1, Name = "Hall", AlarmSection = new AlarmSectionModel { UnitId = 0x1001, Name = "Hall" } };
+            var status = new AlarmSectionStatus(section, new DrawingModel { Name = "Ground floor" }, new LanguageService(new Mock<ILogger>().Object))
+            {
+                CurrentAlarmState = AlarmState.RA_ALARM_ON_MUSTRESET
+            };
+            var item = new StatusItem(status, section.AlarmSection, null);
+
+            // Without language files a text is its id.
+            Assert.Equal(("62095", "Ground floor", "AlarmOnMustReset"), (item.Type, item.Drawing, item.State));
+            Assert.Equal("", new StatusItem(new AlarmSectionStatus(section, null, null), section.AlarmSection, null).Drawing);
         }
 
         [Fact]

@@ -64,6 +64,31 @@ namespace DaldaLia.M5.RControl
             }
         }
 
+        /// <summary>
+        /// The kind of object, named as its filter button names it; "" for another kind.
+        /// </summary>
+        public string Type
+        {
+            get
+            {
+                int textId = Entity is AlarmSectionModel ? 62095 : Entity is AlarmAreaModel ? 62096 : Entity is AttendanceAreaModel ? 62097
+                    : Entity is CameraModel ? 62098 : Entity is UnitLiteModel ? 62003 : 0;
+                return textId == 0 ? "" : Status.LanguageService.GetText(textId);
+            }
+        }
+
+        /// <summary>
+        /// The domain of the object's unit, as the search matches it.
+        /// </summary>
+        public string Location => Domain;
+
+        /// <summary>
+        /// The name of the drawing the status belongs to; "" when it belongs to none.
+        /// </summary>
+        public string Drawing => Status.Drawing == null ? "" : Status.Drawing.Name;
+
+        public string State => Status.AlarmStatusMessage;
+
         public StatusItem(AbstractUnitStatus status, BaseModel entity, RcontrolViewModel rvm)
         {
             Status = status;
