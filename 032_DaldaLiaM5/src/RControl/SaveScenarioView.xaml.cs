@@ -23,6 +23,8 @@ namespace DaldaLia.M5.RControl
             InitLanguage();
             DataContext = viewModel;
             _viewModel = viewModel;
+            // Opened to run a command there is no scenario list to save into, so Save is not shown.
+            SaveButton.Visibility = viewModel.InExecutionMode ? Visibility.Collapsed : Visibility.Visible;
 
             // Without a scenarios view model there is nothing to compare against, so every
             // shortcut key stays available.
