@@ -5,7 +5,9 @@ namespace DaldaLia.M5.RcardModel
     {
         public int Id { get; set; }
         public string Name { get; set; }
+        public string Name2 { get; set; }
         public int UnitId { get; set; }
         public int CentralUnitConnectionId { get; set; }
+        public int ParentAttendanceAreaId { get; set; }
     }
 }

@@ -1,7 +1,7 @@
 
 namespace DaldaLia.M5.RcardModel
 {
-    public class BoolWithTimeSpanPropertyModel : BoolPropertyModel
+    public class BoolWithTimeSpanPropertyModel : BoolWithAccessLevelPropertyModel
     {
         private int _timeSpan;
         private bool _userCanShortenTimeSpan;

@@ -6,6 +6,7 @@ namespace DaldaLia.M5.RcardModel
         public AlarmSectionModel AlarmSection { get; set; }
         public DrawingItemIconPropertyModel AlarmSectionIcon { get; set; }
         public DrawingItemIconSizePropertyModel IconSize { get; set; }
+        public AnglePropertyModel IconDirection { get; set; }
         public BoolPropertyModel AllowIncludeSection { get; set; }
         public BoolPropertyModel AllowOmitSectionPermanently { get; set; }
         public BoolPropertyModel AllowOmitSectionResuming { get; set; }

@@ -1,9 +1,14 @@
+using System.Windows;
 
 namespace DaldaLia.M5.RcardModel
 {
     public class DrawingAttendanceAreaModel : DrawingItemModel
     {
         public AttendanceAreaModel AttendanceArea { get; set; }
+        public Point[] AreaCorners { get; set; }
+        public int LabelX { get; set; }
+        public int LabelY { get; set; }
+        public BoolPropertyModel ShowNameOnDrawing { get; set; }
         public BoolPropertyModel AllowAdjustCounter { get; set; }
         public BoolPropertyModel AllowResetArea { get; set; }
         public BoolPropertyModel AllowResetCard { get; set; }

@@ -17,5 +17,7 @@ namespace DaldaLia.M5.RcardModel
         public DrawingItemIconPropertyModel OpenedIcon { get; set; }
         public DrawingItemIconPropertyModel ClosedIcon { get; set; }
         public DrawingItemIconSizePropertyModel IconSize { get; set; }
+        public BoolPropertyModel ShowNameOnDrawing { get; set; }
+        public BoolPropertyModel ShowPosOnDrawing { get; set; }
     }
 }

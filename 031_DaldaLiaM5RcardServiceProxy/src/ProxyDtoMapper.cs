@@ -45,6 +45,7 @@ namespace DaldaLia.M5.RcardService.Proxy
             { typeof(BoolPropertyModel), typeof(BoolPropertyTransferObject) },
             { typeof(BoolWithAccessLevelPropertyModel), typeof(BoolPropertyTransferObject) },
             { typeof(BoolWithTimeSpanPropertyModel), typeof(BoolWithTimeSpanPropertyTransferObject) },
+            { typeof(AnglePropertyModel), typeof(AnglePropertyTransferObject) },
             { typeof(DrawingItemIconPropertyModel), typeof(DrawingItemIconPropertyTransferObject) },
             { typeof(DrawingItemIconSizePropertyModel), typeof(DrawingItemIconSizePropertyTransferObject) }
         };
