@@ -11,7 +11,8 @@ namespace DaldaLia.M5.RcardService.Proxy
     {
         public Image Convert(byte[] source, Image destination, ResolutionContext context)
         {
-            return ImageSerializer.FromByteArray(source);
+            // The service's mapper sends a missing image (e.g. a linked drawing's) as an empty array: no image.
+            return source?.Length == 0 ? null : ImageSerializer.FromByteArray(source);
         }
     }
 }

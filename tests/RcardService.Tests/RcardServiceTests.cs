@@ -152,6 +152,76 @@ namespace RcardService.Tests
         }
 
         [Fact]
+        public void ADrawingWithAnItemOfEachKindKeepsEveryValueThroughSaveAndRead()
+        {
+            LogOn();
+            var drawings = new DrawingProvider(_provider.Proxy, new OutputWindowLogger());
+            var linked = new DrawingModel { Name = "Yard", BackgroundImage = new Bitmap(20, 10) };
+            drawings.Create(linked);
+            var drawing = new DrawingModel { Name = "Ground floor", BackgroundImage = new Bitmap(40, 30) };
+            drawings.Create(drawing);
+            var templates = new BaseModel[]
+            {
+                _provider.GetUnits(4097).First(), _provider.GetUnitsInputsByAlarmArea(4098, 1).Single(),
+                new AlarmAreaModel { Id = 1, Name = "Shop", CentralUnitConnectionId = 1 }, _provider.GetCameras(_provider.GetAllVideoSystems().Single()).Single(),
+                new AttendanceAreaModel { Id = 1, Name = "Office", CentralUnitConnectionId = 1 }, linked
+            };
+            foreach (var template in templates)
+                drawing.Items.Add(drawings.CreateDrawingItem(drawing, template));
+
+            var door = (DrawingDoorModel)drawing.Items[0];
+            door.X = 11;
+            door.ShowPosOnDrawing.IsActivated = false;
+            door.AllowBlockDoor.AccessLevel = 3;
+            door.AllowDoorOpenType1.AccessLevel = 5;
+            ((DrawingAlarmSectionModel)drawing.Items[1]).IconDirection.Angle = 45;
+            var area = (DrawingAlarmAreaModel)drawing.Items[2];
+            area.AreaCorners = new[] { new System.Windows.Point(1, 2), new System.Windows.Point(30, 2), new System.Windows.Point(15, 40) };
+            area.LabelX = 15;
+            area.AllowSilenceFireAlarmSirens.IsActivated = true;
+            var camera = (DrawingCameraModel)drawing.Items[3];
+            camera.CameraDirection.Angle = 90;
+            camera.ShowIndexOnDrawing.IsActivated = false;
+            var attendance = (DrawingAttendanceAreaModel)drawing.Items[4];
+            attendance.LabelY = 25;
+            attendance.AllowResetCard.IsActivated = true;
+            var link = (DrawingLinkToDrawingModel)drawing.Items[5];
+            link.AreaCorners = new[] { new System.Windows.Point(5, 5), new System.Windows.Point(9, 5), new System.Windows.Point(9, 9) };
+            link.ShowNameOnDrawing.IsActivated = false;
+            link.AllowAlarmToContinueInLinksToDrawing.IsActivated = true;
+            drawings.Update(drawing);
+
+            var read = drawings.GetDrawing(drawing.Id);
+            Assert.Equal(Values(drawing), Values(read));
+            drawings.Update(read);
+            Assert.Equal(Values(drawing), Values(drawings.GetDrawing(drawing.Id)));
+        }
+
+        /// <summary>
+        /// What each kind of item keeps: its place, the object it shows and its settings, with the angles, corners
+        /// and labels of the kinds that have them.
+        /// </summary>
+        private static IEnumerable<string> Values(DrawingModel drawing)
+        {
+            return drawing.Items.OrderBy(item => item.GetType().Name).Select(item =>
+            {
+                var values = new List<object> { item.GetType().Name, item.X, item.Y };
+                values.AddRange(item.AllProperties.Select(p => string.Join("/", p.GetType().GetProperties()
+                    .Where(m => m.Name != nameof(PropertyItemModel.ChangedTimeStamp)).Select(m => m.GetValue(p) is DrawingItemIconModel icon ? icon.Id : m.GetValue(p)))));
+                switch (item)
+                {
+                    case DrawingDoorModel door: values.Add(door.Unit.Id); break;
+                    case DrawingAlarmSectionModel section: values.Add(section.AlarmSection.AlarmAddress); break;
+                    case DrawingCameraModel camera: values.Add(camera.Camera.Id); break;
+                    case DrawingAlarmAreaModel area: values.AddRange(new object[] { area.AlarmArea.Id, area.LabelX, area.LabelY, string.Join(" ", area.AreaCorners) }); break;
+                    case DrawingAttendanceAreaModel attendance: values.AddRange(new object[] { attendance.AttendanceArea.Id, attendance.LabelX, attendance.LabelY, string.Join(" ", attendance.AreaCorners) }); break;
+                    case DrawingLinkToDrawingModel link: values.AddRange(new object[] { link.ReferencedDrawing.Id, link.LabelX, link.LabelY, string.Join(" ", link.AreaCorners) }); break;
+                }
+                return string.Join(";", values);
+            });
+        }
+
+        [Fact]
         public void TheServersAlarmsArePushedToTheClient()
         {
             LogOn();
