@@ -39,13 +39,14 @@ namespace DaldaLia.M5.Desktop
     }
 
     /// <summary>
-    /// The kinds of work the server reports progress of (WorkInfoEventArgs.WorkType).
+    /// The kinds of work the server reports progress of (WorkInfoEventArgs.WorkType): the publish reports its progress
+    /// as M5DbMessage.EventType.WorkProgress.
     /// </summary>
     public static class ServerWork
     {
         public enum ServerWorkEnum
         {
-            PublishDrawings
+            PublishDrawings = 3
         }
     }
 

@@ -10,6 +10,7 @@ using System.Threading;
 using DaldaLia.M5.AesEncryption;
 using DaldaLia.M5.DataAccessContract;
 using DaldaLia.M5.DataAccessContract.RaCliCommand;
+using DaldaLia.M5.Desktop;
 using DaldaLia.M5.OutputWindowLogging;
 using DaldaLia.M5.RcardModel;
 using DaldaLia.M5.RcardService;
@@ -144,11 +145,15 @@ namespace RcardService.Tests
 
             var done = new ManualResetEventSlim();
             int workId = 0;
+            var progress = new List<int>();
             _provider.ServerAscWorkResultEvents += (s, e) => { workId = e.Id; done.Set(); };
+            // The drawing list (010) moves its progress bar on the publish's work type only.
+            _provider.ServerWorkInfoEvents += (s, e) => { if (e.Id == 77 && e.WorkType == (int)ServerWork.ServerWorkEnum.PublishDrawings) progress.Add(e.Param1); };
             _provider.SubscribeToAsynWorkEvents();
             drawings.PublishDrawings(77);
             Assert.True(done.Wait(TimeSpan.FromSeconds(20)));
             Assert.Equal(77, workId);
+            Assert.NotEmpty(progress);
         }
 
         [Fact]
