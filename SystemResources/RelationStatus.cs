@@ -2,16 +2,17 @@ namespace SystemResources
 {
     /// <summary>
     /// State of a drawing's relation to a unit. The server's stored procedure returns these numbers; its numbering
-    /// is not in the code.
+    /// is not in the code. 003 names two of them by colour: Red (no relation, or none stored) is NotPublished, Yellow
+    /// (stored but never converted) is PublishedWithOlderVersion (both inferred from what 010 shows for them).
     /// </summary>
     public enum RelationStatus
     {
-        Red,
-        Yellow,
         Published,
         NotPublished,
         PublishedWithOlderVersion,
         TransmissionInProgress,
-        Deleted
+        Deleted,
+        Red = NotPublished,
+        Yellow = PublishedWithOlderVersion
     }
 }

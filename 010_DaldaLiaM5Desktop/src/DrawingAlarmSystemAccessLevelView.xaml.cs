@@ -31,14 +31,14 @@ namespace DaldaLia.M5.Desktop
 
             // Default captions are the localized "access level" text plus 1 to 8, used wherever no
             // custom name is supplied.
-            AccessLevel1Text = _languageService.GetText((int)SystemResources.DialogText.AccessLevel) + " 1";
-            AccessLevel2Text = _languageService.GetText((int)SystemResources.DialogText.AccessLevel) + " 2";
-            AccessLevel3Text = _languageService.GetText((int)SystemResources.DialogText.AccessLevel) + " 3";
-            AccessLevel4Text = _languageService.GetText((int)SystemResources.DialogText.AccessLevel) + " 4";
-            AccessLevel5Text = _languageService.GetText((int)SystemResources.DialogText.AccessLevel) + " 5";
-            AccessLevel6Text = _languageService.GetText((int)SystemResources.DialogText.AccessLevel) + " 6";
-            AccessLevel7Text = _languageService.GetText((int)SystemResources.DialogText.AccessLevel) + " 7";
-            AccessLevel8Text = _languageService.GetText((int)SystemResources.DialogText.AccessLevel) + " 8";
+            AccessLevel1Text = _languageService.GetText((int)global::SystemResources.DialogText.AccessLevel) + " 1";
+            AccessLevel2Text = _languageService.GetText((int)global::SystemResources.DialogText.AccessLevel) + " 2";
+            AccessLevel3Text = _languageService.GetText((int)global::SystemResources.DialogText.AccessLevel) + " 3";
+            AccessLevel4Text = _languageService.GetText((int)global::SystemResources.DialogText.AccessLevel) + " 4";
+            AccessLevel5Text = _languageService.GetText((int)global::SystemResources.DialogText.AccessLevel) + " 5";
+            AccessLevel6Text = _languageService.GetText((int)global::SystemResources.DialogText.AccessLevel) + " 6";
+            AccessLevel7Text = _languageService.GetText((int)global::SystemResources.DialogText.AccessLevel) + " 7";
+            AccessLevel8Text = _languageService.GetText((int)global::SystemResources.DialogText.AccessLevel) + " 8";
             // An empty name string keeps all eight default captions.
             if (accessLevelNameString.Length > 0)
             {
@@ -117,10 +117,10 @@ namespace DaldaLia.M5.Desktop
         public string AccessLevel7Text { get; set; }
         public string AccessLevel8Text { get; set; }
 
-        public string SettingsText => _languageService.GetText((int)SystemResources.DialogText.DLG_ACCESS_LABEL);
-        public string IgnoreAccessLevelText => _languageService.GetText((int)SystemResources.MenuItemText.IGNORE_ACCESS_LEVEL_SECURITY_TEXT);
-        public string SaveText => _languageService.GetText((int)SystemResources.MenuItemText.DLG_SAVE_CHANGES_BUTTON);
-        public string CancelText => _languageService.GetText((int)SystemResources.MenuItemText.DLG_CANCEL_BUTTON);
+        public string SettingsText => _languageService.GetText((int)global::SystemResources.DialogText.DLG_ACCESS_LABEL);
+        public string IgnoreAccessLevelText => _languageService.GetText((int)global::SystemResources.MenuItemText.IGNORE_ACCESS_LEVEL_SECURITY_TEXT);
+        public string SaveText => _languageService.GetText((int)global::SystemResources.MenuItemText.DLG_SAVE_CHANGES_BUTTON);
+        public string CancelText => _languageService.GetText((int)global::SystemResources.MenuItemText.DLG_CANCEL_BUTTON);
 
         void CommitChanges()
         {

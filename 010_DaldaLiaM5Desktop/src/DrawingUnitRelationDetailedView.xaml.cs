@@ -75,16 +75,16 @@ namespace DaldaLia.M5.Desktop
 
         public bool IsPublicAlarmZonePlan { get; set; }
 
-        public string ShowOnRtouch50UnitText => _languageService.GetText((int)SystemResources.MenuItemText.DLG_SHOW_ON_rtouch50_UNIT_TEXT);
-        public string SettingsText => _languageService.GetText((int)SystemResources.MenuItemText.DLG_SETTINGS_TEXT);
-        public string PublicDrawingText => _languageService.GetText((int)SystemResources.MenuItemText.FORCE_VISIBLE_TO_ALL_UNITS_TEXT);
-        public string ShowAsStandardDrawingText => _languageService.GetText((int)SystemResources.MenuItemText.DRAWING_PROPERTY_IS_ALSO_STANDARD_TEXT);
-        public string ShowAutomaticOnAlarmText => _languageService.GetText((int)SystemResources.MenuItemText.SHOW_AUTOMATIC_ON_ALARM_TEXT);
-        public string ShowAutomaticOnEvacuationAlarmText => _languageService.GetText((int)SystemResources.MenuItemText.SHOW_AUTOMATIC_ON_EVACUATION_TEXT);
-        public string ShowPublicDoorStateText => _languageService.GetText((int)SystemResources.MenuItemText.DLG_SHOW_PUBLIC_STATE_PLANS);
-        public string ShowPublicAlarmZoneText => _languageService.GetText((int)SystemResources.MenuItemText.DLG_SHOW_PUBLIC_ALARM_ZONE_PLANS);
-        public string SaveAndUpdateUnitText => _languageService.GetText((int)SystemResources.MenuItemText.DLG_SAVE_CHANGES_BUTTON);
-        public string CancelText => _languageService.GetText((int)SystemResources.MenuItemText.DLG_CANCEL_BUTTON);
+        public string ShowOnRtouch50UnitText => _languageService.GetText((int)global::SystemResources.MenuItemText.DLG_SHOW_ON_rtouch50_UNIT_TEXT);
+        public string SettingsText => _languageService.GetText((int)global::SystemResources.MenuItemText.DLG_SETTINGS_TEXT);
+        public string PublicDrawingText => _languageService.GetText((int)global::SystemResources.MenuItemText.FORCE_VISIBLE_TO_ALL_UNITS_TEXT);
+        public string ShowAsStandardDrawingText => _languageService.GetText((int)global::SystemResources.MenuItemText.DRAWING_PROPERTY_IS_ALSO_STANDARD_TEXT);
+        public string ShowAutomaticOnAlarmText => _languageService.GetText((int)global::SystemResources.MenuItemText.SHOW_AUTOMATIC_ON_ALARM_TEXT);
+        public string ShowAutomaticOnEvacuationAlarmText => _languageService.GetText((int)global::SystemResources.MenuItemText.SHOW_AUTOMATIC_ON_EVACUATION_TEXT);
+        public string ShowPublicDoorStateText => _languageService.GetText((int)global::SystemResources.MenuItemText.DLG_SHOW_PUBLIC_STATE_PLANS);
+        public string ShowPublicAlarmZoneText => _languageService.GetText((int)global::SystemResources.MenuItemText.DLG_SHOW_PUBLIC_ALARM_ZONE_PLANS);
+        public string SaveAndUpdateUnitText => _languageService.GetText((int)global::SystemResources.MenuItemText.DLG_SAVE_CHANGES_BUTTON);
+        public string CancelText => _languageService.GetText((int)global::SystemResources.MenuItemText.DLG_CANCEL_BUTTON);
 
         /// <summary>
         /// Relation must be set before cancelling, because the reload reads it.
@@ -135,7 +135,7 @@ namespace DaldaLia.M5.Desktop
         static void CopyDataFromViewModel(DrawingUnitRelationDetailedView view)
         {
             // Only a Deleted status shows as not visible; every other status counts as visible.
-            view.IsVisibleOnUnit = view.Relation.Status != SystemResources.RelationStatus.Deleted;
+            view.IsVisibleOnUnit = view.Relation.Status != global::SystemResources.RelationStatus.Deleted;
             view.IsDefaultDrawing = view.Relation.IsDefaultDrawing;
             view.IsEvacuationPlan = view.Relation.IsEvacuationPlan;
             view.IsLogonRequired = view.Relation.IsLogonRequired;

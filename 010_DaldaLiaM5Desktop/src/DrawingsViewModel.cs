@@ -58,8 +58,8 @@ namespace DaldaLia.M5.Desktop
             // later, from the view.
             SelectedDrawing = Drawings.Count > 0 ? Drawings[1] : null;
 
-            DrawingPermission = _provider.GetSecurityPermission(SystemResources.ApplicationFeature.Drawing);
-            UnitPermission = _provider.GetSecurityPermission(SystemResources.ApplicationFeature.Unit);
+            DrawingPermission = _provider.GetSecurityPermission(global::SystemResources.ApplicationFeature.Drawing);
+            UnitPermission = _provider.GetSecurityPermission(global::SystemResources.ApplicationFeature.Unit);
 
             CreateDrawingCommand = new DelegateCommand(EditEmptyDrawing, () => DrawingPermission.CanCreate);
             CopyDrawingCommand = new DelegateCommand(EditCopyOfDrawing, () => (SelectedDrawing != null) && (DrawingPermission.CanCreate) && (DrawingPermission.CanUpdate));
@@ -130,9 +130,9 @@ namespace DaldaLia.M5.Desktop
 
         public ObservableCollection<UnitLiteModel> TargetUnits { get; private set; }
 
-        public SystemResources.SecurityPermission DrawingPermission { get; private set; }
+        public global::SystemResources.SecurityPermission DrawingPermission { get; private set; }
 
-        public SystemResources.SecurityPermission UnitPermission { get; private set; }
+        public global::SystemResources.SecurityPermission UnitPermission { get; private set; }
 
         public DrawingViewModel SelectedDrawing
         {
