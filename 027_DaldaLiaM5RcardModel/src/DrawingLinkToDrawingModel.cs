@@ -1,3 +1,4 @@
+using System.Collections.ObjectModel;
 using System.Windows;
 
 namespace DaldaLia.M5.RcardModel
@@ -5,7 +6,7 @@ namespace DaldaLia.M5.RcardModel
     public class DrawingLinkToDrawingModel : DrawingItemModel
     {
         public DrawingModel ReferencedDrawing { get; set; }
-        public Point[] AreaCorners { get; set; }
+        public ObservableCollection<Point> AreaCorners { get; set; }
         public int LabelX { get; set; }
         public int LabelY { get; set; }
         public BoolPropertyModel ShowNameOnDrawing { get; set; }

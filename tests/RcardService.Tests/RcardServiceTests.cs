@@ -181,7 +181,7 @@ namespace RcardService.Tests
             door.AllowDoorOpenType1.AccessLevel = 5;
             ((DrawingAlarmSectionModel)drawing.Items[1]).IconDirection.Angle = 45;
             var area = (DrawingAlarmAreaModel)drawing.Items[2];
-            area.AreaCorners = new[] { new System.Windows.Point(1, 2), new System.Windows.Point(30, 2), new System.Windows.Point(15, 40) };
+            area.AreaCorners.Add(new System.Windows.Point(15, 40));
             area.LabelX = 15;
             area.AllowSilenceFireAlarmSirens.IsActivated = true;
             var camera = (DrawingCameraModel)drawing.Items[3];
@@ -191,7 +191,7 @@ namespace RcardService.Tests
             attendance.LabelY = 25;
             attendance.AllowResetCard.IsActivated = true;
             var link = (DrawingLinkToDrawingModel)drawing.Items[5];
-            link.AreaCorners = new[] { new System.Windows.Point(5, 5), new System.Windows.Point(9, 5), new System.Windows.Point(9, 9) };
+            link.AreaCorners[0] = new System.Windows.Point(5, 5);
             link.ShowNameOnDrawing.IsActivated = false;
             link.AllowAlarmToContinueInLinksToDrawing.IsActivated = true;
             drawings.Update(drawing);
