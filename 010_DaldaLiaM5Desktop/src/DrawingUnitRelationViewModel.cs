@@ -142,6 +142,7 @@ namespace DaldaLia.M5.Desktop
                 {
                     DrawingId = Drawing.Id,
                     UnitId = Unit.Id,
+                    DrawingUnitRelationType = Unit.Type,
                     IsDefaultDrawing = IsDefaultDrawing,
                     IsEvacuationPlan = IsEvacuationPlan,
                     BringToFrontOnAlarm = BringToFrontOnAlarm,

@@ -6,6 +6,7 @@ namespace DaldaLia.M5.RcardModel
         public int Id { get; set; }
         public int DrawingId { get; set; }
         public int UnitId { get; set; }
+        public SystemResources.Unit.UnitType DrawingUnitRelationType { get; set; }
         public bool IsDefaultDrawing { get; set; }
         public bool IsEvacuationPlan { get; set; }
         public bool BringToFrontOnAlarm { get; set; }

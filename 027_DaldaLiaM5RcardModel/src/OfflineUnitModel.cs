@@ -17,6 +17,7 @@ namespace DaldaLia.M5.RcardModel
         public string Address { get; set; }
         public UnitType Type { get; set; }
         public string Position { get; set; }
+        public string DomainId { get; set; }
         public int SyncStatus { get; set; }
         public string SyncTime { get; set; }
     }

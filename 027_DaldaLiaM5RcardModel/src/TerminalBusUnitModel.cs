@@ -6,6 +6,10 @@ namespace DaldaLia.M5.RcardModel
     {
         public int Id { get; set; }
         public string Name { get; set; }
+        public int FirmwareVersion { get; set; }
         public UnitType UnitType { get; set; }
+        public ReaderPhysicalLocation ReaderPhysicalLocation { get; set; }
+        public ReaderPhysicalLocation ReaderPhysicalLocationSlave { get; set; }
+        public bool ReaderSlaveHasKeyboard { get; set; }
     }
 }
