@@ -1,13 +1,10 @@
 
 namespace DaldaLia.M5.RcardModel
 {
+    /// <summary>
+    /// A setting whose access level the editor lets the user set (AccessLevel is carried by every BoolPropertyModel).
+    /// </summary>
     public class BoolWithAccessLevelPropertyModel : BoolPropertyModel
     {
-        private int _accessLevel;
-
-        /// <summary>
-        /// Alarm-system access levels 1 to 8 as bits 0 to 7, bit 8 (256) to ignore them (010's access-level popup).
-        /// </summary>
-        public int AccessLevel { get { return _accessLevel; } set { Set(ref _accessLevel, value); } }
     }
 }
