@@ -438,8 +438,7 @@ namespace DaldaLia.M5.Desktop
                     OnWarningShowMessage(_languageService.GetText(TextTranslations.BackgroundImageToLarge, "2048", "1024"));
                 }
 
-                // The bytes too, which the drawing editor and R-Control show.
-                Drawing.BackgroundImageBytes = imageBytes;
+                // Setting the image sets the bytes too, which the drawing editor and R-Control show.
                 Drawing.BackgroundImage = image;
             }
             catch (Exception)
