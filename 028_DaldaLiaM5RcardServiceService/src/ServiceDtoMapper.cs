@@ -47,10 +47,22 @@ namespace DaldaLia.M5.RcardService.Service
             // not a bare TransferObject. Each new derived pair that should map through the base
             // needs its own Include here and on the reverse map.
             cfg.CreateMap<BusinessObject, TransferObject>()
-                .Include<AttendanceArea, AttendanceAreaTransferObject>();
+                .Include<AttendanceArea, AttendanceAreaTransferObject>()
+                .Include<AlarmSystem, AlarmSystemTransferObject>()
+                .Include<AlarmArea, AlarmAreaTransferObject>()
+                .Include<AlarmSection, AlarmSectionTransferObject>()
+                .Include<CentralUnit, CentralUnitTransferObject>()
+                .Include<Drawing, DrawingTransferObject>()
+                .Include<DrawingUnitRelation, DrawingUnitRelationTransferObject>();
 
             cfg.CreateMap<TransferObject, BusinessObject>()
-                .Include<AttendanceAreaTransferObject, AttendanceArea>();
+                .Include<AttendanceAreaTransferObject, AttendanceArea>()
+                .Include<AlarmSystemTransferObject, AlarmSystem>()
+                .Include<AlarmAreaTransferObject, AlarmArea>()
+                .Include<AlarmSectionTransferObject, AlarmSection>()
+                .Include<CentralUnitTransferObject, CentralUnit>()
+                .Include<DrawingTransferObject, Drawing>()
+                .Include<DrawingUnitRelationTransferObject, DrawingUnitRelation>();
 
             cfg.CreateMap<RcardSystem, RcardSystemTransferObject>();
             cfg.CreateMap<RcardSystemTransferObject, RcardSystem>();
