@@ -12,7 +12,8 @@ using Xunit;
 namespace Desktop.Tests
 {
     /// <summary>
-    /// 034: the device and alarm-system trees, loaded from the service node by node as they are expanded.
+    /// 034: the device and alarm-system trees, loaded from the service node by node as they are expanded: the rules
+    /// that the stand-in data does not reach (the walk down both trees on the service is in RcardService.Tests).
     /// </summary>
     public class SystemTreeTests
     {
@@ -33,7 +34,7 @@ namespace Desktop.Tests
         }
 
         [Fact]
-        public void DeviceTreeLoadsConnectionsCentralUnitsUnitsAndTerminalBusUnits()
+        public void DeviceTreeLoadsLazilySubCentralUnitsFirstAndTerminalBusUnits()
         {
             var domain = new DomainModel { Id = 1, Name = "Domain" };
             var connection = new CentralUnitConnectionModel { Id = 2, Name = "Connection" };
@@ -57,11 +58,10 @@ namespace Desktop.Tests
             Assert.Equal(new object[] { subUnit, unit }, central.Children.Select(c => c.GetModelObject()));
             Assert.Empty(Expand(central, 0).Children);
             Assert.Same(busUnit, Expand(central, 1).Children.Single().GetModelObject());
-            Assert.Same(connection, root.Children.Single().GetModelObject());
         }
 
         [Fact]
-        public void AlarmTreeListsAllAreasThenAreasAndOnlyTheSystemsOwnInputs()
+        public void AlarmTreeListsOnlySystemsAndAreasAndOnlyTheSystemsOwnInputs()
         {
             var domain = new DomainModel { Name = "Domain" };
             var system = new AlarmSystemModel { Name = "System", ConnectionId = 7 };
@@ -82,10 +82,6 @@ namespace Desktop.Tests
             Assert.Equal(new object[] { system, domainArea }, root.Children.Select(c => c.GetModelObject()));
 
             var systemNode = Expand(root, 0);
-            var allAreas = (AlarmAreaViewModel)systemNode.Children[0];
-            Assert.True(allAreas.IsAllAlarmAreas);
-            Assert.Equal(-1, allAreas.Id);
-            Assert.Same(area, systemNode.Children[1].GetModelObject());
 
             // Inputs at address 0 go into one folder, placed first; inputs of another connection are left out.
             var areaNode = Expand(systemNode, 1);

@@ -11,6 +11,8 @@ using DaldaLia.M5.AesEncryption;
 using DaldaLia.M5.DataAccessContract;
 using DaldaLia.M5.DataAccessContract.RaCliCommand;
 using DaldaLia.M5.Desktop;
+using DaldaLia.M5.Desktop.ViewModels;
+using DaldaLia.M5.LanguageServices;
 using DaldaLia.M5.OutputWindowLogging;
 using DaldaLia.M5.RcardModel;
 using DaldaLia.M5.RcardService;
@@ -94,20 +96,67 @@ namespace RcardService.Tests
             Assert.Equal(MessageResponseType.Error, Service.GetSystemTime(Stamped(new DefaultRequest())).MessageResponse);
         }
 
+        /// <summary>
+        /// The Drawings program's two object trees (034) on the real provider, expanded as a user does down to what
+        /// is dragged onto a drawing: a central unit's doors and an alarm area's sections. The roots are made as the
+        /// trees' view models make them, one per domain (those view models need WPF for their drag sources).
+        /// </summary>
         [Fact]
-        public void TheSystemTreeListsDomainsConnectionsUnitsAndTheirInputs()
+        public void TheObjectTreesReachTheDoorsOfACentralUnitAndTheSectionsOfAnAlarmArea()
         {
             LogOn();
             var domain = _provider.GetAllDomains().Single();
-            Assert.Equal("Head office", domain.Name);
-            var connection = _provider.GetCentralUnitConnections(domain).Single();
-            Assert.Equal("Main building", connection.Name);
-            var units = _provider.GetCentralUnits(connection.Id).ToList();
-            Assert.Equal(new[] { "Central", "Door 1", "Door 2" }, units.Select(u => u.Name));
-            var central = units[0];
-            Assert.Equal(new[] { "Door 1", "Door 2" }, _provider.GetUnits(central.Id).Select(u => u.Name));
+            var connection = Expand(new DomainViewModel(_provider, domain, new NoWaitCursor()), "Head office").Single();
+            var centrals = Expand(connection, "Main building");
+            Assert.Equal(new[] { "Central", "Door 1", "Door 2" }, centrals.Select(Name));
+            Assert.Equal(new[] { "Door 1", "Door 2" }, Expand(centrals[0], "Central").Select(Name));
             Assert.Equal(3, _provider.GetAllUnits().Count());
-            Assert.Equal(new[] { 103 }, _provider.GetUnitsInputsByAlarmArea(4098, 1).Select(s => s.AlarmAddress));
+
+            var alarmDomain = new AlarmDomainViewModel(_provider, domain, new NoWaitCursor(), new LanguageService(new OutputWindowLogger()), new OutputWindowLogger());
+            var systems = Expand(alarmDomain, "Head office");
+            Assert.Equal(new[] { "Intrusion", "Store" }, systems.Select(Name));
+            var areas = Expand(systems[0], "Intrusion");
+            Assert.Equal(new[] { -1, 1, 2 }, areas.Cast<AlarmAreaViewModel>().Select(a => a.Id));
+            Assert.Equal(new[] { 103 }, Expand(areas[1], "Shop").Select(s => ((AlarmSectionModel)s.GetModelObject()).AlarmAddress));
+        }
+
+        /// <summary>
+        /// Expands a node that shows an expander, and gives its children.
+        /// </summary>
+        private static List<TreeViewItemViewModel> Expand(TreeViewItemViewModel node, string name)
+        {
+            Assert.Equal(name, Name(node));
+            Assert.NotEmpty(node.Children);
+            node.IsExpanded = true;
+            return node.Children.ToList();
+        }
+
+        private static string Name(TreeViewItemViewModel node) => (string)node.GetModelObject().GetType().GetProperty("Name").GetValue(node.GetModelObject());
+
+        private class NoWaitCursor : IWaitCursor
+        {
+            public void Show() { }
+
+            public void ShowConstant() { }
+        }
+
+        [Fact]
+        public void ADrawingsReferencesAreTheDrawingsLinkingToItAndTheUnitsShowingIt()
+        {
+            LogOn();
+            var drawings = new DrawingProvider(_provider.Proxy, new OutputWindowLogger());
+            var target = new DrawingModel { Name = "Yard", BackgroundImage = new Bitmap(20, 10) };
+            drawings.Create(target);
+            var linking = new DrawingModel { Name = "Ground floor", BackgroundImage = new Bitmap(40, 30) };
+            drawings.Create(linking);
+            linking.Items.Add(drawings.CreateDrawingItem(linking, target));
+            drawings.Update(linking);
+            drawings.SetDrawingToUnitRelation(new DrawingUnitRelationModel { DrawingId = target.Id, UnitId = 4098, IsEvacuationPlan = true });
+
+            var references = _provider.GetReferencingObjects(target, ReferencingObjectTypes.NoSecurity).ToList();
+            Assert.Equal(linking.Id, references.OfType<DrawingModel>().Single().Id);
+            var relation = references.OfType<DrawingUnitRelationModel>().Single();
+            Assert.Equal(new object[] { target.Id, 4098, true }, new object[] { relation.DrawingId, relation.UnitId, relation.IsEvacuationPlan });
         }
 
         [Fact]
