@@ -118,6 +118,7 @@ namespace RcardService.Tests
             var areas = Expand(systems[0], "Intrusion");
             Assert.Equal(new[] { -1, 1, 2 }, areas.Cast<AlarmAreaViewModel>().Select(a => a.Id));
             Assert.Equal(new[] { 103 }, Expand(areas[1], "Shop").Select(s => ((AlarmSectionModel)s.GetModelObject()).AlarmAddress));
+            Assert.Equal(new[] { 103 }, _provider.GetUnitsInputsByAlarmArea(4098, 1).Select(s => s.AlarmAddress));
         }
 
         /// <summary>
