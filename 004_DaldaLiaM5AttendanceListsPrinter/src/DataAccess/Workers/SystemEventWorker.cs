@@ -24,7 +24,7 @@ namespace DaldaLia.M5.AttendanceListsPrinter.DataAccess.Workers
             // TOP 1 with EventTime DESC keeps only the newest event of type 5 or 6. The id is
             // formatted with the invariant culture so the SQL never contains culture-specific
             // characters.
-            var query = string.Format("SELECT Version FROM RaSystem SELECT TOP 1" +
+            var query = string.Format("SELECT TOP 1" +
                        " * FROM [Events] WHERE FkParam = {0} AND (Type = 5 OR Type = 6) ORDER BY EventTime DESC", cardId.ToString(CultureInfo.InvariantCulture));
 
             // The returned list holds at most one event and is empty if the card has none.
