@@ -87,7 +87,7 @@ namespace DaldaLia.M5.Desktop
         /// </summary>
         public void ShowModelessPopup<TView>(Panel parentView, TView view, string dialogTitle, PopupButton buttons) where TView : UIElement, IModelessPopup
         {
-            var wrappedView = WrapViewInDialogDrumSkinContainer(view, dialogTitle, buttons, null, null);
+            ViewDrumSkinContainer wrappedView = null;
 
             // Focus is captured before the popup is added, so it can be returned when the popup
             // goes. This needs at least one open window.
@@ -95,7 +95,7 @@ namespace DaldaLia.M5.Desktop
 
             // Removes the wrapper, not the view, because the wrapper is what was added to
             // parentView.
-            EventHandler<PopupClosedEventArgs> onPopupClosedEventHandler = (sender, e) =>
+            Action closePopupAction = () =>
             {
                 parentView.Children.Remove(wrappedView);
                 if (returnFocusElement != null)
@@ -103,8 +103,10 @@ namespace DaldaLia.M5.Desktop
                     returnFocusElement.Focus();
                 }
             };
+            EventHandler<PopupClosedEventArgs> onPopupClosedEventHandler = (sender, e) => closePopupAction();
             view.Close += onPopupClosedEventHandler;
 
+            wrappedView = WrapViewInDialogDrumSkinContainer(view, dialogTitle, buttons, new DelegateCommand(closePopupAction), closePopupAction);
             parentView.Children.Add(wrappedView);
         }
         
