@@ -560,7 +560,7 @@ namespace DaldaLia.M5.DrawingEditorModule
                     }
                     else if (time > time1)
                     {
-                        continue;
+                        time1 = e.boolProp.TimeSpan;
                     }
                     // This variable MUST be declared here; otherwise, when spawning multiple ControlUnit threads will cause
                     // them to all use the same time variable, possibly resulting in an undefined time value.
