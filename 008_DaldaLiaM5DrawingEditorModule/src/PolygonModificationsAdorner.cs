@@ -119,8 +119,8 @@ namespace DaldaLia.M5.DrawingEditorModule
         }
 
         /// <summary>
-        /// Unlike the other paths, the thumbs are not rebuilt here, so remaining delete thumbs keep
-        /// their old Tags.
+        /// As in the other paths, the thumbs are rebuilt here, so remaining delete thumbs get
+        /// current Tags.
         /// </summary>
         private void DeletionAdornerMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
@@ -134,6 +134,7 @@ namespace DaldaLia.M5.DrawingEditorModule
                 }
 
                 this._polygon.Points.RemoveAt((int)adorner.Tag);
+                this.RecreateAllAdorners();
             }
         }
 
