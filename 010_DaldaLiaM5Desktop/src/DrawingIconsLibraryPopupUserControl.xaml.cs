@@ -25,9 +25,9 @@ namespace DaldaLia.M5.Desktop
             InitializeComponent();
             DataContext = viewModel;
             _viewModel = viewModel;                     
-            // RegisterClassCommandBinding registers for the class type, so every new instance adds
-            // another binding and the Help handler can run once for each instance created.
-            CommandManager.RegisterClassCommandBinding(typeof(DrawingIconsLibraryPopupUserControl), new CommandBinding(ApplicationCommands.Help, ShowHelp));            
+            // The Help binding is registered on this instance, so the Help handler runs once
+            // for this popup only.
+            CommandBindings.Add(new CommandBinding(ApplicationCommands.Help, ShowHelp));            
 
             Loaded += (sender, e) =>
             {
