@@ -221,6 +221,9 @@ namespace DaldaLia.M5.Desktop
             // Specified Filter to be used by CommonDialogService        
             string filter1 = _languageService.GetText(DrawingIconsLibraryLanguage.Images) + "(*.PNG)|*.PNG";
 
+            if (SelectedIcon == null)
+                return;
+
             string selectedFileName;
 
             // And finaly Open up the commondialogbox for choosing file and get selected file
