@@ -235,6 +235,11 @@ namespace DaldaLia.M5.Desktop
                 return;
             }
 
+            if (recordUnderCursor == null)
+            {
+                return;
+            }
+
             // R-Touch or R-Control
             _viewModel.SelectedRelation = recordUnderCursor.DrawingUnitRelations[dataGridColumn.DisplayIndex - 2];
         }
