@@ -72,7 +72,7 @@ namespace DaldaLia.M5.Desktop
             _container = container;
 
             SelectedDrawingItems = new ObservableCollection<DrawingItemModel>();
-            CommandManager.RegisterClassCommandBinding(typeof(EditDrawingView), new CommandBinding(ApplicationCommands.Help, ShowHelp));
+            CommandBindings.Add(new CommandBinding(ApplicationCommands.Help, ShowHelp));
             DrawingEditView.CommandBindings.Add(new CommandBinding(ApplicationCommands.Help, ShowHelp));
 
             // Skipped in the designer. Focusing the name box only matters at run time.
