@@ -30,7 +30,16 @@ namespace DaldaLia.M5.Resources
             {
                 _commands.Add(command);
             }
-            command.CanExecuteChanged += (sender, e) => CanExecuteChanged?.Invoke(this, e);
+            command.CanExecuteChanged += OnCommandCanExecuteChanged;
+        }
+
+        public void UnregisterCommand(ICommand command)
+        {
+            lock (_commands)
+            {
+                _commands.Remove(command);
+            }
+            command.CanExecuteChanged -= OnCommandCanExecuteChanged;
         }
 
         public bool CanExecute(object parameter)
@@ -44,6 +53,11 @@ namespace DaldaLia.M5.Resources
             {
                 command.Execute(parameter);
             }
+        }
+
+        private void OnCommandCanExecuteChanged(object sender, EventArgs e)
+        {
+            CanExecuteChanged?.Invoke(this, e);
         }
 
         private List<ICommand> Commands()

@@ -290,6 +290,7 @@ namespace DaldaLia.M5.Desktop
                 _drawing = value;
                 RaisePropertyChanged(() => Drawing);
                 SelectBackgroundCommand.RaiseCanExecuteChanged();
+                SaveBackgroundAsCommand.RaiseCanExecuteChanged();
                 SaveCommand.RaiseCanExecuteChanged();
                 // This calls the provider with the new Drawing, even when it is null.
                 DrawingReferences = GetAllReferencesToDrawing();
@@ -330,8 +331,7 @@ namespace DaldaLia.M5.Desktop
             _drawing.PropertyChanged -= DataChanged;
             _drawing.Items.CollectionChanged -= DataChanged;
 
-            // Items added after OnNavigatedTo never got a handler, so removing one from them does
-            // nothing.
+            // Removing a handler from an item that never got one does nothing.
             foreach (var item in _drawing.Items)
             {
                 item.PropertyChanged -= DataChanged;
@@ -563,6 +563,7 @@ namespace DaldaLia.M5.Desktop
                 MapIconToIconLibrary(newDrawingItem, IconLibrary);
 
                 Drawing.Items.Add(newDrawingItem);
+                newDrawingItem.PropertyChanged += DataChanged;
 
                 // The new item becomes the only selection, so it is ready to edit at once.
                 SelectedDrawingItems.Clear();
@@ -651,6 +652,7 @@ namespace DaldaLia.M5.Desktop
         public void Dispose()
         {
             RequestCurrentDropLocation = null;
+            FenvatiaCommands.ShutdownCommand.UnregisterCommand(ShutdownCommand);
             _drawing = null;
             _iconLibrary = null;
             _selectedDrawingItem = null;
