@@ -15,6 +15,7 @@ namespace DaldaLia.M5.Desktop
         private string _name;
         private Image _icon;
         private bool _isDirty;
+        private bool _iconChanged;
 
         internal IconViewModel(DrawingItemIconModel drawingItemIcon)
         {
@@ -62,6 +63,7 @@ namespace DaldaLia.M5.Desktop
                         return;
                 }
                 _icon = value;
+                _iconChanged = true;
 
                 RaisePropertyChanged(() => Icon);
                 RaisePropertyChanged(() => IconInfo);
@@ -72,9 +74,10 @@ namespace DaldaLia.M5.Desktop
         private void CopyDataToViewModel()
         {
             Description = _drawingItemIcon.Description;
-            if (_drawingItemIcon.ItemIcon != null)
-                Icon = (Image)_drawingItemIcon.ItemIcon.Clone();
+            Icon = _drawingItemIcon.ItemIcon != null ? (Image)_drawingItemIcon.ItemIcon.Clone() : null;
             Name = _drawingItemIcon.Name;
+            _iconChanged = false;
+            RecalculateDirtyFlag();
         }
 
         public string IconInfo
@@ -86,16 +89,16 @@ namespace DaldaLia.M5.Desktop
         private void CopyDataToModel()
         {
             _drawingItemIcon.Description = Description;
-            // Throws if Icon is null; a new image is cloned back into the model.
-            _drawingItemIcon.ItemIcon = (Image)Icon.Clone();
+            // A new image is cloned back into the model.
+            _drawingItemIcon.ItemIcon = Icon != null ? (Image)Icon.Clone() : null;
             _drawingItemIcon.Name = Name;
 
             RaisePropertyChanged(() => IconModel);
         }
 
         /// <summary>
-        /// Only name and description count toward dirtiness, so an image change alone never sets
-        /// IsDirty.
+        /// Name, description and any image change since the last load or save count toward
+        /// dirtiness.
         /// </summary>
         private void RecalculateDirtyFlag()
         {
@@ -112,6 +115,8 @@ namespace DaldaLia.M5.Desktop
                 // When both are null, IsDirty is left at its previous value.
                 IsDirty = !_description.Equals(_drawingItemIcon.Description);
             }            
+            if (_iconChanged)
+                IsDirty = true;
         }
 
         public bool IsDirty
@@ -134,13 +139,14 @@ namespace DaldaLia.M5.Desktop
         public void SaveChanges()
         {
             CopyDataToModel();
+            _iconChanged = false;
             IsDirty = false;
         }
 
         public void RevertChanges()
         {
-            // Copies the model values back over the edits; IsDirty is updated only through the
-            // property setters it calls.
+            // Copies the model values back over the edits; IsDirty is updated through the
+            // property setters it calls and a final recalculation.
             CopyDataToViewModel();
 
         }
