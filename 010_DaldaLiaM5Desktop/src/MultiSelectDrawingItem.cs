@@ -43,7 +43,7 @@ namespace DaldaLia.M5.Desktop
                 return commonProperties;
 
             // Candidates come from the first item; a property is kept only if every item has one
-            // of the same type, description and group.
+            // of the same type, description, group and comment.
             foreach (var property in drawingItems.First().AllProperties)
             {
                 if (IsCommonProperty(property, drawingItems))
@@ -79,6 +79,7 @@ namespace DaldaLia.M5.Desktop
             // Description and group must not be null on the first property, or Equals throws.
             if (!property1.Description.Equals(property2.Description)) return false;
             if (!property1.Group.Equals(property2.Group)) return false;
+            if (!property1.Comment.Equals(property2.Comment)) return false;
 
             return true;
         }
@@ -109,12 +110,9 @@ namespace DaldaLia.M5.Desktop
             // each item.
             var propertyInfo = sourceProperty.GetType().GetProperty(propertyName);
             var sourcePropertyData = propertyInfo.GetValue(sourceProperty, null);
-            // Matches also on Comment, which the common check does not compare; an item without a
-            // match throws here.
+            // Matches the same way as the common check, so every selected item has a match.
             var targetProperty = targetDrawingItem.AllProperties.First(property =>
-                property.Group == sourceProperty.Group &&
-                property.Description == sourceProperty.Description &&
-                property.Comment == sourceProperty.Comment);
+                PropertiesAreSame(sourceProperty, property));
             propertyInfo.SetValue(targetProperty, sourcePropertyData, null);
         }
     }
