@@ -191,6 +191,11 @@ namespace DaldaLia.M5.Drawings
                 {
                     // Remove the starting '-l' then split the rest using ';'
                     var splittedText = argument.Substring("-l".Length).Split(';');
+                    if (splittedText.Length < 2)
+                    {
+                        allArgumentsValid = false;
+                        continue;
+                    }
                     // The text contains the service address and the logon guid.
                     var serviceAddress = splittedText[0];
                     // Parts after the second ';' are ignored.
@@ -207,6 +212,11 @@ namespace DaldaLia.M5.Drawings
                     var language = Language.English;
 
                     var languageName = argument.Substring("-s".Length);
+                    if (!_language.SupportedLanguages.Any(language1 => language1.Name.Equals(languageName, StringComparison.CurrentCultureIgnoreCase)))
+                    {
+                        allArgumentsValid = false;
+                        continue;
+                    }
                     // Matched against the Name of each supported language, without regard to case.
                     language = _language.SupportedLanguages.First(language1 => language1.Name.Equals(languageName, StringComparison.CurrentCultureIgnoreCase)).Language;
                     _language.SetCurrentLanguage(language);
@@ -244,7 +254,7 @@ namespace DaldaLia.M5.Drawings
 
         private void CurrentDomainUnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
-            HandleUnhandledException((Exception)e.ExceptionObject);
+            Application.Current.Dispatcher.Invoke(new Action(() => HandleUnhandledException((Exception)e.ExceptionObject)));
         }
 
         /// <summary>

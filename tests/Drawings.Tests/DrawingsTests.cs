@@ -81,6 +81,9 @@ namespace Drawings.Tests
 
             Assert.False(Parse(properties, "-x", "-lhost;guid"));
             Assert.Equal("guid", properties["AutoLogonGuid"]);
+
+            Assert.False(Parse(properties, "-lhost", "-sKlingon", "-n op"));
+            Assert.Equal("op", properties["AutoLogonIdentity"]);
         }
 
         /// <summary>
