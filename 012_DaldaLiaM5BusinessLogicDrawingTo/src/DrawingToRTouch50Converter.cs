@@ -341,7 +341,7 @@ namespace DaldaLia.M5.BusinessLogic.DrawingToRTouch50Converter
                     if (drawingItem is DrawingDoor)
                     {
                         int closedIconId = GetGraphicObject(drawingItem).Id;
-                        int openedIconId = GetGraphicObject2(drawingItem).Id;
+                        int openedIconId = GetGraphicObject2(drawingItem) != null ? GetGraphicObject2(drawingItem).Id : 0;
 
                         var relation1 = itemRelationsOld.Find(relation => relation.DrawingConvertedGraphicId == closedIconId);
                         if (relation1 != null)
