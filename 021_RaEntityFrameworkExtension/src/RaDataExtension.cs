@@ -112,6 +112,8 @@ namespace RaEntityFramework.Extension
             // the context's own.
             dbContext.Database.UseTransaction(null);
 
+            List<Tuple<DbEntityEntry, DbPropertyValues, string>> stampedEntries = new List<Tuple<DbEntityEntry, DbPropertyValues, string>>();
+
             using (DbContextTransaction tr = dbContext.Database.BeginTransaction())
             {
                 string sql = "";
@@ -198,7 +200,8 @@ namespace RaEntityFramework.Extension
                                     // Every earlier clause ends in ", ", so this closes the list
                                     // without a trailing comma.
                                     sql += " RaStamp = {" + parameters.Count + "}";
-                                    parameters.Add(GetUpdatedRaStamp(stamp, connection));
+                                    string newStamp = GetUpdatedRaStamp(stamp, connection);
+                                    parameters.Add(newStamp);
 
                                     // The WHERE on the old stamp is the conflict check. If another
                                     // user saved the row since it was loaded, its stamp differs
@@ -210,6 +213,12 @@ namespace RaEntityFramework.Extension
                                     if (rowsAffected != 0)
                                     {
                                         rowsAffected = objContext.ExecuteStoreCommand(sql, parameters.ToArray());
+                                    }
+
+                                    stampedEntries.Add(Tuple.Create(dbEntry, dbEntry.OriginalValues.Clone(), stamp));
+                                    if (rowsAffected != 0)
+                                    {
+                                        ent.RaStamp = newStamp;
                                     }
 
                                     // Marked Unchanged so dbContext.SaveChanges does not write the
@@ -268,6 +277,13 @@ namespace RaEntityFramework.Extension
                     // sql holds the last UPDATE built, or is empty if none was reached.
                     errorMsg = e.Message + Environment.NewLine + iNner + Environment.NewLine + e.StackTrace + Environment.NewLine + sql;
                     tr.Rollback();
+
+                    foreach (Tuple<DbEntityEntry, DbPropertyValues, string> stamped in stampedEntries)
+                    {
+                        ((dynamic)stamped.Item1.Entity).RaStamp = stamped.Item3;
+                        stamped.Item1.State = EntityState.Modified;
+                        stamped.Item1.OriginalValues.SetValues(stamped.Item2);
+                    }
                     
                     hasError = true;
                 }
