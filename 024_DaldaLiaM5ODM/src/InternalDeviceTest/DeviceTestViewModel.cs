@@ -377,6 +377,12 @@ namespace DaldaLia.M5.ODM.InternalDeviceTest
             if (!_driver.IsConnected) return;
 
             ReaderStatus readerStatus = _driver.GetStatus();
+            if (readerStatus == null)
+            {
+                HandleTestError("Enhetens status kunde inte läsas ut");
+                CurrentTestItem.AutomaticTestStatus = TestStatus.Failed;
+                return;
+            }
             // Every check that fails adds its own entry, so the log lists all failures and not
             // just the first.
             if (!readerStatus.FirmwareValid)
