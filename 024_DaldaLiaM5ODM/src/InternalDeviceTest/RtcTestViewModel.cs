@@ -169,6 +169,13 @@ namespace DaldaLia.M5.ODM.InternalDeviceTest
         /// </summary>
         public void SetTime(System.DateTime time, bool isDaylightSavingsTime)
         {
+            var status = _status;
+            if (status == null)
+            {
+                DeviceInfoText = "Fel, ingen status från enheten";
+                return;
+            }
+
             _rtcTimer.Stop();
             var pinCode = new SecureString();
             pinCode.AppendChar('1');
@@ -184,7 +191,7 @@ namespace DaldaLia.M5.ODM.InternalDeviceTest
                 return;
             }
 
-            if (_status.UseStatusExt1)
+            if (status.UseStatusExt1)
             {
                 // Try up to 10 times
                 try
