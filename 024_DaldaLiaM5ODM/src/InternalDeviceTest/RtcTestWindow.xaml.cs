@@ -64,11 +64,17 @@ namespace DaldaLia.M5.ODM.InternalDeviceTest
                 {
                     case UsbNotification.DbtDeviceremovecomplete:
                         _logger.Info("HID USB device disconnected");
-                        // The controller and view model are cleared before Disconnect so the
-                        // button is disabled at once.
-                        _usbHidDeviceController.ConnectedUsbHidDevice = null;
-                        _viewModel.IsReaderConnected = false;
-                        _viewModel.Disconnect();
+                        // Removal fires for any device, so the view model disconnects only if the
+                        // controller then finds no HID device.
+                        _usbHidDeviceController.RefreshConnectedDevice(true);
+                        if (_usbHidDeviceController.ConnectedUsbHidDevice == null)
+                        {
+                            // The controller and view model are cleared before Disconnect so the
+                            // button is disabled at once.
+                            _usbHidDeviceController.ConnectedUsbHidDevice = null;
+                            _viewModel.IsReaderConnected = false;
+                            _viewModel.Disconnect();
+                        }
                         break;
 
                     case UsbNotification.DbtDevicearrival:
