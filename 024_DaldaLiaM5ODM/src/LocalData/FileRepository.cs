@@ -126,20 +126,18 @@ namespace DaldaLia.M5.ODM.LocalData
         }
 
         /// <summary>
-        /// Integrity is checked before writing, and only against the first folder under the base
-        /// directory, which need not be the one being written.
+        /// Integrity is checked before writing, against the folder of the domain being written.
         /// </summary>
         internal void InsertDeviceInfo(SecureString password, string objectKey, DeviceDataInfo deviceInfo)
         {
-            // If no domain folder exists yet, the check passes.
-            if (!VerifyDataIntegrity(password))
+            // Resolves the folder through the XML record for objectKey, so the domain must already
+            // be saved in the XML.
+            var folderName = _xmlUtil.GetFolderName(objectKey);
+            if (!_md5Utils.VerifyDataIntegrity(Path.Combine(_baseDirectory, folderName), password))
             {
                 throw new Exception("Data is compromised");
             }
 
-            // Resolves the folder through the XML record for objectKey, so the domain must already
-            // be saved in the XML.
-            var folderName = _xmlUtil.GetFolderName(objectKey);
             var filePath = GetFilePath(OdmFileType.DeviceInfo, folderName, deviceInfo.DeviceAddress.ToString(CultureInfo.InvariantCulture));
             var cipheredContent = _fileEncryption.Encrypt(deviceInfo.ToXml(), password);
             File.WriteAllText(filePath, cipheredContent);
@@ -209,11 +207,11 @@ namespace DaldaLia.M5.ODM.LocalData
         }
 
         /// <summary>
-        /// Looks for subfolders named after ObjectKey, while domains are stored under FolderName.
+        /// Looks for subfolders in the domain's folder, named by FolderName.
         /// </summary>
         public bool IsDomainEmpty(StoredDomainModel domain)
         {
-            return !Directory.GetDirectories(Path.Combine(_baseDirectory, domain.ObjectKey.ToString(CultureInfo.InvariantCulture))).Any();
+            return !Directory.GetDirectories(Path.Combine(_baseDirectory, domain.FolderName)).Any();
         }
 
         /// <summary>
