@@ -38,8 +38,8 @@ namespace DaldaLia.M5.ODM.LocalData
             // Every domain element must have a domain_key child, or Value is read on null and
             // throws; a missing key returns null.
             var node = GetXmlDoc().Descendants(XmlDomain).FirstOrDefault(x => x.Element(XmlObjectKey).Value.Equals(objectKey));
-            // Convert.ToDateTime parses with the current culture, matching how SaveDomain writes
-            // the stamp through the default ToString.
+            // Convert.ToDateTime parses with the current culture, which also reads the ISO 8601
+            // form SaveDomain writes for the stamp.
             return node == null ? null : new StoredDomainModel
                                              {
                                                  DomainId = Convert.ToInt32(node.Element(XmlDomainId).Value),
@@ -105,7 +105,7 @@ namespace DaldaLia.M5.ODM.LocalData
             }
             else
             {
-                node.Element(XmlDomainDownloadedDateTime).Value = odmDomainModel.CreatedDateTime.ToString();
+                node.Element(XmlDomainDownloadedDateTime).SetValue(odmDomainModel.CreatedDateTime);
             }
             SetXmlData(xmlDoc);
         }
