@@ -82,8 +82,14 @@ namespace DaldaLia.M5.ODM
             // mid-prompt.
             _clearPasswordTimer.Stop();
             // The lock is held while the modal dialog is open. Other threads asking for the
-            // password block until the user answers, then receive the same instance.
-            lock (SyncRoot)
+            // password wait until the user answers, then receive the same instance. The UI thread,
+            // which shows the dialog for a worker holding the lock, runs its queued work meanwhile.
+            bool onUiThread = Application.Current.Dispatcher.CheckAccess();
+            while (!System.Threading.Monitor.TryEnter(SyncRoot, 50))
+            {
+                if (onUiThread) Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, new Action(() => { }));
+            }
+            try
             {
                 if (_securePassword == null)
                 {
@@ -103,6 +109,10 @@ namespace DaldaLia.M5.ODM
                 // Each successful call restarts the full five minutes.
                 _clearPasswordTimer.Start();
                 return _securePassword;
+            }
+            finally
+            {
+                System.Threading.Monitor.Exit(SyncRoot);
             }
         }
 
