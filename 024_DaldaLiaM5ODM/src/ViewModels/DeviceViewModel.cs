@@ -723,6 +723,10 @@ namespace DaldaLia.M5.ODM.ViewModels
 						this.ReconnectToUnit();
 					}
 				}
+				if (identified)
+				{
+					break;
+				}
 			}
 			if (!identified)
 			{
@@ -831,6 +835,12 @@ namespace DaldaLia.M5.ODM.ViewModels
 						}
 					}
 					deployProgress.Value = 100;
+					if (!deviceDeployed)
+					{
+						this._logger.Error("Deploy of the device failed");
+						MainWindow.ShowMessageBox(this.LanguageService.GetText<DeviceViewModelTexts>(DeviceViewModelTexts.ErrorDeployAbortCritical));
+						return;
+					}
 					this._logger.Debug("Skickar update av settings för enheten");
 					if (isGen1)
 					{
