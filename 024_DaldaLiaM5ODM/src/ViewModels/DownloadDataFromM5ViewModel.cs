@@ -392,6 +392,10 @@ namespace DaldaLia.M5.ODM.ViewModels
             backgroundWorker.RunWorkerCompleted += (a, d) =>
             {
                 _progressManager.HideProgressView();
+                if (d.Error != null)
+                {
+                    MainWindow.ShowMessageBox(d.Error.Message);
+                }
             };
             backgroundWorker.RunWorkerAsync();
         }
