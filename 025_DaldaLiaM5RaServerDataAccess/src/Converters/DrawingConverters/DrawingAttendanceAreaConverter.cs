@@ -50,9 +50,9 @@ namespace DaldaLia.M5.RaServerDataAccess.Converters.DrawingConverters
             drawingAttendanceArea.LabelX = (double)drawingAttendanceAreaBase.Options.FindValue("LabelX", (object)0d);
             drawingAttendanceArea.LabelY = (double)drawingAttendanceAreaBase.Options.FindValue("LabelY", (object)0d);
 
-            // Description is not copied onto the business object here, although ToBase writes it
-            // back, so a save after a load passes on whatever Description the business object
-            // holds.
+            // Description is copied onto the business object here, since ToBase writes it
+            // back, so a save after a load keeps the stored Description.
+            drawingAttendanceArea.Description = drawingAttendanceAreaBase.Description;
             return drawingAttendanceArea;
         }
 
