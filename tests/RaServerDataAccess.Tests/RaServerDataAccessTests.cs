@@ -197,7 +197,7 @@ namespace RaServerDataAccess.Tests
             Drawing drawing = drawings.Create(connection, new Drawing { Name = "Ground floor", BackgroundImage = new byte[] { 1, 2 }, ZoomLevel = 150, ShowInRcontrol = true });
             doors.Create(connection, new DrawingDoor
             {
-                DrawingId = drawing.Id, Unit = new Unit(4098) { Name = "Door 1" }, LocationOnDrawing = new System.Drawing.Point(10, 20),
+                DrawingId = drawing.Id, Unit = new Unit(4098) { Name = "Door 1" }, Description = "Main entrance", LocationOnDrawing = new System.Drawing.Point(10, 20),
                 AllowBlockDoor = new BoolWithTimeSpanProperty(true, 30, false, 2), AllowDoorOpenType1 = new BoolWithAccessLevelProperty(true, 1),
                 AllowDoorOpenType2 = new BoolWithAccessLevelProperty(false, 0), AllowLockDoorAsCode = new BoolWithAccessLevelProperty(false, 0),
                 AllowSetCardAndPinOnDoor = new BoolWithTimeSpanProperty(false, 5, false, 0), AllowSetCardOnlyOnDoor = new BoolWithTimeSpanProperty(false, 5, false, 0),
@@ -210,6 +210,7 @@ namespace RaServerDataAccess.Tests
             Assert.Equal(new object[] { "Ground floor", 150, true }, new object[] { read.Name, read.ZoomLevel, read.ShowInRcontrol });
             DrawingDoor door = doors.ReadByDrawingId(connection, drawing.Id).Single();
             Assert.Equal(new object[] { 4098, 10, 20, true, 30, 2, 80, false }, new object[] { door.Unit.Id, door.LocationOnDrawing.X, door.LocationOnDrawing.Y, door.AllowBlockDoor.IsActivated, door.AllowBlockDoor.TimeSpan, door.AllowBlockDoor.AccessLevel, door.IconSize.IconSizeInPercent, door.ShowPosOnDrawing.IsActivated });
+            Assert.Equal("Main entrance", door.Description);
             Assert.Equal(new byte[] { 1, 2, 3 }, new DrawingItemIconDao(new DrawingItemIconWorker(_repository)).ReadById(connection, 1).ItemIcon);
 
             read.Name = "Ground floor, west";

@@ -97,6 +97,7 @@ namespace DaldaLia.M5.RaServerDataAccess.Converters.DrawingConverters
                                       PkDrawingDoor = drawingDoor.Id,
                                       FkDrawing = drawingDoor.DrawingId,
                                       FkUnit = drawingDoor.Unit.Id,
+                                      Description = drawingDoor.Description,
                                       RaStamp = drawingDoor.ChangedTimeStamp,
                                       Name = drawingDoor.Unit.Position + drawingDoor.Unit.Name,
                                       FkOpenedIcon = drawingDoor.OpenedIcon.Icon.Id,
