@@ -44,6 +44,12 @@ namespace DaldaLia.M5.RaServerDataAccess.DbHelpers
             catch (Exception exception)
             {
                 _logger.Error(exception);
+                // A failed call gives no rows and reads as an empty list; a row that does not map
+                // fails the whole read.
+                if (rows != null)
+                {
+                    throw;
+                }
             }
             
             return tableRows;
