@@ -265,6 +265,9 @@ namespace RaServerDataAccess.Tests
             Assert.NotEqual(keys, rcard5000.GetOfflineUnitKeys(connection, 9, ref result));
             rcard5000.SetOfflineLogData(connection, 9, new byte[] { 1, 2, 3 }, syncStamp, "", 1, 2, 3);
             Assert.Contains($"Demo: SyncOfflineUnitEventsBlob 9 3 {syncStamp}", Commands);
+            RcardSystemDao closed = LogOn();
+            closed.Logoff();
+            Assert.ThrowsAny<Exception>(() => rcard5000.SetOfflineLogData(closed.RaSystemConnection, 9, new byte[] { 1 }, syncStamp, "", 1, 2, 3));
             Assert.Equal(16, rcard5000.GetRandomData(connection, 16).Length);
         }
 

@@ -204,6 +204,7 @@ namespace DaldaLia.M5.RaServerDataAccess.Rcard5000
             catch (Exception ex)
             {
                 _logger.Error(ex);
+                throw;
             }
         }
 
