@@ -55,7 +55,7 @@ namespace DaldaLia.M5.RaServerDataAccess.SearchCriteria
             var items = repository.GetDb().ReadObjectsByParams<DbClasses.AdminBinBase>(Connection, "SP_19_User_Card_EventTime_BreakDate",
                 new List<object> { date, startRow, pageSize });
 
-            var result = AdminBinConverter.ToBusiness(items.AsParallel().ToList())
+            var result = AdminBinConverter.ToBusiness(items.AsParallel().AsOrdered().ToList())
            .Select(e => new AdminItem
            {
                id = -1,
