@@ -34,7 +34,7 @@ namespace DaldaLia.M5.RaServerDataAccess.SearchCriteria
             var tmp = AdminBinConverter.ToBusiness(items);
             // The Where filter reads lookup as the loop adds to it, so a second row with the same
             // id is skipped.
-            foreach (var tmpu in tmp.Where(u => !lookup.ContainsKey(u.id)).AsParallel())
+            foreach (var tmpu in tmp.Where(u => !lookup.ContainsKey(u.id)))
             {
                 result.Add(new AdminItem
                 {
