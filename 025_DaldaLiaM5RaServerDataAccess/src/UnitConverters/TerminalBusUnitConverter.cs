@@ -21,7 +21,7 @@ namespace DaldaLia.M5.RaServerDataAccess.UnitConverters
                 Id = int.Parse(unitBase.PkUnitNumber.ToString(CultureInfo.InvariantCulture)+ terminalBusUnitId.ToString(CultureInfo.InvariantCulture)),
                 Name =
                     (string)
-                        unitBase.Options.FindValue("sProp.sTermInfo(" + terminalBusUnitId.ToString(CultureInfo.InvariantCulture) + ").sTermName",
+                        unitBase.Options.FindValue("sProp.sTermInfo[" + terminalBusUnitId.ToString(CultureInfo.InvariantCulture) + "].sTermName",
                             ""),
                 FirmwareVersion =
                     (int)
