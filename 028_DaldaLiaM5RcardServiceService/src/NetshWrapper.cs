@@ -18,11 +18,18 @@ namespace DaldaLia.M5.RcardService.Service
                 RedirectStandardOutput = false,
                 CreateNoWindow = true,
                 WindowStyle = ProcessWindowStyle.Hidden,
-                UseShellExecute = false
+                UseShellExecute = true
             };
-            // With UseShellExecute set to false, the runas verb is ignored. The process starts
-            // with the caller's rights, and its result is not awaited or checked.
-            Process.Start(startInfo);
+            // The runas verb needs shell execution to request elevated rights. The result is
+            // awaited and a failing exit code is reported through tracing.
+            using (var process = Process.Start(startInfo))
+            {
+                if (process == null)
+                    return;
+                process.WaitForExit();
+                if (process.ExitCode != 0)
+                    Trace.TraceError($"netsh http add urlacl exited with code {process.ExitCode}.");
+            }
         }
     }
 }
