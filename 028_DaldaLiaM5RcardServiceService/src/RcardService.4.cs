@@ -65,6 +65,8 @@ namespace DaldaLia.M5.RcardService.Service
         private static void Elapsed(object sender, ElapsedEventArgs e)
         {
             ((Timer)sender).Enabled = false;  // Disable timer while processing
+            try
+            {
 
             // The timer is disabled for the whole pass, so a slow Logoff or connection check
             // cannot start an overlapping pass. Re-enabling restarts the full interval, so each
@@ -113,7 +115,11 @@ namespace DaldaLia.M5.RcardService.Service
                 }
             }
 
-            ((Timer)sender).Enabled = true; // Enable again for new round
+            }
+            finally
+            {
+                ((Timer)sender).Enabled = true; // Enable again for new round
+            }
         }
 
         /// <summary>
