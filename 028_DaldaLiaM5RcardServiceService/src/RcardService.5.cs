@@ -186,6 +186,7 @@ namespace DaldaLia.M5.RcardService.Service
                     else if (offlineUnit.Type == OfflineUnitType.OT_NT_9780) // "Gen2" device version
                     {
                         var offlineUnitKeyLs = GetOfflineUnitKeyList(offlineUnit);
+                        Exception unpackError = null;
 
                         foreach (var offlineUnitKey in offlineUnitKeyLs)
                         {
@@ -216,11 +217,18 @@ namespace DaldaLia.M5.RcardService.Service
                             try
                             {
                                 logData = UnpackLogData(request.OfflineUnitAddress, mergedData.ToArray());
+                                unpackError = null;
                                 break;
                             }
-                            catch
+                            catch (Exception ex)
                             {
+                                unpackError = ex;
                             }
+                        }
+
+                        if (unpackError != null)
+                        {
+                            throw unpackError;
                         }
                     }               
                 }
