@@ -14,7 +14,7 @@ namespace DaldaLia.M5.RControl
         private bool _okButtonEnabled;
         public bool OkButtonEnabled
         {
-            private get { return _okButtonEnabled; }
+            get { return _okButtonEnabled; }
             set
             {
                 // Raising change notifications only on a real change means bindings are not
