@@ -248,14 +248,14 @@ namespace RControl.Tests
         }
 
         [Fact]
-        public void An_alarms_text_parameter_gives_its_fields_after_a_leading_separator_and_the_last_one_out_of_range()
+        public void An_alarms_text_parameter_gives_its_fields_after_a_leading_separator_and_none_out_of_range()
         {
             var alarmManager = Create<AlarmManager>();
             string Field(int pos, string text) => (string)Call(alarmManager, "GetTextParam", pos, text);
 
             Assert.Equal("7", Field(5, "¤a¤b¤c¤d¤e¤7"));
             Assert.Equal("a", Field(0, "a¤b"));
-            Assert.Equal("b", Field(9, "a¤b"));
+            Assert.Equal("", Field(9, "a¤b"));
             Assert.Equal("", Field(5, null));
         }
     }

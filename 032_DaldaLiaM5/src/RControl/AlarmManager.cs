@@ -357,7 +357,7 @@ namespace DaldaLia.M5.RControl
             }
 
             // One leading '¤' is removed so that field 0 is the first real value. A position out
-            // of range returns the last field.
+            // of range returns an empty string.
             if (str.Substring(0, 1).Equals("¤"))
             {
                 str = str.Substring(1);
@@ -367,7 +367,7 @@ namespace DaldaLia.M5.RControl
             {
                 return texts[pos];
             }
-            return texts[texts.Length - 1];
+            return "";
         }
 
         private bool AlarmExistsAndUpdate(RaAlarm a)
