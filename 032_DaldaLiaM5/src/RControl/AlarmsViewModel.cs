@@ -185,12 +185,20 @@ namespace DaldaLia.M5.RControl
             var signView = (SignAlarmView)v;
             foreach (var alarm in signView.Alarms)
             {
-                IProvider provider = IvModel.Provider;
-                AlarmSectionCommand command = new AlarmSectionCommand(alarm.GlobalUnitId, alarm.IoNumber, M5ServerTypes.Types.AlarmSectionControl.Sign);
-                command.Id = alarm.Id;
-                command.Password = signView.GetPassword;
-                command.SignText = signView.GetSignText;
-                provider.ControlUnit(command);
+                try
+                {
+                    IProvider provider = IvModel.Provider;
+                    AlarmSectionCommand command = new AlarmSectionCommand(alarm.GlobalUnitId, alarm.IoNumber, M5ServerTypes.Types.AlarmSectionControl.Sign);
+                    command.Id = alarm.Id;
+                    command.Password = signView.GetPassword;
+                    command.SignText = signView.GetSignText;
+                    provider.ControlUnit(command);
+                }
+                catch (Exception ex)
+                {
+                    // A failed command for one alarm does not stop the remaining alarms.
+                    IvModel.Logger.Error(ex);
+                }
             }
         }
 
