@@ -41,7 +41,8 @@ namespace DaldaLia.M5.RControl
         /// </summary>
         public static byte[] GetDrawingBackground(int drawingId, IDrawingProvider provider)
         {
-            if (DrawingCache.ContainsKey(drawingId)) return DrawingCache[drawingId];
+            byte[] cachedImage;
+            if (DrawingCache.TryGetValue(drawingId, out cachedImage)) return cachedImage;
             // When the cache is full, the oldest id is taken and its image removed before the new
             // one is added. With 25 cached, one entry is evicted, leaving room for the 26th.
             if (DrawingsInCache.Count >= MAX_DRAWINGS)
@@ -74,7 +75,7 @@ namespace DaldaLia.M5.RControl
             // The id is queued only after a new entry is added, so eviction order follows first
             // load, not last use.
             DrawingsInCache.Add(drawingId);
-            return DrawingCache[drawingId];
+            return drawingImage;
         }
 
         /// <summary>
@@ -83,7 +84,8 @@ namespace DaldaLia.M5.RControl
         /// </summary>
         public static byte[] GetDrawingItemBackground(int iconId, IDrawingProvider provider)
         {
-            if (DrawingItemCache.ContainsKey(iconId)) return DrawingItemCache[iconId];
+            byte[] cachedIcon;
+            if (DrawingItemCache.TryGetValue(iconId, out cachedIcon)) return cachedIcon;
             if (DrawingsItemsInCache.Count >= MAX_DRAWING_ICONS)
             {
                 var done = false;
@@ -110,7 +112,7 @@ namespace DaldaLia.M5.RControl
             }
             DrawingItemCache.TryAdd(iconId, drawingItemImage);
             DrawingsItemsInCache.Add(iconId);
-            return DrawingItemCache[iconId];
+            return drawingItemImage;
         }
 
         #region helper methods 
