@@ -15,7 +15,12 @@ namespace DaldaLia.M5.RControl
         {
             List<T> sorted = collection.OrderBy(x => x).ToList();
             for (int i = 0; i < sorted.Count; i++)
-                collection.Move(collection.IndexOf(sorted[i]), i);
+            {
+                int j = i;
+                while (!EqualityComparer<T>.Default.Equals(collection[j], sorted[i]))
+                    j++;
+                collection.Move(j, i);
+            }
         }
     }
 }
