@@ -62,6 +62,7 @@ namespace DaldaLia.M5.RControl
             NewScenarioCommand = new Microsoft.Practices.Prism.Commands.DelegateCommand(CreateNewScenario, CanExecute);
             ExecuteScenarioCommand = new Microsoft.Practices.Prism.Commands.DelegateCommand(ExecuteOnMultipleItems, CanExecute);
             InitializeComponent();
+            SystemGrid.Unloaded += SystemGrid_OnUnloaded;
         }
 
         #endregion // Constructor and Property events
@@ -402,15 +403,28 @@ namespace DaldaLia.M5.RControl
         }
 
         /// <summary>
+        /// Unloaded event detaches the column width handlers
+        /// </summary>
+        private void SystemGrid_OnUnloaded(object sender, RoutedEventArgs e)
+        {
+            var prop = DependencyPropertyDescriptor.FromProperty(DataGridColumn.ActualWidthProperty, typeof(DataGridColumn));
+            foreach (var column in SystemGrid.Columns)
+            {
+                prop.RemoveValueChanged(column, ColumnWidthPropertyChanged);
+            }
+        }
+
+        /// <summary>
         /// Loaded event updates width and order, restore sorting
         /// </summary>
         private void SystemGrid_OnLoaded(object sender, RoutedEventArgs e)
         {
-            // AddValueChanged is called each time the grid loads. If the grid loads again with the
-            // same columns, the handler is attached again.
+            // AddValueChanged is called each time the grid loads. Any earlier attachment is removed
+            // first, and SystemGrid_OnUnloaded detaches the handler again.
             var prop = DependencyPropertyDescriptor.FromProperty(DataGridColumn.ActualWidthProperty, typeof(DataGridColumn));
             foreach (var column in SystemGrid.Columns)
             {
+                prop.RemoveValueChanged(column, ColumnWidthPropertyChanged);
                 prop.AddValueChanged(column, ColumnWidthPropertyChanged);
             }
 
