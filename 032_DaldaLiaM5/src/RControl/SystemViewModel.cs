@@ -187,8 +187,17 @@ namespace DaldaLia.M5.RControl
             _systemCollecionView.SortDescriptions.Clear();
             _systemCollecionView.SortDescriptions.Add(new SortDescription("Name", ListSortDirection.Ascending));
             // Setting PageSize resets CurrentPage and loads page 0; when PageSize already equals
-            // PAGE_SIZE the setter returns early and no page is loaded here.
-            PageSize = PAGE_SIZE;
+            // PAGE_SIZE the setter returns early, so page 0 is loaded here directly.
+            if (PageSize == PAGE_SIZE)
+            {
+                CurrentPage = 0;
+                UpdatePage(FilterString, 0);
+            }
+            else
+            {
+                PageSize = PAGE_SIZE;
+            }
+            RaisePropertyChanged(() => SystemItems);
         }
 
         /// <summary>
