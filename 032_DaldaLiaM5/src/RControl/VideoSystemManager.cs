@@ -127,7 +127,7 @@ namespace DaldaLia.M5.RControl {
     private static bool IsVideoSystemFactory(Type t) {
       // Accepts only the most derived type implementing IVideoSystemFactory, so one factory
       // hierarchy yields one instance rather than one per level.
-      if (t.BaseType != null && IsVideoSystemFactory(t.BaseType))
+      if (t.BaseType != null && t.Assembly.GetTypes().Any(o => o.IsSubclassOf(t)))
         return false;
 
       return !t.GetInterfaces().Any(IsVideoSystemFactory) && t.GetInterfaces().Any(i => i == typeof(IVideoSystemFactory));
