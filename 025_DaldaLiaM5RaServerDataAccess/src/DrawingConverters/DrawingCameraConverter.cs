@@ -34,6 +34,7 @@ namespace DaldaLia.M5.RaServerDataAccess.DrawingConverters
             drawingCamera.Id = drawingCamerasBase.PkDrawingCamera;
             drawingCamera.DrawingId = drawingCamerasBase.FkDrawing;
             drawingCamera.Name = drawingCamerasBase.Name;
+            drawingCamera.Description = drawingCamerasBase.Description;
             drawingCamera.CameraDirection = new AngleProperty
             {
                 Angle = (int)drawingCamerasBase.Options.FindValue("CameraDirection", 0)
@@ -67,6 +68,7 @@ namespace DaldaLia.M5.RaServerDataAccess.DrawingConverters
                 FkDrawing = drawingCamera.DrawingId,
                 PkDrawingCamera = drawingCamera.Id,
                 Name = drawingCamera.Name,
+                Description = drawingCamera.Description,
                 FkCamera = drawingCamera.Camera.Id,
                 FkDrawingItemIcon = drawingCamera.CameraIcon.Icon.Id,
                 Options = new ConfigurationOptionList()
