@@ -64,6 +64,7 @@ namespace DaldaLia.M5.RaServerDataAccess.DrawingConverters
                 },
                 ChangedTimeStamp = drawingSection.RaStamp,
                 Name = drawingSection.Name,
+                Description = drawingSection.Description,
                 LocationOnDrawing = (System.Drawing.Point)drawingSection.Options.FindValue<System.Drawing.Point>("LocationOnDrawing", "0,0"),
                 Id = drawingSection.PkDrawingSection,
                 AllowIncludeSection = (BoolProperty)drawingSection.Options.FindValue<BoolProperty>("AllowIncludeSection", "false"),
@@ -115,6 +116,7 @@ namespace DaldaLia.M5.RaServerDataAccess.DrawingConverters
                 FkDrawing = drawingAlarmSection.DrawingId,
                 RaStamp = drawingAlarmSection.ChangedTimeStamp,
                 Name = drawingAlarmSection.Name,
+                Description = drawingAlarmSection.Description,
                 FkDrawingItemIcon = drawingAlarmSection.AlarmSectionIcon.Icon.Id,
                 Options = new ConfigurationOptionList()
                 {
