@@ -32,7 +32,7 @@ namespace DaldaLia.M5.RaServerDataAccess.SearchCriteria
 
             // Each row becomes a new AdminItem with id -1 and its source id in ref_id; all rows
             // share one timestamp taken before the query.
-            var result = AdminBinConverter.ToBusiness(items.AsParallel().ToList())
+            var result = AdminBinConverter.ToBusiness(items.AsParallel().AsOrdered().ToList())
             .Select(e =>
                 new AdminItem
                 {
