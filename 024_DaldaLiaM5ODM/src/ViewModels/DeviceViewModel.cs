@@ -621,7 +621,10 @@ namespace DaldaLia.M5.ODM.ViewModels
 				return false;
 			}
 			this.ReaderStatus = this._driver.GetStatus();
-			// ReaderStatus is not null-checked here, unlike in ConnectToDevice.
+			if (this.ReaderStatus == null)
+			{
+				return false;
+			}
 			if (this.ReaderStatus.UseStatusExt1)
 			{
 				this.ReaderStatusExt1 = this._driver.GetStatusExt1();
