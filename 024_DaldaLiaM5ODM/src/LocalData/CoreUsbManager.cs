@@ -142,7 +142,13 @@ namespace DaldaLia.M5.ODM.LocalData
                         break;
                     case Win32MessageCodes.DeviceRemoveComplete:
 						_logger.Info("HID USB device disconnected");
-                        _usbHidDeviceController.ConnectedUsbHidDevice = null;
+                        // Removal fires for any device, so the reader counts as removed only if it
+                        // is no longer found.
+                        _usbHidDeviceController.RefreshConnectedDevice(false);
+                        if (_usbHidDeviceController.ConnectedUsbHidDevice == null)
+                        {
+                            _usbHidDeviceController.ConnectedUsbHidDevice = null;
+                        }
                         break;
                 }
             }
