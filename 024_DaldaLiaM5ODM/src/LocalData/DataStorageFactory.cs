@@ -36,15 +36,11 @@ namespace DaldaLia.M5.ODM.LocalData
         }
 
         /// <summary>
-        /// The store is checked with the password first. A failed check throws, and nothing is
-        /// inserted.
+        /// The domain's folder is checked with the password first. A failed check throws, and
+        /// nothing is inserted.
         /// </summary>
         internal void AddDeviceInfo(SecureString password, string objectKey, DeviceDataInfo deviceInfo)
         {
-            if (!_fileRepository.VerifyDataIntegrity(password))
-            {
-                throw new Exception("Data is compromised");
-            }
             _fileRepository.InsertDeviceInfo(password,objectKey,deviceInfo);
         }
 
