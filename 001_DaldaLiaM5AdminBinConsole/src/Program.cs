@@ -140,7 +140,7 @@ namespace DaldaLia.M5.AdminBinConsole
     /// <summary>
     /// Only the exact, case-sensitive word "help" counts.
     /// </summary>
-    private static bool CheckExtra(string extra)
+    private static bool IsHelpArgument(string extra)
     {
       return (extra.Equals("help"));
     }
@@ -231,7 +231,7 @@ namespace DaldaLia.M5.AdminBinConsole
         // pages of 200.
         aRequest.Paging = true; aRequest.MultiRequest = true; aRequest.StartRow = 1; aRequest.PageSize = 200;
         // With "help", the search and update pass is skipped and only the help text is fetched.
-        if (!CheckExtra(extra))
+        if (!IsHelpArgument(extra))
         {
           var result = 0;
           Console.WriteLine("Starting batch process..\n");
@@ -263,7 +263,7 @@ namespace DaldaLia.M5.AdminBinConsole
         ProcessExtraArgs(extra, aRequest);
         Logger.Info("");
         Console.WriteLine("");
-        if (!CheckExtra(extra))
+        if (!IsHelpArgument(extra))
           CleanDb();
         LogOff();
         Disconnect();
