@@ -33,17 +33,17 @@ namespace ApplicationConfiguration
 
 			// Company and product form two path levels, so one product's applications share one
 			// folder and differ only by file name.
-			string company = Path.Combine("Contoso Ltd", ProductName);
+			string companyProductFolder = Path.Combine("Contoso Ltd", ProductName);
 
 			string localAppData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-			UserSettingsDirectory = Path.Combine(localAppData, company);
+			UserSettingsDirectory = Path.Combine(localAppData, companyProductFolder);
 			if (!Directory.Exists(UserSettingsDirectory))
 			{
 				Directory.CreateDirectory(UserSettingsDirectory);
 			}
 
 			string commonAppData = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
-			GlobalSettingsDirectory = Path.Combine(commonAppData, company);
+			GlobalSettingsDirectory = Path.Combine(commonAppData, companyProductFolder);
 			if (!Directory.Exists(GlobalSettingsDirectory))
 			{
 				Directory.CreateDirectory(GlobalSettingsDirectory);
@@ -59,19 +59,19 @@ namespace ApplicationConfiguration
 			ApplicationVersion = version;
 
 
-			string company = Path.Combine("Contoso Ltd", ProductName);
+			string companyProductFolder = Path.Combine("Contoso Ltd", ProductName);
 
 			// Unlike SetApplicationDetails, user data goes under the Documents folder, not local
 			// application data.
-			string localAppData = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-			UserSettingsDirectory = Path.Combine(localAppData, company);
+			string documentsFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+			UserSettingsDirectory = Path.Combine(documentsFolder, companyProductFolder);
 			if (!Directory.Exists(UserSettingsDirectory))
 			{
 				Directory.CreateDirectory(UserSettingsDirectory);
 			}
 
 			string commonAppData = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
-			GlobalSettingsDirectory = Path.Combine(commonAppData, company);
+			GlobalSettingsDirectory = Path.Combine(commonAppData, companyProductFolder);
 			if (!Directory.Exists(GlobalSettingsDirectory))
 			{
 				Directory.CreateDirectory(GlobalSettingsDirectory);
