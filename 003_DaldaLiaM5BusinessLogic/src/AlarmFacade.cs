@@ -62,11 +62,11 @@ namespace DaldaLia.M5.BusinessLogic
             {
                 // Physical input numbers are one-based while the unit's I/O names are zero-based;
                 // virtual inputs are used as numbered.
-                int nextIndex = !InputType.IsVirtualInput((AlarmInputTypeNumber)alarmRef.UnitInputOutputNumber)
+                int ioIndex = !InputType.IsVirtualInput((AlarmInputTypeNumber)alarmRef.UnitInputOutputNumber)
                     ? (alarmRef.UnitInputOutputNumber - 1)
                     : alarmRef.UnitInputOutputNumber;
 
-                var name = _unitDao.GetUnitIoName(connection, unitId, InputOutputType.Input, nextIndex);
+                var name = _unitDao.GetUnitIoName(connection, unitId, InputOutputType.Input, ioIndex);
 
                 // References whose name lookup returns null yield no section.
                 if (name != null)

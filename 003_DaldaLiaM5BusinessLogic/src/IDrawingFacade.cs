@@ -83,8 +83,8 @@ namespace DaldaLia.M5.BusinessLogic
         /// Will upgrade the given (FT) state windows to become state windows (ST). This is primarily used in the upgrade of M5 to a new version.
         /// </summary>
         /// <param name="connection"></param>
-        /// <param name="stateWindowId">The id of the drawing to update.</param>
-        /// <returns>The newly updated Drawing.</returns>
+        /// <param name="stateWindowId">The id of the IndiGraf state window to convert.</param>
+        /// <returns>A new, unsaved Drawing built from it.</returns>
         Drawing UpgradeStateWindow(IRaSystemConnection connection, int stateWindowId);
 
         /// <summary>
