@@ -84,16 +84,16 @@ namespace DaldaLia.M5.AttendanceListsPrinter
             _yLocationOnPaper = _yLocationOnPaper + headerTextBounds.Height + 30;
         }
 
-        public void PrintRow(Font bodyFont, IList<SizeF> columnWidth, TableRow tableRow)
+        public void PrintRow(Font bodyFont, IList<SizeF> columnWidths, TableRow tableRow)
         {
             float xLocationOnPaper = _printableArea.X;
-            float rowHeight = columnWidth[0].Height;
+            float rowHeight = columnWidths[0].Height;
 
-            for (int col = 0; col < columnWidth.Count; col++)
+            for (int col = 0; col < columnWidths.Count; col++)
             {
                 string columnText = tableRow.Columns[col];
 
-                SizeF thisColumnWidth = columnWidth[col];
+                SizeF thisColumnWidth = columnWidths[col];
 
                 RectangleF printBounds = _printableArea;
                 printBounds.X = xLocationOnPaper;

@@ -102,8 +102,7 @@ namespace DaldaLia.M5.AttendanceListsPrinter
             }
 
             Table tableToPrint = GetCurrentTable();
-            // This is only null when no table has rows left. On the first page, that means there
-            // were no tables or all tables were empty, so a notice page is printed.
+            // This is only null when there are no tables at all; then a notice page is printed.
             if (tableToPrint == null)
             {
                 GenerateNoMatchPage(args);
@@ -209,8 +208,8 @@ namespace DaldaLia.M5.AttendanceListsPrinter
             {
                 return true;
             }
-            // A table with no rows counts as printed and is skipped, so an empty group table never
-            // gets a page of its own.
+            // An empty table counts as fully printed once its page is done: it still gets one page,
+            // with headings but no rows.
             if (_currentTable.TableRows.Count == 0)
             {
                 return true;

@@ -71,11 +71,11 @@ namespace DaldaLia.M5.AttendanceListsPrinter
         public static void UnhandledExceptionHandler(object sender, UnhandledExceptionEventArgs e)
         {
             // Something unexpected happened, default the exit code to unknown error
-            if (Environment.ExitCode == 0)
+            if (Environment.ExitCode == (int)ExitCode.Success)
             {
                 // The exit code is only replaced when no code has been set yet, so an earlier
                 // specific code is kept.
-                Environment.ExitCode = 536876550;
+                Environment.ExitCode = (int)ExitCode.Unknown;
             }
             var exception = (Exception) e.ExceptionObject;
             _logger.Error(exception);
@@ -90,7 +90,7 @@ namespace DaldaLia.M5.AttendanceListsPrinter
             _logger.Error(errorMessage);
 
             // Special case
-            if (Environment.ExitCode == 536876545)
+            if (Environment.ExitCode == (int)ExitCode.InvalidUsage)
             {
                 WriteUsageMessageAndExit();
             }

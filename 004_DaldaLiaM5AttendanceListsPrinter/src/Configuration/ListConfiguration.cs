@@ -33,8 +33,8 @@ namespace DaldaLia.M5.AttendanceListsPrinter.Configuration
             retval.HeaderRow1 = HeaderFooterConfiguration.Parse(headerRow1Node);
 
             //HeaderRow2
-            headerRow1Node = node.SelectSingleNode("HeaderRow2");
-            retval.HeaderRow2 = HeaderFooterConfiguration.Parse(headerRow1Node);
+            var headerRow2Node = node.SelectSingleNode("HeaderRow2");
+            retval.HeaderRow2 = HeaderFooterConfiguration.Parse(headerRow2Node);
 
             //Body
             var bodyNode = node.SelectSingleNode("Body");

@@ -49,7 +49,7 @@ namespace DaldaLia.M5.AttendanceListsPrinter.Configuration
             parsedObject.Columns = ParseColumns(columnNodes);
 
             // A table with no AttendanceAreaName filter prints every area.
-            parsedObject.IsPrintAllAreas = parsedObject.GetAttendeAreaFilter() == null;
+            parsedObject.IsPrintAllAreas = parsedObject.GetAttendanceAreaFilter() == null;
 
             return parsedObject;
         }
@@ -58,7 +58,7 @@ namespace DaldaLia.M5.AttendanceListsPrinter.Configuration
         /// Returns the first filter on AttendanceAreaName, so any later duplicate filter on that
         /// field is ignored here.
         /// </summary>
-        internal FilterConfiguration GetAttendeAreaFilter()
+        internal FilterConfiguration GetAttendanceAreaFilter()
         {
             foreach (var fc in Filters)
             {
@@ -80,13 +80,13 @@ namespace DaldaLia.M5.AttendanceListsPrinter.Configuration
             return sortConfiguration;
         }
 
-        private static List<FilterConfiguration> ParseFilterConfiguration(XmlNodeList sortNodes)
+        private static List<FilterConfiguration> ParseFilterConfiguration(XmlNodeList filterNodes)
         {
             var filterConfigurations = new List<FilterConfiguration>();
-            foreach (XmlNode node in sortNodes)
+            foreach (XmlNode node in filterNodes)
             {
-                var filterNode = FilterConfiguration.Parse(node);
-                filterConfigurations.Add(filterNode);
+                var filterConfiguration = FilterConfiguration.Parse(node);
+                filterConfigurations.Add(filterConfiguration);
             }
             return filterConfigurations;
         }

@@ -25,8 +25,8 @@ namespace DaldaLia.M5.AttendanceListsPrinter.Configuration
             var xmlConfiguration = new XmlConfiguration();
             var doc = OpenAndValidateXmlFile(fileName);
 
-            var printConfigurationNode = doc.SelectSingleNode("/AttendanceList/Server");
-            xmlConfiguration.Server = ServerConfiguration.Parse(printConfigurationNode);
+            var serverNode = doc.SelectSingleNode("/AttendanceList/Server");
+            xmlConfiguration.Server = ServerConfiguration.Parse(serverNode);
 
             xmlConfiguration.ListConfigurations = new List<ListConfiguration>();
             // Lists keep document order, and a file with no List elements yields an empty list.

@@ -19,7 +19,7 @@ namespace DaldaLia.M5.AttendanceListsPrinter.DataAccess
             public string ParamName { get; set; }
             public DataTypeEnum DbType { get; set; }
             public ParameterDirectionEnum DbDirection { get; set; }
-            public int DbFieldLeght { get; set; }
+            public int DbFieldLength { get; set; }
         }
 
         /// <summary>
@@ -38,7 +38,7 @@ namespace DaldaLia.M5.AttendanceListsPrinter.DataAccess
                 raRec.NewParameter(procedureParam.ParamName,
                     procedureParam.DbType,
                     procedureParam.DbDirection,
-                    procedureParam.DbFieldLeght,
+                    procedureParam.DbFieldLength,
                     procedureParam.Value);
             }
             raRec.ExecuteStoredProc(null, ADODB.CursorTypeEnum.adOpenForwardOnly, ADODB.LockTypeEnum.adLockReadOnly, -1);
@@ -75,7 +75,7 @@ namespace DaldaLia.M5.AttendanceListsPrinter.DataAccess
                 raRec.NewParameter(procedureParam.ParamName,
                     procedureParam.DbType,
                     procedureParam.DbDirection,
-                    procedureParam.DbFieldLeght,
+                    procedureParam.DbFieldLength,
                     procedureParam.Value);
             }
             raRec.ExecuteStoredProc(null, ADODB.CursorTypeEnum.adOpenDynamic, ADODB.LockTypeEnum.adLockOptimistic, -1);

@@ -12,7 +12,7 @@ namespace DaldaLia.M5.AttendanceListsPrinter.DataAccess
         /// filled from the first column whose name matches it, ignoring case. Properties with no
         /// matching column keep their default.
         /// </summary>
-        public List<T> MappDataToObject<T>(List<DataBaseRow> rows)
+        public List<T> MapDataToObject<T>(List<DataBaseRow> rows)
         {
             var returnObjects = new List<T>();
             var propertyInfos = typeof(T).GetProperties();

@@ -43,12 +43,12 @@ namespace DaldaLia.M5.AttendanceListsPrinter.DataAccess
                 {
                     // Exit code lets the calling process tell a connection failure from a login
                     // failure.
-                    Environment.ExitCode = 536876547;
+                    Environment.ExitCode = (int)ExitCode.ServerNotFound;
                     throw new Exception("The specified server could not be reached or the specified system doesn't exist in the server");
                 }
                 else
                 {
-                    Environment.ExitCode = 536876548;
+                    Environment.ExitCode = (int)ExitCode.ServerLogonFailure;
                     throw new Exception("Invalid user name or password");
 
                 }
@@ -117,11 +117,11 @@ namespace DaldaLia.M5.AttendanceListsPrinter.DataAccess
         {
             // Keeps an area if any list prints all areas or names it in its area filter; the name
             // match is exact.
-            bool RemoveAreaIfNotNeeded(AttendanceAreaModel area)
+            bool IsAreaUnused(AttendanceAreaModel area)
             {
                 foreach (var listConfiguration in xmlConfiguration.ListConfigurations)
                 {
-                    var areaFilter = listConfiguration.Table.GetAttendeAreaFilter();
+                    var areaFilter = listConfiguration.Table.GetAttendanceAreaFilter();
                     bool areaFilterContainsArea = (areaFilter != null && areaFilter.AllowedValues.Contains(area.Name));
                     if (listConfiguration.Table.IsPrintAllAreas || areaFilterContainsArea)
                     {
@@ -132,7 +132,7 @@ namespace DaldaLia.M5.AttendanceListsPrinter.DataAccess
                 return true;
             }
             // Changes the caller's list in place.
-            areas.RemoveAll(RemoveAreaIfNotNeeded);
+            areas.RemoveAll(IsAreaUnused);
         }
 
         private static bool IsVisitor(CardModel card)

@@ -28,7 +28,7 @@ namespace DaldaLia.M5.AttendanceListsPrinter.DataAccess
                 new List<DbHelper.StoredProcedureParam>());
 
             // Mapping
-            return _objectMapper.MappDataToObject<T>(rows);
+            return _objectMapper.MapDataToObject<T>(rows);
         }
 
         /// <summary>
@@ -44,20 +44,20 @@ namespace DaldaLia.M5.AttendanceListsPrinter.DataAccess
             });
 
             // Mapping
-            return _objectMapper.MappDataToObject<T>(rows);
+            return _objectMapper.MapDataToObject<T>(rows);
         }
 
         /// <summary>
-        /// Despite the name, this overload takes a complete SQL statement, not an id. The caller is
-        /// responsible for putting any values into the text.
+        /// Takes a complete SQL statement rather than a procedure name. The caller is responsible
+        /// for putting any values into the text.
         /// </summary>
-        public List<T> ReadObjectsById<T>(RaCliConnection connection, string query)
+        public List<T> ReadObjectsByQuery<T>(RaCliConnection connection, string query)
         {
             //Execute
             var rows = _dbHelper.ExecSqlCommand(connection, query);
 
             // Mapping
-            return _objectMapper.MappDataToObject<T>(rows);
+            return _objectMapper.MapDataToObject<T>(rows);
         }
 
         /// <summary>
@@ -69,7 +69,7 @@ namespace DaldaLia.M5.AttendanceListsPrinter.DataAccess
             {
                 DbDirection = ParameterDirectionEnum.adParamInput,
                 DbType = DataTypeEnum.adInteger,
-                DbFieldLeght = 4,
+                DbFieldLength = 4,
                 ParamName = "Value1",
                 Value = id
             };

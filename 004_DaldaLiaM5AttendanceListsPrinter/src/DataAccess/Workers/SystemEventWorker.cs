@@ -28,7 +28,7 @@ namespace DaldaLia.M5.AttendanceListsPrinter.DataAccess.Workers
                        " * FROM [Events] WHERE FkParam = {0} AND (Type = 5 OR Type = 6) ORDER BY EventTime DESC", cardId.ToString(CultureInfo.InvariantCulture));
 
             // The returned list holds at most one event and is empty if the card has none.
-            return _repository.ReadObjectsById<SystemEvent>(connection, query);
+            return _repository.ReadObjectsByQuery<SystemEvent>(connection, query);
         }
     }
 }
