@@ -48,18 +48,18 @@ namespace DaldaLia.M5.Desktop
                     else
                     {
                         // Snapshots are only supported when the external DVR id is prefixed with "Generic_JPEG"
-                        string ddeUrl = "";
+                        string externalDvrId = "";
                         // A null value, malformed options or a missing key all end up as "not
                         // supported", which fails the prefix check and skips the system.
                         try
                         {
-                            ddeUrl = OptionsToDictionary(videoSystem.ConfigurationOptions)["externalDvrId"];
+                            externalDvrId = OptionsToDictionary(videoSystem.ConfigurationOptions)["externalDvrId"];
                         }
                         catch (Exception)
                         {
-                            ddeUrl = "not supported";
+                            externalDvrId = "not supported";
                         }
-                        if (!ddeUrl.StartsWith("Generic_JPEG"))
+                        if (!externalDvrId.StartsWith("Generic_JPEG"))
                         {
                             supportsSnapshot = false;
                         }
