@@ -51,7 +51,7 @@ namespace DaldaLia.M5.Desktop
         /// </summary>
         public PopupResult ShowModalPopup<TView>(Panel parentView, TView view, string dialogTitle, PopupButton buttons) where TView : UIElement, IModalPopup
         {
-            var wrappedView = WrapViewInDialogDrumSkinContainer(view, dialogTitle, buttons, new DelegateCommand(view.Closing), view.OkCommand);
+            var wrappedView = WrapViewInDialogFrameContainer(view, dialogTitle, buttons, new DelegateCommand(view.Closing), view.OkCommand);
             var returnFocusElement = FocusManager.GetFocusedElement(Application.Current.Windows[0]);
             var blockingFrame = new DispatcherFrame(true);
             var popupResult = PopupResult.Close;
@@ -87,7 +87,7 @@ namespace DaldaLia.M5.Desktop
         /// </summary>
         public void ShowModelessPopup<TView>(Panel parentView, TView view, string dialogTitle, PopupButton buttons) where TView : UIElement, IModelessPopup
         {
-            ViewDrumSkinContainer wrappedView = null;
+            ViewFrameContainer wrappedView = null;
 
             // Focus is captured before the popup is added, so it can be returned when the popup
             // goes. This needs at least one open window.
@@ -106,7 +106,7 @@ namespace DaldaLia.M5.Desktop
             EventHandler<PopupClosedEventArgs> onPopupClosedEventHandler = (sender, e) => closePopupAction();
             view.Close += onPopupClosedEventHandler;
 
-            wrappedView = WrapViewInDialogDrumSkinContainer(view, dialogTitle, buttons, new DelegateCommand(closePopupAction), closePopupAction);
+            wrappedView = WrapViewInDialogFrameContainer(view, dialogTitle, buttons, new DelegateCommand(closePopupAction), closePopupAction);
             parentView.Children.Add(wrappedView);
         }
         
@@ -117,7 +117,7 @@ namespace DaldaLia.M5.Desktop
         public MessageBoxResult ShowMessageBox(Panel parentView, string messageBoxTitle, string message, DialogBoxButton buttons)
         {
             var messageBoxView = new MessageBoxView(new MessageBoxViewModel(message));
-            var wrappedView = WrapViewInMessageBoxDrumSkinContainer(messageBoxView, messageBoxTitle, buttons);
+            var wrappedView = WrapViewInMessageBoxFrameContainer(messageBoxView, messageBoxTitle, buttons);
             var returnFocusElement = FocusManager.GetFocusedElement(Application.Current.Windows[0]);
             // A nested dispatcher loop. PushFrame returns once Continue is set to false.
             var blockingFrame = new DispatcherFrame(true);
@@ -177,9 +177,9 @@ namespace DaldaLia.M5.Desktop
         /// <summary>
         /// Enum values not listed leave both buttons in their default state.
         /// </summary>
-        private ViewDrumSkinContainer WrapViewInDialogDrumSkinContainer(UIElement view, string header, PopupButton buttons, ICommand closePopupCommand, Action okAction)
+        private ViewFrameContainer WrapViewInDialogFrameContainer(UIElement view, string header, PopupButton buttons, ICommand closePopupCommand, Action okAction)
         {
-            var wrappedView = new ViewDrumSkinContainer()
+            var wrappedView = new ViewFrameContainer()
             {
                 Content = view,
                 Header = header
@@ -213,7 +213,7 @@ namespace DaldaLia.M5.Desktop
             return wrappedView;
         }
 
-        private MessageBoxDrumSkinContainer WrapViewInMessageBoxDrumSkinContainer(MessageBoxView view, string header, DialogBoxButton buttons)
+        private MessageBoxFrameContainer WrapViewInMessageBoxFrameContainer(MessageBoxView view, string header, DialogBoxButton buttons)
         {
             // Each command sets the result before Close. Close ends ShowMessageBox's loop, which
             // then reads the result.
@@ -241,7 +241,7 @@ namespace DaldaLia.M5.Desktop
                 view.Close();
             });
 
-            var wrappedView = new MessageBoxDrumSkinContainer()
+            var wrappedView = new MessageBoxFrameContainer()
             {
                 Content = view,
                 Header = header

@@ -9,22 +9,22 @@ namespace DaldaLia.M5.Desktop.DialogPopup
     /// Popup frame whose look comes from a default style keyed to this type; it only carries the
     /// header, button texts, visibility flags and commands for that template to bind.
     /// </summary>
-    public class ViewDrumSkinContainer : ContentControl
+    public class ViewFrameContainer : ContentControl
     {
         /// <summary>
         /// Every string property defaults to empty and every visibility flag to false, so a frame
         /// with nothing set shows neither button.
         /// </summary>
-        public static readonly DependencyProperty HeaderProperty = DependencyProperty.Register("Header", typeof(string), typeof(ViewDrumSkinContainer), new UIPropertyMetadata("", null));
-        public static readonly DependencyProperty CloseButtonTextProperty = DependencyProperty.Register("CloseButtonText", typeof(string), typeof(ViewDrumSkinContainer), new UIPropertyMetadata("", null));
+        public static readonly DependencyProperty HeaderProperty = DependencyProperty.Register("Header", typeof(string), typeof(ViewFrameContainer), new UIPropertyMetadata("", null));
+        public static readonly DependencyProperty CloseButtonTextProperty = DependencyProperty.Register("CloseButtonText", typeof(string), typeof(ViewFrameContainer), new UIPropertyMetadata("", null));
         /// <summary>
         /// Null by default; a template button bound to a null command does nothing when clicked.
         /// </summary>
-        public static readonly DependencyProperty ClosePopupCommandProperty = DependencyProperty.Register("ClosePopupCommand", typeof(ICommand), typeof(ViewDrumSkinContainer), new UIPropertyMetadata(null, null));
-        public static readonly DependencyProperty CloseButtonVisibleProperty = DependencyProperty.Register("CloseButtonVisible", typeof(Boolean), typeof(ViewDrumSkinContainer), new UIPropertyMetadata(false, null));
-        public static readonly DependencyProperty OkButtonTextProperty = DependencyProperty.Register("OkButtonText", typeof(string), typeof(ViewDrumSkinContainer), new UIPropertyMetadata("", null));
-        public static readonly DependencyProperty OkCommandProperty = DependencyProperty.Register("OkCommand", typeof(ICommand), typeof(ViewDrumSkinContainer), new UIPropertyMetadata(null, null));
-        public static readonly DependencyProperty OkButtonVisibleProperty = DependencyProperty.Register("OkButtonVisible", typeof(Boolean), typeof(ViewDrumSkinContainer), new UIPropertyMetadata(false, null));
+        public static readonly DependencyProperty ClosePopupCommandProperty = DependencyProperty.Register("ClosePopupCommand", typeof(ICommand), typeof(ViewFrameContainer), new UIPropertyMetadata(null, null));
+        public static readonly DependencyProperty CloseButtonVisibleProperty = DependencyProperty.Register("CloseButtonVisible", typeof(Boolean), typeof(ViewFrameContainer), new UIPropertyMetadata(false, null));
+        public static readonly DependencyProperty OkButtonTextProperty = DependencyProperty.Register("OkButtonText", typeof(string), typeof(ViewFrameContainer), new UIPropertyMetadata("", null));
+        public static readonly DependencyProperty OkCommandProperty = DependencyProperty.Register("OkCommand", typeof(ICommand), typeof(ViewFrameContainer), new UIPropertyMetadata(null, null));
+        public static readonly DependencyProperty OkButtonVisibleProperty = DependencyProperty.Register("OkButtonVisible", typeof(Boolean), typeof(ViewFrameContainer), new UIPropertyMetadata(false, null));
 
         public string Header
         {
@@ -73,11 +73,11 @@ namespace DaldaLia.M5.Desktop.DialogPopup
         /// Without this override the control would fall back to the ContentControl style and none
         /// of the frame's template would show.
         /// </summary>
-        static ViewDrumSkinContainer()
+        static ViewFrameContainer()
         {
             // The default style must be defined for this exact type in the theme resources for the
             // header and buttons to appear.
-            DefaultStyleKeyProperty.OverrideMetadata(typeof(ViewDrumSkinContainer), new FrameworkPropertyMetadata(typeof(ViewDrumSkinContainer)));
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(ViewFrameContainer), new FrameworkPropertyMetadata(typeof(ViewFrameContainer)));
         }
         #endregion
     }

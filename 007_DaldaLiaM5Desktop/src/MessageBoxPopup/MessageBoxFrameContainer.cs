@@ -8,7 +8,7 @@ namespace DaldaLia.M5.Desktop.MessageBoxPopup
     /// Message box frame with a close slot and two more button slots. DialogService fills them per
     /// DialogBoxButton; in the Yes/No cases, Ok1 is Yes and Ok2 is No.
     /// </summary>
-    public class MessageBoxDrumSkinContainer : ContentControl
+    public class MessageBoxFrameContainer : ContentControl
     {
         #region Dependency Properties
 
@@ -17,7 +17,7 @@ namespace DaldaLia.M5.Desktop.MessageBoxPopup
         /// logic added to a setter would not always run.
         /// </summary>
         public static readonly DependencyProperty HeaderProperty =
-            DependencyProperty.Register("Header", typeof(string), typeof(MessageBoxDrumSkinContainer), new UIPropertyMetadata(""));
+            DependencyProperty.Register("Header", typeof(string), typeof(MessageBoxFrameContainer), new UIPropertyMetadata(""));
 
         public string Header
         {
@@ -26,40 +26,40 @@ namespace DaldaLia.M5.Desktop.MessageBoxPopup
         }
 
         public static readonly DependencyProperty CloseButtonTextProperty =
-            DependencyProperty.Register("CloseButtonText", typeof(string), typeof(MessageBoxDrumSkinContainer), new UIPropertyMetadata(""));
+            DependencyProperty.Register("CloseButtonText", typeof(string), typeof(MessageBoxFrameContainer), new UIPropertyMetadata(""));
 
         public static readonly DependencyProperty ClosePopupCommandProperty =
-            DependencyProperty.Register("ClosePopupCommand", typeof(ICommand), typeof(MessageBoxDrumSkinContainer), new UIPropertyMetadata(null));
+            DependencyProperty.Register("ClosePopupCommand", typeof(ICommand), typeof(MessageBoxFrameContainer), new UIPropertyMetadata(null));
 
         public static readonly DependencyProperty CloseButtonVisibleProperty =
-            DependencyProperty.Register("CloseButtonVisible", typeof(bool), typeof(MessageBoxDrumSkinContainer), new UIPropertyMetadata(false));
+            DependencyProperty.Register("CloseButtonVisible", typeof(bool), typeof(MessageBoxFrameContainer), new UIPropertyMetadata(false));
 
         public static readonly DependencyProperty Ok1ButtonTextProperty =
-            DependencyProperty.Register("Ok1ButtonText", typeof(string), typeof(MessageBoxDrumSkinContainer), new UIPropertyMetadata(""));
+            DependencyProperty.Register("Ok1ButtonText", typeof(string), typeof(MessageBoxFrameContainer), new UIPropertyMetadata(""));
 
         public static readonly DependencyProperty Ok1CommandProperty =
-            DependencyProperty.Register("Ok1Command", typeof(ICommand), typeof(MessageBoxDrumSkinContainer), new UIPropertyMetadata(null));
+            DependencyProperty.Register("Ok1Command", typeof(ICommand), typeof(MessageBoxFrameContainer), new UIPropertyMetadata(null));
 
         public static readonly DependencyProperty Ok1ButtonVisibleProperty =
-            DependencyProperty.Register("Ok1ButtonVisible", typeof(bool), typeof(MessageBoxDrumSkinContainer), new UIPropertyMetadata(false));
+            DependencyProperty.Register("Ok1ButtonVisible", typeof(bool), typeof(MessageBoxFrameContainer), new UIPropertyMetadata(false));
 
         public static readonly DependencyProperty Ok2ButtonTextProperty =
-            DependencyProperty.Register("Ok2ButtonText", typeof(string), typeof(MessageBoxDrumSkinContainer), new UIPropertyMetadata(""));
+            DependencyProperty.Register("Ok2ButtonText", typeof(string), typeof(MessageBoxFrameContainer), new UIPropertyMetadata(""));
 
         public static readonly DependencyProperty Ok2CommandProperty =
-            DependencyProperty.Register("Ok2Command", typeof(ICommand), typeof(MessageBoxDrumSkinContainer), new UIPropertyMetadata(null));
+            DependencyProperty.Register("Ok2Command", typeof(ICommand), typeof(MessageBoxFrameContainer), new UIPropertyMetadata(null));
 
         public static readonly DependencyProperty Ok2ButtonVisibleProperty =
-            DependencyProperty.Register("Ok2ButtonVisible", typeof(bool), typeof(MessageBoxDrumSkinContainer), new UIPropertyMetadata(false));
+            DependencyProperty.Register("Ok2ButtonVisible", typeof(bool), typeof(MessageBoxFrameContainer), new UIPropertyMetadata(false));
         #endregion
 
         /// <summary>
         /// The template comes from the style keyed on this type, not from ContentControl's default
         /// style.
         /// </summary>
-        static MessageBoxDrumSkinContainer()
+        static MessageBoxFrameContainer()
         {
-            DefaultStyleKeyProperty.OverrideMetadata(typeof(MessageBoxDrumSkinContainer), new FrameworkPropertyMetadata(typeof(MessageBoxDrumSkinContainer)));
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(MessageBoxFrameContainer), new FrameworkPropertyMetadata(typeof(MessageBoxFrameContainer)));
         }
 
         public string CloseButtonText
