@@ -35,7 +35,7 @@ namespace DaldaLia.M5.DrawingEditorModule
 
         private DraggingModes _draggingMode;
 
-        public static readonly DependencyProperty Draggable;
+        public static readonly DependencyProperty CanBeDraggedProperty;
 
         public DragCanvas()
         {
@@ -46,7 +46,7 @@ namespace DaldaLia.M5.DrawingEditorModule
         {
             // Attached property defaults to true, so every child is draggable unless it is
             // explicitly turned off.
-            Draggable = DependencyProperty.RegisterAttached("CanBeDragged", typeof(bool), typeof(DragCanvas), new UIPropertyMetadata(true));
+            CanBeDraggedProperty = DependencyProperty.RegisterAttached("CanBeDragged", typeof(bool), typeof(DragCanvas), new UIPropertyMetadata(true));
         }
 
         public DraggingModes DraggingMode
@@ -64,14 +64,14 @@ namespace DaldaLia.M5.DrawingEditorModule
                 return false;
             }
 
-            return (bool)uiElement.GetValue(Draggable);
+            return (bool)uiElement.GetValue(CanBeDraggedProperty);
         }
 
         public static void SetCanBeDragged(UIElement uiElement, bool value)
         {
             if (uiElement != null)
             {
-                uiElement.SetValue(Draggable, value);
+                uiElement.SetValue(CanBeDraggedProperty, value);
             }
         }
 
@@ -321,31 +321,31 @@ namespace DaldaLia.M5.DrawingEditorModule
 
             // NaN means the axis is not moved; the later Set calls only run for an anchored edge,
             // so NaN is never written.
-            double dragWidth = double.NaN;
-            double dragHeight = double.NaN;
+            double horizontalOffset = double.NaN;
+            double verticalOffset = double.NaN;
             Size renderSize = _draggedElement.RenderSize;
 
             if (_modificationDirection.HasFlag(ModificationDirection.Left))
             {
                 // Offsets are updated incrementally from the last cursor position, since
                 // _initialCursorLocation is reset each move.
-                dragWidth = _originalLeftOffset + (cursorLocation.X - _initialCursorLocation.X);
+                horizontalOffset = _originalLeftOffset + (cursorLocation.X - _initialCursorLocation.X);
 
                 // In view mode the left offset is clamped to [0, width - element width]; e.g.
                 // canvas 800, element 100 keeps the offset within 0..700.
                 if (_draggingMode == DraggingModes.AllowDragInView)
                 {
-                    if (dragWidth < 0)
+                    if (horizontalOffset < 0)
                     {
-                        dragWidth = 0;
+                        horizontalOffset = 0;
                     }
-                    else if (dragWidth + renderSize.Width > ActualWidth)
+                    else if (horizontalOffset + renderSize.Width > ActualWidth)
                     {
-                        dragWidth = ActualWidth - renderSize.Width;
+                        horizontalOffset = ActualWidth - renderSize.Width;
                     }
                 }
                 
-                _originalLeftOffset = dragWidth;
+                _originalLeftOffset = horizontalOffset;
                 // The opposite offset is recomputed from canvas and element size to keep both
                 // stored values in step with the new position.
                 _originalRightOffset = baseCanvasWidth + renderSize.Width - _originalLeftOffset;
@@ -353,58 +353,58 @@ namespace DaldaLia.M5.DrawingEditorModule
             else if (_modificationDirection.HasFlag(ModificationDirection.Right))
             {
                 // A Right anchor grows as the cursor moves left, so the delta is subtracted.
-                dragWidth = _originalRightOffset - (cursorLocation.X - _initialCursorLocation.X);
+                horizontalOffset = _originalRightOffset - (cursorLocation.X - _initialCursorLocation.X);
 
                 if (_draggingMode == DraggingModes.AllowDragInView)
                 {
-                    if (dragWidth < 0)
+                    if (horizontalOffset < 0)
                     {
-                        dragWidth = 0;
+                        horizontalOffset = 0;
                     }
-                    else if (dragWidth + renderSize.Width > ActualWidth)
+                    else if (horizontalOffset + renderSize.Width > ActualWidth)
                     {
-                        dragWidth = ActualWidth - renderSize.Width;
+                        horizontalOffset = ActualWidth - renderSize.Width;
                     }
                 }
                 
-                _originalRightOffset = dragWidth;
+                _originalRightOffset = horizontalOffset;
                 _originalLeftOffset = baseCanvasWidth + renderSize.Width - _originalRightOffset;
             }
 
             if (_modificationDirection.HasFlag(ModificationDirection.Top))
             {
-                dragHeight = _originalTopOffset + (cursorLocation.Y - _initialCursorLocation.Y);
+                verticalOffset = _originalTopOffset + (cursorLocation.Y - _initialCursorLocation.Y);
                 if (_draggingMode == DraggingModes.AllowDragInView)
                 {
-                    if (dragHeight < 0)
+                    if (verticalOffset < 0)
                     {
-                        dragHeight = 0;
+                        verticalOffset = 0;
                     }
-                    else if (dragHeight + renderSize.Height > ActualHeight)
+                    else if (verticalOffset + renderSize.Height > ActualHeight)
                     {
-                        dragHeight = ActualHeight - renderSize.Height;
+                        verticalOffset = ActualHeight - renderSize.Height;
                     }
                 }
                 
-                _originalTopOffset = dragHeight;
+                _originalTopOffset = verticalOffset;
                 _originalBottomOffset = baseCanvasHeight + renderSize.Height - _originalTopOffset;
             }
             else if (_modificationDirection.HasFlag(ModificationDirection.Bottom))
             {
-                dragHeight = _originalBottomOffset - (cursorLocation.Y - _initialCursorLocation.Y);
+                verticalOffset = _originalBottomOffset - (cursorLocation.Y - _initialCursorLocation.Y);
                 if (_draggingMode == DraggingModes.AllowDragInView)
                 {
-                    if (dragHeight < 0)
+                    if (verticalOffset < 0)
                     {
-                        dragHeight = 0;
+                        verticalOffset = 0;
                     }
-                    else if (dragHeight + renderSize.Height > ActualHeight)
+                    else if (verticalOffset + renderSize.Height > ActualHeight)
                     {
-                        dragHeight = ActualHeight - renderSize.Height;
+                        verticalOffset = ActualHeight - renderSize.Height;
                     }
                 }
                 
-                _originalBottomOffset = dragHeight;
+                _originalBottomOffset = verticalOffset;
                 _originalTopOffset = baseCanvasHeight + renderSize.Height - _originalBottomOffset;
             }
 
@@ -417,20 +417,20 @@ namespace DaldaLia.M5.DrawingEditorModule
             // the new offset reaches the drawing item.
             if (_modificationDirection.HasFlag(ModificationDirection.Left))
             {
-                _draggedElement.SetCurrentValue(LeftProperty, dragWidth);
+                _draggedElement.SetCurrentValue(LeftProperty, horizontalOffset);
             }
             else if (_modificationDirection.HasFlag(ModificationDirection.Right))
             {
-                _draggedElement.SetCurrentValue(RightProperty, dragWidth);
+                _draggedElement.SetCurrentValue(RightProperty, horizontalOffset);
             }
 
             if (_modificationDirection.HasFlag(ModificationDirection.Top))
             {
-                _draggedElement.SetCurrentValue(TopProperty, dragHeight);
+                _draggedElement.SetCurrentValue(TopProperty, verticalOffset);
             }
             else if (_modificationDirection.HasFlag(ModificationDirection.Bottom))
             {
-                _draggedElement.SetCurrentValue(BottomProperty, dragHeight);
+                _draggedElement.SetCurrentValue(BottomProperty, verticalOffset);
             }
         }
 
@@ -481,7 +481,7 @@ namespace DaldaLia.M5.DrawingEditorModule
             foreach (UIElement element in Children)
             {
                 // We cannot refer to child.Content since it doesn't exsist on MouseLeftButtonDown on Image
-                object content = ((ListBoxExItem)((object)element)).Content;
+                object content = ((ListBoxExItem)element).Content;
 
                 if (IsArea(content))
                 {
@@ -515,7 +515,7 @@ namespace DaldaLia.M5.DrawingEditorModule
                     int direction = 1;
 
                     // We cannot refer to child.Content since it doesn't exsist on MouseLeftButtonDown on Image
-                    object content = ((ListBoxExItem)((object)child)).Content;
+                    object content = ((ListBoxExItem)child).Content;
 
                     if (IsArea(content))
                     {

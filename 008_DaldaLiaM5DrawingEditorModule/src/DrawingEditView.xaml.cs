@@ -335,13 +335,10 @@ namespace DaldaLia.M5.DrawingEditorModule
             double dX = posNew.Value.X - posNow.Value.X;
             double dY = posNew.Value.Y - posNow.Value.Y;
 
-            var multiplicatorX = dX;
-            var multiplicatorY = dY;
-
             // Scaling the canvas-coordinate shift by the zoom gives viewport pixels: dX = -10 at
             // ZoomLevel 110 raises the offset by 11.
-            var newOffsetX = _scrollViewer.HorizontalOffset - multiplicatorX * ZoomLevel * 0.01;
-            var newOffsetY = _scrollViewer.VerticalOffset - multiplicatorY * ZoomLevel * 0.01;
+            var newOffsetX = _scrollViewer.HorizontalOffset - dX * ZoomLevel * 0.01;
+            var newOffsetY = _scrollViewer.VerticalOffset - dY * ZoomLevel * 0.01;
 
             //this a check to prevent exception when initially opening item with a placeholder that resizes the PH
             if (double.IsNaN(newOffsetX) || double.IsNaN(newOffsetY))

@@ -65,18 +65,18 @@ namespace DaldaLia.M5.DrawingEditorModule
                 () => drawingAttendanceArea.AllowAdjustCounter.IsActivated,
                 drawingAttendanceArea.AllowAdjustCounter); ;
             AllowResetAreaCommand = new AggregatedDelegateCommand(
-                () => AllowResetArea(DrawingItem),
+                () => ResetArea(DrawingItem),
                 () => drawingAttendanceArea.AllowResetArea.IsActivated,
                 drawingAttendanceArea.AllowResetArea);
             // Unlike the other commands, this one can always execute, because the card list is
             // always viewable. The flag only decides whether the reset button inside the list is
             // shown.
             AllowResetCardCommand = new AggregatedDelegateCommand(
-                () => AllowResetCard(DrawingItem),
+                () => ShowCardList(DrawingItem),
                 () => true,
                 drawingAttendanceArea.AllowResetCard);
             AllowStopCounterCommand = new AggregatedDelegateCommand(
-                () => AllowStopCounter(DrawingItem),
+                () => StopCounter(DrawingItem),
                 () => drawingAttendanceArea.AllowStopCounter.IsActivated,
                 drawingAttendanceArea.AllowStopCounter);
             StopAntiPassbackCommand = new AggregatedDelegateCommand(
@@ -105,11 +105,11 @@ namespace DaldaLia.M5.DrawingEditorModule
                 () => drawingAttendanceAreas.Any(x => x.AllowAdjustCounter.IsActivated),
                 drawingAttendanceAreas[0].AllowAdjustCounter); ;
             AllowResetAreaCommand = new AggregatedDelegateCommand(
-                () => AllowResetArea(drawingAttendanceAreas),
+                () => ResetArea(drawingAttendanceAreas),
                 () => drawingAttendanceAreas.Any(x => x.AllowResetArea.IsActivated),
                 drawingAttendanceAreas[0].AllowResetArea);
             AllowStopCounterCommand = new AggregatedDelegateCommand(
-                () => AllowStopCounter(drawingAttendanceAreas),
+                () => StopCounter(drawingAttendanceAreas),
                 () => drawingAttendanceAreas.Any(x => x.AllowStopCounter.IsActivated),
                 drawingAttendanceAreas[0].AllowStopCounter);
             StopAntiPassbackCommand = new AggregatedDelegateCommand(
@@ -229,7 +229,7 @@ namespace DaldaLia.M5.DrawingEditorModule
         /// Activates if the <see cref="DrawingAttendanceAreaModel"/> AllowResetArea property is available
         /// </summary>
         /// <param name="drawingAttendanceArea">The Area to reset allowed persons.</param>
-        private void AllowResetArea(DrawingAttendanceAreaModel drawingAttendanceArea)
+        private void ResetArea(DrawingAttendanceAreaModel drawingAttendanceArea)
         {
             // The reset is sent straight away, with no confirmation dialog.
             if (drawingAttendanceArea.AllowResetArea.IsActivated)
@@ -240,7 +240,7 @@ namespace DaldaLia.M5.DrawingEditorModule
                     AttendanceCommand.CommandType.RESET)), _provider, _unitStatuses[drawingAttendanceArea.AttendanceArea], false);
             }
         }
-        private void AllowResetArea(IEnumerable<DrawingAttendanceAreaModel> drawingAttendanceAreas)
+        private void ResetArea(IEnumerable<DrawingAttendanceAreaModel> drawingAttendanceAreas)
         {
             if (!InteractiveDrawingHelper.ContinueIfPropertiesMatched(drawingAttendanceAreas, typeof(DrawingAttendanceAreaModel).GetProperty("AllowResetArea")))
             {
@@ -249,7 +249,7 @@ namespace DaldaLia.M5.DrawingEditorModule
             // No filter is applied here; the per-area overload skips areas whose flag is off.
             foreach (var drawingAttendanceArea in drawingAttendanceAreas)
             {
-                AllowResetArea(drawingAttendanceArea);
+                ResetArea(drawingAttendanceArea);
             }
         }
 
@@ -257,7 +257,7 @@ namespace DaldaLia.M5.DrawingEditorModule
         /// Activates if the <see cref="DrawingAttendanceAreaModel"/> AllowResetCard property is available
         /// </summary>
         /// <param name="drawingAttendanceArea">The to reset attendance cards</param>
-        private void AllowResetCard(DrawingAttendanceAreaModel drawingAttendanceArea)
+        private void ShowCardList(DrawingAttendanceAreaModel drawingAttendanceArea)
         {
             // Status comes from the single-area constructor and is null on the multi-area path.
             var viewModel = new AttendanceListViewModel(Status.AttendanceList);
@@ -288,7 +288,7 @@ namespace DaldaLia.M5.DrawingEditorModule
         /// Activates if the <see cref="DrawingAttendanceAreaModel"/> AllowStopCounter property is available
         /// </summary>
         /// <param name="drawingAttendanceArea">The area to stop the counter for</param>
-        private void AllowStopCounter(DrawingAttendanceAreaModel drawingAttendanceArea)
+        private void StopCounter(DrawingAttendanceAreaModel drawingAttendanceArea)
         {
             if (!drawingAttendanceArea.AllowStopCounter.IsActivated)
             {
@@ -304,7 +304,7 @@ namespace DaldaLia.M5.DrawingEditorModule
 
             Int32 counterDownTimeValue = 0;
             // The parsed number is sent as DwTime; an unparsable entry sends 0.
-            Int32.TryParse(attendanceView.AttendanceTextBox.Text, out counterDownTimeValue); // if the text can not be parsed counterValue = 0
+            Int32.TryParse(attendanceView.AttendanceTextBox.Text, out counterDownTimeValue); // if the text can not be parsed counterDownTimeValue = 0
 
             InteractiveDrawingHelper.CreateCmdWork(() =>
                 _provider.ControlUnit(new AttendanceCommand(drawingAttendanceArea.AttendanceArea.Id, AttendanceCommand.CommandType.STOP_COUNTER)
@@ -312,7 +312,7 @@ namespace DaldaLia.M5.DrawingEditorModule
                     DwTime = counterDownTimeValue
                 }), _provider, _unitStatuses[drawingAttendanceArea.AttendanceArea], false);
         }
-        private void AllowStopCounter(IEnumerable<DrawingAttendanceAreaModel> drawingAttendanceAreas)
+        private void StopCounter(IEnumerable<DrawingAttendanceAreaModel> drawingAttendanceAreas)
         {
             if (!InteractiveDrawingHelper.ContinueIfPropertiesMatched(drawingAttendanceAreas, typeof(DrawingAttendanceAreaModel).GetProperty("AllowStopCounter")))
             {
@@ -326,7 +326,7 @@ namespace DaldaLia.M5.DrawingEditorModule
             }
 
             Int32 counterDownTimeValue = 0;
-            Int32.TryParse(attendanceView.AttendanceTextBox.Text, out counterDownTimeValue); // if the text can not be parsed counterValue = 0
+            Int32.TryParse(attendanceView.AttendanceTextBox.Text, out counterDownTimeValue); // if the text can not be parsed counterDownTimeValue = 0
             foreach (var drawingAttendanceArea in drawingAttendanceAreas.Where(drawingAttendanceArea => drawingAttendanceArea.AllowStopCounter.IsActivated))
             {
                 InteractiveDrawingHelper.CreateCmdWork(() =>

@@ -235,7 +235,7 @@ namespace DaldaLia.M5.DrawingEditorModule
         /// </summary>
         private void StatusPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (Status == null || Status.IsAlarmStateUndefinied)
+            if (Status == null || Status.IsAlarmStateUndefined)
             {
                 return;
             }
@@ -451,7 +451,7 @@ namespace DaldaLia.M5.DrawingEditorModule
             // The first loop only collects facts for the prompts. changeTime is set if any
             // activated door lets the user shorten its time. changedTimeSpan becomes the smallest
             // maximum among those doors; it stays at Int32.MaxValue if there are none.
-            bool necessaryMessage = false;
+            bool propertiesMismatch = false;
             BoolWithTimeSpanPropertyModel lastProperty = null;
             bool changeTime = false;
             // Int32.MaxValue makes the first Math.Min always take the door's maximum.
@@ -478,10 +478,10 @@ namespace DaldaLia.M5.DrawingEditorModule
                     boolProperty.UserCanShortenTimeSpan ||
                     lastProperty.TimeSpan != boolProperty.TimeSpan)
                 {
-                    necessaryMessage = true;
+                    propertiesMismatch = true;
                 }
             }
-            if (necessaryMessage)
+            if (propertiesMismatch)
             {
                 // Answering No aborts before any command is sent.
                 if (MessageBox.Show(InteractiveDrawingHelper.FindActiveWindow(),
@@ -524,7 +524,7 @@ namespace DaldaLia.M5.DrawingEditorModule
                     // By default a door uses its own maximum. A door that allows shortening gets
                     // the smaller of the chosen time and its maximum. For example, choosing 300
                     // with maxima of 120 and 600 sends 120 and 300.
-                    var time1 = e.boolProp.TimeSpan;
+                    var doorTime = e.boolProp.TimeSpan;
                     if (e.boolProp.UserCanShortenTimeSpan)
                     {
                         if (showTimeShortenMessage)
@@ -556,18 +556,15 @@ namespace DaldaLia.M5.DrawingEditorModule
                                 showTimeShortenMessage = false;
                             }
                         }
-                        time1 = Math.Min(time, e.boolProp.TimeSpan);
+                        doorTime = Math.Min(time, e.boolProp.TimeSpan);
                     }
-                    else if (time > time1)
+                    else if (time > doorTime)
                     {
-                        time1 = e.boolProp.TimeSpan;
+                        doorTime = e.boolProp.TimeSpan;
                     }
-                    // This variable MUST be declared here; otherwise, when spawning multiple ControlUnit threads will cause
-                    // them to all use the same time variable, possibly resulting in an undefined time value.
-                    int time2 = time1;
                     InteractiveDrawingHelper.CreateCmdWork(() => _provider.ControlUnit(new DoorCommand(e.door.Unit.UnitId, command)
                     {
-                        Time = time2
+                        Time = doorTime
                     }), _provider, _unitStatuses[e.door.Unit], false);
                 }
                 if (changeTimeSpan)

@@ -37,9 +37,7 @@ namespace DaldaLia.M5.DrawingEditorModule
 
         public List<ICommand> ValidCommands()
         {
-            List<ICommand> commands = new List<ICommand>();
-
-            return commands;
+            return new List<ICommand>();
         }
 
         /// <summary>

@@ -21,7 +21,7 @@ namespace DaldaLia.M5.RcardModel
         public bool IsDoorForced { get { return Get<bool>(); } set { Set(value); } }
         public bool IsDoorBoltOpen { get { return Get<bool>(); } set { Set(value); } }
         public bool IsDoorProppedOpen { get { return Get<bool>(); } set { Set(value); } }
-        public bool IsAlarmStateUndefinied { get { return Get<bool>(); } set { Set(value); } }
+        public bool IsAlarmStateUndefined { get { return Get<bool>(); } set { Set(value); } }
         public bool HasDoorKeyBoardErrorLimit { get { return Get<bool>(); } set { Set(value); } }
         public bool HasDoorThreatAlarm { get { return Get<bool>(); } set { Set(value); } }
         public bool HasDoorBoltFault { get { return Get<bool>(); } set { Set(value); } }
