@@ -157,22 +157,22 @@ namespace DaldaLia.M5.BusinessLogic.DrawingLogic
             List<DrawingDoor> doorsCache = null,
             List<DrawingLinkDrawing> linkDrawingsCache = null,
             List<DrawingAttendanceArea> attendanceAreaCache = null,
-            Dictionary<int, AttendanceArea> attCache = null,
-            Dictionary<int, Camera> camCache = null,
-            Dictionary<int, AlarmArea> aaCache = null)
+            Dictionary<int, AttendanceArea> attendanceAreasById = null,
+            Dictionary<int, Camera> camerasById = null,
+            Dictionary<int, AlarmArea> alarmAreasById = null)
         {
             var items = new List<DrawingItem>();
             var drawingItemIcons = iconCache                                   
                                   ?? _drawingItemIconDao.Read(connection).ToDictionary(x => x.Id, x => x);         
 
 
-            // Lookups in aaCache that miss fall back to a single read by id, so a partial cache
-            // still works.
+            // Lookups in alarmAreasById that miss fall back to a single read by id, so a partial
+            // cache still works.
             var alarmAreas = alarmAreaCache ?? _drawingAlarmAreaDao.ReadByDrawingId(connection, drawingId);
             var alarmAreasToRemove = new List<DrawingAlarmArea>();
             foreach (var alarmArea in alarmAreas.Where(aa => aa.AlarmArea != null))     
             {
-                var alarm = aaCache != null && aaCache.ContainsKey(alarmArea.AlarmArea.Id) ? aaCache[alarmArea.AlarmArea.Id] : _alarmAreaDao.ReadById(connection, alarmArea.AlarmArea.Id);
+                var alarm = alarmAreasById != null && alarmAreasById.ContainsKey(alarmArea.AlarmArea.Id) ? alarmAreasById[alarmArea.AlarmArea.Id] : _alarmAreaDao.ReadById(connection, alarmArea.AlarmArea.Id);
                 if (alarm == null)
                 {
                     _logger.Debug($"Alarm area with Id {alarmArea.AlarmArea.Id} is not found or not accesible - excluded from drawing alarm areas");
@@ -183,10 +183,10 @@ namespace DaldaLia.M5.BusinessLogic.DrawingLogic
 
                 alarmArea.AlarmArea = alarm;
 
-                var au = _unitDao.GetUnitById(connection, alarmArea.AlarmArea.UnitId);
-                if (au != null)
+                var alarmAreaUnit = _unitDao.GetUnitById(connection, alarmArea.AlarmArea.UnitId);
+                if (alarmAreaUnit != null)
                 {
-                    alarmArea.AlarmArea.UnitLite = new UnitLite(au);
+                    alarmArea.AlarmArea.UnitLite = new UnitLite(alarmAreaUnit);
                 }
             }
 
@@ -222,12 +222,12 @@ namespace DaldaLia.M5.BusinessLogic.DrawingLogic
                     // Non-virtual inputs are looked up by name with their number minus one, and
                     // virtual inputs with the number as is. Example: non-virtual input 5 is looked
                     // up as 4.
-                    var analogNr = !InputType.IsVirtualInput((AlarmInputTypeNumber)alarmRef.UnitInputOutputNumber) ? alarmRef.UnitInputOutputNumber - 1 : alarmRef.UnitInputOutputNumber;
-                    alarmSection.AlarmSection.Name = _unitDao.GetUnitIoName(connection, alarmRef.UnitId, alarmRef.Type, analogNr);
+                    var ioIndex = !InputType.IsVirtualInput((AlarmInputTypeNumber)alarmRef.UnitInputOutputNumber) ? alarmRef.UnitInputOutputNumber - 1 : alarmRef.UnitInputOutputNumber;
+                    alarmSection.AlarmSection.Name = _unitDao.GetUnitIoName(connection, alarmRef.UnitId, alarmRef.Type, ioIndex);
                     // Takes bits 12 to 23 of the unit id as the central unit connection id.
                     // Example: UnitId 0x00A123 masked with 0xFFF000 gives 0x00A000, and shifting
                     // right by 12 gives 10.
-                    alarmSection.AlarmSection.CentralUnitConnectionId = (alarmRef.UnitId & 0xFFF000) >> 12;
+                    alarmSection.AlarmSection.CentralUnitConnectionId = UnitUtils.ConnectionFromUnit(alarmRef.UnitId);
                     alarmSection.AlarmSection.AlarmAddress = alarmRef.AlarmAddress;
                     var typeText = InputType.GetInputTextId((AlarmInputTypeNumber) alarmRef.UnitInputOutputNumber);
                     // Only the generic alarm type gets its input number appended to the translated
@@ -275,10 +275,10 @@ namespace DaldaLia.M5.BusinessLogic.DrawingLogic
             {
                 Camera camera;
                 // Only a cache miss is checked against the database for existence. A camera found
-                // in camCache is taken as is.
-                if (camCache != null && camCache.ContainsKey(drawingCamera.Camera.Id))
+                // in camerasById is taken as is.
+                if (camerasById != null && camerasById.ContainsKey(drawingCamera.Camera.Id))
                 {
-                    camera = camCache[drawingCamera.Camera.Id];
+                    camera = camerasById[drawingCamera.Camera.Id];
                 }
                 else
                 {
@@ -347,14 +347,14 @@ namespace DaldaLia.M5.BusinessLogic.DrawingLogic
             var linkDrawings = linkDrawingsCache ?? _drawingLinkDrawingDao.ReadByDrawingId(connection, drawingId);
             items.AddRange(linkDrawings);
 
-            var aas = attendanceAreaCache ?? _drawingAttendanceAreaDao.ReadByDrawingId(connection, drawingId);
+            var drawingAttendanceAreas = attendanceAreaCache ?? _drawingAttendanceAreaDao.ReadByDrawingId(connection, drawingId);
             // Attendance areas are not filtered out. A failed lookup simply replaces the reference
             // with whatever the DAO returns.
-            foreach (var drawingAttendanceArea in aas.Where(da => da.AttendanceArea != null))
+            foreach (var drawingAttendanceArea in drawingAttendanceAreas.Where(da => da.AttendanceArea != null))
             {
-                drawingAttendanceArea.AttendanceArea = attCache != null && attCache.ContainsKey(drawingAttendanceArea.AttendanceArea.Id) ? attCache[drawingAttendanceArea.AttendanceArea.Id] : _attendanceAreaDao.ReadById(connection, drawingAttendanceArea.AttendanceArea.Id);
+                drawingAttendanceArea.AttendanceArea = attendanceAreasById != null && attendanceAreasById.ContainsKey(drawingAttendanceArea.AttendanceArea.Id) ? attendanceAreasById[drawingAttendanceArea.AttendanceArea.Id] : _attendanceAreaDao.ReadById(connection, drawingAttendanceArea.AttendanceArea.Id);
             }
-            items.AddRange(aas);
+            items.AddRange(drawingAttendanceAreas);
             return items;
         }
 
@@ -414,12 +414,12 @@ namespace DaldaLia.M5.BusinessLogic.DrawingLogic
             // per-drawing queries.
             var sw = Stopwatch.StartNew();
             _logger.Debug("start read drawings.");
-            var drawings1 = _drawingDao.ReadWithoutImagesPaging(connection, startRow, pageSize, true);
-            _logger.Debug(drawings1.Count + " drawings loaded.");
+            var drawings = _drawingDao.ReadWithoutImagesPaging(connection, startRow, pageSize, true);
+            _logger.Debug(drawings.Count + " drawings loaded.");
             // An empty page returns early, so none of the full-table reads below are made.
-            if (drawings1.Count == 0)
+            if (drawings.Count == 0)
             {
-                return drawings1.ToList();
+                return drawings.ToList();
             }
 
             var iconsDb = _drawingItemIconDao.Read(connection);
@@ -430,17 +430,11 @@ namespace DaldaLia.M5.BusinessLogic.DrawingLogic
             var drawingItemIcons = iconsDb
                                   .ToDictionary(x => x.Id, x => x);      
             
-            var attsTmp = _attendanceAreaDao.Read(connection);
+            var attendanceAreasById = _attendanceAreaDao.Read(connection).ToDictionary(x => x.Id, x => x);
 
-            var attsForT = attsTmp.ToDictionary(x => x.Id, x => x);
+            var camerasById = _videoSystemDao.GetAllCameras(connection).ToDictionary(x => x.Id, x => x);
 
-            var absTmp = _videoSystemDao.GetAllCameras(connection);
-
-            var absForT = absTmp.ToDictionary(x => x.Id, x => x);
-
-            var aasTmp = _alarmAreaDao.Read(connection);
-
-            var aasForT = aasTmp.ToDictionary(x => x.Id, x => x);
+            var alarmAreasById = _alarmAreaDao.Read(connection).ToDictionary(x => x.Id, x => x);
 
             // Groups all placed alarm areas by drawing id. The blocks below do the same for the
             // other item kinds.
@@ -456,14 +450,14 @@ namespace DaldaLia.M5.BusinessLogic.DrawingLogic
             }
 
             var drawingAlarmSections = new Dictionary<int, List<DrawingAlarmSection>>();
-            foreach (var alarmSeciton in _drawingAlarmSectionDao.Read(connection))
+            foreach (var alarmSection in _drawingAlarmSectionDao.Read(connection))
             {
-                if (!drawingAlarmSections.ContainsKey(alarmSeciton.DrawingId))
+                if (!drawingAlarmSections.ContainsKey(alarmSection.DrawingId))
                 {
-                    drawingAlarmSections.Add(alarmSeciton.DrawingId, new List<DrawingAlarmSection>());
+                    drawingAlarmSections.Add(alarmSection.DrawingId, new List<DrawingAlarmSection>());
                 }
 
-                drawingAlarmSections[alarmSeciton.DrawingId].Add(alarmSeciton);
+                drawingAlarmSections[alarmSection.DrawingId].Add(alarmSection);
             }
 
             var drawingDoors = new Dictionary<int, List<DrawingDoor>>();
@@ -478,14 +472,14 @@ namespace DaldaLia.M5.BusinessLogic.DrawingLogic
             }
 
             var drawingLinkDrawings = new Dictionary<int, List<DrawingLinkDrawing>>();
-            foreach (var door in _drawingLinkDrawingDao.Read(connection))
+            foreach (var linkDrawing in _drawingLinkDrawingDao.Read(connection))
             {
-                if (!drawingLinkDrawings.ContainsKey(door.DrawingId))
+                if (!drawingLinkDrawings.ContainsKey(linkDrawing.DrawingId))
                 {
-                    drawingLinkDrawings.Add(door.DrawingId, new List<DrawingLinkDrawing>());
+                    drawingLinkDrawings.Add(linkDrawing.DrawingId, new List<DrawingLinkDrawing>());
                 }
 
-                drawingLinkDrawings[door.DrawingId].Add(door);
+                drawingLinkDrawings[linkDrawing.DrawingId].Add(linkDrawing);
             }
 
             var drawingCameras = new Dictionary<int, List<DrawingCamera>>();
@@ -512,8 +506,8 @@ namespace DaldaLia.M5.BusinessLogic.DrawingLogic
 
             // The counter starts at the number of drawings and adds each drawing's item count, so
             // the logged figure is drawings plus items.
-            var drawingsCounter = drawings1.Count;
-            foreach (var drawing in drawings1)
+            var loadedObjectCount = drawings.Count;
+            foreach (var drawing in drawings)
             {
                 // An empty list is put in for every kind a drawing lacks. A missing key would
                 // throw, and passing null would make ReadDrawingItems query the database for that
@@ -557,15 +551,15 @@ namespace DaldaLia.M5.BusinessLogic.DrawingLogic
                     drawingDoors[drawing.Id],
                     drawingLinkDrawings[drawing.Id],
                     drawingAttendanceAreas[drawing.Id],
-                    attsForT, 
-                    absForT, 
-                    aasForT);
-                drawingsCounter += drawing.Items.Count;
+                    attendanceAreasById, 
+                    camerasById, 
+                    alarmAreasById);
+                loadedObjectCount += drawing.Items.Count;
             }
 
-            _logger.Debug($"Number of loaded R-Control objects: {drawingsCounter}, elapsedMs={sw.ElapsedMilliseconds}");
+            _logger.Debug($"Number of loaded R-Control objects: {loadedObjectCount}, elapsedMs={sw.ElapsedMilliseconds}");
 
-            return drawings1.ToList();
+            return drawings.ToList();
         }
 
         public List<Drawing> ReadDrawings(IRaSystemConnection connection)

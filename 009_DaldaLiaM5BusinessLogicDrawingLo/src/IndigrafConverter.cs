@@ -247,7 +247,7 @@ namespace DaldaLia.M5.BusinessLogic.DrawingLogic
 
 		private IEnumerable<DrawingCamera> CreateCameras(IRaSystemConnection connection, Drawing drawing, StateWindowOptions cameras, int nameStyle)
 		{
-			var areaList = new List<DrawingCamera>();
+			var cameraList = new List<DrawingCamera>();
 			foreach (var opt in cameras.Options)
 			{
 				// The direction angle is at index 3, so an entry needs 4 values.
@@ -266,9 +266,9 @@ namespace DaldaLia.M5.BusinessLogic.DrawingLogic
 				// Bit 7 controls the camera name and bit 8 its index.
 				drawingCamera.ShowNameOnDrawing = new BoolProperty((nameStyle & (1 << 7)) != 0);
 				drawingCamera.ShowIndexOnDrawing = new BoolProperty((nameStyle & (1 << 8)) != 0);
-				areaList.Add(drawingCamera);
+				cameraList.Add(drawingCamera);
 			}
-			return areaList;
+			return cameraList;
 		}
     }
 
