@@ -126,20 +126,20 @@ namespace DaldaLia.M5.Desktop
         {
             // The mask is rebuilt from zero, so only bits 0 to 8 of the earlier AccessLevel
             // survive a save. For example, ignore plus levels 1 and 3 gives 256 | 1 | 4 = 261.
-            var ac = 0;
-            ac |= IsIgnoreAccessLevel ? 256 : 0;
-            ac |= IsAccessLevel1 ? 1 : 0;
-            ac |= IsAccessLevel2 ? 2 : 0;
-            ac |= IsAccessLevel3 ? 4 : 0;
-            ac |= IsAccessLevel4 ? 8 : 0;
-            ac |= IsAccessLevel5 ? 16 : 0;
-            ac |= IsAccessLevel6 ? 32 : 0;
-            ac |= IsAccessLevel7 ? 64 : 0;
-            ac |= IsAccessLevel8 ? 128 : 0;
-            // This must be set before CreateOrUpdateRelation so that the stored relation carries
-            // the new mask.
-            _accessLevelModel.AccessLevel = ac;
-            _accessLevelModel.CreateOrUpdateRelation();
+            var accessLevelMask = 0;
+            accessLevelMask |= IsIgnoreAccessLevel ? 256 : 0;
+            accessLevelMask |= IsAccessLevel1 ? 1 : 0;
+            accessLevelMask |= IsAccessLevel2 ? 2 : 0;
+            accessLevelMask |= IsAccessLevel3 ? 4 : 0;
+            accessLevelMask |= IsAccessLevel4 ? 8 : 0;
+            accessLevelMask |= IsAccessLevel5 ? 16 : 0;
+            accessLevelMask |= IsAccessLevel6 ? 32 : 0;
+            accessLevelMask |= IsAccessLevel7 ? 64 : 0;
+            accessLevelMask |= IsAccessLevel8 ? 128 : 0;
+            // This must be set before ApplyAccessLevel, which copies AccessLevel into the door
+            // setting.
+            _accessLevelModel.AccessLevel = accessLevelMask;
+            _accessLevelModel.ApplyAccessLevel();
             Closed(this, new EventArgs());
         }
 

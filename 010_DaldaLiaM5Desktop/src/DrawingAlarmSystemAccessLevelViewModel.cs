@@ -4,7 +4,7 @@ using DaldaLia.M5.RcardModel;
 namespace DaldaLia.M5.Desktop
 {
     /// <summary>
-    /// The alarm-system access levels of a door setting while its popup edits them; CreateOrUpdateRelation writes
+    /// The alarm-system access levels of a door setting while its popup edits them; ApplyAccessLevel writes
     /// them to the setting, which is saved with the drawing.
     /// </summary>
     public class DrawingAlarmSystemAccessLevelViewModel
@@ -21,7 +21,7 @@ namespace DaldaLia.M5.Desktop
 
         public int AccessLevel { get; set; }
 
-        public void CreateOrUpdateRelation()
+        public void ApplyAccessLevel()
         {
             _model.AccessLevel = AccessLevel;
         }

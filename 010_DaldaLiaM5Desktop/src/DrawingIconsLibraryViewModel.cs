@@ -28,7 +28,7 @@ namespace DaldaLia.M5.Desktop
         private IconViewModel _selectedIcon;
 
         /// <summary>
-        /// This event should be triggered whenever we want to show any GMMessageBox
+        /// This event should be triggered whenever we want to show the message box
         /// </summary>
         public event EventHandler<ShowMessageBoxEventArgs> ShowMessageBox;
 
@@ -203,11 +203,11 @@ namespace DaldaLia.M5.Desktop
             
             try
             {
-                // Create an image resizedImageSource, then add a source and last assign to Icon.
-                Image resizedImageSource = Image.FromStream(new MemoryStream(File.ReadAllBytes(selectedFileName)));
+                // Loads the image from the file, then shrinks it for the icon.
+                Image loadedImage = Image.FromStream(new MemoryStream(File.ReadAllBytes(selectedFileName)));
                 // Images larger than 64 pixels on either side are scaled down to fit inside 64x64;
                 // smaller images are kept as loaded.
-                SelectedIcon.Icon = ShrinkImage(resizedImageSource, 64);
+                SelectedIcon.Icon = ShrinkImage(loadedImage, 64);
             }
             catch (Exception)
             {
@@ -289,11 +289,11 @@ namespace DaldaLia.M5.Desktop
 
 
         /// <summary>
-        /// Triggers the show message box event if handled by any registered GMMessageBox.
+        /// Triggers the show message box event, if handled, to show the message box.
         /// </summary>        
-        /// <param name="title">The title of the GMMessageBox.</param>
-        /// <param name="message">The message to be shown on the GMMessageBox.</param>
-        /// <param name="buttons">The button(s) to be shown on the GMMessageBox.</param>
+        /// <param name="title">The title of the message box.</param>
+        /// <param name="message">The message to be shown on the message box.</param>
+        /// <param name="buttons">The button(s) to be shown on the message box.</param>
         private void OnShowMessageBox(string title, string message, DialogBoxButton buttons)
         {            
             // If nothing is subscribed, the error message is not shown and the failure is dropped

@@ -138,7 +138,7 @@ namespace DaldaLia.M5.Desktop
             }
             else
             {
-                var retval = new DrawingUnitRelationModel
+                var newRelation = new DrawingUnitRelationModel
                 {
                     DrawingId = Drawing.Id,
                     UnitId = Unit.Id,
@@ -150,7 +150,7 @@ namespace DaldaLia.M5.Desktop
                     IsPublicDoorStatePlan = IsPublicDoorStatePlan,
                     IsPublicAlarmZonePlan = IsPublicAlarmZonePlan
                 };
-                _currentRelation = _drawingProvider.SetDrawingToUnitRelation(retval);
+                _currentRelation = _drawingProvider.SetDrawingToUnitRelation(newRelation);
             }
             // Refreshing afterwards overwrites the flags with the saved values, so anything the
             // provider changed on save is what the view shows.

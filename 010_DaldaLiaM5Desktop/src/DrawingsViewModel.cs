@@ -18,7 +18,7 @@ using DaldaLia.M5.RcardModel;
 namespace DaldaLia.M5.Desktop
 {
     /// <summary>
-    /// Presentation Model behind a drawing editor
+    /// Presentation Model behind the drawing list
     /// </summary>
     public class DrawingsViewModel : NotificationObject, INavigationAware
     {
@@ -31,11 +31,11 @@ namespace DaldaLia.M5.Desktop
         private DrawingModel _drawingToEdit;
         private DrawingViewModel _selectedDrawing;
         private DrawingUnitRelationViewModel _selectedRelation;
-        private OldIndigrafView _oiv;
+        private OldIndigrafView _oldIndigrafView;
         private int _publishDrawingWorkId;
 
         private System.Timers.Timer _timer;
-        private bool _timeTimeOut;
+        private bool _publishTimedOut;
 
         internal event EventHandler<OkToDeleteEventArgs> QueryOkToDeleteDrawing;
         internal event EventHandler<ErrorMessageEventArgs> ErrorOccured; 
@@ -113,7 +113,7 @@ namespace DaldaLia.M5.Desktop
             // thread and takes the normal path.
             if (_timer != null)
             {
-                _timeTimeOut = false;
+                _publishTimedOut = false;
                 _timer.Stop();
                 _timer.Interval = 10.0;
                 _timer.Start();
@@ -219,7 +219,7 @@ namespace DaldaLia.M5.Desktop
             _log.Debug("Edit imported IndiGraf drawing");
 
             // No DrawingModel. Need StateWindow.
-            _oiv = new OldIndigrafView(this, _drawingProvider)
+            _oldIndigrafView = new OldIndigrafView(this, _drawingProvider)
             {
                 Title = _languageService.GetText((int) RcardM5.Resources.ApplicationText.su_ReadingStateWindows),
                 Owner = Application.Current.MainWindow,
@@ -230,7 +230,7 @@ namespace DaldaLia.M5.Desktop
             // priority, once the dialog is up.
             var loadWindow  = new Thread(LoadWindows) { Priority = ThreadPriority.Lowest};
             loadWindow.Start();
-            _oiv.ShowDialog();
+            _oldIndigrafView.ShowDialog();
         }
 
         public void SetDrawingToEdit(DrawingModel d)
@@ -245,15 +245,15 @@ namespace DaldaLia.M5.Desktop
             // The items are cleared first so the list never holds duplicates.
             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
-                _oiv.StateWindowBox.Items.Clear();
+                _oldIndigrafView.StateWindowBox.Items.Clear();
                 foreach (var sw in _drawingProvider.GetAllStateWindows(true))
                 {
-                    _oiv.StateWindowBox.Items.Add(new StateWindowItem(sw));
+                    _oldIndigrafView.StateWindowBox.Items.Add(new StateWindowItem(sw));
                 }
                 // The title changes from the "reading" text to the drawing caption once loading is
                 // done.
-                _oiv.Title = _languageService.GetText((int) RcardM5.Resources.ApplicationText.dc_IndigrafDrawing);
-                _oiv.UpdateLayout();
+                _oldIndigrafView.Title = _languageService.GetText((int) RcardM5.Resources.ApplicationText.dc_IndigrafDrawing);
+                _oldIndigrafView.UpdateLayout();
             }), DispatcherPriority.Background);
         }
 
@@ -405,7 +405,7 @@ namespace DaldaLia.M5.Desktop
 
             // The flag starts out true and only a matching result clears it. If the timer fires
             // while it is still true, the 30 minutes ran out without a result.
-            _timeTimeOut = true;
+            _publishTimedOut = true;
             // A new timer is created for every publish, and the previous instance is not disposed
             // here.
             _timer = new System.Timers.Timer(progressTimeout);
@@ -427,7 +427,7 @@ namespace DaldaLia.M5.Desktop
             _timer.Stop();
             _provider.UnsubscribeToAsynWorkEvents();
 
-            if (_timeTimeOut)
+            if (_publishTimedOut)
             {
                 _log.Debug("Timeout waiting for PublishDrawings()");
                  // On the UI thread, like the rest of the method's screen work.

@@ -116,7 +116,7 @@ namespace DaldaLia.M5.Desktop
         public string DrawingAreaTabText { get { return _languageService.GetText(58714); } }
         public string DrawingListTabText { get { return _languageService.GetText(58715); } }
 
-        public String ShowAsListViewHeaderTetx { get { return _languageService.GetText(58716); } }
+        public String ShowAsListViewHeaderText { get { return _languageService.GetText(58716); } }
         public String TypeListViewHeaderText { get { return _languageService.GetText(58717); } }
         public String NameListViewHeaderText { get { return _languageService.GetText(58718); } }
         public String ManageIconText { get { return _languageService.GetText(58719); } }
@@ -175,8 +175,7 @@ namespace DaldaLia.M5.Desktop
 
         private void RequestCurrentDropLocation(object sender, RequestDropLocationOnDrawingEventArgs requestDropLocationOnDrawingEventArgs)
         {
-            Point cursorLocation = DrawingEditView.CurrentMouseLocation;
-            requestDropLocationOnDrawingEventArgs.DropLocationOnDrawing = cursorLocation;
+            requestDropLocationOnDrawingEventArgs.DropLocationOnDrawing = DrawingEditView.CurrentMouseLocation;
         }
 
         /// <summary>

@@ -429,10 +429,10 @@ namespace DaldaLia.M5.Desktop
 
                 // Limits apply regardless of orientation: the short side may be up to 1024 and the
                 // long side up to 2048, so 2048x1024 and 1024x2048 both pass quietly.
-                var imageWidthMin = Math.Min(image.Height, image.Width);
-                var imageWidthMax = Math.Max(image.Height, image.Width);
+                var shortSide = Math.Min(image.Height, image.Width);
+                var longSide = Math.Max(image.Height, image.Width);
 
-                if (imageWidthMin > 1024 || imageWidthMax > 2048)
+                if (shortSide > 1024 || longSide > 2048)
                 {
                     // Oversized images are only warned about; they are still used.
                     OnWarningShowMessage(_languageService.GetText(TextTranslations.BackgroundImageToLarge, "2048", "1024"));

@@ -17,10 +17,10 @@ namespace DaldaLia.M5.Desktop
         /// </summary>
         private void StateWindowOkButtonClick(object sender, RoutedEventArgs e)
         {
-            if (!(StateWindowBox.SelectedItem is StateWindowItem stateWindowtem)) return;
+            if (!(StateWindowBox.SelectedItem is StateWindowItem stateWindowItem)) return;
             if (_vm == null) return;
-            var converted = _drawingProvider.UpgradeIngrafDrawing(stateWindowtem.StateWindow.AutoPrimaryKey);
-            FinishingConvertion(converted);
+            var converted = _drawingProvider.UpgradeIndigrafDrawing(stateWindowItem.StateWindow.AutoPrimaryKey);
+            FinishConversion(converted);
             _vm.SetDrawingToEdit(converted);
             Close();
         }
@@ -29,7 +29,7 @@ namespace DaldaLia.M5.Desktop
         /// Gives alarm sections, doors and cameras a 28 percent icon size on the converted drawing;
         /// other item kinds keep theirs.
         /// </summary>
-        private void FinishingConvertion(DrawingModel drawing)
+        private void FinishConversion(DrawingModel drawing)
         {
             foreach (var drawingItem in drawing.Items)
             {

@@ -475,7 +475,7 @@ namespace DaldaLia.M5.RcardService.Proxy
         /// </summary>
         /// <param name="stateWindowId"></param>
         /// <returns></returns>
-        public DrawingModel UpgradeIngrafDrawing(int stateWindowId)
+        public DrawingModel UpgradeIndigrafDrawing(int stateWindowId)
         {
             StateWindowRequest request = _client.PrepareRequest(new StateWindowRequest());
             request.UpgradeStateWindowId = stateWindowId;

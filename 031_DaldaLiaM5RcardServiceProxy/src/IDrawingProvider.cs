@@ -34,7 +34,7 @@ namespace DaldaLia.M5.RcardService.Proxy
         ObservableCollection<DrawingUnitRelationModel> GetAllDrawingUnitRelations();
         DrawingUnitRelationModel GetDrawingUnitRelation(int drawingId, int unitId);
         List<StateWindowTransferObject> GetAllStateWindows(bool overview = false);
-        DrawingModel UpgradeIngrafDrawing(int stateWindowId);
+        DrawingModel UpgradeIndigrafDrawing(int stateWindowId);
         DrawingUnitRelationModel SetDrawingToUnitRelation(DrawingUnitRelationModel relation);
         void DeleteDrawingToUnitMap(DrawingUnitRelationModel relation);
         void PublishDrawings(int workId);

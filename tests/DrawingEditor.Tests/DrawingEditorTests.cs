@@ -96,7 +96,7 @@ namespace DrawingEditor.Tests
 
             Assert.Equal(1, popup.AccessLevel);
             popup.AccessLevel = 256 | 4;
-            popup.CreateOrUpdateRelation();
+            popup.ApplyAccessLevel();
 
             Assert.Equal(260, setting.AccessLevel);
         }
