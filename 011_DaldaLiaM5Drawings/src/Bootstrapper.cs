@@ -151,7 +151,7 @@ namespace DaldaLia.M5.Drawings
 
         private bool Logon()
         {
-            if (SilentLogonView.AreAutoLogonPropertiesDefinied())
+            if (SilentLogonView.AreAutoLogonPropertiesDefined())
             {
                 _logger.Debug("Initializing silent logon");
                 var window = (Window)this.Container.Resolve<SilentLogonView>();
@@ -201,8 +201,8 @@ namespace DaldaLia.M5.Drawings
                     // Parts after the second ';' are ignored.
                     var guid = splittedText[1];
 
-                    properties["AutoLogonGuid"] = guid;
-                    properties["AutoLogonServiceAddress"] = serviceAddress;
+                    properties[SilentLogonView.PropertyAutoLogonGuid] = guid;
+                    properties[SilentLogonView.PropertyAutoLogonServiceAddress] = serviceAddress;
                 }
                 else if (argument.StartsWith("-s", StringComparison.CurrentCultureIgnoreCase))
                 {
@@ -224,7 +224,7 @@ namespace DaldaLia.M5.Drawings
                 else if (argument.StartsWith("-n", StringComparison.CurrentCultureIgnoreCase))
                 {
                     var identity = argument.Substring("-n".Length).Trim();
-                    properties["AutoLogonIdentity"] = identity;
+                    properties[SilentLogonView.PropertyAutoLogonIdentity] = identity;
                 }
                 else
                 {
@@ -270,7 +270,7 @@ namespace DaldaLia.M5.Drawings
             WriteExceptionToLog(ex);
 
             // This must be after the dialog has shown, because after this, we cannot use UI at all.
-            Application.Current.Shutdown(1000);
+            Application.Current.Shutdown((int)ExitCode.UnhandledException);
         }
 
         private void WriteExceptionToLog(Exception ex)

@@ -11,11 +11,11 @@ namespace DaldaLia.M5.Desktop
     /// </summary>
     public partial class DoubleLoginWindow : MetroWindow
     {
+        private readonly ILanguageService _languageService;
         /// <summary>
         /// Set to true only by the OK path; closing the window any other way leaves it false, so
         /// callers must check it before reading UserName and Password.
         /// </summary>
-        private readonly ILanguageService _languageService;
         public bool UserPressedOk;
 		public string UserName { get; set; }
 		public string Password { get; set; }

@@ -47,7 +47,7 @@ namespace DaldaLia.M5.Desktop
             
             // Without both required keys, the window closes with a false result and no connection
             // is tried.
-            if (!AreAutoLogonPropertiesDefinied())
+            if (!AreAutoLogonPropertiesDefined())
             {
                 _logger.Error("No auto logon properties definied. Exiting silent logon winwow.");
                 DialogResult = false;
@@ -67,7 +67,7 @@ namespace DaldaLia.M5.Desktop
             _viewModel.LogonSilently(address, guid, _languageService.CurrentLanguage.Language, identity);
         }
 
-        public static bool AreAutoLogonPropertiesDefinied()
+        public static bool AreAutoLogonPropertiesDefined()
         {
             return Application.Current.Properties.Contains(PropertyAutoLogonGuid) && Application.Current.Properties.Contains(PropertyAutoLogonServiceAddress);
         }

@@ -60,22 +60,22 @@ namespace DaldaLia.M5.Desktop
              if(File.Exists(SelectedRcardSystemsFile))
              {
                     var doc = XDocument.Load(SelectedRcardSystemsFile);
-                    var serverName = doc.Root.Attribute("ServerName");
-					if (serverName != null)
+                    var attribute = doc.Root.Attribute("ServerName");
+					if (attribute != null)
 					{
-						ServerName = serverName.Value;
+						ServerName = attribute.Value;
 					}
 
-					serverName = doc.Root.Attribute("LastSystemName");
-					if (serverName != null)
+					attribute = doc.Root.Attribute("LastSystemName");
+					if (attribute != null)
 					{
-						LastSystemName = serverName.Value;
+						LastSystemName = attribute.Value;
 					}
 
-					serverName = doc.Root.Attribute("LastServerName");
-					if (serverName != null)
+					attribute = doc.Root.Attribute("LastServerName");
+					if (attribute != null)
 					{
-						LastServerName = serverName.Value;
+						LastServerName = attribute.Value;
 					}
 
                     // Descendants finds system elements at any depth. Each element's text is the
