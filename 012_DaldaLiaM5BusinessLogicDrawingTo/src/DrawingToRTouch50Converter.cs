@@ -49,9 +49,9 @@ namespace DaldaLia.M5.BusinessLogic.DrawingToRTouch50Converter
             // Graphics are synchronised first because every relation built below looks up its
             // graphic by icon id, and GetGraphicObject throws NoNullAllowedException when none
             // matches.
-            _rTouch50Graphics.SyncronizeGraphicalObjects(connection, workId);
+            _rTouch50Graphics.SynchronizeGraphicalObjects(connection, workId);
             ConvertDrawings(connection, workId);
-            _rTouch50Relations.Syncronize(connection, workId);
+            _rTouch50Relations.Synchronize(connection, workId);
             connection.OnServerProgressInfo(workId, 75, 100);
         }
 
@@ -101,17 +101,17 @@ namespace DaldaLia.M5.BusinessLogic.DrawingToRTouch50Converter
             foreach (var relation in graphicRelationsToCreate)
             {
                 _drawingConvertedGraphicRelationDao.Create(connection, relation);
-                _logger.Info("CREATE " + relation.SourceTable + " ID:" + relation.DrawingItemId.ToString((IFormatProvider)CultureInfo.InvariantCulture));
+                _logger.Info("CREATE " + relation.SourceTable + " ID:" + relation.DrawingItemId.ToString(CultureInfo.InvariantCulture));
             }
             foreach (var relation in graphicRelationsToUpdate)
             {
                 _drawingConvertedGraphicRelationDao.Update(connection, relation);
-                _logger.Info("UPDATE " + relation.SourceTable + " ID:" + relation.DrawingItemId.ToString((IFormatProvider)CultureInfo.InvariantCulture));
+                _logger.Info("UPDATE " + relation.SourceTable + " ID:" + relation.DrawingItemId.ToString(CultureInfo.InvariantCulture));
             }
             foreach (var relation in obsoleteGraphicRelationsToDelete)
             {
                 _drawingConvertedGraphicRelationDao.DeleteById(connection, relation.Id);
-                _logger.Info("DELETE " + relation.SourceTable + " ID:" + relation.DrawingItemId.ToString((IFormatProvider)CultureInfo.InvariantCulture));
+                _logger.Info("DELETE " + relation.SourceTable + " ID:" + relation.DrawingItemId.ToString(CultureInfo.InvariantCulture));
             }
 
             connection.OnServerProgressInfo(workId, 30, 100);
@@ -130,7 +130,7 @@ namespace DaldaLia.M5.BusinessLogic.DrawingToRTouch50Converter
             foreach (var drawing in updatedRTouchDrawings)
             {
                 _drawingConvertedDao.Update(connection, drawing);
-                _logger.Info("UPDATE " + drawing.GetType() + " ID:" + drawing.Id.ToString((IFormatProvider)CultureInfo.InvariantCulture));
+                _logger.Info("UPDATE " + drawing.GetType() + " ID:" + drawing.Id.ToString(CultureInfo.InvariantCulture));
             }
 
             connection.OnServerProgressInfo(workId, 35, 100);
@@ -249,7 +249,7 @@ namespace DaldaLia.M5.BusinessLogic.DrawingToRTouch50Converter
                 // relation for its opened icon, so a door normally has two relations: closed and
                 // opened.
                 drawing.Items.Where(SupportedObjects)
-                    .ToList().ForEach((Action<DrawingItem>) (item =>
+                    .ToList().ForEach(item =>
                     {
                         if (itemRelations.Find(relation =>
                                 relation.DrawingItemId == item.Id &&
@@ -265,23 +265,23 @@ namespace DaldaLia.M5.BusinessLogic.DrawingToRTouch50Converter
                                 SourceTable = DrawingItemTable.GetSourceTable(item)
                             });
 
-                            DrawingConvertedGraphic iconObject2;
+                            DrawingConvertedGraphic openedIconGraphic;
                             // The opened-icon relation is added only when a converted graphic
                             // exists for that icon. A missing closed icon throws instead.
-                            if (item is DrawingDoor && (iconObject2 = GetGraphicObject2(item)) != null)
+                            if (item is DrawingDoor && (openedIconGraphic = GetOpenedIconGraphic(item)) != null)
                             {
                                 graphicRelationsToCreate.Add(new DrawingConvertedGraphicRelation
                                 {
                                     Id = 0,
                                     DrawingItemId = item.Id,
                                     DrawingConvertedId = GetDrawingConvertedId(drawing),
-                                    DrawingConvertedGraphicId = iconObject2.Id,
+                                    DrawingConvertedGraphicId = openedIconGraphic.Id,
                                     CentralUnitConnectionId = GetCentralUnitConnectionId(item),
                                     SourceTable = DrawingItemTable.GetSourceTable(item)
                                 });
                             }
                         }
-                    }));
+                    });
             }
             return graphicRelationsToCreate;
         }
@@ -303,7 +303,7 @@ namespace DaldaLia.M5.BusinessLogic.DrawingToRTouch50Converter
 
         private IEnumerable<DrawingConvertedGraphicRelation> DrawingConvertedRelationsToUpdate(IEnumerable<Drawing> allDrawings, List<Drawing> drawingsWithoutRelations)
         {
-            var drawingsToUpdate = new List<DrawingConvertedGraphicRelation>();
+            var relationsToUpdate = new List<DrawingConvertedGraphicRelation>();
 
             foreach (var drawing in allDrawings)
             {                
@@ -312,15 +312,15 @@ namespace DaldaLia.M5.BusinessLogic.DrawingToRTouch50Converter
                 var itemRelations = _drawingConvertedGraphicRelations.FindAll(relation => relation.DrawingConvertedId == GetDrawingConvertedId(drawing));
                 // The drawing-level relation is updated in place, keeping its Id and timestamp,
                 // when the drawing's background graphic has changed.
-                var relationWithGraphicPoligon = itemRelations.Find(relation => relation.DrawingConvertedId == GetDrawingConvertedId(drawing) && relation.SourceTable == RaTable.DRAWING);
+                var backgroundRelation = itemRelations.Find(relation => relation.DrawingConvertedId == GetDrawingConvertedId(drawing) && relation.SourceTable == RaTable.DRAWING);
 
-                if (relationWithGraphicPoligon != null && relationWithGraphicPoligon.DrawingConvertedGraphicId != GetGraphicObject(drawing).Id)
-                    drawingsToUpdate.Add(new DrawingConvertedGraphicRelation
+                if (backgroundRelation != null && backgroundRelation.DrawingConvertedGraphicId != GetGraphicObject(drawing).Id)
+                    relationsToUpdate.Add(new DrawingConvertedGraphicRelation
                     {
-                        Id = relationWithGraphicPoligon.Id,
-                        SourceTable = relationWithGraphicPoligon.SourceTable,
-                        CentralUnitConnectionId = relationWithGraphicPoligon.CentralUnitConnectionId,
-                        ChangedTimeStamp = relationWithGraphicPoligon.ChangedTimeStamp,
+                        Id = backgroundRelation.Id,
+                        SourceTable = backgroundRelation.SourceTable,
+                        CentralUnitConnectionId = backgroundRelation.CentralUnitConnectionId,
+                        ChangedTimeStamp = backgroundRelation.ChangedTimeStamp,
                         DrawingConvertedId = GetDrawingConvertedId(drawing),
                         DrawingConvertedGraphicId = GetGraphicObject(drawing).Id,
                         DrawingItemId = drawing.Id
@@ -341,18 +341,18 @@ namespace DaldaLia.M5.BusinessLogic.DrawingToRTouch50Converter
                     if (drawingItem is DrawingDoor)
                     {
                         int closedIconId = GetGraphicObject(drawingItem).Id;
-                        int openedIconId = GetGraphicObject2(drawingItem) != null ? GetGraphicObject2(drawingItem).Id : 0;
+                        int openedIconId = GetOpenedIconGraphic(drawingItem) != null ? GetOpenedIconGraphic(drawingItem).Id : 0;
 
-                        var relation1 = itemRelationsOld.Find(relation => relation.DrawingConvertedGraphicId == closedIconId);
-                        if (relation1 != null)
+                        var closedIconRelation = itemRelationsOld.Find(relation => relation.DrawingConvertedGraphicId == closedIconId);
+                        if (closedIconRelation != null)
                         {
-                            itemRelationsOld.Remove(relation1);
+                            itemRelationsOld.Remove(closedIconRelation);
                             closedIconId = 0;
                         }
-                        var relation2 = itemRelationsOld.Find(relation => relation.DrawingConvertedGraphicId == openedIconId);
-                        if (relation2 != null)
+                        var openedIconRelation = itemRelationsOld.Find(relation => relation.DrawingConvertedGraphicId == openedIconId);
+                        if (openedIconRelation != null)
                         {
-                            itemRelationsOld.Remove(relation2);
+                            itemRelationsOld.Remove(openedIconRelation);
                             openedIconId = 0;
                         }
 
@@ -365,7 +365,7 @@ namespace DaldaLia.M5.BusinessLogic.DrawingToRTouch50Converter
                             var firstOrDefault = itemRelationsOld.Find(relation => true);
                             if (firstOrDefault != null)
                             {
-                                drawingsToUpdate.Add(new DrawingConvertedGraphicRelation
+                                relationsToUpdate.Add(new DrawingConvertedGraphicRelation
                                 {
                                     Id = firstOrDefault.Id,
                                     DrawingItemId = firstOrDefault.DrawingItemId,
@@ -384,7 +384,7 @@ namespace DaldaLia.M5.BusinessLogic.DrawingToRTouch50Converter
                             var firstOrDefault = itemRelationsOld.Find(relation => true);
                             if (firstOrDefault != null)
                             {
-                                drawingsToUpdate.Add(new DrawingConvertedGraphicRelation
+                                relationsToUpdate.Add(new DrawingConvertedGraphicRelation
                                 {
                                     Id = firstOrDefault.Id,
                                     DrawingItemId = firstOrDefault.DrawingItemId,
@@ -407,7 +407,7 @@ namespace DaldaLia.M5.BusinessLogic.DrawingToRTouch50Converter
                             if (item.DrawingConvertedGraphicId == GetGraphicObject(drawingItem).Id)
                                 continue;
 
-                            drawingsToUpdate.Add(new DrawingConvertedGraphicRelation
+                            relationsToUpdate.Add(new DrawingConvertedGraphicRelation
                             {
                                 Id = item.Id,
                                 DrawingItemId = item.DrawingItemId,
@@ -421,7 +421,7 @@ namespace DaldaLia.M5.BusinessLogic.DrawingToRTouch50Converter
                     }
                 }                
             }
-            return drawingsToUpdate;
+            return relationsToUpdate;
         }
 
         private List<DrawingConvertedGraphicRelation> GetDrawingConvertedRelationsToDelete(List<Drawing> allDrawings, List<Drawing> drawingsWithoutRelations)
@@ -496,9 +496,9 @@ namespace DaldaLia.M5.BusinessLogic.DrawingToRTouch50Converter
             return convertedGraphic;
         }
 
-        private DrawingConvertedGraphic GetGraphicObject2(DrawingItem item)
+        private DrawingConvertedGraphic GetOpenedIconGraphic(DrawingItem item)
         {
-            return _drawingConvertedGraphics.Find(gr => gr.DrawingIconId == GetItemIcon2Id(item) && gr.IconSourceTable == DrawingItemTable.GetItemIconSourceTable(item));
+            return _drawingConvertedGraphics.Find(gr => gr.DrawingIconId == GetOpenedIconId(item) && gr.IconSourceTable == DrawingItemTable.GetItemIconSourceTable(item));
         }
 
         private DrawingConvertedGraphic GetGraphicObject(Drawing drawing)
@@ -566,7 +566,7 @@ namespace DaldaLia.M5.BusinessLogic.DrawingToRTouch50Converter
             throw new NotImplementedException("The type:" + item.GetType() + " is not implemented!");
         }
 
-        static private int GetItemIcon2Id(DrawingItem item)
+        static private int GetOpenedIconId(DrawingItem item)
         {
             // Only doors have a second icon. Zero is returned for every other type.
             if (item is DrawingDoor)
@@ -644,10 +644,10 @@ namespace DaldaLia.M5.BusinessLogic.DrawingToRTouch50Converter
 
             foreach (var convertedDrawing in _allConvertedDrawings)
             {
-                var drawingExits = allDrawings.Find(drw => drw.Id == convertedDrawing.DrawingId);
+                var sourceDrawing = allDrawings.Find(drw => drw.Id == convertedDrawing.DrawingId);
                 // A converted drawing is obsolete when its source drawing is gone or has lost all
                 // its unit relations.
-                if (drawingExits == null || IsFound(drawingExits, drawingsWithoutRelations))
+                if (sourceDrawing == null || IsFound(sourceDrawing, drawingsWithoutRelations))
                 {
                     drawings.Add(new DrawingConverted
                     {
@@ -675,28 +675,28 @@ namespace DaldaLia.M5.BusinessLogic.DrawingToRTouch50Converter
                 // Every relation is expected to match an item of this drawing. Relations without a
                 // matching item were deleted before this runs.
                 DrawingItem drawingObject = drawing.Items.Find(item => item.Id == drawingConvertedGraphicRelation.DrawingItemId && DrawingItemTable.GetSourceTable(item) == drawingConvertedGraphicRelation.SourceTable);
-                var n = AdjustLocationToCenter(drawingObject);
-                var p = GetAreaLabelPosition(drawingObject);
+                var location = AdjustLocationToCenter(drawingObject);
+                var labelPosition = GetAreaLabelPosition(drawingObject);
 
                 graphicalObjects.Add(new ObjectNode
                 {
                     Type = drawingObject.GetType(),
                     ObjectGuid = GuidFactory.CreateGuid(drawingObject),
                     Angle = GetAngle(drawingObject),
-                    LocationX = n.X,
-                    LocationY = n.Y,
+                    LocationX = location.X,
+                    LocationY = location.Y,
                     Name = drawingObject.Name,
                     GraphicObjectGuid = GuidFactory.CreateGraphicalObjectGuid(drawingConvertedGraphicRelation.DrawingConvertedGraphicId),
                     ShowObjectTextAttribute = GetShowTextAttribute(drawingObject),
                     ShowObjectIconAttribute = GetShowIconAttribute(drawingObject, drawingConvertedGraphicRelation.DrawingConvertedGraphicId),
                     IconSizeInPercent = GetDrawingItemIconSize(drawingObject),
-                    LabelX = p.X,
-                    LabelY = p.Y,
+                    LabelX = labelPosition.X,
+                    LabelY = labelPosition.Y,
                     DoorCmdAttribute = GetDoorCmdAttribute(drawingObject)
                 });
             }
 
-            var relationWithPoligons = _drawingConvertedGraphicRelations.Find(relation =>
+            var backgroundRelation = _drawingConvertedGraphicRelations.Find(relation =>
                 relation.DrawingConvertedId == drawingConverted.Id && relation.SourceTable == RaTable.DRAWING);
 
             var xml = new XDocument(
@@ -705,7 +705,7 @@ namespace DaldaLia.M5.BusinessLogic.DrawingToRTouch50Converter
                     new XAttribute("guid", GuidFactory.CreateDrawingGuid(drawingConverted.Id)),
                     new XAttribute("name", drawing.Name ?? ""),
                     new XAttribute("desc", drawing.Description ?? ""),
-                    new XAttribute("file", GuidFactory.CreateGraphicalObjectGuid(relationWithPoligons.DrawingConvertedGraphicId)),
+                    new XAttribute("file", GuidFactory.CreateGraphicalObjectGuid(backgroundRelation.DrawingConvertedGraphicId)),
                     new XAttribute("show", "{}"),
                     new XElement("gfxs", graphicalObjects.Select(CreateXMLAttributeForGraphicObject))));
 
@@ -734,8 +734,8 @@ namespace DaldaLia.M5.BusinessLogic.DrawingToRTouch50Converter
             // with its opened icon (1) gives 3 | (1 << 2) = 7.
             if (objectNode.ShowObjectTextAttribute > 0 || objectNode.ShowObjectIconAttribute > 0)
             {
-                int tmp = objectNode.ShowObjectTextAttribute | ((objectNode.ShowObjectIconAttribute & 3) << 2);
-                list.Add(new XAttribute("cap", tmp));
+                int cap = objectNode.ShowObjectTextAttribute | ((objectNode.ShowObjectIconAttribute & 3) << 2);
+                list.Add(new XAttribute("cap", cap));
             }
 
             // cmd is written only for doors that have at least one command enabled.
@@ -832,7 +832,7 @@ namespace DaldaLia.M5.BusinessLogic.DrawingToRTouch50Converter
             }
 
             var exception = new NotImplementedException("The object type is not supported. " + drawingItem.GetType());
-            _logger.Fatal((object)exception);
+            _logger.Fatal(exception);
             throw exception;
         }
 

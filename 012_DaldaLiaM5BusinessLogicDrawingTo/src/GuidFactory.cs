@@ -37,7 +37,7 @@ namespace DaldaLia.M5.BusinessLogic.DrawingToRTouch50Converter
 
             if (door != null)
             {
-                return string.Format("{{pk{0}|tbl{1}}}", door.Unit.Id, 14);
+                return string.Format("{{pk{0}|tbl{1}}}", door.Unit.Id, (int)SystemResources.RaTable.VUnits);
             }
 
             var attendanceArea = drawingItem as DrawingAttendanceArea;
@@ -55,7 +55,7 @@ namespace DaldaLia.M5.BusinessLogic.DrawingToRTouch50Converter
                 return string.Format(
                     "{{pk{0}|tbl{1}|io{2}|type{3}}}",
                     alarmSection.AlarmSection.UnitId,
-                    14,
+                    (int)SystemResources.RaTable.VUnits,
                     alarmSection.AlarmSection.InputPortNumber,
                     1);
             }
@@ -67,7 +67,7 @@ namespace DaldaLia.M5.BusinessLogic.DrawingToRTouch50Converter
                 return string.Format(
                     "{{pk{0}|tbl{1}}}",
                     linkDrawing.ReferencedDrawing.Id,
-                    70);
+                    (int)SystemResources.RaTable.DRAWING);
             }
 
             return "";

@@ -7,7 +7,7 @@ using BO = DaldaLia.M5.BusinessObjects;
 using DRWG = DaldaLia.M5.BusinessObjects.Drawings;
 using DA = DaldaLia.M5.DataAccessContract;
 using LOG = DaldaLia.M5.LoggingContract;
-using R = DaldaLia.M5.ImageToolkit.Tessellation;
+using DaldaLia.M5.ImageToolkit;
 
 namespace DaldaLia.M5.BusinessLogic.DrawingToRTouch50Converter
 {
@@ -44,7 +44,7 @@ namespace DaldaLia.M5.BusinessLogic.DrawingToRTouch50Converter
         }
 
         //-------------------------------------------------------------------
-        public void SyncronizeGraphicalObjects(DA.IRaSystemConnection connection, int workId)
+        public void SynchronizeGraphicalObjects(DA.IRaSystemConnection connection, int workId)
         {
             // Progress runs 5, 10, 15 out of 100 across the read and compare steps; UpdateDatabase
             // reports no further progress.
@@ -256,13 +256,13 @@ namespace DaldaLia.M5.BusinessLogic.DrawingToRTouch50Converter
                 return graphic.IconSourceTable==SystemResources.RaTable.DRAWING_ITEM_ICON;
             }))
             {
-                var allDrawingItemIcon=allDrawingItemIcons.Find(delegate(DRWG.DrawingItemIcon item)
+                var sourceIcon=allDrawingItemIcons.Find(delegate(DRWG.DrawingItemIcon item)
                 {
                     return item.Id==drawingConvertedGraphic.DrawingIconId;
                 });
                 // A graphic whose icon no longer exists is obsolete; if several graphics point at
                 // the same missing icon, each is listed.
-                if(allDrawingItemIcon==null)
+                if(sourceIcon==null)
                 {
                     var obsoleteDrawingConvertedGraphic=new BO.DrawingConvertedGraphic
                     {
@@ -363,11 +363,11 @@ namespace DaldaLia.M5.BusinessLogic.DrawingToRTouch50Converter
                 return graphic.IconSourceTable==SystemResources.RaTable.DRAWING;
             }))
             {
-                var allDrawing=this._allDrawings.Find(delegate(DRWG.Drawing drwConv)
+                var sourceDrawing=this._allDrawings.Find(delegate(DRWG.Drawing drawing)
                 {
-                    return drwConv.Id==drawingConvertedGraphic.DrawingIconId;
+                    return drawing.Id==drawingConvertedGraphic.DrawingIconId;
                 });
-                if(allDrawing==null)
+                if(sourceDrawing==null)
                 {
                     var obsoleteConvertedGraphic=new BO.DrawingConvertedGraphic
                     {
@@ -479,9 +479,9 @@ namespace DaldaLia.M5.BusinessLogic.DrawingToRTouch50Converter
                 // before UpdateDatabase.
                 throw new NotImplementedException("The type "+item.GetType()+" is not supported.");
             }
-            // The corner list is passed straight to R.Tessellate, and its byte result is stored as
-            // the graphic.
-            return R.Tessellate(area);
+            // The corner list is passed straight to Tessellation.Tessellate, and its byte result is
+            // stored as the graphic.
+            return Tessellation.Tessellate(area);
         }
 
         /// <summary>
@@ -499,14 +499,14 @@ namespace DaldaLia.M5.BusinessLogic.DrawingToRTouch50Converter
                 return DrawingItemTable.ContainsArea(graphic.IconSourceTable);
             })) 
             { 
-                var allDrawingItemWithArea=allDrawingItemsWithArea.Find(delegate(DRWG.DrawingItem item)
+                var sourceItem=allDrawingItemsWithArea.Find(delegate(DRWG.DrawingItem item)
                 {
                     // The item must match both by Id and by the type mapped from the graphic's
                     // source table, so a graphic is not kept alive by an item of another type that
                     // shares its Id.
                     return item.Id==convertedGraphic.DrawingIconId&&item.GetType()==DrawingItemTable.GetObjectType(convertedGraphic.IconSourceTable);
                 });
-                if(allDrawingItemWithArea==null)
+                if(sourceItem==null)
                 {
                     var obsoleteDrawingConvertedGraphic=new BO.DrawingConvertedGraphic
                     {

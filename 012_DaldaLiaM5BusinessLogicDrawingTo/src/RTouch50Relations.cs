@@ -28,7 +28,7 @@ namespace DaldaLia.M5.BusinessLogic.DrawingToRTouch50Converter
         /// here are not in the existing list and are never deleted or updated in this same pass.
         /// Progress goes 40, 45, 50 out of 100.
         /// </summary>
-        public void Syncronize(IRaSystemConnection connection, int workId)
+        public void Synchronize(IRaSystemConnection connection, int workId)
         {
             connection.OnServerProgressInfo(workId, 40, 100);
             List<DrawingUnitRelation> drawingUnitRelations = _drawingUnitRelationDao.Read(connection);
