@@ -148,11 +148,11 @@ namespace DaldaLia.M5.VideoSystems.GenericVideoSystem
             }
             // Decoded whole while the response is open, and frozen so the view can show a frame
             // made on the timer thread.
-            JpegBitmapDecoder imageTransformer = new JpegBitmapDecoder(
+            JpegBitmapDecoder decoder = new JpegBitmapDecoder(
                 responseStream, 
                 BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.OnLoad
                 );
-            var frame = imageTransformer.Frames[0];
+            var frame = decoder.Frames[0];
             frame.Freeze();
             
             // The timestamp is local time when decoding finished, not the time the camera took the
@@ -166,8 +166,7 @@ namespace DaldaLia.M5.VideoSystems.GenericVideoSystem
         /// </summary>
         internal IEnumerable<GenericImage> GetRecordedImageSequence(DateTime startTime, DateTime endTime, Action<string> loggerFunction)
         {
-            IEnumerable<GenericImage> imageSequence = new List<GenericImage>();
-            return imageSequence;
+            return new List<GenericImage>();
         }
 
         #region ...UserControls...

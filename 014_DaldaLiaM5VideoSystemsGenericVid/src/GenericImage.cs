@@ -49,9 +49,9 @@ namespace DaldaLia.M5.VideoSystems.GenericVideoSystem
             ImageSource = null;
             // Rewinding lets the same stream be decoded again after earlier reads.
             _imageStream.Seek(0, SeekOrigin.Begin);
-            var jpegImageTransformator = new JpegBitmapDecoder(_imageStream, BitmapCreateOptions.IgnoreImageCache,
+            var decoder = new JpegBitmapDecoder(_imageStream, BitmapCreateOptions.IgnoreImageCache,
                 BitmapCacheOption.None);
-            return jpegImageTransformator.Frames[0];
+            return decoder.Frames[0];
         }
     }
 }

@@ -111,9 +111,9 @@ namespace DaldaLia.M5.ImageToolkit
 
         private static byte[] GetDataFromPointer(IntPtr bytesPointer, int numberOfBytes)
         {
-            byte[] intBytes = new byte[numberOfBytes];
-            Marshal.Copy(bytesPointer, intBytes, 0, numberOfBytes);
-            return intBytes;
+            byte[] data = new byte[numberOfBytes];
+            Marshal.Copy(bytesPointer, data, 0, numberOfBytes);
+            return data;
         }
     }
 }
