@@ -40,8 +40,8 @@ namespace RaClientSecurity
             set
             {
                 m_CliTransport = value;
-                m_AuthLevel = AuthLevel.RPC_C_AUTHN_LEVEL_PKT_INTEGRITY;
-                m_ImpLevel = ImpLevel.RPC_C_IMP_LEVEL_IMPERSONATE;
+                m_AuthLevel = DEFAULT_AUTH_LEVEL;
+                m_ImpLevel = DEFAULT_IMP_LEVEL;
             }
         }
         public AuthLevel AuthLevel
@@ -76,11 +76,11 @@ namespace RaClientSecurity
         /// </summary>
         public AuthError InitServerDefaultValues(string serverLocation, CliTransport cliTransport = CliTransport.UNKNOWN)
         {
-            var cls = new RACLILib.RaCliUtils();
+            var cliUtils = new RACLILib.RaCliUtils();
             m_ServerLocation = serverLocation;
             int transport = (int)cliTransport;
             int authLevel = 0; int impLevel = 0; int port = 0; 
-            m_ReadStatus = (AuthError) cls.InitServerDefaultValues(ref m_ServerLocation, ref transport, out authLevel, out impLevel, out port, out m_Certificate);
+            m_ReadStatus = (AuthError) cliUtils.InitServerDefaultValues(ref m_ServerLocation, ref transport, out authLevel, out impLevel, out port, out m_Certificate);
             // Copied back only after the call, because the COM method takes plain ints by ref or
             // out.
             m_CliTransport = (CliTransport)transport;
@@ -142,7 +142,7 @@ namespace RaClientSecurity
 			//	Reading values from registry
 			try
 			{
-				RegistryKey theRegkey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Wow6432Node\FENVATIA\Security\" + m_ServerLocation);
+				RegistryKey theRegkey = Registry.LocalMachine.OpenSubKey(Utils.REG_FENVATIA_SECURITY + "\\" + m_ServerLocation);
 				if (theRegkey == null)
 					return InitServerDefaultValues (m_ServerLocation, CliTransport.UNKNOWN);
 
@@ -181,7 +181,7 @@ namespace RaClientSecurity
 		{
 			try
 			{
-				RegistryKey theRegkey = Registry.LocalMachine.CreateSubKey (@"SOFTWARE\Wow6432Node\FENVATIA\Security\" + m_ServerLocation);
+				RegistryKey theRegkey = Registry.LocalMachine.CreateSubKey (Utils.REG_FENVATIA_SECURITY + "\\" + m_ServerLocation);
 				// The transport is written before the switch. An unknown transport therefore still
 				// leaves AllowAll stored while ERROR_REG_ALLOWALL is returned.
 				theRegkey.SetValue("AllowAll", (int)m_CliTransport);
@@ -214,7 +214,7 @@ namespace RaClientSecurity
         {
             try
             {
-                var theRegkey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Wow6432Node\FENVATIA\Security\" + serverLocation, false);
+                var theRegkey = Registry.LocalMachine.OpenSubKey(Utils.REG_FENVATIA_SECURITY + "\\" + serverLocation, false);
                 // A missing key makes theRegkey null, and the exception it causes lands in the
                 // catch and gives false. A key that exists without AllowAll also counts as not
                 // existing.
@@ -236,9 +236,9 @@ namespace RaClientSecurity
 				case CliTransport.DCOM_DOMAIN:  //  = DCOM transport
 				case CliTransport.DCOM_WORKGROUP:  //  = DCOM transport
 					// Later checks overwrite res, so only the last failing check is reported.
-					if ((int)m_AuthLevel > 6)
+					if ((int)m_AuthLevel > (int)AuthLevel.RPC_C_AUTHN_LEVEL_PKT_PRIVACY)
 						res = AuthError.ERROR_REG_AUTHLEVEL;
-					if ((int)m_ImpLevel > 4)
+					if ((int)m_ImpLevel > (int)ImpLevel.RPC_C_IMP_LEVEL_DELEGATE)
 						res = AuthError.ERROR_REG_IMPLEVEL;
 					// Domain DCOM also needs at least connect-level authentication and
 					// identify-level impersonation. Workgroup DCOM accepts any level up to the
@@ -267,7 +267,7 @@ namespace RaClientSecurity
 		{
 			try
 			{
-				Registry.LocalMachine.CreateSubKey (@"SOFTWARE\Wow6432Node\FENVATIA\Security", false);
+				Registry.LocalMachine.CreateSubKey (Utils.REG_FENVATIA_SECURITY, false);
 			}
 			catch (Exception)
 			{
@@ -282,7 +282,7 @@ namespace RaClientSecurity
 			//	Removing storage locations
 			try
 			{
-				var strRegPath = @"SOFTWARE\Wow6432Node\FENVATIA\Security";
+				var strRegPath = Utils.REG_FENVATIA_SECURITY;
 				var rk = Registry.LocalMachine.OpenSubKey (strRegPath, true);
 				// Deletion errors, such as a missing subkey, are ignored, so removal still carries
 				// on with the last-server cleanup below.

@@ -724,10 +724,10 @@ namespace RaClientSecurity
 
                 try
                 {
-                    CRaSecurityHlp raUtilsEx = new CRaSecurityHlp();
+                    CRaSecurityHlp securityHelper = new CRaSecurityHlp();
 
-                    string anonName = raUtilsEx.GetAnonymousName();
-                    raUtilsEx.SetDcomPermission("-ma\u00a4set\u00a4" + anonName + "\u00a4permit\u00a4level:l,r");
+                    string anonName = securityHelper.GetAnonymousName();
+                    securityHelper.SetDcomPermission("-ma\u00a4set\u00a4" + anonName + "\u00a4permit\u00a4level:l,r");
                 }
                 catch (Exception)
                 {

@@ -63,7 +63,7 @@ namespace RaEntityFramework.Extension
             List<M5DbMessage> deletedDbMessages = new List<M5DbMessage>();
 
             bool hasError = false;
-            int n = 0;
+            int savedCount = 0;
             
             ObjectContext objContext = ((IObjectContextAdapter)dbContext).ObjectContext;
             // Only entries passing the row-access check are stamped, checked, counted,
@@ -98,9 +98,9 @@ namespace RaEntityFramework.Extension
                     {
                         Array.Copy(connection.MySecurityGroups, ent.RaSecurityGroups, _securitybyteslen);
                     }
-                    // v refers to the entity's own array, so the OR below changes the stored mask.
-                    var v = ent.RaSecurityGroups;
-                    v[0] |= 1; // Bit0 is reserved: Owner
+                    // This is the entity's own array, so the OR below changes the stored mask.
+                    var securityGroups = ent.RaSecurityGroups;
+                    securityGroups[0] |= 1; // Bit0 is reserved: Owner
                 }
                 catch
                 {
@@ -226,7 +226,7 @@ namespace RaEntityFramework.Extension
                                     // without raising an error.
                                     dbEntry.State = EntityState.Unchanged;
 
-                                    // A conflicting row is not signalled and not counted in n.
+                                    // A conflicting row is not signalled and not counted in savedCount.
                                     if (rowsAffected == 0)
                                     {
                                         // Some other user has updated this record in the database
@@ -235,7 +235,7 @@ namespace RaEntityFramework.Extension
                                 }
 
                                 updatedDbMessages.Add(CreateM5DbMessage(M5DbMessage.EventType.Update, (int)entKey.EntityKeyValues[0].Value, (int)ent.RaTableNumber, changes));
-                                n++;
+                                savedCount++;
                         }
                     }
 
@@ -248,7 +248,7 @@ namespace RaEntityFramework.Extension
                             // Original values of all columns are captured before SaveChanges,
                             // while the deleted entry is still tracked.
                             deletedDbMessages.Add(CreateM5DbMessage(M5DbMessage.EventType.Delete, (int)objContext.ObjectStateManager.GetObjectStateEntry(dbEntry.Entity).EntityKey.EntityKeyValues[0].Value, (int)ent.RaTableNumber, GetAllColumnValues(dbContext, dbEntry)));
-                            n++;
+                            savedCount++;
                         }
                     }
 
@@ -267,15 +267,15 @@ namespace RaEntityFramework.Extension
                 }
                 catch (Exception e)
                 {
-                    string iNner = "";
+                    string innermostMessage = "";
                     // Keeps only the innermost exception's message.
                     for (Exception i = e.InnerException; i != null; i = i.InnerException)
                     {
-                        iNner = i.Message;
+                        innermostMessage = i.Message;
                     }
 
                     // sql holds the last UPDATE built, or is empty if none was reached.
-                    errorMsg = e.Message + Environment.NewLine + iNner + Environment.NewLine + e.StackTrace + Environment.NewLine + sql;
+                    errorMsg = e.Message + Environment.NewLine + innermostMessage + Environment.NewLine + e.StackTrace + Environment.NewLine + sql;
                     tr.Rollback();
 
                     foreach (Tuple<DbEntityEntry, DbPropertyValues, string> stamped in stampedEntries)
@@ -335,12 +335,12 @@ namespace RaEntityFramework.Extension
                         {
                             connection.SignalDbChanges(CreateM5DbMessage(M5DbMessage.EventType.Inserted, postKey, (int)ent.RaTableNumber));
                         }
-                        // n counts applied updates, deletions and inserts.
-                        n++;
+                        // savedCount counts applied updates, deletions and inserts.
+                        savedCount++;
                 }
             }
 
-            return new DbResult(n, DbResultStatus.Success)
+            return new DbResult(savedCount, DbResultStatus.Success)
             {
                 InsertedObjectInfoList = insertedObjectInfo
             };
@@ -359,7 +359,7 @@ namespace RaEntityFramework.Extension
 
             // Single throws if the CLR type maps to no entity type or to more than one. Navigation
             // property names are collected to skip them.
-            var identityMapping = objectItemCollection
+            var navigationProperties = objectItemCollection
                 .OfType<EntityType>()
                 .Single(e => objectItemCollection.GetClrType(e) == entityType)
                 .NavigationProperties
@@ -369,7 +369,7 @@ namespace RaEntityFramework.Extension
             // original values gets null.
             foreach (var propertyInfo in entity.Entity.GetType().GetProperties())
             {
-                if (!identityMapping.ContainsKey(propertyInfo.Name) &&
+                if (!navigationProperties.ContainsKey(propertyInfo.Name) &&
                     !propertyInfo.Name.Equals("RaTableNumber"))
                 {
                     object val;

@@ -41,7 +41,7 @@ namespace RaEntityFramework.Extension
             {
                 // Probe only the first item; if its type has no RaSecurityGroups, the whole
                 // sequence is returned unfiltered, assuming all items share that type.
-                dynamic first = (object)items[0];
+                dynamic first = items[0];
                 IList<byte> firstSec = first.RaSecurityGroups;
             }
             catch (RuntimeBinderException)
@@ -64,7 +64,7 @@ namespace RaEntityFramework.Extension
             byte[] entSec;
             try
             {
-                dynamic entity = (object)ent;
+                dynamic entity = ent;
                 entSec = entity.RaSecurityGroups;
                 // A row whose mask is null is visible to everyone.
                 if (entSec == null) return true;
