@@ -174,7 +174,7 @@ namespace DaldaLia.M5.ODM
 
         private void WriteExceptionToLog(Exception ex)
         {
-            var stackTrace = "An unhandled exception was caught in the central exception handler. Application shutting down.\n" + ex;
+            var fatalMessage = "An unhandled exception was caught in the central exception handler. Application shutting down.\n" + ex;
             try
             {
                 // The logger is looked up in order: the cached instance, then the container, then
@@ -186,14 +186,14 @@ namespace DaldaLia.M5.ODM
                 logger = logger ?? Container.TryResolve<ILogger>();
                 logger = logger ?? new Log4NetLogger();
 
-                logger.Fatal(stackTrace);
+                logger.Fatal(fatalMessage);
                 logger.Error(ex);
             }
             catch (Exception)
             {
               // This is the last resort when logging itself fails; the full exception text is
               // shown so it is not lost.
-              MessageBox.Show("An unhandled exception have occured and we failed to write the error to the log file. \n\n" + stackTrace);
+              MessageBox.Show("An unhandled exception have occured and we failed to write the error to the log file. \n\n" + fatalMessage);
             }
         }
     }

@@ -15,10 +15,10 @@ namespace DaldaLia.M5.ODM
             var ptr = Marshal.SecureStringToGlobalAllocUnicode(secureString); 
             try
             {
-                char zero; 
+                char current; 
                 var bytePtr = (byte*)ptr.ToPointer(); 
                 var temp = bytePtr;
-                while ((zero = (char)(((*temp++) << 8) + *(temp++))) != 0) ;
+                while ((current = (char)(((*temp++) << 8) + *(temp++))) != 0) ;
                 // The 2 bytes of the terminating null character are excluded, so "ab" gives 4
                 // bytes.
                 var length = (int)(temp - bytePtr - 2);

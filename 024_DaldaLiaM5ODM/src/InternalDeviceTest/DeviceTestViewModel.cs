@@ -407,8 +407,8 @@ namespace DaldaLia.M5.ODM.InternalDeviceTest
                 CurrentTestItem.TestErrors.Add("Enheten är inte driftsatt vilket den måste vara.\n\nIsDeployed=false");
             }
 
-            // The count includes errors added by earlier steps and the manual failure, so those
-            // also fail the automatic test.
+            // The count includes errors added by earlier steps, so those also fail the automatic
+            // test.
             if (CurrentTestItem.TestErrors.Count > 0)
             {
                 HandleTestError("Automatiskt test misslyckades\n\nTitta i loggen för att se de exakta felen.");

@@ -59,8 +59,8 @@ namespace DaldaLia.M5.ODM.InternalDeviceTest
             if (msg == (int)WindowsMessages.DEVICECHANGE)
             {
                 // For a device-change message the event code is carried in wParam.
-                int lParam = (int)wparam;
-                switch (lParam)
+                int eventCode = (int)wparam;
+                switch (eventCode)
                 {
                     case (int)DeviceChangeNotificationCodes.DEVICE_ARRIVAL:
                         _logger.Info("HID USB device connected");
@@ -103,7 +103,7 @@ namespace DaldaLia.M5.ODM.InternalDeviceTest
                     return;
                 }
 
-                // the manual test has only one button "Passed"
+                // Space acts only as the "Passed" button of the manual test, never as "Failed"
                 if (TestPassedButton.Visibility == Visibility.Visible && TestPassedButton.IsEnabled)
                 {
                     // execute command of the "Passed" button

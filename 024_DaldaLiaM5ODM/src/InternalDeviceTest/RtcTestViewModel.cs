@@ -196,7 +196,7 @@ namespace DaldaLia.M5.ODM.InternalDeviceTest
                 // Try up to 10 times
                 try
                 {
-                    // The loop index is passed as the attempt number; an aborted-communication
+                    // The loop index is passed as the identity index; an aborted-communication
                     // exception ends the attempts and counts as failure.
                     for (int i = 0; i < 10; i++)
                     {

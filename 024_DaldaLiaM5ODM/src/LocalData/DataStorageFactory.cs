@@ -46,11 +46,11 @@ namespace DaldaLia.M5.ODM.LocalData
 
         internal void AddDeviceData(SecureString password,StoredDomainModel storedDomain,DeviceDataInfo deviceDataInfo,OdmFileType odmFileType, byte[] data)
         {
-            var filePath = _fileRepository.DomainPath(storedDomain);
+            var domainPath = _fileRepository.DomainPath(storedDomain);
 
             // The device address, written as an invariant decimal string, names the data entry.
             // For example, address 258 becomes "258".
-            _fileRepository.InsertData(password,odmFileType,filePath, deviceDataInfo.DeviceAddress.ToString(CultureInfo.InvariantCulture),data);
+            _fileRepository.InsertData(password,odmFileType,domainPath, deviceDataInfo.DeviceAddress.ToString(CultureInfo.InvariantCulture),data);
         }
 
         public DataStorageFactory(FileRepository fileRepository)

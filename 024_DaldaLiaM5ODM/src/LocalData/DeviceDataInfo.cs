@@ -206,10 +206,10 @@ namespace DaldaLia.M5.ODM.LocalData
                 ret.HasKeyboard = Boolean.Parse(keyBoardNode.Value);
             }
 
-            keyBoardNode = dataInfo.Element("hasElectronicCylinder");
-            if (keyBoardNode != null)
+            var cylinderNode = dataInfo.Element("hasElectronicCylinder");
+            if (cylinderNode != null)
             {
-                ret.HasElectronicCylinder = Boolean.Parse(keyBoardNode.Value);
+                ret.HasElectronicCylinder = Boolean.Parse(cylinderNode.Value);
             }
 
             var node = dataInfo.Element("firmwareVersion");
@@ -253,12 +253,12 @@ namespace DaldaLia.M5.ODM.LocalData
 
             // Stays zero when the element is absent.
             ret.SystemTimeDifference = new TimeSpan();
-            var timeZoneNode = dataInfo.Element("systemTimeDifference");
-            if (timeZoneNode != null)
+            var timeDifferenceNode = dataInfo.Element("systemTimeDifference");
+            if (timeDifferenceNode != null)
             {
                 // This reads the constant format that TimeSpan.ToString() writes in ToXml. For
                 // example "01:30:00" gives 90 minutes and "-02:00:00" gives minus two hours.
-                ret.SystemTimeDifference = TimeSpan.Parse(timeZoneNode.Value,
+                ret.SystemTimeDifference = TimeSpan.Parse(timeDifferenceNode.Value,
                     CultureInfo.InvariantCulture);
             }
 

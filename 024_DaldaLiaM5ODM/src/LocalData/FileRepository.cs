@@ -168,9 +168,9 @@ namespace DaldaLia.M5.ODM.LocalData
         /// </summary>
         public DeviceDataInfo GetDeviceDataInfo(SecureString password, string path, ushort deviceAddress)
         {
-            string filePath = File.ReadAllText(GetFilePath(OdmFileType.DeviceInfo, path, deviceAddress.ToString(CultureInfo.InvariantCulture)));
+            string cipheredContent = File.ReadAllText(GetFilePath(OdmFileType.DeviceInfo, path, deviceAddress.ToString(CultureInfo.InvariantCulture)));
 
-            return DeviceDataInfo.Parse(_fileEncryption.Decrypt(filePath, password));
+            return DeviceDataInfo.Parse(_fileEncryption.Decrypt(cipheredContent, password));
         }
 
         /// <summary>
@@ -287,9 +287,7 @@ namespace DaldaLia.M5.ODM.LocalData
                 device.IdentificationData = GetData(password, OdmFileType.IdentifyBlob, odmPath, deviceAddress);
                 // LogBlob is read here but never written by SaveDevices, so it stays null unless
                 // some other writer creates it.
-                var logBlob = GetData(password, OdmFileType.LogBlob, odmPath, deviceAddress);
-   
-                device.LogData = logBlob;
+                device.LogData = GetData(password, OdmFileType.LogBlob, odmPath, deviceAddress);
                 
                 domain.DeviceDataInfos.Add(device);
             }
@@ -300,7 +298,7 @@ namespace DaldaLia.M5.ODM.LocalData
 
         public string GetSelectedDomain()
         {
-            return _xmlUtil.GetCurretObjectKey();
+            return _xmlUtil.GetCurrentObjectKey();
         }
 
         public void SetSelectedDomain(string objectKey)

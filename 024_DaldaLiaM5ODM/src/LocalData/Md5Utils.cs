@@ -107,15 +107,15 @@ namespace DaldaLia.M5.ODM.LocalData
 
                 // The first 5 bytes must be the "RaODM" marker. This is what makes a wrong
                 // password show up as a failure.
-                string defaultValue = Encoding.ASCII.GetString(loadedMd5, 0, 5);
-                if (defaultValue != "RaODM")
+                string marker = Encoding.ASCII.GetString(loadedMd5, 0, 5);
+                if (marker != "RaODM")
                 {
                     return false;
                 }
 
-                byte[] newValue = new byte[loadedMd5.Length - 5];
-                Array.Copy(loadedMd5, 5, newValue, 0, newValue.Length);
-                return md5Value.SequenceEqual(newValue);
+                byte[] storedHash = new byte[loadedMd5.Length - 5];
+                Array.Copy(loadedMd5, 5, storedHash, 0, storedHash.Length);
+                return md5Value.SequenceEqual(storedHash);
             }
             catch (Exception)
             {

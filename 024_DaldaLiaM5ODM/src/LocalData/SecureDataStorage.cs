@@ -91,9 +91,9 @@ namespace DaldaLia.M5.ODM.LocalData
                 throw new DecryptionFailedException();
             }
 
-            string filePath = File.ReadAllText(GetFilePath(OdmFileType.DeviceInfo, deviceAddress.ToString(CultureInfo.InvariantCulture)));
+            string cipheredContent = File.ReadAllText(GetFilePath(OdmFileType.DeviceInfo, deviceAddress.ToString(CultureInfo.InvariantCulture)));
 
-            return DeviceDataInfo.Parse(_fileEncryption.Decrypt(filePath, password));
+            return DeviceDataInfo.Parse(_fileEncryption.Decrypt(cipheredContent, password));
         }
 
         public List<DeviceDataInfo> GetAllDeviceDataInfos(SecureString password)
@@ -240,15 +240,15 @@ namespace DaldaLia.M5.ODM.LocalData
             {
                 byte[] loadedMd5 = _fileEncryption.Decrypt(File.ReadAllBytes(GetIntegrityFilePath()), password);
 
-                string defaultValue = System.Text.Encoding.ASCII.GetString(loadedMd5, 0, 5);
-                if (defaultValue != "RaODM")
+                string marker = System.Text.Encoding.ASCII.GetString(loadedMd5, 0, 5);
+                if (marker != "RaODM")
                 {
                     return false;
                 }
 
-                byte[] newValue = new byte[loadedMd5.Length - 5];
-                Array.Copy(loadedMd5, 5, newValue, 0, newValue.Length);
-                return md5Value.SequenceEqual(newValue);
+                byte[] storedHash = new byte[loadedMd5.Length - 5];
+                Array.Copy(loadedMd5, 5, storedHash, 0, storedHash.Length);
+                return md5Value.SequenceEqual(storedHash);
             }
             catch (Exception)
             {

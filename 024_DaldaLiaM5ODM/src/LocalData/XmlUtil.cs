@@ -145,15 +145,15 @@ namespace DaldaLia.M5.ODM.LocalData
 
         public IEnumerable<string> GetObjectKeysFromXml()
         {
-            var doc = GetXmlDoc().Descendants(XmlDomain);
-            var results = doc.Select(x => x.Element(XmlObjectKey).Value);
+            var domainElements = GetXmlDoc().Descendants(XmlDomain);
+            var results = domainElements.Select(x => x.Element(XmlObjectKey).Value);
             return results.ToList();
         }
 
         /// <summary>
         /// Returns an empty string while no domain has been selected or saved yet.
         /// </summary>
-        public string GetCurretObjectKey()
+        public string GetCurrentObjectKey()
         {
             return GetXmlDoc().Element(XmlDomains).Attribute(XmlCurrentObjectKey).Value;
         }

@@ -144,8 +144,8 @@ namespace DaldaLia.M5.ODM.USB
             {
                 throw new ArgumentException("sourceBuffer");
             }
-            byte[] dataBuffer = new byte[32];
-            Array.Copy(sourceBuffer, 17, dataBuffer, 0, 32);
+            byte[] dataBuffer = new byte[DataLength];
+            Array.Copy(sourceBuffer, 17, dataBuffer, 0, DataLength);
             return dataBuffer;
         }
 
@@ -156,7 +156,7 @@ namespace DaldaLia.M5.ODM.USB
                 throw new ArgumentException("targetBuffer");
             }
             // Shorter data leaves the remaining payload bytes zero.
-            if (dataBuffer.Length > 32)
+            if (dataBuffer.Length > DataLength)
             {
                 throw new ArgumentException("dataBuffer");
             }

@@ -129,7 +129,7 @@ namespace DaldaLia.M5.ODM.ViewModels
 
 		public ObservableCollection<StoredDomainModel> StoredDomains { get; set; }
 
-		public bool NotDeployed
+		public bool HasSelectedDeviceToDeploy
 		{
 			get
 			{
@@ -199,7 +199,7 @@ namespace DaldaLia.M5.ODM.ViewModels
 				}
 				this._selectedDeviceToDeploy = value;
 				this.RaisePropertyChanged(() => this.SelectedDeviceToDeploy);
-				this.RaisePropertyChanged(() => this.NotDeployed);
+				this.RaisePropertyChanged(() => this.HasSelectedDeviceToDeploy);
 			}
 		}
 
@@ -435,7 +435,7 @@ namespace DaldaLia.M5.ODM.ViewModels
 					}
 					else
 					{
-						return (uint)this.ReaderStatus.DoorOpenedCount;
+						return this.ReaderStatus.DoorOpenedCount;
 					}
 				}
 				return 0u;
@@ -874,9 +874,9 @@ namespace DaldaLia.M5.ODM.ViewModels
 					this._logger.Error(ex);
 					MainWindow.ShowMessageBox(ex.ToString());
 				}
-				// This runs even after an exception or an early return from inside the try,
-				// because early returns leave the lambda. It only runs after the try and catch
-				// finish normally or after a caught exception.
+				// This runs even after an exception. Early returns from inside the try leave the
+				// lambda and skip it, so it only runs after the try and catch finish normally or
+				// after a caught exception.
 				this.CheckForDeployErrors(systemTimeSet, deviceDeployed, deviceUpdated, applicationStarted);
 			};
 			worker.RunWorkerCompleted += (sender, args) =>

@@ -219,10 +219,10 @@ namespace DaldaLia.M5.ODM.ViewModels
                 return;
             }
 
-            var uploadDataProgress = new ProgressItemViewModel(LanguageService.GetText(DownloadDataViewModelTexts.ProgressDownloadTotal)) ;
+            var totalDownloadProgress = new ProgressItemViewModel(LanguageService.GetText(DownloadDataViewModelTexts.ProgressDownloadTotal)) ;
             var perDeviceProgress = new ProgressItemViewModel(LanguageService.GetText(DownloadDataViewModelTexts.ProgressDownloadPerUnit));
 
-            _progressManager.ShowProgressView(LanguageService.GetText(DownloadDataViewModelTexts.HeaderProgressDownloadData), new List<ProgressItemViewModel> { uploadDataProgress, perDeviceProgress });
+            _progressManager.ShowProgressView(LanguageService.GetText(DownloadDataViewModelTexts.HeaderProgressDownloadData), new List<ProgressItemViewModel> { totalDownloadProgress, perDeviceProgress });
             // Read on the UI thread before the worker starts, so the worker uses the password just
             // entered.
             SecureString password = _passwordManager.GetPassword();
@@ -307,7 +307,7 @@ namespace DaldaLia.M5.ODM.ViewModels
                         perDeviceProgress.Value = 100;
                         // Overall progress is computed from the unit's position in the list.
                         // Example: the 2nd of 3 units gives 100 * 2 / 3 = 66.
-                        uploadDataProgress.Value = (100 * (OfflineUnits.IndexOf(offlineUnit) + 1) / OfflineUnits.Count);
+                        totalDownloadProgress.Value = (100 * (OfflineUnits.IndexOf(offlineUnit) + 1) / OfflineUnits.Count);
                         domain.DeviceDataInfos.Add(info);
                     }
                     catch (Exception ex)
@@ -322,61 +322,61 @@ namespace DaldaLia.M5.ODM.ViewModels
                 _dataStorageFactory.CreateDomain(domain, password);
                 // Codes that match none of these four groups, such as UnknownError, are collected
                 // in deviceErrors but never shown.
-                var fromIdentifyBlobToNull = deviceErrors.Where(pair => pair.Value.ErrroCode == DeviceBlobError.DeviceErrorCode.MissingMifConfig).ToList();
-                var fromPinConfigBlobToNull = deviceErrors.Where(pair => pair.Value.ErrroCode == DeviceBlobError.DeviceErrorCode.ToManyGroupCodes).ToList();
-                var fromPeriodConfigBlobToNull = deviceErrors.Where(pair => pair.Value.ErrroCode == DeviceBlobError.DeviceErrorCode.ToManyGroupCodesTime).ToList();
-                var fromPerinCodesToNull = deviceErrors.Where(pair => pair.Value.ErrroCode == DeviceBlobError.DeviceErrorCode.ErrorInPinCode).ToList();
+                var missingMifareConfigErrors = deviceErrors.Where(pair => pair.Value.ErrorCode == DeviceBlobError.DeviceErrorCode.MissingMifConfig).ToList();
+                var tooManyGroupCodesErrors = deviceErrors.Where(pair => pair.Value.ErrorCode == DeviceBlobError.DeviceErrorCode.ToManyGroupCodes).ToList();
+                var tooManyGroupCodesTimeErrors = deviceErrors.Where(pair => pair.Value.ErrorCode == DeviceBlobError.DeviceErrorCode.ToManyGroupCodesTime).ToList();
+                var pinCodeErrors = deviceErrors.Where(pair => pair.Value.ErrorCode == DeviceBlobError.DeviceErrorCode.ErrorInPinCode).ToList();
 
                 StringBuilder errMessage = new StringBuilder();
 
-                if (fromIdentifyBlobToNull.Any())
+                if (missingMifareConfigErrors.Any())
                 {
                     // More than five units in one group gives one summary line instead of listing
                     // every unit name.
-                    if (fromIdentifyBlobToNull.Count() > 5)
+                    if (missingMifareConfigErrors.Count() > 5)
                     {
                         errMessage.AppendLine(LanguageService.GetText(DownloadDataViewModelTexts.MissingMifareConfigMoreThanFive));
                     }
                     else
                     {
                         errMessage.AppendLine(LanguageService.GetText(DownloadDataViewModelTexts.MissingMifareConfig));
-                        fromIdentifyBlobToNull.ForEach(pair => errMessage.AppendLine(pair.Value.DeviceName));
+                        missingMifareConfigErrors.ForEach(pair => errMessage.AppendLine(pair.Value.DeviceName));
                     }
                 }
-                if (fromPinConfigBlobToNull.Any())
+                if (tooManyGroupCodesErrors.Any())
                 {
-                    if (fromPinConfigBlobToNull.Count() > 5)
+                    if (tooManyGroupCodesErrors.Count() > 5)
                     {
                         errMessage.AppendLine(LanguageService.GetText(DownloadDataViewModelTexts.ToManyGroupCodesMoreThanFive));
                     }
                     else
                     {
                         errMessage.AppendLine(LanguageService.GetText(DownloadDataViewModelTexts.ToManyGroupCodes));
-                        fromPinConfigBlobToNull.ForEach(pair => errMessage.AppendLine(pair.Value.DeviceName));
+                        tooManyGroupCodesErrors.ForEach(pair => errMessage.AppendLine(pair.Value.DeviceName));
                     }
                 }
-                if (fromPeriodConfigBlobToNull.Any())
+                if (tooManyGroupCodesTimeErrors.Any())
                 {
-                    if (fromPeriodConfigBlobToNull.Count() > 5)
+                    if (tooManyGroupCodesTimeErrors.Count() > 5)
                     {
                         errMessage.AppendLine(LanguageService.GetText(DownloadDataViewModelTexts.ToManyGroupCodesTimeMoreThanFive));
                     }
                     else
                     {
                         errMessage.AppendLine(LanguageService.GetText(DownloadDataViewModelTexts.ToManyGroupCodesTime));
-                        fromPeriodConfigBlobToNull.ForEach(pair => errMessage.AppendLine(pair.Value.DeviceName));
+                        tooManyGroupCodesTimeErrors.ForEach(pair => errMessage.AppendLine(pair.Value.DeviceName));
                     }
                 }
-                if (fromPerinCodesToNull.Any())
+                if (pinCodeErrors.Any())
                 {
-                    if (fromPerinCodesToNull.Count() > 5)
+                    if (pinCodeErrors.Count() > 5)
                     {
                         errMessage.AppendLine(LanguageService.GetText(DownloadDataViewModelTexts.ErrorInPinMoreThanFive));
                     }
                     else
                     {
                         errMessage.AppendLine(LanguageService.GetText(DownloadDataViewModelTexts.ErrorInPinCode));
-                        fromPerinCodesToNull.ForEach(pair => errMessage.AppendLine(pair.Value.DeviceName));
+                        pinCodeErrors.ForEach(pair => errMessage.AppendLine(pair.Value.DeviceName));
                     }
                 }
 
@@ -422,14 +422,14 @@ namespace DaldaLia.M5.ODM.ViewModels
                 ErrorInPinCode = -6
             }
 
-            public DeviceBlobError(string deviceName, int errroCode)
+            public DeviceBlobError(string deviceName, int errorCode)
             {
                 DeviceName = deviceName;
-                ErrroCode = (DeviceErrorCode)errroCode;
+                ErrorCode = (DeviceErrorCode)errorCode;
             }
 
             public string DeviceName { get; set; }
-            public DeviceErrorCode ErrroCode { get; set; }
+            public DeviceErrorCode ErrorCode { get; set; }
         }
     }
 }
