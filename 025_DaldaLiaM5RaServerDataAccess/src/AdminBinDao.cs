@@ -138,13 +138,13 @@ namespace DaldaLia.M5.RaServerDataAccess {
                         switch (item.type) {
                             // Type 2 entries are cards. Their ref_id is the card key and their id
                             // is the bin row.
-                            case 2:
+                            case (int)AdminItemType.Card:
                                 if (argDict.ContainsKey("remallcards")) { RemoveCard(connection, item.ref_id); result++; }
                                 else if (argDict.ContainsKey("resallcards")) { UnBlockCard(connection, item.ref_id, item.id); result++; }
                                 else if (argDict.ContainsKey("blockallcards")) { BlockCard(connection, item.ref_id, item.id); result++; }
                                 break;
                             // Type 16 entries are users. Their ref_id is the user key.
-                            case 16:
+                            case (int)AdminItemType.User:
                                 if (argDict.ContainsKey("remallusers")) { RemoveUser(connection, item.ref_id); result++; }
                                 break;
                         }
@@ -161,12 +161,12 @@ namespace DaldaLia.M5.RaServerDataAccess {
             else {
                 foreach (var item in items) {
                     switch (item.type) {
-                        case 2:
+                        case (int)AdminItemType.Card:
                             if (argDict.ContainsKey("remallcards")) { RemoveCard(connection, item.ref_id); result++; }
                             else if (argDict.ContainsKey("resallcards")) { UnBlockCard(connection, item.ref_id, item.id); result++; }
                             else if (argDict.ContainsKey("blockallcards")) { BlockCard(connection, item.ref_id, item.id); result++; }
                             break;
-                        case 16:
+                        case (int)AdminItemType.User:
                             if (argDict.ContainsKey("remallusers")) { RemoveUser(connection, item.ref_id); result++; }
                             break;
                     }
@@ -191,7 +191,7 @@ namespace DaldaLia.M5.RaServerDataAccess {
 
             foreach (string op in _classMap.Keys) {
                 string op1 = op;
-                // The trailing ":" makes the value optional in NDesk.Options. op1 is a
+                // The trailing ":" makes the value optional in Mono.Options. op1 is a
                 // per-iteration copy used by the lambda.
                 options.Add(op + ":", opArg => {
                     if (!optionMap.ContainsKey(op1)) {

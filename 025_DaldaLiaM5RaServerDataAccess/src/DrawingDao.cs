@@ -98,7 +98,7 @@ namespace DaldaLia.M5.RaServerDataAccess
             // The same instance passed in is returned, with the database key and change stamp
             // copied back onto it.
             drawing.Id = drawingBase.PkDrawing;
-            ((BusinessObjects.BusinessObject)drawing).ChangedTimeStamp = drawingBase.RaStamp;
+            drawing.ChangedTimeStamp = drawingBase.RaStamp;
             return drawing;
         }
 
@@ -159,7 +159,7 @@ namespace DaldaLia.M5.RaServerDataAccess
             // Linked external objects are updated after the drawing row, using the row the update
             // returned.
             _drawingWorker.UpdateExternalObjects(connection, drawingBase);
-            ((BusinessObjects.BusinessObject)drawing).ChangedTimeStamp = drawingBase.RaStamp;
+            drawing.ChangedTimeStamp = drawingBase.RaStamp;
             return drawing;
         }
 
@@ -170,7 +170,7 @@ namespace DaldaLia.M5.RaServerDataAccess
         public BusinessObject UpdateShowInRControl(IRaSystemConnection connection, BusinessObject drawing)
         {
             var drawingBase = _drawingWorker.UpdateShowInRControl(connection, drawing.ToBase());
-            ((BusinessObjects.BusinessObject)drawing).ChangedTimeStamp = drawingBase.RaStamp;
+            drawing.ChangedTimeStamp = drawingBase.RaStamp;
             return drawing;
         }
 

@@ -107,10 +107,10 @@ namespace DaldaLia.M5.RaServerDataAccess
 
             _userName = RaCliConnection.UserName;
 
-            dynamic ad = RaCliConnection.GetRaAdministratorObject();
+            dynamic administrator = RaCliConnection.GetRaAdministratorObject();
             // The late-bound call requires the administrator object to expose a Number convertible
             // to int. Otherwise a runtime binder exception is thrown.
-            OperatorId = (int)ad.Number; //operator primary key
+            OperatorId = (int)administrator.Number; //operator primary key
 
             RaCliConnection.GetMySecurityGroups(ref groups); //security groups       
             MySecurityGroups = CreateSecurityBytes((object[])groups);
@@ -134,14 +134,14 @@ namespace DaldaLia.M5.RaServerDataAccess
             }
 
             //Check for access
-            dynamic gobj = RaCliConnection.GetRaAdministratorObject();
-            CanSeeEvents   = gobj.RaSecurityGroups.CheckMenuAccess(RACLILib.RaMenus.RAMENU_EVENTS);
-            CanSeeAlarms   = gobj.RaSecurityGroups.CheckMenuAccess(RACLILib.RaMenus.RAMENU_ALARMS);
-            CanSeeSystem   = gobj.RaSecurityGroups.CheckMenuAccess(RACLILib.RaMenus.RAMENU_SYSUNITS);
-            CanUseRControl = gobj.RaSecurityGroups.CheckMenuAccess(RACLILib.RaMenus.RAMENU_INDICATION);
-            CanSeeUsers    = gobj.RaSecurityGroups.CheckMenuAccess(RACLILib.RaMenus.RAMENU_USERS);
-            CanSeeMessages = gobj.RaSecurityGroups.CheckMenuAccess(RACLILib.RaMenus.RAMENU_ELS_DOCUMENTS);
-            CanSeeBookings = gobj.RaSecurityGroups.CheckMenuAccess(RACLILib.RaMenus.RAMENU_RESERVATIONS);
+            dynamic admin = RaCliConnection.GetRaAdministratorObject();
+            CanSeeEvents   = admin.RaSecurityGroups.CheckMenuAccess(RACLILib.RaMenus.RAMENU_EVENTS);
+            CanSeeAlarms   = admin.RaSecurityGroups.CheckMenuAccess(RACLILib.RaMenus.RAMENU_ALARMS);
+            CanSeeSystem   = admin.RaSecurityGroups.CheckMenuAccess(RACLILib.RaMenus.RAMENU_SYSUNITS);
+            CanUseRControl = admin.RaSecurityGroups.CheckMenuAccess(RACLILib.RaMenus.RAMENU_INDICATION);
+            CanSeeUsers    = admin.RaSecurityGroups.CheckMenuAccess(RACLILib.RaMenus.RAMENU_USERS);
+            CanSeeMessages = admin.RaSecurityGroups.CheckMenuAccess(RACLILib.RaMenus.RAMENU_ELS_DOCUMENTS);
+            CanSeeBookings = admin.RaSecurityGroups.CheckMenuAccess(RACLILib.RaMenus.RAMENU_RESERVATIONS);
         }
 
 

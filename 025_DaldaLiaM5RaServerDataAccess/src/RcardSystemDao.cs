@@ -309,10 +309,10 @@ namespace DaldaLia.M5.RaServerDataAccess
         /// </summary>
         public SecurityPermission GetSecurityPermission(ApplicationFeature feature)
         {
-            const RaPermissionTypes ra = RaPermissionTypes.RaDbPermissionRead;
-            const RaPermissionTypes wa = RaPermissionTypes.RaDbPermissionWrite;
-            const RaPermissionTypes aa = RaPermissionTypes.RaDbPermissionAdd;
-            const RaPermissionTypes da = RaPermissionTypes.RaDbPermissionDelete;
+            const RaPermissionTypes readPermission = RaPermissionTypes.RaDbPermissionRead;
+            const RaPermissionTypes writePermission = RaPermissionTypes.RaDbPermissionWrite;
+            const RaPermissionTypes addPermission = RaPermissionTypes.RaDbPermissionAdd;
+            const RaPermissionTypes deletePermission = RaPermissionTypes.RaDbPermissionDelete;
 
             // This throws ApplicationException for features with no table mapping. It also throws
             // NullReferenceException when no one is logged on.
@@ -320,10 +320,10 @@ namespace DaldaLia.M5.RaServerDataAccess
             // This uses late binding through dynamic, so a misspelled member or a changed
             // signature on the administrator object fails only at run time.
             dynamic admin = _connection.GetRaAdministratorObject();
-            var aPerm = admin.CheckTablePermissions(admin.RaSecurityGroups, table, aa);
-            var rPerm = admin.CheckTablePermissions(admin.RaSecurityGroups, table, ra);
-            var wPerm = admin.CheckTablePermissions(admin.RaSecurityGroups, table, wa);
-            var dPerm = admin.CheckTablePermissions(admin.RaSecurityGroups, table, da);
+            var aPerm = admin.CheckTablePermissions(admin.RaSecurityGroups, table, addPermission);
+            var rPerm = admin.CheckTablePermissions(admin.RaSecurityGroups, table, readPermission);
+            var wPerm = admin.CheckTablePermissions(admin.RaSecurityGroups, table, writePermission);
+            var dPerm = admin.CheckTablePermissions(admin.RaSecurityGroups, table, deletePermission);
             // The COM table enum is cast to the SystemResources table enum by its number. The two
             // enums must keep the same values for the mapping to hold.
             return new SecurityPermission(feature, (SystemResources.RaTable)table, aPerm, rPerm, wPerm, dPerm);

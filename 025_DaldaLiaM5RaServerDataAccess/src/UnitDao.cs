@@ -137,12 +137,11 @@ namespace DaldaLia.M5.RaServerDataAccess
         ///</summary> 
         public string GetUnitIoName(IRaSystemConnection connection, int unitId, InputOutputType inputOutputType, int portNumber)
         {
-            var retVal = "";
             var unit = _unitWorker.ReadById(connection, unitId);
             // An unknown unit id gives null, while a known unit with no name for the port gives an
             // empty string.
             if (unit == null) return null;
-            retVal = GetUnitName(unit, inputOutputType, portNumber);
+            var retVal = GetUnitName(unit, inputOutputType, portNumber);
 
             return retVal;
         }

@@ -13,14 +13,14 @@ namespace DaldaLia.M5.DataAccessContract
         /// <summary>
         /// The data access object that runs the search.
         /// </summary>
-        public object M { get; private set; }
+        public object DataAccess { get; private set; }
 
         public IRaSystemConnection Connection { get; private set; }
 
         public void AddDataAccess(IRaSystemConnection connection, object dataAccess)
         {
             Connection = connection;
-            M = dataAccess;
+            DataAccess = dataAccess;
         }
 
         public abstract List<AdminItem> Execute();

@@ -101,7 +101,7 @@ namespace DaldaLia.M5.RaServerDataAccess.DbHelpers
         {
             // Matching ignores case, so "RASTAMP" and "RaStamp" count as the same reserved field.
             return
-                ReservedDataBaseField.AllReserverFields.Any(
+                ReservedDataBaseField.AllReservedFields.Any(
                     reservedField =>
                     propertyName.Equals(reservedField, StringComparison.InvariantCultureIgnoreCase));
         }

@@ -13,9 +13,9 @@ namespace DaldaLia.M5.RaServerDataAccess.DbHelpers
         internal static string RaSecurityField = "RaSecurityField";
 
         /// <summary>
-        /// The list holds four names. These fields are public static and not readonly, so
+        /// The list holds four names. These fields are internal static and not readonly, so
         /// reassigning one after startup does not change this list.
         /// </summary>
-        internal static ReadOnlyCollection<string> AllReserverFields = new ReadOnlyCollection<string>(new[] { RaStamp, Id, RaSecurityGroups, RaSecurityField });
+        internal static ReadOnlyCollection<string> AllReservedFields = new ReadOnlyCollection<string>(new[] { RaStamp, Id, RaSecurityGroups, RaSecurityField });
     }
 }

@@ -45,8 +45,7 @@ namespace DaldaLia.M5.RaServerDataAccess.DbWorkers
         /// <returns></returns>
         public List<DrawingConvertedBase> ReadAll(IRaSystemConnection connection)
         {
-            List<DrawingConvertedBase> myResult = _repository.ReadObjects<DrawingConvertedBase>(connection, "SP_78_GetAllDrawingConverted");
-            return myResult;
+            return _repository.ReadObjects<DrawingConvertedBase>(connection, "SP_78_GetAllDrawingConverted");
         }
 
         public bool DeleteById(IRaSystemConnection connection, int drawingConvertedId)

@@ -311,7 +311,7 @@ namespace DaldaLia.M5.RaServerDataAccess.Rcard5000
             if (cmd == null) return;
 
             // Reset Alarm
-            if (cmd.CommandNumber == 9)
+            if (cmd.CommandNumber == (int)M5ServerTypes.Types.AlarmSectionControl.Sign)
             {
                 if (cmd.Id != -1)
                 {
@@ -324,7 +324,7 @@ namespace DaldaLia.M5.RaServerDataAccess.Rcard5000
                 {
                     if (cmd.IoId != -1)
                     {
-                        targetClient.InputControl(cmd.UnitId, cmd.IoId, (int)cmd.CommandNumber, cmd.ExtraParam, cmd.Auto);
+                        targetClient.InputControl(cmd.UnitId, cmd.IoId, cmd.CommandNumber, cmd.ExtraParam, cmd.Auto);
                     }
                 }
             }
@@ -340,7 +340,7 @@ namespace DaldaLia.M5.RaServerDataAccess.Rcard5000
             // skips the call when any field it uses is -1.
             switch (cmd.CommandNumber)
             {
-                case 0:
+                case (int)AttendanceCommand.CommandType.ADJUST_COUNTER:
                     if (cmd.Id != -1)
                     {
                         if (cmd.LCount != -1)
@@ -349,13 +349,13 @@ namespace DaldaLia.M5.RaServerDataAccess.Rcard5000
                         }
                     }
                     break;
-                case 3:
+                case (int)AttendanceCommand.CommandType.RESET:
                     if (cmd.Id != -1)
                     {
                         targetClient.AttendanceAreaSetZero(cmd.Id);
                     }
                     break;
-                case 4:
+                case (int)AttendanceCommand.CommandType.RESET_CARD:
                     if (cmd.Id != -1)
                     {
                         if (cmd.PkCard != -1)
@@ -364,7 +364,7 @@ namespace DaldaLia.M5.RaServerDataAccess.Rcard5000
                         }
                     }
                     break;
-                case 1:
+                case (int)AttendanceCommand.CommandType.STOP_COUNTER:
                     if (cmd.Id != -1)
                     {
                         if (cmd.DwTime != -1)
@@ -373,7 +373,7 @@ namespace DaldaLia.M5.RaServerDataAccess.Rcard5000
                         }
                     }
                     break;
-                case 2:
+                case (int)AttendanceCommand.CommandType.STOP_APB:
                     if (cmd.Id != -1)
                     {
                         if (cmd.DwTime != -1)
@@ -522,23 +522,23 @@ namespace DaldaLia.M5.RaServerDataAccess.Rcard5000
 
             // Builds a '¤'-separated "key=value" string that starts with the server version,
             // followed by the permission flags in a fixed order.
-            var su = targetClient.Version;
-            su += "¤CanSeeEvents=" + connection.CanSeeEvents.ToString();
-            su += "¤CanSeeAlarms=" + connection.CanSeeAlarms.ToString();
-            su += "¤CanSeeSystem=" + connection.CanSeeSystem.ToString();
-            su += "¤CanUseRControl=" + connection.CanUseRControl.ToString();
-            su += "¤CanSeeUsers=" + connection.CanSeeUsers.ToString();
-            su += "¤CanSeeMessages=" + connection.CanSeeMessages.ToString();
-            su += "¤CanSeeBookings=" + connection.CanSeeBookings.ToString();
+            var serverInfoString = targetClient.Version;
+            serverInfoString += "¤CanSeeEvents=" + connection.CanSeeEvents.ToString();
+            serverInfoString += "¤CanSeeAlarms=" + connection.CanSeeAlarms.ToString();
+            serverInfoString += "¤CanSeeSystem=" + connection.CanSeeSystem.ToString();
+            serverInfoString += "¤CanUseRControl=" + connection.CanUseRControl.ToString();
+            serverInfoString += "¤CanSeeUsers=" + connection.CanSeeUsers.ToString();
+            serverInfoString += "¤CanSeeMessages=" + connection.CanSeeMessages.ToString();
+            serverInfoString += "¤CanSeeBookings=" + connection.CanSeeBookings.ToString();
 
-            var ps = targetClient.PersonalSettings;
+            var personalSettings = targetClient.PersonalSettings;
             // Each '¤' segment is split at '=', and the loop reads s[1], so every segment of
             // PersonalSettings must contain '='. Key matching is ordinal and case-sensitive.
-            string[][] pss = ps.Split('¤').Select(s => s.Split('=')).ToArray();
+            string[][] personalSettingPairs = personalSettings.Split('¤').Select(s => s.Split('=')).ToArray();
 
             var isAutoLogoutActive = false;
             string autoLogoutTime = "";
-            foreach (var s in pss)
+            foreach (var s in personalSettingPairs)
             {
                 if (s[0].Equals("AutoLogoutUse") && s[1].Equals("1"))
                 {
@@ -553,15 +553,15 @@ namespace DaldaLia.M5.RaServerDataAccess.Rcard5000
             // AutoLogoutTime is reported only when AutoLogoutUse is "1". Otherwise it is reported
             // as 0, and it is left out entirely when active but no AutoLogoutTime key exists.
             if (!isAutoLogoutActive)
-                su += "¤AutoLogoutTime=0";
+                serverInfoString += "¤AutoLogoutTime=0";
             else
-                su += autoLogoutTime;
+                serverInfoString += autoLogoutTime;
             
             
             
             var serverInfo = new ServerInfo
             {
-                ServerInfoString = su,
+                ServerInfoString = serverInfoString,
             };
 
             return serverInfo;

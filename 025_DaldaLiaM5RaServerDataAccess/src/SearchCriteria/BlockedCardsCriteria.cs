@@ -15,9 +15,9 @@ namespace DaldaLia.M5.RaServerDataAccess.SearchCriteria
     {
         public override List<AdminItem> Execute()
         {
-            // A direct cast throws InvalidCastException when M is another type, so the null check
-            // only covers M being null.
-            var repository = (AdminBinDao)M;
+            // A direct cast throws InvalidCastException when DataAccess is another type, so the null
+            // check only covers DataAccess being null.
+            var repository = (AdminBinDao)DataAccess;
             if (repository == null) throw new DataException("Could not open repository!");
 
             var now = DateTime.Now;

@@ -22,7 +22,7 @@ namespace DaldaLia.M5.RaServerDataAccess.SearchCriteria
 
         public override List<AdminItem> Execute()
         {
-            var repository = (AdminBinDao)M;
+            var repository = (AdminBinDao)DataAccess;
             if (repository == null) throw new DataException("Could not open repository!");
 
             int runDays;
@@ -42,10 +42,10 @@ namespace DaldaLia.M5.RaServerDataAccess.SearchCriteria
 
             var now = DateTime.Now;
             var days = new TimeSpan(runDays, 0, 0, 0);
-            var fifthedate = now.Subtract(days);
+            var breakDate = now.Subtract(days);
             // The break date is truncated to midnight, e.g. 30 days before 2pm on the 31st gives
             // "yyyyMMdd" of the 1st plus "000000", so the time of day is ignored.
-            var date = fifthedate.ToString("yyyyMMdd") + "000000";
+            var date = breakDate.ToString("yyyyMMdd") + "000000";
 
             // Unlike "days", these paging values are not guarded and throw when missing or
             // non-numeric.

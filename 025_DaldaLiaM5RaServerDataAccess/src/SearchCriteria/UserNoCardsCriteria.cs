@@ -15,7 +15,7 @@ namespace DaldaLia.M5.RaServerDataAccess.SearchCriteria
     {
         public override List<AdminItem> Execute()
         {
-            var repository = (AdminBinDao)M;
+            var repository = (AdminBinDao)DataAccess;
             if (repository == null) throw new DataException("Could not open repository!");
 
             var now = DateTime.Now;
@@ -31,26 +31,26 @@ namespace DaldaLia.M5.RaServerDataAccess.SearchCriteria
             var items = repository.GetDb().ReadObjectsByParams<DbClasses.AdminBinBase>(Connection, "SP_19_Users_No_Card",
                 new List<object> { startRow, pageSize });
 
-            var tmp = AdminBinConverter.ToBusiness(items);
+            var usersWithoutCards = AdminBinConverter.ToBusiness(items);
             // The Where filter reads lookup as the loop adds to it, so a second row with the same
             // id is skipped.
-            foreach (var tmpu in tmp.Where(u => !lookup.ContainsKey(u.id)))
+            foreach (var user in usersWithoutCards.Where(u => !lookup.ContainsKey(u.id)))
             {
                 result.Add(new AdminItem
                 {
                     id = -1,
-                    ref_id = tmpu.id,
+                    ref_id = user.id,
                     code = (int)AdminItem.Action.HasNoCard,
                     type = (int)AdminItemType.User,
                     updated = now,
-                    LastName = tmpu.LastName,
-                    FirstName = tmpu.FirstName,
-                    CardName = tmpu.CardName,
-                    DepartmentName = tmpu.DepartmentName,
-                    GroupName = tmpu.GroupName
+                    LastName = user.LastName,
+                    FirstName = user.FirstName,
+                    CardName = user.CardName,
+                    DepartmentName = user.DepartmentName,
+                    GroupName = user.GroupName
                 });
 
-                lookup.Add(tmpu.id, 1);
+                lookup.Add(user.id, 1);
             }
 
             return result;

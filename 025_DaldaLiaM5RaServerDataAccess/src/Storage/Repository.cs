@@ -144,9 +144,7 @@ namespace DaldaLia.M5.RaServerDataAccess.Storage
 
             var dataBaseRows = this._dbHelper.ExecProcedure((RaSystemConnection)connection, storedProcedureName, param);
 
-            var genericResponseList = this._dbObjectMapper.FromDataBaseRows<T>(dataBaseRows);
-
-            return genericResponseList;
+            return this._dbObjectMapper.FromDataBaseRows<T>(dataBaseRows);
         }
 
         /// <summary>
@@ -165,9 +163,7 @@ namespace DaldaLia.M5.RaServerDataAccess.Storage
 
             var dataBaseRows = this._dbHelper.ExecProcedure((RaSystemConnection)connection, storedProcedureName, param);
 
-            var genericResponseList = this._dbObjectMapper.FromDataBaseRows<T>(dataBaseRows);
-
-            return genericResponseList;
+            return this._dbObjectMapper.FromDataBaseRows<T>(dataBaseRows);
         }
 
         /// <summary>
@@ -189,9 +185,7 @@ namespace DaldaLia.M5.RaServerDataAccess.Storage
 
             var dataBaseRows = this._dbHelper.ExecProcedure((RaSystemConnection)connection, storedProcedureName, param);
 
-            var genericResponseList = this._dbObjectMapper.FromDataBaseRows<T>(dataBaseRows);
-
-            return genericResponseList;
+            return this._dbObjectMapper.FromDataBaseRows<T>(dataBaseRows);
         }
 
         /// <summary>
@@ -210,9 +204,7 @@ namespace DaldaLia.M5.RaServerDataAccess.Storage
 
             var dataBaseRows = this._dbHelper.ExecProcedure((RaSystemConnection)connection, baseQuery.GetProcedureName(), param);
 
-            var genericResponseList = this._dbObjectMapper.FromDataBaseRows<T>(dataBaseRows);
-
-            return genericResponseList;
+            return this._dbObjectMapper.FromDataBaseRows<T>(dataBaseRows);
         }
 
         /// <summary>
@@ -505,11 +497,11 @@ namespace DaldaLia.M5.RaServerDataAccess.Storage
         /// <param name="updatedRecordset">The updated recordset, that hold the updated value.</param>
         private static void SetObjectChangedTimeStamp<T>(T sourceObject, RaCliRecordset updatedRecordset)
         {
-            var idField = typeof(T).GetProperty(ReservedDataBaseField.RaStamp);
+            var stampProperty = typeof(T).GetProperty(ReservedDataBaseField.RaStamp);
             // The stamp is read dynamically and assigned by reflection, so the column's value type
             // must be assignable to the property's type.
-            dynamic timeStamp = updatedRecordset.Fields[idField.Name].Value;
-            idField.SetValue(sourceObject, timeStamp, null);
+            dynamic timeStamp = updatedRecordset.Fields[stampProperty.Name].Value;
+            stampProperty.SetValue(sourceObject, timeStamp, null);
         }
 
         /// <summary>

@@ -48,7 +48,7 @@ namespace DaldaLia.M5.RaServerDataAccess.UnitConverters
             }
             else
             {
-                terminalBusUnit.UnitType = (UnitType)UnitType.NOT_READABLE;
+                terminalBusUnit.UnitType = UnitType.NOT_READABLE;
             }
 
 

@@ -60,12 +60,9 @@ namespace DaldaLia.M5.RaServerDataAccess.UnitConverters
             return unit;
         }
 
-        /// <summary>
-        /// Despite the name, this converts business units to rows through ToBase.
-        /// </summary>
-        public static List<UnitBase> ToBusiness(List<Unit> unitBases)
+        public static List<UnitBase> ToBase(List<Unit> units)
         {
-            return unitBases.Select(ToBase).ToList();
+            return units.Select(ToBase).ToList();
         }
 
         public static UnitBase ToBase(Unit unit)
