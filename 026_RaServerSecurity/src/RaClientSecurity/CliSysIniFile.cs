@@ -172,10 +172,10 @@ namespace RaClientSecurity
                 AppendStartSystemNames(serverLocation);
 
             // If BRAROREL4 is calling RaServerSecurity we need to write the language to old [Inställningar], otherwise to new "Language"
-            startSystemNames = Utils.IniReadValue("Inställningar", "LanguageId", "-1", GetIniFile()).Trim();
+            string languageId = Utils.IniReadValue("Inställningar", "LanguageId", "-1", GetIniFile()).Trim();
             // "-1" means there is no LanguageId under [Inställningar]. When that key exists, the
             // current language is written there; otherwise it goes to [Language] Default.
-            if (startSystemNames != "-1")
+            if (languageId != "-1")
             {
                 // If ini file was created by installation make sure installation language is applied in Inställningar also
                 if (!WriteString("Inställningar", "LanguageId", ((int)Utils.GetRaLangId()).ToString()))

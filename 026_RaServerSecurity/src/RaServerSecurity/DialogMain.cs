@@ -397,13 +397,13 @@ namespace RaServerSecurity
                 string name = m_BaseUtil.GetSepStrByIndexEx(group, 2, ";", "", 0);
                 if (accountName.Equals(name))
                 {
-                    int iC = 0;
+                    int wellKnownType = 0;
                     string s_type = m_BaseUtil.GetSepStrByIndexEx(group, 1, ";", "1", 0);
-                    if (!int.TryParse(s_type, out iC))
+                    if (!int.TryParse(s_type, out wellKnownType))
                     {
                         break;
                     }
-                    return iC;
+                    return wellKnownType;
                 }
 
                 index++;
@@ -732,7 +732,7 @@ namespace RaServerSecurity
             ServiceController serviceRaServer = new ServiceController("RaServer");
             ServiceController serviceRaServiceHost = new ServiceController("RaServiceHost");
 
-            string i = "";
+            string dots = "";
             bool fail = false;
 
             LoadingStart();
@@ -750,8 +750,8 @@ namespace RaServerSecurity
                     while (watch.Elapsed.TotalSeconds < 90.0)
                     {
                         // The dots grow from one to six, then start again at one.
-                        i = (i.Length > 5) ? "." : i + ".";
-                        lblServiceInfo.Text = Utils.GetRaText(LangResDlgServer.IDS_STOP_SERVICE) + i;
+                        dots = (dots.Length > 5) ? "." : dots + ".";
+                        lblServiceInfo.Text = Utils.GetRaText(LangResDlgServer.IDS_STOP_SERVICE) + dots;
                         lblServiceInfo.Visible = true;
                         lblServiceInfo.Refresh();
                         System.Threading.Thread.Sleep(250);
@@ -767,8 +767,8 @@ namespace RaServerSecurity
                     // timed out.
                     while (watch.Elapsed.TotalSeconds < 8.0)
                     {
-                        i = (i.Length > 5) ? "." : i + ".";
-                        lblServiceInfo.Text = Utils.GetRaText(LangResDlgServer.IDS_STOP_SERVICE) + i;
+                        dots = (dots.Length > 5) ? "." : dots + ".";
+                        lblServiceInfo.Text = Utils.GetRaText(LangResDlgServer.IDS_STOP_SERVICE) + dots;
                         lblServiceInfo.Visible = true;
                         lblServiceInfo.Refresh();
                         System.Threading.Thread.Sleep(250);
@@ -792,8 +792,8 @@ namespace RaServerSecurity
                     watch.Start();
                     while (watch.Elapsed.TotalSeconds < 90.0)
                     {
-                        i = (i.Length > 5) ? "." : i + ".";
-                        lblServiceInfo.Text = Utils.GetRaText(LangResDlgServer.IDS_START_SERVICE) + i;
+                        dots = (dots.Length > 5) ? "." : dots + ".";
+                        lblServiceInfo.Text = Utils.GetRaText(LangResDlgServer.IDS_START_SERVICE) + dots;
                         lblServiceInfo.Refresh();
                         System.Threading.Thread.Sleep(250);
 
