@@ -15,8 +15,7 @@ namespace DaldaLia.M5.RcardService.Service {
 
     public class ByteTypeConverter : ITypeConverter<byte[], Image> {
         public Image Convert(byte[] source, Image destination, ResolutionContext context) {
-            // The cast throws if the source is not a byte array; it is the reverse of
-            // ImageTypeConverter.
+            // It is the reverse of ImageTypeConverter.
             return ImageSerializer.FromByteArray(source);
         }
     }

@@ -15,7 +15,7 @@ namespace DaldaLia.M5.RcardService.Service
   #endregion
 
   /// <summary>
-  /// This class is part of the <see cref="RControlService"/>.
+  /// This class is part of the <see cref="IRControlService"/>.
   /// It provides methods to convert business objects into data transfer objects.
   /// </summary>
   public static class RControlServiceDtoMapper
@@ -121,7 +121,7 @@ namespace DaldaLia.M5.RcardService.Service
     {
       // LabelX and LabelY are cast to int, which truncates toward zero. A label at 12.9 becomes
       // 12, and one at -0.5 becomes 0.
-      var da = new DrawingAlarmAreaTransferObject()
+      var alarmArea = new DrawingAlarmAreaTransferObject()
       {
         AlarmArea = new AlarmAreaTransferObject()
         {
@@ -158,7 +158,7 @@ namespace DaldaLia.M5.RcardService.Service
         Y = daa.LocationOnDrawing.Y,
       };
 
-      return da;
+      return alarmArea;
     }
 
     /// <summary>
@@ -168,7 +168,7 @@ namespace DaldaLia.M5.RcardService.Service
     /// <returns></returns>
     private static DrawingAlarmSectionTransferObject CreateAlarmSection(DrawingAlarmSection das)
     {
-      var da = new DrawingAlarmSectionTransferObject
+      var alarmSection = new DrawingAlarmSectionTransferObject
       {
         AlarmSection = new AlarmSectionTransferObject
         {
@@ -221,7 +221,7 @@ namespace DaldaLia.M5.RcardService.Service
         Y = das.LocationOnDrawing.Y,
       };
 
-      return da;
+      return alarmSection;
     }
 
     /// <summary>
@@ -233,7 +233,7 @@ namespace DaldaLia.M5.RcardService.Service
     {
       // Door actions that carry a duration go through the time-span converter. The remaining
       // actions use the plain bool converter.
-      var da = new DrawingDoorTransferObject
+      var doorTransferObject = new DrawingDoorTransferObject
                  {
                    AllowBlockDoor = CreateBoolWithTimeSpanPropertyTransferObject(door.AllowBlockDoor),
                    AllowDoorOpenType1 = CreateBoolPropertyTransferObject(door.AllowDoorOpenType1),
@@ -277,7 +277,7 @@ namespace DaldaLia.M5.RcardService.Service
                    X = door.LocationOnDrawing.X,
                    Y = door.LocationOnDrawing.Y,
                  };
-      return da;
+      return doorTransferObject;
     }
 
     /// <summary>
@@ -290,7 +290,7 @@ namespace DaldaLia.M5.RcardService.Service
       // The referenced drawing is copied shallowly. Its Items stay unset, so the client receives
       // only the target's header fields and has to load the target drawing on its own. This also
       // stops links that point back and forth between drawings from recursing.
-      var da = new DrawingLinkToDrawingTransferObject
+      var linkTransferObject = new DrawingLinkToDrawingTransferObject
                  {
                    AllowAlarmToContinueInLinksToDrawing = CreateBoolPropertyTransferObject(link.AllowAlarmToContinueInLinksToDrawing),
                    AreaCorners = ToPoints(link.AreaCorners),
@@ -316,7 +316,7 @@ namespace DaldaLia.M5.RcardService.Service
                    X = link.LocationOnDrawing.X,
                    Y = link.LocationOnDrawing.Y,
                  };
-      return da;
+      return linkTransferObject;
     }
 
     /// <summary>
@@ -326,7 +326,7 @@ namespace DaldaLia.M5.RcardService.Service
     /// <returns></returns>
     private static DrawingAttendanceAreaTransferObject CreateAttendanceArea(DrawingAttendanceArea att)
     {
-      var da = new DrawingAttendanceAreaTransferObject
+      var attendanceArea = new DrawingAttendanceAreaTransferObject
                  {
                    ChangedTimeStamp = att.ChangedTimeStamp,
                    Name = att.Name,
@@ -355,7 +355,7 @@ namespace DaldaLia.M5.RcardService.Service
                    X = att.LocationOnDrawing.X,
                    Y = att.LocationOnDrawing.Y,
                  };
-      return da;
+      return attendanceArea;
     }
 
     /// <summary>
@@ -365,7 +365,7 @@ namespace DaldaLia.M5.RcardService.Service
     /// <returns></returns>
     private static DrawingCameraTransferObject CreateCamera(DrawingCamera cam)
     {
-      var da = new DrawingCameraTransferObject
+      var camera = new DrawingCameraTransferObject
                  {
                    ChangedTimeStamp = cam.ChangedTimeStamp,
                    Name = cam.Name,
@@ -405,7 +405,7 @@ namespace DaldaLia.M5.RcardService.Service
                    Y = cam.LocationOnDrawing.Y,
                  };
 
-      return da;
+      return camera;
     }
 
     /// <summary>

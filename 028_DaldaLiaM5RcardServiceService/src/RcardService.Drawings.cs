@@ -367,8 +367,7 @@ namespace DaldaLia.M5.RcardService.Service
         }
 
         /// <summary>
-        /// Gets all the drawing backgrounds 
-        /// <see cref="Drawing">Drawings</see>.
+        /// Gets a drawing's background.
         /// </summary>
         /// <param name="request">
         /// The request for getting 
@@ -430,7 +429,7 @@ namespace DaldaLia.M5.RcardService.Service
         }
 
         /// <summary>
-        /// Sets a Drawing to the DB.
+        /// Sets whether a drawing shows in R-Control.
         /// </summary>
         /// <param name="request">
         /// The request to for setting a Drawing into the DB.
@@ -613,8 +612,8 @@ namespace DaldaLia.M5.RcardService.Service
                                 response.DrawingUnitRelation = ServiceDtoMapper.ToDataTransferObject(temp);
                                 break;
                             case DrawingUnitRelationRequest.DrawingUnitRelationRequestTypes.SingleFromDrawingUnit:
-                                var drawingItem = this._drawingFacade.ReadUnitRelation(this._rcardSystemDao.RaSystemConnection, request.DrawingId, request.UnitId);
-                                response.DrawingUnitRelation = ServiceDtoMapper.ToDataTransferObject(drawingItem);
+                                var relation = this._drawingFacade.ReadUnitRelation(this._rcardSystemDao.RaSystemConnection, request.DrawingId, request.UnitId);
+                                response.DrawingUnitRelation = ServiceDtoMapper.ToDataTransferObject(relation);
                                 break;
                             default:
                                 this.CreateFailureResponse(response, new ArgumentOutOfRangeException());

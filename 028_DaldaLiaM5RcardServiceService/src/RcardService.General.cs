@@ -96,7 +96,7 @@ namespace DaldaLia.M5.RcardService.Service
             return response;
         }
         #endregion
-        #region Private
+        #region Drawing item helper and ElsWebAdmin searches
         private BusinessObject GetBusinessObjectFromCreateDrawingRequest(DrawingItemRequest request)
         {
             if (request.AlarmAreaTemplateObject != null && request.AlarmAreaTemplateObject.Id != -1)

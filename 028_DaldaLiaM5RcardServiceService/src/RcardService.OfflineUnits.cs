@@ -304,17 +304,17 @@ namespace DaldaLia.M5.RcardService.Service
 
         private byte[] CreateFactoryResetRequestBlobGen2(OfflineUnit offlineUnit)
         {
-            byte[] data = new byte[352 * 10];
+            byte[] data = new byte[UnitResetSize * 10];
 
             var offlineUnitKeyList = GetOfflineUnitKeyList(offlineUnit);
 
             int keyIndex = 0;
             foreach (var offlineUnitKey in offlineUnitKeyList)
             {
-                var dataPt = GetUnitResetGen2(offlineUnitKeyList, offlineUnitKey);
-                if (dataPt.Length == 352)
+                var unitResetData = GetUnitResetGen2(offlineUnitKeyList, offlineUnitKey);
+                if (unitResetData.Length == UnitResetSize)
                 {
-                    Array.Copy(dataPt, 0, data, keyIndex * 352, 352);
+                    Array.Copy(unitResetData, 0, data, keyIndex * UnitResetSize, UnitResetSize);
                     keyIndex++;
                 }
             }
@@ -324,7 +324,7 @@ namespace DaldaLia.M5.RcardService.Service
 
         private byte[] GetUnitResetGen2(List<byte[]> resetKeys, byte[] unitKey)
         {
-            byte[] dataBytes = new byte[352];
+            byte[] dataBytes = new byte[UnitResetSize];
             int randomIndex = 0;
 
             var rndBytes = _rcard5000.GetRandomData(_rcardSystemDao.RaSystemConnection, 44);
@@ -426,8 +426,8 @@ namespace DaldaLia.M5.RcardService.Service
             Array.Copy(BitConverter.GetBytes(((uint)random.Next(int.MinValue, int.MaxValue))), 0, data, 4, 4);  //random data[4..7]
             Array.Copy(BitConverter.GetBytes(((ushort)offlineUnit.Address)), 0, data, 8, 2);                    //address data[8..9]
             Array.Copy(BitConverter.GetBytes(2), 0, data, 10, 4);       //command data[10..13]
-            Array.Copy(BitConverter.GetBytes(0x08030000), 0, data, 14, 4);       //getBlob = 0x08030000
-            Array.Copy(BitConverter.GetBytes(0x00010000), 0, data, 18, 4);       //size = 0x10000 
+            Array.Copy(BitConverter.GetBytes((int)BlobAddress.Events), 0, data, 14, 4);       //getBlob = 0x08030000
+            Array.Copy(BitConverter.GetBytes((int)BlobSize.Events), 0, data, 18, 4);       //size = 0x10000 
 
             Array.Copy(BitConverter.GetBytes(Crc32.CalculateCrc(data)), 0, data, 0, 4);    //crc of [4..21]
 
@@ -456,13 +456,12 @@ namespace DaldaLia.M5.RcardService.Service
             Array.Copy(BitConverter.GetBytes(((uint)random.Next(int.MinValue, int.MaxValue))), 0, data, 4, 4);  //random data[4..7]
             Array.Copy(BitConverter.GetBytes(((ushort)offlineUnit.Address)), 0, data, 8, 2);                    //address data[8..9]
             Array.Copy(BitConverter.GetBytes(2), 0, data, 10, 4);       //command data[10..13]
-            Array.Copy(BitConverter.GetBytes(0x08020000), 0, data, 14, 4);       //getBlob = 0x08020000
-            Array.Copy(BitConverter.GetBytes(0x00010000), 0, data, 18, 4);       //size = 0x10000 
+            Array.Copy(BitConverter.GetBytes((int)BlobAddressGen2.Events), 0, data, 14, 4);       //getBlob = 0x08020000
+            Array.Copy(BitConverter.GetBytes((int)BlobSizeGen2.Events), 0, data, 18, 4);       //size = 0x10000 
 
             Array.Copy(BitConverter.GetBytes(Crc32.CalculateCrc(data)), 0, data, 0, 4);    //crc of [4..21]
 
-            var unitKey = new byte[1];
-            unitKey = GetOfflineUnitKey(offlineUnit.Id, keyIndex);
+            var unitKey = GetOfflineUnitKey(offlineUnit.Id, keyIndex);
 
             return RcoAesEncryption.Encrypt(data, unitKey, _iv, PaddingMode.Zeros, CipherMode.CBC);
         }
@@ -481,7 +480,7 @@ namespace DaldaLia.M5.RcardService.Service
                 Array.Resize(ref data, (data.Length + (20 - remData)));
             }
 
-            if (data.Length > 6144)
+            if (data.Length > (int)BlobSize.Settings)
             {
                 throw new Exception($"Data blob is too big.");
             }
@@ -490,7 +489,7 @@ namespace DaldaLia.M5.RcardService.Service
             Array.Copy(BitConverter.GetBytes(((uint)random.Next(int.MinValue, int.MaxValue))), 0, subHeader, 4, 4);  //random data[4..7]
             Array.Copy(BitConverter.GetBytes(((ushort)offlineUnit.Address)), 0, subHeader, 8, 2);                    //address data[8..9]
             Array.Copy(BitConverter.GetBytes(2), 0, subHeader, 10, 4);                   //command data[10..13]
-            Array.Copy(BitConverter.GetBytes((uint)0x0802E800), 0, subHeader, 14, 4);    //setBlob = 0x0802E800
+            Array.Copy(BitConverter.GetBytes((uint)BlobAddress.Settings), 0, subHeader, 14, 4);    //setBlob = 0x0802E800
             Array.Copy(BitConverter.GetBytes((uint)data.Length), 0, subHeader, 18, 4);   //size = dynamic data length
             Array.Copy(BitConverter.GetBytes(Crc32.CalculateCrc(data)), 0, subHeader, 22, 4);    //crc of the data
 
@@ -560,7 +559,7 @@ namespace DaldaLia.M5.RcardService.Service
                 Array.Resize(ref data, (data.Length + (20 - remData)));
             }
 
-            if (data.Length > 6144)
+            if (data.Length > (int)BlobSizeGen2.Settings)
             {
                 throw new Exception($"Data blob is too big.");
             }
@@ -569,15 +568,14 @@ namespace DaldaLia.M5.RcardService.Service
             Array.Copy(BitConverter.GetBytes(((uint)random.Next(int.MinValue, int.MaxValue))), 0, subHeader, 4, 4);  //random data[4..7]
             Array.Copy(BitConverter.GetBytes(((ushort)offlineUnit.Address)), 0, subHeader, 8, 2);                    //address data[8..9]
             Array.Copy(BitConverter.GetBytes(2), 0, subHeader, 10, 4);                   //command data[10..13]
-            Array.Copy(BitConverter.GetBytes((uint)0x0801C000), 0, subHeader, 14, 4);    //setBlob = 0x0801C000
+            Array.Copy(BitConverter.GetBytes((uint)BlobAddressGen2.Settings), 0, subHeader, 14, 4);    //setBlob = 0x0801C000
             Array.Copy(BitConverter.GetBytes((uint)data.Length), 0, subHeader, 18, 4);   //size = dynamic data length
             Array.Copy(BitConverter.GetBytes(Crc32.CalculateCrc(data)), 0, subHeader, 22, 4);    //crc of the data
 
             List<byte> clearText = new List<byte>();
 
             subHeader = CreateStandardMessage(subHeader);
-            var unitKey = new byte[1];
-            unitKey = GetOfflineUnitKey(offlineUnit.Id, keyIndex);
+            var unitKey = GetOfflineUnitKey(offlineUnit.Id, keyIndex);
 
             lsBytes.AddRange(RcoAesEncryption.Encrypt(subHeader, unitKey, _iv, PaddingMode.Zeros, CipherMode.CBC));
 
@@ -639,7 +637,7 @@ namespace DaldaLia.M5.RcardService.Service
         {
             var packet = CreateStandardMessage(_rcard5000.GetOfflineDeploymentData(_rcardSystemDao.RaSystemConnection, offlineUnit.Id));
 
-            var unitKey = _aeskeySharedkeyServerUnit;
+            var unitKey = _offlineUnitSharedKey;
 
             return RcoAesEncryption.Encrypt(packet, unitKey, _iv, PaddingMode.Zeros, CipherMode.CBC);
         }
@@ -660,8 +658,7 @@ namespace DaldaLia.M5.RcardService.Service
         {
             List<byte> lsBytes = new List<byte>();
 
-            var unitKey = new byte[16];
-            unitKey = GetOfflineUnitKey(offlineUnit.Id, keyIndex);
+            var unitKey = GetOfflineUnitKey(offlineUnit.Id, keyIndex);
             lsBytes.AddRange(GetUnitDeployPrepareGen2(offlineUnit, unitKey));
 
             var packet = CreateStandardMessage(_rcard5000.GetOfflineDeploymentData(_rcardSystemDao.RaSystemConnection, offlineUnit.Id));

@@ -156,8 +156,8 @@ namespace DaldaLia.M5.RcardService.Service
             {
                 try
                 {
-                    CachedUserSession cachedConnection;
-                    CachedUserSessions.TryRemove(key, out cachedConnection);
+                    CachedUserSession removedSession;
+                    CachedUserSessions.TryRemove(key, out removedSession);
                 }
                 catch (Exception)
                 {
@@ -467,7 +467,7 @@ namespace DaldaLia.M5.RcardService.Service
 
         #endregion
 
-        #region IAlarmService Members
+        #region IRControlService Members
 
         /// <summary>
         ///     Call this operation to get the event windows.
@@ -819,7 +819,7 @@ namespace DaldaLia.M5.RcardService.Service
 
         #endregion
 
-        #region IOffline units
+        #region IRaSystemService Members
 
         /// <summary>
         /// Get system time

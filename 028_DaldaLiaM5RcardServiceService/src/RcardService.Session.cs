@@ -24,7 +24,7 @@ namespace DaldaLia.M5.RcardService.Service
         /// service's appSettings "OfflineUnitAesIv" and "OfflineUnitSharedKey" (not in the code).
         /// </summary>
         private static readonly byte[] _iv = ReadKey("OfflineUnitAesIv");
-        private static readonly byte[] _aeskeySharedkeyServerUnit = ReadKey("OfflineUnitSharedKey");
+        private static readonly byte[] _offlineUnitSharedKey = ReadKey("OfflineUnitSharedKey");
 
         public RcardService(ILogger log, IRcardSystemDao rcardSystemDao, IVideoSystemDao videoSystemDao, ICentralUnitConnectionDao centralUnitConnectionDao,
             IDomainDao domainDao, IUnitDao unitDao, ICentralUnitDao centralUnitDao, ITerminalBusUnitDao terminalBusUnitDao,

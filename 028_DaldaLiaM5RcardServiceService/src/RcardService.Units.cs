@@ -64,31 +64,31 @@ namespace DaldaLia.M5.RcardService.Service
         /// </summary>
         private byte[] CreateIdentificationGen2(byte[] theKey)
         {
-            var s = new byte[1];
+            var failure = new byte[1];
 
             // The 96 bytes are treated as four 24-byte records, one for each marker stamped below.
-            var key = _rcard5000.GetRandomData(_rcardSystemDao.RaSystemConnection, 96);
+            var randomRecords = _rcard5000.GetRandomData(_rcardSystemDao.RaSystemConnection, 96);
 
-            if (key.Length != 96)
+            if (randomRecords.Length != 96)
             {
-                return s;
+                return failure;
             }
 
             // The values 500-503 are written at offset 22 of each record, so they are part of the
             // hash that follows. Bytes 22 and 23 of every record are therefore not random.
-            Array.Copy(BitConverter.GetBytes((ushort)500), 0, key, 22, 2);
-            Array.Copy(BitConverter.GetBytes((ushort)501), 0, key, 22 + 24, 2);
-            Array.Copy(BitConverter.GetBytes((ushort)502), 0, key, 22 + 24 + 24, 2);
-            Array.Copy(BitConverter.GetBytes((ushort)503), 0, key, 22 + 24 + 24 + 24, 2);
+            Array.Copy(BitConverter.GetBytes((ushort)500), 0, randomRecords, 22, 2);
+            Array.Copy(BitConverter.GetBytes((ushort)501), 0, randomRecords, 22 + 24, 2);
+            Array.Copy(BitConverter.GetBytes((ushort)502), 0, randomRecords, 22 + 24 + 24, 2);
+            Array.Copy(BitConverter.GetBytes((ushort)503), 0, randomRecords, 22 + 24 + 24 + 24, 2);
 
             var sha256Managed = new System.Security.Cryptography.SHA256Managed();
             // The hash covers all 96 bytes. Each record carries its own 8-byte quarter of that
             // hash, so a record can only be checked against all four together.
-            var hash = sha256Managed.ComputeHash(key);
+            var hash = sha256Managed.ComputeHash(randomRecords);
 
             if (hash.Length != 32)
             {
-                return s;
+                return failure;
             }
 
             // The result holds 4 × (24 + 8) = 128 bytes, eight AES blocks, so zero padding adds
@@ -97,16 +97,16 @@ namespace DaldaLia.M5.RcardService.Service
 
             // Layout: record 0 at 0, hash[0..8] at 24; record 1 at 32, hash[8..16] at 56; record 2
             // at 64, hash[16..24] at 88; record 3 at 96, hash[24..32] at 120.
-            Array.Copy(key, 0, data, 0, 24);
+            Array.Copy(randomRecords, 0, data, 0, 24);
             Array.Copy(hash, 0, data, 24, 8);
 
-            Array.Copy(key, 24, data, 24 + 8, 24);
+            Array.Copy(randomRecords, 24, data, 24 + 8, 24);
             Array.Copy(hash, 0 + 8, data, 24 + 8 + 24, 8);
 
-            Array.Copy(key, 24 + 24, data, 24 + 8 + 24 + 8, 24);
+            Array.Copy(randomRecords, 24 + 24, data, 24 + 8 + 24 + 8, 24);
             Array.Copy(hash, 16, data, 24 + 8 + 24 + 8 + 24, 8);
 
-            Array.Copy(key, 24 + 24 + 24, data, 24 + 8 + 24 + 8 + 24 + 8, 24);
+            Array.Copy(randomRecords, 24 + 24 + 24, data, 24 + 8 + 24 + 8 + 24 + 8, 24);
             Array.Copy(hash, 24, data, 24 + 8 + 24 + 8 + 24 + 8 + 24, 8);
 
             return RcoAesEncryption.Encrypt(data, theKey, _iv, System.Security.Cryptography.PaddingMode.Zeros, System.Security.Cryptography.CipherMode.CBC);
@@ -119,17 +119,17 @@ namespace DaldaLia.M5.RcardService.Service
         /// </summary>
         private byte[] CreateIdentificationDataGen2(OfflineUnit offlineUnit)
         {
-            var gin = 0;
-            var tang = _rcard5000.GetOfflineUnitKeys(_rcardSystemDao.RaSystemConnection, offlineUnit.Id, ref gin);
+            var result = 0;
+            var keys = _rcard5000.GetOfflineUnitKeys(_rcardSystemDao.RaSystemConnection, offlineUnit.Id, ref result);
 
-            // A nonzero gin means the key lookup failed.
-            if (gin != 0)
+            // A nonzero result means the key lookup failed.
+            if (result != 0)
             {
                 return new byte[1];
             }
 
             // The 160 bytes are ten AES-128 keys of 16 bytes each.
-            if (tang.Length != 160)
+            if (keys.Length != 160)
             {
                 return new byte[1];
             }
@@ -146,7 +146,7 @@ namespace DaldaLia.M5.RcardService.Service
 
                 var ratio = 128;
 
-                Array.Copy(tang, index, theKey, 0, 16);
+                Array.Copy(keys, index, theKey, 0, 16);
 
                 // A key whose first four bytes are all zero counts as an unused slot. Its 128
                 // bytes in the output stay zero.
@@ -219,9 +219,9 @@ namespace DaldaLia.M5.RcardService.Service
                     throw new Exception("Invalid Crc");
 
                 //extract log block data and add it to the continuous memory
-                var logBlockData = blockSize - 10;
-                var logBlock = new byte[logBlockData];
-                Array.Copy(chunk, 10, logBlock, 0, logBlockData);
+                var logBlockLength = blockSize - 10;
+                var logBlock = new byte[logBlockLength];
+                Array.Copy(chunk, 10, logBlock, 0, logBlockLength);
                 
                 mem.AddRange(logBlock);
             }

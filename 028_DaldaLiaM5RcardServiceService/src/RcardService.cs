@@ -139,11 +139,11 @@ namespace DaldaLia.M5.RcardService.Service
                 // The DAO returns its counts in a dictionary. The keys "left" and "hits" must both
                 // be present. If either is missing, the indexer throws KeyNotFoundException, which
                 // the catch below turns into a failure response.
-                Dictionary<string, int> rocCount = _adminBinDao.BatchProcessExtraArgsByPaging(_rcardSystemDao.RaSystemConnection, request.Args, false, request.StartRow, request.PageSize, request.MultiRequest);
+                Dictionary<string, int> batchCounts = _adminBinDao.BatchProcessExtraArgsByPaging(_rcardSystemDao.RaSystemConnection, request.Args, false, request.StartRow, request.PageSize, request.MultiRequest);
                 // BatchResult carries the "left" count and BatchHitsResult carries the total hits.
                 // Callers must not mix these two up.
-                response.BatchResult = rocCount["left"];
-                response.BatchHitsResult = rocCount["hits"];   // Total search hits
+                response.BatchResult = batchCounts["left"];
+                response.BatchHitsResult = batchCounts["hits"];   // Total search hits
             }
             catch (Exception e)
             {
@@ -430,7 +430,7 @@ namespace DaldaLia.M5.RcardService.Service
         }
 
         /// <summary>
-        /// Restores card(s) permanently from the system
+        /// Unblocks the card(s).
         /// </summary>
         /// <param name="request">
         /// The request object containing a list of AdminItemTransferObjects with card info
@@ -688,7 +688,7 @@ namespace DaldaLia.M5.RcardService.Service
                 // changes, GetMethod returns null, and MakeGenericMethod then throws a
                 // NullReferenceException, which the catch reports.
                 MethodInfo genericMethod = GeneralHelper.GetType(_defaultDao.GetType().FullName).GetMethod("ReadMany", new Type[] { typeof(IRaSystemConnection), typeof(string), typeof(IEnumerable<string>), typeof(int), typeof(int), typeof(string), typeof(bool) });
-                MethodInfo readMethodId = genericMethod.MakeGenericMethod(dataType);
+                MethodInfo closedMethod = genericMethod.MakeGenericMethod(dataType);
 
                 // Both parameters are optional. When a key is missing or its value is null, null
                 // is passed to the DAO.
@@ -698,7 +698,7 @@ namespace DaldaLia.M5.RcardService.Service
                 // The argument order must match the signature looked up above: connection,
                 // expression, includes, start row, page size, order-by, descending. Exceptions
                 // thrown inside the DAO reach the catch wrapped in a TargetInvocationException.
-                var result = readMethodId.Invoke(_defaultDao, new[] { _rcardSystemDao.RaSystemConnection, expression, includes, request.StartRow, request.PageSize, request.OrderBy, request.OrderByDescending }) as IEnumerable;
+                var result = closedMethod.Invoke(_defaultDao, new[] { _rcardSystemDao.RaSystemConnection, expression, includes, request.StartRow, request.PageSize, request.OrderBy, request.OrderByDescending }) as IEnumerable;
                 // Every element must derive from DbBase, or Cast throws InvalidCastException. A
                 // null result from the invoke throws here as well.
                 response.EntityObjects = result.Cast<DbBase>().ToList();
@@ -725,14 +725,14 @@ namespace DaldaLia.M5.RcardService.Service
                 // This lookup resolves the three-parameter Read: connection, expression, includes.
                 // There is no paging or ordering.
                 MethodInfo genericMethod = GeneralHelper.GetType(_defaultDao.GetType().FullName).GetMethod("Read", new Type[] { typeof(IRaSystemConnection), typeof(string), typeof(IEnumerable<string>) });
-                MethodInfo readMethodId = genericMethod.MakeGenericMethod(dataType);
+                MethodInfo closedMethod = genericMethod.MakeGenericMethod(dataType);
 
                 object expression = request.Parameters != null && request.Parameters.ContainsKey("expression") && request.Parameters["expression"] != null ? request.Parameters["expression"].Data : null;
                 object includes = request.Parameters != null && request.Parameters.ContainsKey("includes") && request.Parameters["includes"] != null ? request.Parameters["includes"].Data : null;
 
                 // The argument array must follow the same order as the Type array in the lookup
                 // above.
-                var result = readMethodId.Invoke(_defaultDao,  new[] { _rcardSystemDao.RaSystemConnection, expression, includes });
+                var result = closedMethod.Invoke(_defaultDao,  new[] { _rcardSystemDao.RaSystemConnection, expression, includes });
                 // The single result is wrapped in a one-element list. A null result gives a list
                 // that contains one null entry, and a non-DbBase result throws
                 // InvalidCastException.
@@ -760,14 +760,14 @@ namespace DaldaLia.M5.RcardService.Service
                 // Select takes an order-by string but no descending flag, unlike ReadMany. Its
                 // parameter list must match exactly for the lookup to succeed.
                 MethodInfo genericMethod = GeneralHelper.GetType(_defaultDao.GetType().FullName).GetMethod("Select", new Type[] { typeof(IRaSystemConnection), typeof(string), typeof(IEnumerable<string>), typeof(int), typeof(int), typeof(string) });
-                MethodInfo readMethodId = genericMethod.MakeGenericMethod(dataType);
+                MethodInfo closedMethod = genericMethod.MakeGenericMethod(dataType);
 
                 object expression = request.Parameters != null && request.Parameters.ContainsKey("expression") && request.Parameters["expression"] != null ? request.Parameters["expression"].Data : null;
                 object includes = request.Parameters != null && request.Parameters.ContainsKey("includes") && request.Parameters["includes"] != null ? request.Parameters["includes"].Data : null;
 
                 // The arguments follow the signature order above. A null or non-enumerable result
                 // makes the Cast below throw.
-                var result = readMethodId.Invoke(_defaultDao, new[]{ _rcardSystemDao.RaSystemConnection, expression, includes, request.StartRow, request.PageSize, request.OrderBy}) as IEnumerable;
+                var result = closedMethod.Invoke(_defaultDao, new[]{ _rcardSystemDao.RaSystemConnection, expression, includes, request.StartRow, request.PageSize, request.OrderBy}) as IEnumerable;
                 response.EntityObjects = result.Cast<DbBase>().ToList();
             }
             catch (Exception e)

@@ -38,7 +38,7 @@ namespace DaldaLia.M5.RcardService.Service
                     return response;
                 }
 
-                #region Clears any unused cachedssions
+                #region Counts this web user's cached sessions
 
                 var oldestAccessToken = (string)null;
                 var oldestLastUsed = DateTime.Now;
@@ -131,14 +131,14 @@ namespace DaldaLia.M5.RcardService.Service
                 if (leaseDevice && !string.IsNullOrEmpty(devid))
                 {
 
-                    var isOk =_generalDao.GetWebDeviceLease(_rcardSystemDao.RaSystemConnection, _pkUser,  devid, clientInfoDevid);
-                    if (isOk == 0)
+                    var leaseResult =_generalDao.GetWebDeviceLease(_rcardSystemDao.RaSystemConnection, _pkUser,  devid, clientInfoDevid);
+                    if (leaseResult == 0)
                     {
                         _log.Debug("NoDeviceLease could not be granted, check webpolicy period and count");
                         return CreateFailureResponse(response,
                                                      $"NoDeviceLease could not be granted, check webpolicy period and count");
                     }
-                    else if (isOk == -1)
+                    else if (leaseResult == -1)
                     {
                         _log.Error("GetDeviceLease failed");
                         return CreateFailureResponse(response,

@@ -55,7 +55,7 @@ namespace DaldaLia.M5.RcardService.Service
         {
             var baseAddresses = new[] { new Uri($"net.tcp://{hostName}:{_portNumber}/RcardServices/") };
 
-            var serviceHost = new RcardServiceHost(_container, typeof(RcardService), baseAddresses.ToArray());
+            var serviceHost = new RcardServiceHost(_container, typeof(RcardService), baseAddresses);
 
             var netTcpBinding = CreateNetTcpBinding();
 
@@ -79,7 +79,7 @@ namespace DaldaLia.M5.RcardService.Service
         {
             var timeout = new TimeSpan(0 ,0,10,0);
 
-            var netTcpBinding = new NetTcpBinding(SecurityMode.Transport)
+            return new NetTcpBinding(SecurityMode.Transport)
             {
                 Security =
                 {
@@ -101,8 +101,6 @@ namespace DaldaLia.M5.RcardService.Service
                     MaxStringContentLength = int.MaxValue
                 }
             };
-
-            return netTcpBinding;
         }
 
         private static int GetPortNumber()

@@ -423,9 +423,9 @@ namespace DaldaLia.M5.RcardService.Service
         /// The input is the transfer object and the result is the internal DrawingItem, with the
         /// derived type chosen by the Include list.
         /// </summary>
-        internal static DrawingItem ToDataTransferObject(DrawingItemTransferObject drawing)
+        internal static DrawingItem FromDataTransferObject(DrawingItemTransferObject drawingItem)
         {
-            return Mapper.Map<DrawingItemTransferObject, DrawingItem>(drawing);
+            return Mapper.Map<DrawingItemTransferObject, DrawingItem>(drawingItem);
         }
 
         internal static DrawingItemTransferObject[] ToDataTransferObjects(IEnumerable<DrawingItem> drawingItems)
@@ -438,24 +438,24 @@ namespace DaldaLia.M5.RcardService.Service
             return Mapper.Map<DrawingItem,DrawingItemTransferObject>(drawingItem);
         }
 
-        internal static List<DrawingItemIcon> FromDataTransferObjects(DrawingItemIconTransferObject[] drawingItems)
+        internal static List<DrawingItemIcon> FromDataTransferObjects(DrawingItemIconTransferObject[] drawingItemIcons)
         {
-            return Mapper.Map<DrawingItemIconTransferObject[], List<DrawingItemIcon>>(drawingItems);
+            return Mapper.Map<DrawingItemIconTransferObject[], List<DrawingItemIcon>>(drawingItemIcons);
         }
 
-        internal static DrawingItemIcon FromDataTransferObject(DrawingItemIconTransferObject drawing)
+        internal static DrawingItemIcon FromDataTransferObject(DrawingItemIconTransferObject drawingItemIcon)
         {
-            return Mapper.Map<DrawingItemIconTransferObject, DrawingItemIcon>(drawing);
+            return Mapper.Map<DrawingItemIconTransferObject, DrawingItemIcon>(drawingItemIcon);
         }
 
-        internal static DrawingItemIconTransferObject[] ToDataTransferObjects(List<DrawingItemIcon> drawingItems)
+        internal static DrawingItemIconTransferObject[] ToDataTransferObjects(List<DrawingItemIcon> drawingItemIcons)
         {
-            return Mapper.Map<List<DrawingItemIcon>, DrawingItemIconTransferObject[]>(drawingItems);
+            return Mapper.Map<List<DrawingItemIcon>, DrawingItemIconTransferObject[]>(drawingItemIcons);
         }
 
-        internal static DrawingItemIconTransferObject ToDataTransferObject(DrawingItemIcon drawingItem)
+        internal static DrawingItemIconTransferObject ToDataTransferObject(DrawingItemIcon drawingItemIcon)
         {
-            return Mapper.Map<DrawingItemIcon, DrawingItemIconTransferObject>(drawingItem);
+            return Mapper.Map<DrawingItemIcon, DrawingItemIconTransferObject>(drawingItemIcon);
         }
 
 
@@ -470,17 +470,17 @@ namespace DaldaLia.M5.RcardService.Service
             return Mapper.Map<Domain, DomainTransferObject>(domain);
         }
 
-        public static Domain FromDataTransferObject(DomainTransferObject unit)
+        public static Domain FromDataTransferObject(DomainTransferObject domain)
         {
-            return Mapper.Map<DomainTransferObject, Domain>(unit);
+            return Mapper.Map<DomainTransferObject, Domain>(domain);
         }
 
         /// <summary>
         /// A null array gives an empty list here, by AutoMapper's default, rather than null.
         /// </summary>
-        public static List<Domain> FromDataTransferObject(DomainTransferObject[] unit)
+        public static List<Domain> FromDataTransferObject(DomainTransferObject[] domains)
         {
-            return Mapper.Map<DomainTransferObject[], List<Domain>>(unit);
+            return Mapper.Map<DomainTransferObject[], List<Domain>>(domains);
         }
 
 
@@ -622,46 +622,46 @@ namespace DaldaLia.M5.RcardService.Service
         }
 
 
-        public static Users FromDataTransferObject(UsersTransferObject aito)
+        public static Users FromDataTransferObject(UsersTransferObject users)
         {
-            return Mapper.Map<UsersTransferObject, Users>(aito);
+            return Mapper.Map<UsersTransferObject, Users>(users);
         }
 
-        public static IEnumerable<Users> FromDataTransferObjects(UsersTransferObject[] aito)
+        public static IEnumerable<Users> FromDataTransferObjects(UsersTransferObject[] users)
         {
-            return Mapper.Map<UsersTransferObject[], IEnumerable<Users>>(aito);
+            return Mapper.Map<UsersTransferObject[], IEnumerable<Users>>(users);
         }
 
-        public static UsersTransferObject ToDataTransferObject(Users ai)
+        public static UsersTransferObject ToDataTransferObject(Users users)
         {
-            return Mapper.Map<Users, UsersTransferObject>(ai);
-        }
-
-
-        public static UsersTransferObject[] ToDataTransferObjects(IEnumerable<Users> ai)
-        {
-            return Mapper.Map<IEnumerable<Users>, UsersTransferObject[]>(ai);
-        }
-
-        public static Cards FromDataTransferObject(CardsTransferObject aito)
-        {
-            return Mapper.Map<CardsTransferObject, Cards>(aito);
-        }
-
-        public static IEnumerable<Cards> FromDataTransferObjects(CardsTransferObject[] aito)
-        {
-            return Mapper.Map<CardsTransferObject[], IEnumerable<Cards>>(aito);
-        }
-
-        public static CardsTransferObject ToDataTransferObject(Cards ai)
-        {
-            return Mapper.Map<Cards, CardsTransferObject>(ai);
+            return Mapper.Map<Users, UsersTransferObject>(users);
         }
 
 
-        public static CardsTransferObject[] ToDataTransferObjects(IEnumerable<Cards> ai)
+        public static UsersTransferObject[] ToDataTransferObjects(IEnumerable<Users> users)
         {
-            return Mapper.Map<IEnumerable<Cards>, CardsTransferObject[]>(ai);
+            return Mapper.Map<IEnumerable<Users>, UsersTransferObject[]>(users);
+        }
+
+        public static Cards FromDataTransferObject(CardsTransferObject cards)
+        {
+            return Mapper.Map<CardsTransferObject, Cards>(cards);
+        }
+
+        public static IEnumerable<Cards> FromDataTransferObjects(CardsTransferObject[] cards)
+        {
+            return Mapper.Map<CardsTransferObject[], IEnumerable<Cards>>(cards);
+        }
+
+        public static CardsTransferObject ToDataTransferObject(Cards cards)
+        {
+            return Mapper.Map<Cards, CardsTransferObject>(cards);
+        }
+
+
+        public static CardsTransferObject[] ToDataTransferObjects(IEnumerable<Cards> cards)
+        {
+            return Mapper.Map<IEnumerable<Cards>, CardsTransferObject[]>(cards);
         }
 
         public static EventParts FromDataTransferObject(EventPartsTransferObject epto)
@@ -685,44 +685,44 @@ namespace DaldaLia.M5.RcardService.Service
         }
 
         //UserGroup
-        public static UserGroup FromDataTransferObject(UserGroupTransferObject aito)
+        public static UserGroup FromDataTransferObject(UserGroupTransferObject userGroup)
         {
-            return Mapper.Map<UserGroupTransferObject, UserGroup>(aito);
+            return Mapper.Map<UserGroupTransferObject, UserGroup>(userGroup);
         }
 
-        public static IEnumerable<UserGroup> FromDataTransferObjects(UserGroupTransferObject[] aito)
+        public static IEnumerable<UserGroup> FromDataTransferObjects(UserGroupTransferObject[] userGroups)
         {
-            return Mapper.Map<UserGroupTransferObject[], IEnumerable<UserGroup>>(aito);
+            return Mapper.Map<UserGroupTransferObject[], IEnumerable<UserGroup>>(userGroups);
         }
 
-        public static UserGroupTransferObject ToDataTransferObject(UserGroup ai)
+        public static UserGroupTransferObject ToDataTransferObject(UserGroup userGroup)
         {
-            return Mapper.Map<UserGroup, UserGroupTransferObject>(ai);
+            return Mapper.Map<UserGroup, UserGroupTransferObject>(userGroup);
         }
 
-        public static UserGroupTransferObject[] ToDataTransferObjects(IEnumerable<UserGroup> ai)
+        public static UserGroupTransferObject[] ToDataTransferObjects(IEnumerable<UserGroup> userGroups)
         {
-            return Mapper.Map<IEnumerable<UserGroup>, UserGroupTransferObject[]>(ai);
+            return Mapper.Map<IEnumerable<UserGroup>, UserGroupTransferObject[]>(userGroups);
         }
 
-        public static Department FromDataTransferObject(DepartmentTransferObject aito)
+        public static Department FromDataTransferObject(DepartmentTransferObject department)
         {
-            return Mapper.Map<DepartmentTransferObject, Department>(aito);
+            return Mapper.Map<DepartmentTransferObject, Department>(department);
         }
 
-        public static IEnumerable<Department> FromDataTransferObjects(DepartmentTransferObject[] aito)
+        public static IEnumerable<Department> FromDataTransferObjects(DepartmentTransferObject[] departments)
         {
-            return Mapper.Map<DepartmentTransferObject[], IEnumerable<Department>>(aito);
+            return Mapper.Map<DepartmentTransferObject[], IEnumerable<Department>>(departments);
         }
 
-        public static DepartmentTransferObject ToDataTransferObject(Department ai)
+        public static DepartmentTransferObject ToDataTransferObject(Department department)
         {
-            return Mapper.Map<Department, DepartmentTransferObject>(ai);
+            return Mapper.Map<Department, DepartmentTransferObject>(department);
         }
 
-        public static DepartmentTransferObject[] ToDataTransferObjects(IEnumerable<Department> ai)
+        public static DepartmentTransferObject[] ToDataTransferObjects(IEnumerable<Department> departments)
         {
-            return Mapper.Map<IEnumerable<Department>, DepartmentTransferObject[]>(ai);
+            return Mapper.Map<IEnumerable<Department>, DepartmentTransferObject[]>(departments);
         }
 
 
@@ -806,45 +806,45 @@ namespace DaldaLia.M5.RcardService.Service
             return Mapper.Map<List<Unit>, UnitLiteTransferObject[]>(units);
         }
 
-        public static CentralUnitTransferObject[] ToDataTransferObjects(List<CentralUnit> centralUnitConnection)
+        public static CentralUnitTransferObject[] ToDataTransferObjects(List<CentralUnit> centralUnits)
         {
-            return Mapper.Map<List<CentralUnit>, CentralUnitTransferObject[]>(centralUnitConnection);
+            return Mapper.Map<List<CentralUnit>, CentralUnitTransferObject[]>(centralUnits);
         }
 
-        public static CentralUnitTransferObject ToDataTransferObject(CentralUnit centralUnitConnection)
+        public static CentralUnitTransferObject ToDataTransferObject(CentralUnit centralUnit)
         {
-            return Mapper.Map<CentralUnit, CentralUnitTransferObject>(centralUnitConnection);
+            return Mapper.Map<CentralUnit, CentralUnitTransferObject>(centralUnit);
         }
 
-        public static List<CentralUnit> FromDataTransferObjects(CentralUnitTransferObject[] centralUnitConnectionTransferObjects)
+        public static List<CentralUnit> FromDataTransferObjects(CentralUnitTransferObject[] centralUnitTransferObjects)
         {
-            return Mapper.Map<CentralUnitTransferObject[], List<CentralUnit>>(centralUnitConnectionTransferObjects);
+            return Mapper.Map<CentralUnitTransferObject[], List<CentralUnit>>(centralUnitTransferObjects);
         }
 
-        public static CentralUnit FromDataTransferObject(CentralUnitTransferObject centralUnitConnectionTransferObjects)
+        public static CentralUnit FromDataTransferObject(CentralUnitTransferObject centralUnitTransferObject)
         {
-            return Mapper.Map<CentralUnitTransferObject, CentralUnit>(centralUnitConnectionTransferObjects);
+            return Mapper.Map<CentralUnitTransferObject, CentralUnit>(centralUnitTransferObject);
         }
 
-        public static TerminalBusUnitTransferObject[] ToDataTransferObjects(List<TerminalBusUnit> centralUnitConnection)
+        public static TerminalBusUnitTransferObject[] ToDataTransferObjects(List<TerminalBusUnit> terminalBusUnits)
         {
-            return Mapper.Map<List<TerminalBusUnit>, TerminalBusUnitTransferObject[]>(centralUnitConnection);
+            return Mapper.Map<List<TerminalBusUnit>, TerminalBusUnitTransferObject[]>(terminalBusUnits);
         }
 
 
-        public static TerminalBusUnitTransferObject ToDataTransferObject(TerminalBusUnit centralUnitConnection)
+        public static TerminalBusUnitTransferObject ToDataTransferObject(TerminalBusUnit terminalBusUnit)
         {
-            return Mapper.Map<TerminalBusUnit, TerminalBusUnitTransferObject>(centralUnitConnection);
+            return Mapper.Map<TerminalBusUnit, TerminalBusUnitTransferObject>(terminalBusUnit);
         }
 
-        public static List<TerminalBusUnit> FromDataTransferObjects(TerminalBusUnitTransferObject[] centralUnitConnectionTransferObjects)
+        public static List<TerminalBusUnit> FromDataTransferObjects(TerminalBusUnitTransferObject[] terminalBusUnitTransferObjects)
         {
-            return Mapper.Map<TerminalBusUnitTransferObject[], List<TerminalBusUnit>>(centralUnitConnectionTransferObjects);
+            return Mapper.Map<TerminalBusUnitTransferObject[], List<TerminalBusUnit>>(terminalBusUnitTransferObjects);
         }
 
-        public static TerminalBusUnit FromDataTransferObject(TerminalBusUnitTransferObject centralUnitConnectionTransferObjects)
+        public static TerminalBusUnit FromDataTransferObject(TerminalBusUnitTransferObject terminalBusUnitTransferObject)
         {
-            return Mapper.Map<TerminalBusUnitTransferObject, TerminalBusUnit>(centralUnitConnectionTransferObjects);
+            return Mapper.Map<TerminalBusUnitTransferObject, TerminalBusUnit>(terminalBusUnitTransferObject);
         }
 
         public static AttendanceAreaTransferObject[] ToDataTransferObjects(List<AttendanceArea> attendanceAreas)
@@ -868,24 +868,24 @@ namespace DaldaLia.M5.RcardService.Service
         }
 
 
-        public static AlarmSectionTransferObject[] ToDataTransferObjects(List<AlarmSection> attendanceAreas)
+        public static AlarmSectionTransferObject[] ToDataTransferObjects(List<AlarmSection> alarmSections)
         {
-            return Mapper.Map<List<AlarmSection>, AlarmSectionTransferObject[]>(attendanceAreas);
+            return Mapper.Map<List<AlarmSection>, AlarmSectionTransferObject[]>(alarmSections);
         }
 
-        public static AlarmSectionTransferObject ToDataTransferObject(AlarmSection attendanceArea)
+        public static AlarmSectionTransferObject ToDataTransferObject(AlarmSection alarmSection)
         {
-            return Mapper.Map<AlarmSection, AlarmSectionTransferObject>(attendanceArea);
+            return Mapper.Map<AlarmSection, AlarmSectionTransferObject>(alarmSection);
         }
 
-        public static List<AlarmSection> FromDataTransferObjects(AlarmSectionTransferObject[] attendanceAreaTransferObjects)
+        public static List<AlarmSection> FromDataTransferObjects(AlarmSectionTransferObject[] alarmSectionTransferObjects)
         {
-            return Mapper.Map<AlarmSectionTransferObject[], List<AlarmSection>>(attendanceAreaTransferObjects);
+            return Mapper.Map<AlarmSectionTransferObject[], List<AlarmSection>>(alarmSectionTransferObjects);
         }
 
-        public static AlarmSection FromDataTransferObject(AlarmSectionTransferObject attendanceAreaTransferObject)
+        public static AlarmSection FromDataTransferObject(AlarmSectionTransferObject alarmSectionTransferObject)
         {
-            return Mapper.Map<AlarmSectionTransferObject, AlarmSection>(attendanceAreaTransferObject);
+            return Mapper.Map<AlarmSectionTransferObject, AlarmSection>(alarmSectionTransferObject);
         }
 
 

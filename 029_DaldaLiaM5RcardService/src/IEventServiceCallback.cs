@@ -11,7 +11,7 @@ namespace DaldaLia.M5.RcardService
     public interface IEventServiceCallback
     {
         /// <summary>
-        /// New event records can be subscribed with <see cref="IGeneralService.SubscribeToAsyncEvents(DefaultRequest)"/>.
+        /// New event records are pushed here after <see cref="IRcardService.SubscribeToEvents(DefaultRequest)"/>.
         /// </summary>
         /// <param name="domainId"></param>
         /// <param name="unitId"></param>

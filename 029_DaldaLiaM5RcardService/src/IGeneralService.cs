@@ -56,8 +56,8 @@ namespace DaldaLia.M5.RcardService
         DefaultResponse GetFENVATIAAccessLicUnits(DefaultRequest request);
 
         /// <summary>
-        /// Pairs with UnsubscribeToAsyncEvents. New records then go to
-        /// IEventServiceCallback.NewEvent.
+        /// Pairs with UnsubscribeToAsyncEvents. Async work results are then queued for
+        /// GetAsyncEvents; IEventServiceCallback.NewEvent is driven by SubscribeToEvents instead.
         /// </summary>
         [OperationContract]
         DefaultResponse SubscribeToAsyncEvents(DefaultRequest request);

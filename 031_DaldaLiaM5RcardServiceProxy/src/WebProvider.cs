@@ -7,8 +7,8 @@ namespace DaldaLia.M5.RcardService.Proxy
 {
     /// <summary>
     /// Thin client over the service proxy. Every call follows the same order: put the arguments in
-    /// a DefaultRequest, pass it through PrepareRequest, send the prepared request to the contract
-    /// obtained by casting Instance, run VerifyResponse against that same prepared request, and
+    /// a DefaultRequest, pass it through PrepareRequest, send the prepared request to the proxy's
+    /// Instance, run VerifyResponse against that same prepared request, and
     /// only then read response.Data. Reading Data before verification would skip the one check this
     /// class applies to a reply.
     /// </summary>
@@ -17,9 +17,8 @@ namespace DaldaLia.M5.RcardService.Proxy
         private readonly IProxy _serviceProxy;
 
         /// <summary>
-        /// The proxy is stored as given and used by every call. Its Instance must implement both
-        /// IElsWebAdminService and IGeneralService, since the methods cast it to one or the other;
-        /// a missing contract fails with InvalidCastException at that call.
+        /// The proxy is stored as given and used by every call. Its Instance is an IRcardService,
+        /// which includes both IElsWebAdminService and IGeneralService, so no cast is needed.
         /// </summary>
         public WebProvider(IProxy serviceProxy)
         {
@@ -41,7 +40,7 @@ namespace DaldaLia.M5.RcardService.Proxy
             // Verification receives preparedRequest, not request, so the reply is checked against
             // exactly what was sent.
             DefaultRequest preparedRequest = _serviceProxy.PrepareRequest(request);
-            DefaultResponse response = ((IElsWebAdminService)_serviceProxy.Instance).ElsWebAdmin_SearchCard(preparedRequest);
+            DefaultResponse response = _serviceProxy.Instance.ElsWebAdmin_SearchCard(preparedRequest);
             _serviceProxy.VerifyResponse(response, preparedRequest);
 
             return (QueryObject)response.Data;
@@ -58,7 +57,7 @@ namespace DaldaLia.M5.RcardService.Proxy
             request.Parameters.Add("pagesize", new DataClass { Data = pageSize });
 
             DefaultRequest preparedRequest = _serviceProxy.PrepareRequest(request);
-            DefaultResponse response = ((IElsWebAdminService)_serviceProxy.Instance).ElsWebAdmin_SearchMessageUnit(preparedRequest);
+            DefaultResponse response = _serviceProxy.Instance.ElsWebAdmin_SearchMessageUnit(preparedRequest);
             _serviceProxy.VerifyResponse(response, preparedRequest);
 
             return (QueryObject)response.Data;
@@ -73,7 +72,7 @@ namespace DaldaLia.M5.RcardService.Proxy
             request.Parameters.Add("userid", new DataClass { Data = userId });
 
             DefaultRequest preparedRequest = _serviceProxy.PrepareRequest(request);
-            DefaultResponse response = ((IGeneralService)_serviceProxy.Instance).AddExtraBooking(preparedRequest);
+            DefaultResponse response = _serviceProxy.Instance.AddExtraBooking(preparedRequest);
             _serviceProxy.VerifyResponse(response, preparedRequest);
 
             return (int)response.Data;
@@ -88,7 +87,7 @@ namespace DaldaLia.M5.RcardService.Proxy
             request.Parameters.Add("starttime", new DataClass { Data = startTime });
 
             DefaultRequest preparedRequest = _serviceProxy.PrepareRequest(request);
-            DefaultResponse response = ((IGeneralService)_serviceProxy.Instance).CampingCheckIn(preparedRequest);
+            DefaultResponse response = _serviceProxy.Instance.CampingCheckIn(preparedRequest);
             _serviceProxy.VerifyResponse(response, preparedRequest);
 
             return (int)response.Data;
@@ -104,7 +103,7 @@ namespace DaldaLia.M5.RcardService.Proxy
             request.Parameters.Add("endtime", new DataClass { Data = endTime });
 
             DefaultRequest preparedRequest = _serviceProxy.PrepareRequest(request);
-            DefaultResponse response = ((IGeneralService)_serviceProxy.Instance).CampingCalculate(preparedRequest);
+            DefaultResponse response = _serviceProxy.Instance.CampingCalculate(preparedRequest);
             _serviceProxy.VerifyResponse(response, preparedRequest);
 
             return (int)response.Data;
@@ -117,7 +116,7 @@ namespace DaldaLia.M5.RcardService.Proxy
             request.Parameters.Add("endtime", new DataClass { Data = endTime });
 
             DefaultRequest preparedRequest = _serviceProxy.PrepareRequest(request);
-            DefaultResponse response = ((IGeneralService)_serviceProxy.Instance).CampingCheckOut(preparedRequest);
+            DefaultResponse response = _serviceProxy.Instance.CampingCheckOut(preparedRequest);
             _serviceProxy.VerifyResponse(response, preparedRequest);
 
             return (int)response.Data;
@@ -129,7 +128,7 @@ namespace DaldaLia.M5.RcardService.Proxy
             request.Parameters.Add("pkperiod", new DataClass { Data = pkPeriod });
 
             DefaultRequest preparedRequest = _serviceProxy.PrepareRequest(request);
-            DefaultResponse response = ((IGeneralService)_serviceProxy.Instance).CampingClear(preparedRequest);
+            DefaultResponse response = _serviceProxy.Instance.CampingClear(preparedRequest);
             _serviceProxy.VerifyResponse(response, preparedRequest);
 
             return (int)response.Data;
@@ -141,7 +140,7 @@ namespace DaldaLia.M5.RcardService.Proxy
             request.Parameters.Add("pkperiod", new DataClass { Data = pkPeriod });
 
             DefaultRequest preparedRequest = _serviceProxy.PrepareRequest(request);
-            DefaultResponse response = ((IGeneralService)_serviceProxy.Instance).CampingDelete(preparedRequest);
+            DefaultResponse response = _serviceProxy.Instance.CampingDelete(preparedRequest);
             _serviceProxy.VerifyResponse(response, preparedRequest);
 
             return (int)response.Data;
@@ -160,7 +159,7 @@ namespace DaldaLia.M5.RcardService.Proxy
             request.Parameters.Add("sum", new DataClass { Data = sum });
 
             DefaultRequest preparedRequest = _serviceProxy.PrepareRequest(request);
-            DefaultResponse response = ((IGeneralService)_serviceProxy.Instance).CampingLoadBalance(preparedRequest);
+            DefaultResponse response = _serviceProxy.Instance.CampingLoadBalance(preparedRequest);
             _serviceProxy.VerifyResponse(response, preparedRequest);
 
             return (int)response.Data;
@@ -175,7 +174,7 @@ namespace DaldaLia.M5.RcardService.Proxy
             request.Parameters.Add("sum", new DataClass { Data = sum });
 
             DefaultRequest preparedRequest = _serviceProxy.PrepareRequest(request);
-            DefaultResponse response = ((IGeneralService)_serviceProxy.Instance).CampingCreateTransaction(preparedRequest);
+            DefaultResponse response = _serviceProxy.Instance.CampingCreateTransaction(preparedRequest);
             _serviceProxy.VerifyResponse(response, preparedRequest);
 
             return (int)response.Data;
@@ -190,7 +189,7 @@ namespace DaldaLia.M5.RcardService.Proxy
             request.Parameters.Add("units", new DataClass { Data = units });
 
             DefaultRequest preparedRequest = _serviceProxy.PrepareRequest(request);
-            DefaultResponse response = ((IGeneralService)_serviceProxy.Instance).SendPreBookings(preparedRequest);
+            DefaultResponse response = _serviceProxy.Instance.SendPreBookings(preparedRequest);
             _serviceProxy.VerifyResponse(response, preparedRequest);
 
             return (int)response.Data;
@@ -206,7 +205,7 @@ namespace DaldaLia.M5.RcardService.Proxy
             request.Parameters.Add("unit", new DataClass { Data = unit });
 
             DefaultRequest preparedRequest = _serviceProxy.PrepareRequest(request);
-            DefaultResponse response = ((IGeneralService)_serviceProxy.Instance).GetUnitStatesToString(preparedRequest);
+            DefaultResponse response = _serviceProxy.Instance.GetUnitStatesToString(preparedRequest);
             _serviceProxy.VerifyResponse(response, preparedRequest);
 
             return (string)response.Data;
@@ -216,7 +215,7 @@ namespace DaldaLia.M5.RcardService.Proxy
             DefaultRequest request = new DefaultRequest();
 
             DefaultRequest preparedRequest = _serviceProxy.PrepareRequest(request);
-            DefaultResponse response = ((IGeneralService)_serviceProxy.Instance).GetFENVATIAAccessLicUnits(preparedRequest);
+            DefaultResponse response = _serviceProxy.Instance.GetFENVATIAAccessLicUnits(preparedRequest);
             _serviceProxy.VerifyResponse(response, preparedRequest);
 
             return (string)response.Data;
@@ -229,7 +228,7 @@ namespace DaldaLia.M5.RcardService.Proxy
         public void SubscribeToAsyncEvents()
         {
             DefaultRequest preparedRequest = _serviceProxy.PrepareRequest(new DefaultRequest());
-            DefaultResponse response = ((IGeneralService)_serviceProxy.Instance).SubscribeToAsyncEvents(preparedRequest);
+            DefaultResponse response = _serviceProxy.Instance.SubscribeToAsyncEvents(preparedRequest);
             _serviceProxy.VerifyResponse(response, preparedRequest);
 
         }
@@ -237,7 +236,7 @@ namespace DaldaLia.M5.RcardService.Proxy
         public void UnsubscribeToAsyncEvents()
         {
             DefaultRequest preparedRequest = _serviceProxy.PrepareRequest(new DefaultRequest());
-            DefaultResponse response = ((IGeneralService)_serviceProxy.Instance).UnsubscribeToAsyncEvents(preparedRequest);
+            DefaultResponse response = _serviceProxy.Instance.UnsubscribeToAsyncEvents(preparedRequest);
             _serviceProxy.VerifyResponse(response, preparedRequest);
         }
 
@@ -248,7 +247,7 @@ namespace DaldaLia.M5.RcardService.Proxy
         public List<AsyncServerEvent> GetAsyncEvents()
         {
             DefaultRequest preparedRequest = _serviceProxy.PrepareRequest(new DefaultRequest());
-            DefaultResponse response = ((IGeneralService)_serviceProxy.Instance).GetAsyncEvents(preparedRequest);
+            DefaultResponse response = _serviceProxy.Instance.GetAsyncEvents(preparedRequest);
             _serviceProxy.VerifyResponse(response, preparedRequest);
             return JsonConvert.DeserializeObject<List<AsyncServerEvent>>((string)response.Data);
         }
@@ -265,7 +264,7 @@ namespace DaldaLia.M5.RcardService.Proxy
             request.Parameters.Add("cryptdata", new DataClass { Data = cryptData });
 
             DefaultRequest preparedRequest = _serviceProxy.PrepareRequest(request);
-            DefaultResponse response = ((IGeneralService)_serviceProxy.Instance).ChangeWebUserPassword(preparedRequest);
+            DefaultResponse response = _serviceProxy.Instance.ChangeWebUserPassword(preparedRequest);
             _serviceProxy.VerifyResponse(response, preparedRequest);
 
             return (int)response.Data;
@@ -279,7 +278,7 @@ namespace DaldaLia.M5.RcardService.Proxy
             request.Parameters.Add("PinNew", new DataClass { Data = PinNew });
 
             DefaultRequest preparedRequest = _serviceProxy.PrepareRequest(request);
-            DefaultResponse response = ((IGeneralService)_serviceProxy.Instance).ChangeCardPin(preparedRequest);
+            DefaultResponse response = _serviceProxy.Instance.ChangeCardPin(preparedRequest);
             _serviceProxy.VerifyResponse(response, preparedRequest);
 
             return (int)response.Data;
@@ -290,7 +289,7 @@ namespace DaldaLia.M5.RcardService.Proxy
             request.Parameters.Add("PinCode", new DataClass { Data = PinCode });
 
             DefaultRequest preparedRequest = _serviceProxy.PrepareRequest(request);
-            DefaultResponse response = ((IGeneralService)_serviceProxy.Instance).CheckPinPolicy(preparedRequest);
+            DefaultResponse response = _serviceProxy.Instance.CheckPinPolicy(preparedRequest);
             _serviceProxy.VerifyResponse(response, preparedRequest);
 
             return (int)response.Data;
@@ -304,7 +303,7 @@ namespace DaldaLia.M5.RcardService.Proxy
             request.Parameters.Add("length", new DataClass { Data = length });
 
             DefaultRequest preparedRequest = _serviceProxy.PrepareRequest(request);
-            DefaultResponse response = ((IGeneralService)_serviceProxy.Instance).GenerateRandomToken(preparedRequest);
+            DefaultResponse response = _serviceProxy.Instance.GenerateRandomToken(preparedRequest);
             _serviceProxy.VerifyResponse(response, preparedRequest);
 
             return (string)response.Data;
@@ -315,7 +314,7 @@ namespace DaldaLia.M5.RcardService.Proxy
             request.Parameters.Add("apikey", new DataClass { Data = apikey });
 
             DefaultRequest preparedRequest = _serviceProxy.PrepareRequest(request);
-            DefaultResponse response = ((IGeneralService)_serviceProxy.Instance).ValidateApiSecret(preparedRequest);
+            DefaultResponse response = _serviceProxy.Instance.ValidateApiSecret(preparedRequest);
             _serviceProxy.VerifyResponse(response, preparedRequest);
 
             return (int)response.Data;
@@ -325,7 +324,7 @@ namespace DaldaLia.M5.RcardService.Proxy
             DefaultRequest request = new DefaultRequest();
 
             DefaultRequest preparedRequest = _serviceProxy.PrepareRequest(request);
-            DefaultResponse response = ((IGeneralService)_serviceProxy.Instance).IsELSActive(preparedRequest);
+            DefaultResponse response = _serviceProxy.Instance.IsELSActive(preparedRequest);
             _serviceProxy.VerifyResponse(response, preparedRequest);
 
             return (int)response.Data;
@@ -338,7 +337,7 @@ namespace DaldaLia.M5.RcardService.Proxy
             request.Parameters.Add("action", new DataClass { Data = action });
 
             DefaultRequest preparedRequest = _serviceProxy.PrepareRequest(request);
-            DefaultResponse response = ((IGeneralService)_serviceProxy.Instance).ChangeOfflineUnitVersion(preparedRequest);
+            DefaultResponse response = _serviceProxy.Instance.ChangeOfflineUnitVersion(preparedRequest);
             _serviceProxy.VerifyResponse(response, preparedRequest);
 
             return (int)response.Data;
@@ -353,7 +352,7 @@ namespace DaldaLia.M5.RcardService.Proxy
             request.Parameters.Add("pkcardlist", new DataClass { Data = PkCardList });
 
             DefaultRequest preparedRequest = _serviceProxy.PrepareRequest(request);
-            DefaultResponse response = ((IGeneralService)_serviceProxy.Instance).BlockCardsIncrementsOfflineUnitVersion(preparedRequest);
+            DefaultResponse response = _serviceProxy.Instance.BlockCardsIncrementsOfflineUnitVersion(preparedRequest);
             _serviceProxy.VerifyResponse(response, preparedRequest);
 
             return (int)response.Data;
@@ -363,7 +362,7 @@ namespace DaldaLia.M5.RcardService.Proxy
             DefaultRequest request = new DefaultRequest();
 
             DefaultRequest preparedRequest = _serviceProxy.PrepareRequest(request);
-            DefaultResponse response = ((IGeneralService)_serviceProxy.Instance).IsConnectionCallbackReady(preparedRequest);
+            DefaultResponse response = _serviceProxy.Instance.IsConnectionCallbackReady(preparedRequest);
             _serviceProxy.VerifyResponse(response, preparedRequest);
 
             return (int)response.Data;
@@ -381,7 +380,7 @@ namespace DaldaLia.M5.RcardService.Proxy
             request.Parameters.Add("count", new DataClass { Data = count });
 
             DefaultRequest preparedRequest = _serviceProxy.PrepareRequest(request);
-            DefaultResponse response = ((IGeneralService)_serviceProxy.Instance).ResendEventFromDatabase(preparedRequest);
+            DefaultResponse response = _serviceProxy.Instance.ResendEventFromDatabase(preparedRequest);
             _serviceProxy.VerifyResponse(response, preparedRequest);
         }
     }

@@ -51,8 +51,7 @@ namespace DaldaLia.M5.RcardService.DataTransferObjects.Drawing
         public DrawingItemIconSizePropertyTransferObject IconSize { get; set; }
 
         /// <summary>
-        /// The section itself is embedded in full. It is registered as a known subtype of
-        /// AlarmSectionTransferObject.
+        /// The section itself is embedded in full.
         /// </summary>
         [DataMember(IsRequired = true)]
         public AlarmSectionTransferObject AlarmSection { get; set; }
