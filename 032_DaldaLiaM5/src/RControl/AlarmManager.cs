@@ -152,7 +152,7 @@ namespace DaldaLia.M5.RControl
             int type = a.AlarmType;
             int mainEventType = a.AlarmType;
             bool isOneMainEvent = false;
-            // Project 109: code for main event. use the main event state from basex
+            // Code for main event. Use the main event state from basex
             if(((a.AlarmType & 0xff0000) >> 16) > 0)
             {
                 isOneMainEvent = true;
@@ -162,7 +162,6 @@ namespace DaldaLia.M5.RControl
                 mainEventType = ((a.AlarmType & 0xff0000) >> 16) & 0xff;
                 type = a.AlarmType & 0xff;
             }
-            RaAlarm ra = a;
             IEnumerable<AbstractUnitStatus> affectedUnitStatuses = _avModel.IvModel.DuM.GetUnitStatus(a);
             if (affectedUnitStatuses == null)
             {
@@ -181,7 +180,7 @@ namespace DaldaLia.M5.RControl
                 {
                     us.CurrentMainEventType = Enum.IsDefined(typeof(AbstractUnitStatus.MainEventType), mainEventType) ? (AbstractUnitStatus.MainEventType)mainEventType : default(AbstractUnitStatus.MainEventType);
                 }
-                // Project 109: default is main alarm
+                // Default is main alarm
                 else
                 {
                     us.CurrentMainEventType = AbstractUnitStatus.MainEventType.MainAlarm;
@@ -195,7 +194,7 @@ namespace DaldaLia.M5.RControl
 
                 if (pos != 0)
                 {
-                    AlarmTextTransferObject alarmText = _avModel.GetAlarmText(ra.ExtensionNumber, ra.UnitId, ra.IoNumber, pos);
+                    AlarmTextTransferObject alarmText = _avModel.GetAlarmText(a.ExtensionNumber, a.UnitId, a.IoNumber, pos);
                     // Only units that still need signing show the action message. The others get
                     // an empty message.
                     if (us.NeedSigning)
@@ -267,15 +266,15 @@ namespace DaldaLia.M5.RControl
         }
 
         /// <summary>
-        /// This walks from a link through the drawings it points to. memSet holds the drawings
+        /// This walks from a link through the drawings it points to. visitedDrawings holds the drawings
         /// already visited so that cyclic links do not recurse forever. The path ends back at the
         /// start drawing or at a drawing with no links.
         /// </summary>
-        private void UpdateLink(DrawingLinkStatus startStatus, DrawingLinkStatus previousStatus, DrawingModel nextModel, HashSet<DrawingModel> memSet = null)
+        private void UpdateLink(DrawingLinkStatus startStatus, DrawingLinkStatus previousStatus, DrawingModel nextModel, HashSet<DrawingModel> visitedDrawings = null)
         {
-            if (memSet == null)
+            if (visitedDrawings == null)
             {
-                memSet = new HashSet<DrawingModel>();
+                visitedDrawings = new HashSet<DrawingModel>();
             }
 
             // Stop condition
@@ -293,7 +292,7 @@ namespace DaldaLia.M5.RControl
             var needPassword = false;
             // Cancelled is the value used when a unit needs a password but none of those units is
             // active.
-            var needPasswordActive = Types.AlarmState.Cancelled;
+            var passwordAlarmState = Types.AlarmState.Cancelled;
 
             foreach (DrawingItemModel itemModel in nextModel.Items)
             {
@@ -302,11 +301,11 @@ namespace DaldaLia.M5.RControl
                 // Check CurrentAlarmState
                 if (itemModel is DrawingLinkToDrawingModel && ((DrawingLinkStatus) currentItemStatus).GetInnerModel().Id != previousStatus.Drawing.Id
                     && _avModel.IvModel.DrawingTable.ContainsKey(((DrawingLinkStatus) currentItemStatus).GetInnerModel().Id)
-                    && !memSet.Contains(_avModel.IvModel.DrawingTable[((DrawingLinkStatus)currentItemStatus).GetInnerModel().Id])
+                    && !visitedDrawings.Contains(_avModel.IvModel.DrawingTable[((DrawingLinkStatus)currentItemStatus).GetInnerModel().Id])
                     && ((DrawingLinkToDrawingModel)itemModel).AllowAlarmToContinueInLinksToDrawing.IsActivated)
                 {
-                    memSet.Add(_avModel.IvModel.DrawingTable[((DrawingLinkStatus)currentItemStatus).GetInnerModel().Id]);
-                    UpdateLink(startStatus, (DrawingLinkStatus)currentItemStatus, _avModel.IvModel.DrawingTable[((DrawingLinkStatus)currentItemStatus).GetInnerModel().Id], memSet);
+                    visitedDrawings.Add(_avModel.IvModel.DrawingTable[((DrawingLinkStatus)currentItemStatus).GetInnerModel().Id]);
+                    UpdateLink(startStatus, (DrawingLinkStatus)currentItemStatus, _avModel.IvModel.DrawingTable[((DrawingLinkStatus)currentItemStatus).GetInnerModel().Id], visitedDrawings);
                 }
 
                 // NotActive : When unit isn't in alarm and doesn't need signing
@@ -326,14 +325,14 @@ namespace DaldaLia.M5.RControl
                     // If any unit needs password and is active so the link between the subdrawings should be red
                     if (currentItemStatus.IsActive)
                     {
-                        needPasswordActive = Types.AlarmState.NoPassword;
+                        passwordAlarmState = Types.AlarmState.NoPassword;
                     }
                 }
             }
             // passwordState should overwrites stateValue.
             if (needPassword)
             {
-                previousStatus.CurrentAlarmState = needPasswordActive;
+                previousStatus.CurrentAlarmState = passwordAlarmState;
             }
         }
 

@@ -175,30 +175,30 @@ namespace DaldaLia.M5.RControl
             // A zone is listed when some input ref points to it and that ref matches the alarm's
             // unit and IO number. Name2 is shown when present and Name otherwise, with each entry
             // followed by ", ".
-            var sOZones = _alarmZones.Where(aas => _alarmRefs.Where(z => z.FkZone == aas.Number).Any(alarmRef =>
+            var zoneNames = _alarmZones.Where(zone => _alarmRefs.Where(zoneRef => zoneRef.FkZone == zone.Number).Any(alarmRef =>
                         alarmRef.FkUnit == _currentAlarm.UnitId
                         && alarmRef.UnitIONumber == _currentAlarm.IoNumber
                         && alarmRef.Type == (int)AlarmRefType.Input))
-                .Aggregate("", (current, aas) => current + (!string.IsNullOrEmpty(aas.Name2)?aas.Name2:aas.Name) + ", ");
+                .Aggregate("", (current, zone) => current + (!string.IsNullOrEmpty(zone.Name2)?zone.Name2:zone.Name) + ", ");
             // Trim removes the final space first, so the trailing comma can then be stripped. With
             // no matching zones the result is "-".
-            sOZones = sOZones.Trim();
-            if (sOZones.EndsWith(","))
+            zoneNames = zoneNames.Trim();
+            if (zoneNames.EndsWith(","))
             {
-                sOZones = sOZones.Substring(0, sOZones.Length-1);
+                zoneNames = zoneNames.Substring(0, zoneNames.Length-1);
             }
-            if (string.IsNullOrEmpty(sOZones))
+            if (string.IsNullOrEmpty(zoneNames))
             {
-                sOZones = "-";
+                zoneNames = "-";
             }
-            var zonesText = RcontrolViewModel.LanguageService.GetText(62096) + ":\t\t " + sOZones;
+            var zonesText = RcontrolViewModel.LanguageService.GetText(62096) + ":\t\t " + zoneNames;
             // The text is measured at a maximum width of 750 so that long zone lists wrap inside
             // the page. The measured height then moves the next block down.
-            var rectangle2 = graphics.MeasureString(zonesText, font, 750);
+            var zonesTextSize = graphics.MeasureString(zonesText, font, 750);
 
             graphics.DrawString(zonesText, font, new SolidBrush(Color.Black),
-                new RectangleF(new PointF(50 + 2, 50 + yOffSet), rectangle2), StringFormat.GenericTypographic);
-            yOffSet += (int) rectangle2.Height + 50;
+                new RectangleF(new PointF(50 + 2, 50 + yOffSet), zonesTextSize), StringFormat.GenericTypographic);
+            yOffSet += (int) zonesTextSize.Height + 50;
             #endregion
             #region Alarm Text and Response Message
             graphics.DrawString(RcontrolViewModel.LanguageService.GetText(10650) + ":", new Font("Courier New", 10, FontStyle.Bold | FontStyle.Underline), new SolidBrush(Color.Black), 50, 50 + yOffSet);
@@ -207,11 +207,11 @@ namespace DaldaLia.M5.RControl
             // The alarm text and the response message are separated by a blank line and drawn as
             // one wrapped block of up to 750 wide.
             var text = ">> " + _currentAlarm.AlarmText + "\n\n" + _currentStatus.ResponseMessage;
-            var rectangle = graphics.MeasureString(text, font, 750);
+            var alarmTextSize = graphics.MeasureString(text, font, 750);
 
             graphics.DrawString(text, font, new SolidBrush(Color.Black),
-                new RectangleF(new PointF(50 + 2, 50 + yOffSet), rectangle), StringFormat.GenericTypographic);
-            yOffSet += (int)rectangle.Height + 50;
+                new RectangleF(new PointF(50 + 2, 50 + yOffSet), alarmTextSize), StringFormat.GenericTypographic);
+            yOffSet += (int)alarmTextSize.Height + 50;
             #endregion
 
             #region Drawing Image of Alarm Section
@@ -223,22 +223,22 @@ namespace DaldaLia.M5.RControl
             var gfx = Graphics.FromImage(drawingImage);
             // The alarm section is matched on unit, connection (ExtensionNumber) and input port.
             // If several items match, the last one wins.
-            var assModel = _currentDrawing.Items.OfType<DrawingAlarmSectionModel>().Where(drawingItem =>
+            var alarmSectionItem = _currentDrawing.Items.OfType<DrawingAlarmSectionModel>().Where(drawingItem =>
                 drawingItem.AlarmSection.UnitId == _currentAlarm.UnitId &&
                 drawingItem.AlarmSection.CentralUnitConnectionId == _currentAlarm.ExtensionNumber
-                && drawingItem.AlarmSection.InputPortNumber == _currentAlarm.IoNumber).OfType<DrawingAlarmSectionModel>().LastOrDefault();
-            if (assModel == null)
+                && drawingItem.AlarmSection.InputPortNumber == _currentAlarm.IoNumber).LastOrDefault();
+            if (alarmSectionItem == null)
                 return;
-            if (assModel.AlarmSectionIcon.Icon.ItemIcon == null)
+            if (alarmSectionItem.AlarmSectionIcon.Icon.ItemIcon == null)
                 return;
 
-            var icon = (Image)assModel.AlarmSectionIcon.Icon.ItemIcon.Clone();
+            var icon = (Image)alarmSectionItem.AlarmSectionIcon.Icon.ItemIcon.Clone();
 
             // The icon is centred on the item's X/Y position. The ellipse is twice the icon size
             // around the same centre, so it circles the icon with a margin of half an icon on each
             // side.
-            gfx.DrawImage(icon, assModel.X - icon.Width / 2, assModel.Y - icon.Height / 2, icon.Width, icon.Height);
-            gfx.DrawEllipse(new Pen(Color.Red, 5), assModel.X - icon.Width, assModel.Y - icon.Height, (icon.Width * 2), (icon.Height * 2));
+            gfx.DrawImage(icon, alarmSectionItem.X - icon.Width / 2, alarmSectionItem.Y - icon.Height / 2, icon.Width, icon.Height);
+            gfx.DrawEllipse(new Pen(Color.Red, 5), alarmSectionItem.X - icon.Width, alarmSectionItem.Y - icon.Height, (icon.Width * 2), (icon.Height * 2));
 
 
             // The target box is 80% of the page: 827*0.8 = 661 wide, 1169*0.8 = 935 high.

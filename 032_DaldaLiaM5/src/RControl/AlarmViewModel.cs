@@ -75,7 +75,7 @@ namespace DaldaLia.M5.RControl
 
                 // Only states 3, 4, 5 and 7 count as active; any other value, including 6, reads
                 // as inactive.
-                return (state == 3 || state == 4 || state == 5 || state == 7);
+                return (state == (int)M5ServerTypes.Types.AlarmState.RA_ALARM_ON || state == (int)M5ServerTypes.Types.AlarmState.RA_ALARM_ON_MUSTRESET || state == (int)M5ServerTypes.Types.AlarmState.RA_ALARM_ON_RESETED || state == (int)M5ServerTypes.Types.AlarmState.RA_ALARM_ON_MUSTRESET_PASSWORD);
             }
         }
 

@@ -110,7 +110,7 @@ namespace DaldaLia.M5.RControl
 			AlarmPrinter.Print(alarm.Alarm, alarm.UnitStatusForPrinting, alarm.UnitStatusForPrinting.Drawing, _viewModel.AlarmRefs, _viewModel.Zones, _viewModel.IvModel, document);
 		}
 
-		private void IsChecked(object sender, RoutedEventArgs e)
+		private void AutoPrintAlarmCheckBox_OnChecked(object sender, RoutedEventArgs e)
 		{
 			// Checked also fires when the binding sets the box, so a printer that was already
 			// chosen is kept and the dialog is not shown again.

@@ -141,7 +141,7 @@ namespace DaldaLia.M5.RControl
 			// Rows are ordered by ascending Priority, newest first within the same priority. For
 			// example, priorities 1, 1, 2 with times 09:00 and 10:00 on the two priority-1 rows
 			// give 1@10:00, 1@09:00, 2. Alarms past the 50th row are not shown.
-			_currentItems.AddRange(Alarms.OrderBy(a => a.Alarm.Priority).ThenByDescending(a => a.Alarm.TimeStamp).Take(50));
+			_currentItems.AddRange(Alarms.OrderBy(a => a.Alarm.Priority).ThenByDescending(a => a.Alarm.TimeStamp).Take(RcontrolViewModel.ALARM_VIEW_MAX_ROWS));
 			AlarmsView.Refresh();
 		}
 
@@ -252,7 +252,7 @@ namespace DaldaLia.M5.RControl
         {
             // Takes the first matching reference. If none matches, AlarmAreaId is left as it was.
             var alarmRef = AlarmRefs.FirstOrDefault(x =>
-            x.Type == 1
+            x.Type == (int)M5ServerTypes.Types.AlarmRefType.Input
             && x.FkUnit == alarm.UnitId
             && x.UnitIONumber == alarm.IoNumber
             && M5Converter.UnitIdToExtensionNumber(x.FkUnit) == alarm.ExtensionNumber);
@@ -324,7 +324,7 @@ namespace DaldaLia.M5.RControl
 		    });
 		    // The single-shot timer re-sorts once more after 5 s and clears _updateTimer on the UI
 		    // thread, which re-enables the next call.
-		    _updateTimer = new Timer(5 * 1000)
+		    _updateTimer = new Timer(RcontrolViewModel.ALARM_VIEW_UPDATE_TIME)
 			{
 				AutoReset = false
 			};

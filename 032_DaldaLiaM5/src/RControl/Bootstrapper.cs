@@ -78,8 +78,7 @@ namespace DaldaLia.M5.RControl {
         return null;
       }
 
-      var rcontrolView = Container.Resolve<RcontrolView>();
-      return rcontrolView;
+      return Container.Resolve<RcontrolView>();
     }
 
     protected override void InitializeShell() {

@@ -53,7 +53,7 @@ namespace DaldaLia.M5.RControl
         }
         #endregion
 
-        #region Public Methods
+        #region Event handling and loading
         /// <summary>
         /// Runs on the background thread started in the constructor and turns queued extra events
         /// into status updates. Take blocks until an item arrives, so ApplicationRunning is only
@@ -136,8 +136,8 @@ namespace DaldaLia.M5.RControl
                             }
                             var alarmFound = false;
 
-                            var unitIdTablaStatuses = _rvm.GetUnitIdTableStatuses()[unitId];
-                            foreach (AlarmSectionStatus asStatus in unitIdTablaStatuses.OfType<AlarmSectionStatus>().Where(asStatus => asStatus.GetInnerModel().InputPortNumber == ioNumber))
+                            var unitStatuses = _rvm.GetUnitIdTableStatuses()[unitId];
+                            foreach (AlarmSectionStatus asStatus in unitStatuses.OfType<AlarmSectionStatus>().Where(asStatus => asStatus.GetInnerModel().InputPortNumber == ioNumber))
                             {
                                 alarmFound = true;
                                 asStatus.AlarmSectionState = sectionState;
@@ -146,7 +146,7 @@ namespace DaldaLia.M5.RControl
                                 asStatus.HasComError = asStatus.AlarmSectionState == AlarmSectionState.Undetermined;
                                 // Any nonzero omit value marks the section as not connected. That
                                 // is what GetUniqueDisconnectedAlarmSections counts.
-                                if (omit == 0)
+                                if (omit == (int)AlarmSectionOmitState.INPUT_OMIT_NONE)
                                 {
                                     asStatus.IsConnected = true;
                                 }
@@ -161,7 +161,7 @@ namespace DaldaLia.M5.RControl
                             // Without that reference the update is dropped.
                             if (alarmFound == false)
                             {
-                                var aRef = _rvm.AlarmsViewModel.AlarmRefs.FirstOrDefault(x => x.FkUnit == unitId && x.UnitIONumber == ioNumber && x.Type == 1);
+                                var aRef = _rvm.AlarmsViewModel.AlarmRefs.FirstOrDefault(x => x.FkUnit == unitId && x.UnitIONumber == ioNumber && x.Type == (int)AlarmRefType.Input);
                                 if (aRef != null)
                                 {
                                     CreateDrawingAlarmSection(aRef, unitId, ioNumber, sectionState, omit, name, typeName);
@@ -200,7 +200,7 @@ namespace DaldaLia.M5.RControl
                                         int boltError = int.TryParse(args[12], out boltError) ? boltError : 0;
                                         int tamperSabo = int.TryParse(args[14], out tamperSabo) ? tamperSabo : 0;
                                         int keyBoardError = int.TryParse(args[13], out keyBoardError) ? keyBoardError : 0;
-                                        var statusItems = RcontrolViewModel.GetUnitStatuses().Values.OfType<DoorStatus>().Where(asStatus => asStatus.GetInnerModel().UnitId == unitId);
+                                        var statusItems = RcontrolViewModel.GetUnitStatuses().Values.OfType<DoorStatus>().Where(doorStatus => doorStatus.GetInnerModel().UnitId == unitId);
                                         foreach (var status in statusItems)
                                         {
                                             status.IsDoorUnLocked = unlockFlag != 0;
@@ -302,13 +302,13 @@ namespace DaldaLia.M5.RControl
         private ObservableCollection<DrawingModel> LoadDrawingsByPaging()
         {
             var drawings = new ObservableCollection<DrawingModel>();
-            var newdrawings = new ObservableCollection<DrawingModel>();
-            var pageNumber = 1;
+            ObservableCollection<DrawingModel> newdrawings;
+            var startRow = 1;
             const int CHUNKSIZE = 100;
             do
             {
-                newdrawings = _rvm.DrawingProvider.GetAllRControlDrawings(pageNumber, CHUNKSIZE);
-                pageNumber += CHUNKSIZE;
+                newdrawings = _rvm.DrawingProvider.GetAllRControlDrawings(startRow, CHUNKSIZE);
+                startRow += CHUNKSIZE;
                 if (newdrawings != null && newdrawings.Count != 0)
                 {
                     drawings.AddRange(newdrawings);
@@ -515,13 +515,13 @@ namespace DaldaLia.M5.RControl
             _rvm.GetDrawingCameraTable().Clear();
             _rvm.GetDrawingDoorTable().Clear();
             _rvm.GetDrawingLinkTable().Clear();
-            // each drawingitemmodel maps to a single DrawingItemStatus
-            var items2Statuses = new Dictionary<DrawingItemModel, DrawingItemModel>();
+            // Items already handled, so an item object is given a status only once.
+            var handledItems = new Dictionary<DrawingItemModel, DrawingItemModel>();
             foreach (var drawing in _rvm.Drawings)
             {
                 // An item object that appears in several drawings gets one status, for the first
                 // drawing that contains it.
-                foreach (var drawingItemModel in drawing.Items.Where(drawingItemModel => drawingItemModel != null && !items2Statuses.ContainsKey(drawingItemModel)))
+                foreach (var drawingItemModel in drawing.Items.Where(drawingItemModel => drawingItemModel != null && !handledItems.ContainsKey(drawingItemModel)))
                 {
                     if (drawingItemModel is DrawingDoorModel && ((DrawingDoorModel)drawingItemModel).Unit != null)
                     {
@@ -571,7 +571,7 @@ namespace DaldaLia.M5.RControl
                         unitStatuses.TryAdd(drawingItemModel, new DrawingLinkStatus(drawingItemModel, drawing, RcontrolViewModel.LanguageService));
                         _rvm.GetDrawingLinkTable().TryAdd(drawingItemModel.Id, (DrawingLinkToDrawingModel)drawingItemModel);
                     }
-                    items2Statuses.Add(drawingItemModel, drawingItemModel);
+                    handledItems.Add(drawingItemModel, drawingItemModel);
                 }
             }
             _rvm.Logger.Debug("Number of loaded status objects: " + unitStatuses.Count);
@@ -602,11 +602,11 @@ namespace DaldaLia.M5.RControl
                     }
                     else if (nodes.ContainsKey(dm.ParentModelId))
                     {
-                        var rootNode = nodes[dm.ParentModelId];
-                        if (!rootNode.Items.Contains(newNode))
+                        var parentNode = nodes[dm.ParentModelId];
+                        if (!parentNode.Items.Contains(newNode))
                         {
-                            rootNode.Items.Add(newNode);
-                            rootNode.Items.Refresh();
+                            parentNode.Items.Add(newNode);
+                            parentNode.Items.Refresh();
                         }
                     }
                 }
@@ -719,7 +719,7 @@ namespace DaldaLia.M5.RControl
             // Status fields are set in the initializer to match what the update path sets for an
             // existing section: an Undetermined state means a communication error, and omit 0
             // means connected.
-            var alarmSectionStatus = new AlarmSectionStatus(alarmSectionDM, null, RcontrolViewModel.LanguageService) { AlarmSectionState = sectionState, HasComError = sectionState == AlarmSectionState.Undetermined, IsConnected = omit == 0 };
+            var alarmSectionStatus = new AlarmSectionStatus(alarmSectionDM, null, RcontrolViewModel.LanguageService) { AlarmSectionState = sectionState, HasComError = sectionState == AlarmSectionState.Undetermined, IsConnected = omit == (int)AlarmSectionOmitState.INPUT_OMIT_NONE };
             RcontrolViewModel.GetUnitStatuses().TryAdd(alarmSectionDM.AlarmSection, alarmSectionStatus);
             AddToUnitIdTableStatuses(alarmSectionDM.AlarmSection.UnitId, alarmSectionStatus);
             _rvm.GetDrawingAlarmSectionTable().TryAdd(alarmSectionDM.Id, alarmSectionDM);
@@ -745,19 +745,19 @@ namespace DaldaLia.M5.RControl
             var state = AlarmSectionState.Undetermined;
             switch (omit)
             {
-                case 0x1:
+                case (int)AlarmSectionOmitState.INPUT_OMIT_RETURN:
                     state = AlarmSectionState.Omitted;
                     break;
-                case 0x2:
+                case (int)AlarmSectionOmitState.INPUT_OMIT_ZONEON:
                     state = AlarmSectionState.OmittedSmal;
                     break;
-                case 0x4:
+                case (int)AlarmSectionOmitState.INPUT_OMIT_ZONEON_DIR:
                     state = AlarmSectionState.OmittedTill;
                     break;
-                case 0x3:
+                case (int)AlarmSectionOmitState.INPUT_OMIT_INFINITE:
                     state = AlarmSectionState.OmittedPermanent;
                     break;
-                case 0x0:
+                case (int)AlarmSectionOmitState.INPUT_OMIT_NONE:
                     if (alarm)
                     {
                         state = !signed ? AlarmSectionState.Alarm : AlarmSectionState.AlarmSigned;
@@ -813,10 +813,10 @@ namespace DaldaLia.M5.RControl
             _rvm.AlarmsViewModel.GetManager().UpdateDrawingLinkStatuses();
         }
 
-        private void ProviderOnExtraEventAdded(object sender, ExtraEvent attc)
+        private void ProviderOnExtraEventAdded(object sender, ExtraEvent extraEvent)
         {
             var logStr = string.Format("EventType={0} EventArguments={1}",
-                attc.EventType, attc.EventArguments);
+                extraEvent.EventType, extraEvent.EventArguments);
             if (_rvm.Logger != null)
             {
                 _rvm.Logger.Info(logStr);
@@ -825,7 +825,7 @@ namespace DaldaLia.M5.RControl
             // updates do not hold up the provider's event.
             if (_extraEventQueue != null)
             {
-                _extraEventQueue.Add(attc);
+                _extraEventQueue.Add(extraEvent);
             }
         }
 

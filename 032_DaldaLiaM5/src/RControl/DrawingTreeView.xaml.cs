@@ -34,14 +34,14 @@ namespace DaldaLia.M5.RControl
         private void DrawingTreeMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             // The popup closes even when no drawing ends up selected.
-            var searchView =
+            var drawingPopup =
                 RcontrolViewModel.FindChild<Popup>(Application.Current.MainWindow,
                     "DrawingPopup");
-            if (searchView != null)
-                searchView.IsOpen = false;
-            var treeView = (TreeViewItem) ((TreeView) sender).SelectedItem;
-            if (treeView == null || treeView.Tag == null) return;
-            var selectedDrawing = (DrawingModel) treeView.Tag;
+            if (drawingPopup != null)
+                drawingPopup.IsOpen = false;
+            var selectedItem = (TreeViewItem) ((TreeView) sender).SelectedItem;
+            if (selectedItem == null || selectedItem.Tag == null) return;
+            var selectedDrawing = (DrawingModel) selectedItem.Tag;
             if (selectedDrawing == null)
                 return;
             RcoCommands.ShowDrawingCommand.Execute(selectedDrawing);
@@ -57,7 +57,7 @@ namespace DaldaLia.M5.RControl
             {
                 // One-shot timer created on the first keystroke; every later keystroke restarts
                 // it, so the filter runs once, 1000 ms after typing stops.
-                _searchTimer = new Timer(1000) {AutoReset = false};
+                _searchTimer = new Timer(RcontrolViewModel.SEARCH_TIME_M_SECONDS) {AutoReset = false};
                 _searchTimer.Elapsed += (o, args) =>
                 {
                     Task.Factory.StartNew(() =>

@@ -54,7 +54,7 @@ namespace DaldaLia.M5.RControl
                 }
                 // Caps the list at 50,000 entries by dropping the oldest one, which sits at the
                 // end because new events are inserted at index 0.
-                if (_evModel.Events.Count >= 50000)
+                if (_evModel.Events.Count >= RcontrolViewModel.EVENT_QUEUE_SIZE)
                 {
                     Application.Current.Dispatcher.Invoke(() =>
                     {
@@ -73,7 +73,7 @@ namespace DaldaLia.M5.RControl
                     {
                         _evModel.UpdateGrid();
                     });
-                    _updateTimer = new System.Timers.Timer(1000) { AutoReset = false };
+                    _updateTimer = new System.Timers.Timer(RcontrolViewModel.EVENT_VIEW_UPDATE_TIME) { AutoReset = false };
                     _updateTimer.Elapsed += (o, args) =>
                     {
                         System.Threading.Tasks.Task.Factory.StartNew(()=>

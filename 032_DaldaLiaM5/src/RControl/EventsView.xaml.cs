@@ -53,7 +53,7 @@ namespace DaldaLia.M5.RControl {
             // With AutoReset off, the timer fires once. Each later keystroke stops and restarts
             // it, so the filter is applied only one second after typing stops.
             if (_searchTimer == null) {
-                _searchTimer = new System.Timers.Timer(1000) {
+                _searchTimer = new System.Timers.Timer(RcontrolViewModel.SEARCH_TIME_M_SECONDS) {
                     AutoReset = false
                 };
                 // Elapsed runs on a thread-pool thread, so reading the TextBox and setting

@@ -110,24 +110,24 @@ namespace DaldaLia.M5.RControl
         {
             _currentItems.Clear();
             // Events are kept newest first, so Take(100) returns the 100 most recent matches.
-            _currentItems.AddRange(Events.Where(EventFilter).Take(100));
+            _currentItems.AddRange(Events.Where(EventFilter).Take(RcontrolViewModel.EVENT_VIEW_MAX_ROWS));
             EventsView.Refresh();
         }
 
         private bool EventFilter(object o)
         {
             if (!(o is RaEvent)) return false;
-            var t = (RaEvent) o;
-            var r1 = t.Message.IndexOf(FilterString, StringComparison.OrdinalIgnoreCase) != -1;
-            var r2 = t.DisplayUnitNumber.IndexOf(FilterString, StringComparison.OrdinalIgnoreCase) != -1;
+            var raEvent = (RaEvent) o;
+            var matchesMessage = raEvent.Message.IndexOf(FilterString, StringComparison.OrdinalIgnoreCase) != -1;
+            var matchesUnit = raEvent.DisplayUnitNumber.IndexOf(FilterString, StringComparison.OrdinalIgnoreCase) != -1;
             // The 24-hour clock, so the search text "14:05" finds an event at 14:05.
-            var r3 = t.TimeStamp.ToString("yyyy-MM-dd HH:mm:ss").IndexOf(FilterString, StringComparison.OrdinalIgnoreCase) != -1;
-            var r4 = t.DomainName.IndexOf(FilterString, StringComparison.OrdinalIgnoreCase) != -1;
-            var result = (r1 || r2 || r3 || r4);
+            var matchesTime = raEvent.TimeStamp.ToString("yyyy-MM-dd HH:mm:ss").IndexOf(FilterString, StringComparison.OrdinalIgnoreCase) != -1;
+            var matchesDomain = raEvent.DomainName.IndexOf(FilterString, StringComparison.OrdinalIgnoreCase) != -1;
+            var result = (matchesMessage || matchesUnit || matchesTime || matchesDomain);
             if (SelectedEventWindow == null || SelectedEventWindow.Ewto == null) return (FilterString.Length == 0) || result;
             // Shifts the event options right by 4 before masking. For example, EvOptions 0x35 with
             // mask 0x2 gives 0x3 & 0x2, which is nonzero, so the event passes.
-            return ((t.EvOptions >> 4 & SelectedEventWindow.Ewto.BitMask) != 0) && ((FilterString.Length == 0) || result);
+            return ((raEvent.EvOptions >> 4 & SelectedEventWindow.Ewto.BitMask) != 0) && ((FilterString.Length == 0) || result);
         }
 
         private void InitLanguage()

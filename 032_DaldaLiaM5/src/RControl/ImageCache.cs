@@ -47,7 +47,7 @@ namespace DaldaLia.M5.RControl
             // one is added. With 25 cached, one entry is evicted, leaving room for the 26th.
             if (DrawingsInCache.Count >= MAX_DRAWINGS)
             {
-                var done = false;
+                var takeFailed = false;
                 do
                 {
                     try
@@ -60,10 +60,10 @@ namespace DaldaLia.M5.RControl
                     }
                     catch (Exception)
                     {
-                        done = true;
+                        takeFailed = true;
                     }
                 }
-                while (done);
+                while (takeFailed);
             }
 
             var drawingImage = provider.GetDrawingBackground(drawingId);
@@ -88,7 +88,7 @@ namespace DaldaLia.M5.RControl
             if (DrawingItemCache.TryGetValue(iconId, out cachedIcon)) return cachedIcon;
             if (DrawingsItemsInCache.Count >= MAX_DRAWING_ICONS)
             {
-                var done = false;
+                var takeFailed = false;
                 do
                 {
                     try
@@ -99,10 +99,10 @@ namespace DaldaLia.M5.RControl
                     }
                     catch (Exception)
                     {
-                        done = true;
+                        takeFailed = true;
                     }
                 }
-                while (done);
+                while (takeFailed);
             }
 
             var drawingItemImage = provider.GetDrawingItemBackground(iconId);

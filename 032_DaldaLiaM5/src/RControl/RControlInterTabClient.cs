@@ -6,10 +6,10 @@ namespace DaldaLia.M5.RControl
     /// <summary>
     /// Lets tabs dragged out of a tab control open in a new RControlHostWindow.
     /// </summary>
-    public class RControlInterTablClient : IInterTabClient
+    public class RControlInterTabClient : IInterTabClient
     {
         private readonly RcontrolViewModel _rvm;
-        public RControlInterTablClient(RcontrolViewModel rvm)
+        public RControlInterTabClient(RcontrolViewModel rvm)
         {
             _rvm = rvm;
         }

@@ -359,7 +359,7 @@ namespace DaldaLia.M5.RControl
             _idDrawingDoorTable = new ConcurrentDictionary<int, DrawingDoorModel>();
             _idDrawingLinkDrawingTable = new ConcurrentDictionary<int, DrawingLinkToDrawingModel>();
 
-            InterTabClient = new RControlInterTablClient(this);
+            InterTabClient = new RControlInterTabClient(this);
             Title =
                 $"{Bootstrapper.GetProgramName()} / {Provider.ConnectionDetails.RcardSystemName.ToUpper()} / {Provider.ConnectionDetails.UserName.ToUpper()}";
             // Settings must load before the theme or any drawing is shown, because MySetting's
@@ -889,19 +889,19 @@ namespace DaldaLia.M5.RControl
             // ToDictionary throws if the input already holds two drawings with the same Id.
             // Ancestors added above are never duplicates.
             var drawingsLookup = updatedDrawings.ToDictionary(d => d.Id, d => d.Id);
-            var brokenLinkCnt = new List<DrawingModel>();
+            var rootDrawings = new List<DrawingModel>();
             // A root is a drawing with parent -1, or whose parent is not in the set. A single root
             // is the answer.
             foreach (
                 var drawing in
                 updatedDrawings.Where(d => (d.ParentModelId == -1 || !drawingsLookup.ContainsKey(d.ParentModelId)) &&
-                brokenLinkCnt.Count(x => x.Id == d.Id) == 0))
+                rootDrawings.Count(x => x.Id == d.Id) == 0))
             {
-                brokenLinkCnt.Add(drawing);
+                rootDrawings.Add(drawing);
             }
 
-            if (brokenLinkCnt.Count == 1)
-                return brokenLinkCnt[0];
+            if (rootDrawings.Count == 1)
+                return rootDrawings[0];
 
             // With several roots, the one with the smallest Id wins. If there are no roots, for
             // example when every drawing is in a parent cycle, the first drawing is returned.

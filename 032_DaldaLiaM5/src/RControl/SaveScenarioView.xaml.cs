@@ -38,7 +38,7 @@ namespace DaldaLia.M5.RControl
             // Removes keys already taken by the current user's scenarios on this system and
             // server, so two scenarios cannot share a shortcut; key 0 is never removed, so it
             // stays free to pick. Keys are matched by their ToString text.
-            foreach (var shortcutKey in _viewModel.ScenariosViewModel.Scenarios.Where(x => x.ServerLocation.Equals(ServerInfo.RaServerLocation) && x.SystemName.Equals(ServerInfo.SystemName) && x.UserName.Equals(ServerInfo.UserName)).SelectMany(scenario => _viewModel.ShortcutKeys.Where(shortcutKey => shortcutKey.ToString().Equals(scenario.ShortcutKey.ToString()) && !removeList.Contains(shortcutKey) && shortcutKey.Key != 0)))
+            foreach (var shortcutKey in _viewModel.ScenariosViewModel.Scenarios.Where(x => x.ServerLocation.Equals(ServerInfo.RaServerLocation) && x.SystemName.Equals(ServerInfo.SystemName) && x.UserName.Equals(ServerInfo.UserName)).SelectMany(scenario => _viewModel.ShortcutKeys.Where(shortcutKey => shortcutKey.ToString().Equals(scenario.ShortcutKey.ToString()) && !removeList.Contains(shortcutKey) && shortcutKey.Key != System.Windows.Input.Key.None)))
             {
                 removeList.Add(shortcutKey);
             }

@@ -63,27 +63,27 @@ namespace DaldaLia.M5.RControl
           return "null";
 
         // Look for tag on the command, if found use the parameters
-        dynamic bool_param_model = null;
+        dynamic boolProperty = null;
         if (Cmd.Tag is BoolPropertyModel)
-          bool_param_model = Cmd.Tag as BoolPropertyModel;
+          boolProperty = Cmd.Tag as BoolPropertyModel;
         else if (Cmd.Tag is BoolWithTimeSpanPropertyModel)
-          bool_param_model = Cmd.Tag as BoolWithTimeSpanPropertyModel;
+          boolProperty = Cmd.Tag as BoolWithTimeSpanPropertyModel;
 
-        if (bool_param_model == null)
+        if (boolProperty == null)
           return "?";
 
-        string p = bool_param_model.Comment == 0
+        string commentText = boolProperty.Comment == 0
           ? "0"
-          : RcontrolViewModel.LanguageService.GetText(bool_param_model.Comment);
+          : RcontrolViewModel.LanguageService.GetText(boolProperty.Comment);
 
-        string name = bool_param_model == null || bool_param_model.Description == 0 
+        string name = boolProperty == null || boolProperty.Description == 0 
           ? "0" 
-          : RcontrolViewModel.LanguageService.GetText(bool_param_model.Description);
+          : RcontrolViewModel.LanguageService.GetText(boolProperty.Description);
 
         // The text "0" marks a missing entry. The first letter is upper-cased, so the description
         // text must not be empty.
-        if (!p.Equals("0"))
-          return name.Substring(0, 1).ToUpper() + name.Substring(1) + ", " + p;
+        if (!commentText.Equals("0"))
+          return name.Substring(0, 1).ToUpper() + name.Substring(1) + ", " + commentText;
         else if (!name.Equals("0"))
           return name.Substring(0, 1).ToUpper() + name.Substring(1);
         else

@@ -189,7 +189,7 @@ namespace DaldaLia.M5.RControl
 
             if (_searchTimer == null)
             {
-                _searchTimer = new Timer(1000) { AutoReset = false };
+                _searchTimer = new Timer(RcontrolViewModel.SEARCH_TIME_M_SECONDS) { AutoReset = false };
                 // The timer is created once with AutoReset off, so it fires once 1000 ms after the
                 // last keystroke; each further change restarts it through Stop and Start. Elapsed
                 // runs on a pool thread, so the search is marshalled to the UI dispatcher before

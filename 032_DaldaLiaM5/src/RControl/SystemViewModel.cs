@@ -148,12 +148,11 @@ namespace DaldaLia.M5.RControl
         }
 
         /// <summary>
-        /// method to load the Database
+        /// Builds the system list from the unit status table.
         /// </summary>
         [MethodImpl(MethodImplOptions.Synchronized)]
         public void LoadDbData()
         {
-            // ---- fetch data from the rcardsystem ----
             if (ServerInfo.CanSeeSystem)
             {
                 // Sections are built before anything else so the list always starts with
@@ -208,23 +207,23 @@ namespace DaldaLia.M5.RControl
         private System.Collections.Generic.IEnumerable<StatusItem> CreateUniqueSections()
         {
             var sectionMap = new System.Collections.Generic.Dictionary<string, StatusItem>();
-            foreach (var q in RcontrolViewModel.GetUnitStatuses().Values.OfType<AlarmSectionStatus>())
+            foreach (var status in RcontrolViewModel.GetUnitStatuses().Values.OfType<AlarmSectionStatus>())
             {
-                var key = IvModel.DataManager.GetAlarmSectionKey(q.GetInnerModel());
+                var key = IvModel.DataManager.GetAlarmSectionKey(status.GetInnerModel());
                 if (!sectionMap.ContainsKey(key))
                 {
-                    sectionMap.Add(key, new StatusItem(q, q.GetInnerModel(), IvModel));
+                    sectionMap.Add(key, new StatusItem(status, status.GetInnerModel(), IvModel));
                 }
                 else
                 {
-                    var dr = sectionMap[key].Status.DrawingItem;
-                    if (q.DrawingItem.GetValidCommands().Count() > dr.GetValidCommands().Count())
+                    var existingItem = sectionMap[key].Status.DrawingItem;
+                    if (status.DrawingItem.GetValidCommands().Count() > existingItem.GetValidCommands().Count())
                     {
                         // Remove and Add replace the entry; the dictionary's value order does not
                         // have to match insertion order, so callers should not rely on the order
                         // of the result.
                         sectionMap.Remove(key);
-                        sectionMap.Add(key, new StatusItem(q, q.GetInnerModel(), IvModel));
+                        sectionMap.Add(key, new StatusItem(status, status.GetInnerModel(), IvModel));
                     }
                 }
             }
@@ -237,20 +236,20 @@ namespace DaldaLia.M5.RControl
             // Alarm areas are deduplicated by model Id, with the same rule as sections: the status
             // with more valid commands wins, and ties keep the first one.
             var areaMap = new System.Collections.Generic.Dictionary<int, StatusItem>();
-            foreach (var q in RcontrolViewModel.GetUnitStatuses().Values.OfType<AlarmAreaStatus>())
+            foreach (var status in RcontrolViewModel.GetUnitStatuses().Values.OfType<AlarmAreaStatus>())
             {
-                var key = q.GetInnerModel().Id;
+                var key = status.GetInnerModel().Id;
                 if (!areaMap.ContainsKey(key))
                 {
-                    areaMap.Add(key, new StatusItem(q, q.GetInnerModel(), IvModel));
+                    areaMap.Add(key, new StatusItem(status, status.GetInnerModel(), IvModel));
                 }
                 else
                 {
-                    var dr = areaMap[key].Status.DrawingItem;
-                    if (q.DrawingItem.GetValidCommands().Count() > dr.GetValidCommands().Count())
+                    var existingItem = areaMap[key].Status.DrawingItem;
+                    if (status.DrawingItem.GetValidCommands().Count() > existingItem.GetValidCommands().Count())
                     {
                         areaMap.Remove(key);
-                        areaMap.Add(key, new StatusItem(q, q.GetInnerModel(), IvModel));
+                        areaMap.Add(key, new StatusItem(status, status.GetInnerModel(), IvModel));
                     }
                 }
             }

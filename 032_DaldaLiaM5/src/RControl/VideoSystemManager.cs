@@ -28,12 +28,12 @@ namespace DaldaLia.M5.RControl {
       // Registered before any driver is loaded so references to the contract assembly from loaded
       // drivers can be resolved from the video systems folder.
       AppDomain.CurrentDomain.AssemblyResolve += CurrentDomainOnAssemblyResolve;
-      var ccvDirectory = GetVideoSystemsDirectory();
-      if (ccvDirectory == null) {
+      var videoSystemsDirectory = GetVideoSystemsDirectory();
+      if (videoSystemsDirectory == null) {
         _loadErrors.Add(_languageService.GetText(SystemTextId.VideoSystemsNotFound));
         return;
       }
-      LoadVideoSystems(ccvDirectory);
+      LoadVideoSystems(videoSystemsDirectory);
     }
 
     public void DisplayLiveVideoWindow(CameraModel cameraModel) {
@@ -59,7 +59,7 @@ namespace DaldaLia.M5.RControl {
       }
 
       // An open window for the same camera Id is reused instead of opening a second one.
-      var cameraWindow = GetVisibleWindow(cameraModel);
+      var cameraWindow = GetOpenCameraWindow(cameraModel);
       if (cameraWindow == null) {
         // Any load error shows the error window for every camera, even if some factory did load.
         if (_loadErrors.Count != 0) {
@@ -167,7 +167,7 @@ namespace DaldaLia.M5.RControl {
       return null;
     }
 
-    private static Window GetVisibleWindow(CameraModel cameraModel) {
+    private static Window GetOpenCameraWindow(CameraModel cameraModel) {
       // Matches on camera Id only, so any open CameraWindow for that camera is returned, visible
       // or not.
       return Application.Current.Windows.Cast<object>().Where(window => window is CameraWindow).Cast<CameraWindow>().FirstOrDefault(window => window.Camera.Id == cameraModel.Id);
