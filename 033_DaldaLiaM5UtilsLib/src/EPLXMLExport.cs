@@ -242,8 +242,7 @@ namespace DaldaLia.M5.UtilsLib
 
             //create rattelse element
             workEventAdjustElement = new XElement(pl + "Rattelse");
-            int priKey = eventPrimaryKey;
-            workEventAdjustElement.Add(new XElement(pl + "RattarAktivitet", priKey.ToString()));
+            workEventAdjustElement.Add(new XElement(pl + "RattarAktivitet", eventPrimaryKey.ToString()));
 
             //determine adjust type and take action
             switch (adjustType)
@@ -254,10 +253,10 @@ namespace DaldaLia.M5.UtilsLib
             workEventAdjustElement.Add(new XElement(pl + "Rattelsetyp", adjustTypeName));
 
             //add rattelse creator (admin details)
-            XElement byggherreElement = new XElement(pl + "UtfordAv");
-            byggherreElement.Add(new XElement(pl + "Namn", adminName));
-            byggherreElement.Add(new XElement(pl + "Identitetsnummer", TrimIdentity(adminIdentity)));
-            workEventAdjustElement.Add(byggherreElement);
+            XElement performedByElement = new XElement(pl + "UtfordAv");
+            performedByElement.Add(new XElement(pl + "Namn", adminName));
+            performedByElement.Add(new XElement(pl + "Identitetsnummer", TrimIdentity(adminIdentity)));
+            workEventAdjustElement.Add(performedByElement);
         }
 
         /// <summary>
@@ -280,10 +279,9 @@ namespace DaldaLia.M5.UtilsLib
             XElement workEventElement = new XElement(pl + "Aktivitet");
 
             //add identification
-            int priKey = eventPrimaryKey;
             // AddEventSKV must follow CreateWorkPlaceSKV, because the event is appended to
             // workEventLoggsElement at the end.
-            XAttribute idAttribute = new XAttribute("AktivitetsID", priKey.ToString());
+            XAttribute idAttribute = new XAttribute("AktivitetsID", eventPrimaryKey.ToString());
             workEventElement.Add(idAttribute);
 
             //add log date-time
@@ -308,10 +306,10 @@ namespace DaldaLia.M5.UtilsLib
             //check if worker is working for someone else
             if (companyName.Length > 0)
             {
-                XElement byggherreElement = new XElement(pl + "Byggverksamhetsbedrivare");
-                byggherreElement.Add(new XElement(pl + "Namn", companyName));
-                byggherreElement.Add(new XElement(pl + "Organisationsnummer", companyIdentity));
-                workEventElement.Add(byggherreElement);
+                XElement companyElement = new XElement(pl + "Byggverksamhetsbedrivare");
+                companyElement.Add(new XElement(pl + "Namn", companyName));
+                companyElement.Add(new XElement(pl + "Organisationsnummer", companyIdentity));
+                workEventElement.Add(companyElement);
             }
 
             //add logger details (aka worker)

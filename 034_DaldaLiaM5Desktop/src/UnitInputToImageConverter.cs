@@ -25,18 +25,17 @@ namespace DaldaLia.M5.Desktop
             if (alarmUnitInputViewModel.IsVirtualConnection)
             {
                 // Virtual unit input
-                composite.Children.Add(new ImageDrawing((ImageSource)GetBackground() , new Rect(0, 0, 16, 16)));
-                composite.Children.Add(new ImageDrawing((ImageSource)GetVirtualArrow(), new Rect(0, 0, 16, 16)));
+                composite.Children.Add(new ImageDrawing(GetBackground() , new Rect(0, 0, 16, 16)));
+                composite.Children.Add(new ImageDrawing(GetVirtualArrow(), new Rect(0, 0, 16, 16)));
             }
             else
             {
                 // Physical unit input
-                composite.Children.Add(new ImageDrawing((ImageSource)GetBackground()    , new Rect(0, 0, 16, 16)));
-                composite.Children.Add(new ImageDrawing((ImageSource)GetPhysicalArrow() , new Rect(0, 0, 16, 16)));
+                composite.Children.Add(new ImageDrawing(GetBackground()    , new Rect(0, 0, 16, 16)));
+                composite.Children.Add(new ImageDrawing(GetPhysicalArrow() , new Rect(0, 0, 16, 16)));
             }
 
-            DrawingImage imageSource = new DrawingImage(composite);
-            return imageSource;
+            return new DrawingImage(composite);
         }
         
         /// <summary>

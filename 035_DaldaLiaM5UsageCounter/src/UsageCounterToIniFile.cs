@@ -48,15 +48,15 @@ namespace DaldaLia.M5.UsageCounter
 
             try
             {
-                var lpKeyName = module.ToString();
-                var section = feature.ToString();
+                var section = module.ToString();
+                var key = feature.ToString();
                 
                 // The module name is passed as the section and the feature name as the key, so the
                 // file has one section per module. A missing file, section or key reads as the
                 // default 0, so the first use writes 1.
-                var lastUsageValue = GetPrivateProfileIntA(lpKeyName, section, 0, path);
+                var lastUsageValue = GetPrivateProfileIntA(section, key, 0, path);
                 var usageValueIncremented = lastUsageValue + 1;
-                WritePrivateProfileString(lpKeyName, section, usageValueIncremented.ToString(CultureInfo.InvariantCulture), path);
+                WritePrivateProfileString(section, key, usageValueIncremented.ToString(CultureInfo.InvariantCulture), path);
             }
             catch (Exception exception)
             {

@@ -90,7 +90,7 @@ namespace DaldaLia.M5.Desktop.ViewModels
 
     #region Properties
 
-    public string CentralUnitConnetionName
+    public string CentralUnitConnectionName
     {
       get
       {
