@@ -12,7 +12,7 @@ namespace RaBaseLib
     {
         private static readonly Dictionary<int, string> Texts = new Dictionary<int, string>
         {
-            // 020 RaClientSecurity
+            // RaClientSecurity
             { 12, "Systems" }, { 17, "Advanced" }, { 22, "File" }, { 29, "Save" }, { 3600, "About Client Security" },
             { 58605, "Help" }, { 63490, "R-CARD M5 Client Security" }, { 63491, "Server connection" },
             { 63492, "Client:" }, { 63493, "Server:" }, { 63494, "Properties" }, { 63495, "Workgroup" },
@@ -20,7 +20,7 @@ namespace RaBaseLib
             { 63501, "Remove" }, { 63502, "Test connection" }, { 63503, "Tools" }, { 63504, "Computer Management" },
             { 63505, "Component Services (DCOMCNFG)" }, { 63506, "Credential Manager" }, { 63507, "Exit" },
             { 63537, "Port" }, { 63620, "Add new" },
-            // 026 RaServerSecurity (RaClientSecurity.LangRes*)
+            // RaServerSecurity (RaClientSecurity.LangRes*)
             { 64000, "File" }, { 64001, "Help" }, { 64002, "About Server Security" }, { 64100, "Close" },
             { 64200, "R-CARD M5 Server Security" }, { 64201, "Workgroup (Anonymous)" }, { 64202, "Manual (DCOMCNFG)" },
             { 64203, "Domain (User and Groups)" }, { 64204, "Accounts" }, { 64205, "Allowed" }, { 64206, "Add >" },

@@ -1,4 +1,4 @@
-// Stands in for the attributes of the SQL context library RcSqlDbContext that 025's row classes carry: the table a
+// Stands in for the attributes of the SQL context library RcSqlDbContext that RaServerDataAccess's row classes carry: the table a
 // row class maps to and the class a procedure's result maps to. Nothing in the tree reads them.
 using System;
 

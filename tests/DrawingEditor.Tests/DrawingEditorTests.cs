@@ -16,7 +16,7 @@ using Xunit;
 namespace DrawingEditor.Tests
 {
     /// <summary>
-    /// The drawing editor's view model (010) as the Drawings program runs it. (Saving shows its failure in a WPF
+    /// The drawing editor's view model (DrawingModule) as the Drawings program runs it. (Saving shows its failure in a WPF
     /// message box, and the camera plug-in's contract names WPF controls, so neither loads under Mono.)
     /// </summary>
     public class DrawingEditorTests

@@ -12,7 +12,7 @@ using Xunit;
 namespace DrawingEditor.Tests
 {
     /// <summary>
-    /// The drawing list's publish status per unit (010). (The list itself holds a WPF window, so it does not load
+    /// The drawing list's publish status per unit (DrawingModule). (The list itself holds a WPF window, so it does not load
     /// under Mono.)
     /// </summary>
     public class DrawingsListTests
@@ -27,7 +27,7 @@ namespace DrawingEditor.Tests
         }
 
         /// <summary>
-        /// The service answers with 003's names: Red with no relation, Yellow for one that was never published.
+        /// The service answers with DaldaLia.M5.BusinessLogic's names: Red with no relation, Yellow for one that was never published.
         /// </summary>
         [Fact]
         public void TheStatusTheServiceNamesByColourShowsInTheUnitsCell()

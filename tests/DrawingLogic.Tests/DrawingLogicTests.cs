@@ -45,7 +45,7 @@ namespace DrawingLogic.Tests
             string folder = Path.GetDirectoryName(new Uri(typeof(DrawingLogicTests).Assembly.CodeBase).LocalPath);
             Environment.SetEnvironmentVariable("RASERVER_DATA", Path.Combine(folder, "RaServerData.xml"));
 
-            // The service's own container (028), which joins the data access, facades and converter.
+            // The service's own container (DaldaLia.M5.RcardService.Service), which joins the data access, facades and converter.
             Container = new RcardServiceContainer();
         }
 

@@ -15,7 +15,7 @@ using Xunit;
 namespace Drawings.Tests
 {
     /// <summary>
-    /// The Drawings program's start (011) without WPF: its bootstrapper is made without running Prism, and its
+    /// The Drawings program's start (DaldaLia.M5.Drawings) without WPF: its bootstrapper is made without running Prism, and its
     /// methods that need no window are called as Run calls them.
     /// </summary>
     public class DrawingsTests

@@ -242,7 +242,7 @@ namespace RControl.Tests
             Assert.Equal(AlarmSectionState.DoorOpen, State(0, armError: 3, armed: true));
             Assert.Equal(AlarmSectionState.Armed, State(0, armed: true));
             Assert.Equal(AlarmSectionState.Disarmed, State(0));
-            // The omit modes are the section states of 019 that the drawing items colour by.
+            // The omit modes are the section states of M5ServerTypes that the drawing items colour by.
             Assert.Equal(AlarmSectionState.SECTIONSTATE_OMITED_INFINITE, State(3));
             Assert.Equal(AlarmSectionState.SECTIONSTATE_ALARM_SIGNED, State(0, alarm: true, signed: true));
         }

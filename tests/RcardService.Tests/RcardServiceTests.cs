@@ -97,7 +97,7 @@ namespace RcardService.Tests
         }
 
         /// <summary>
-        /// The Drawings program's two object trees (034) on the real provider, expanded as a user does down to what
+        /// The Drawings program's two object trees (SystemTreeModule) on the real provider, expanded as a user does down to what
         /// is dragged onto a drawing: a central unit's doors and an alarm area's sections. The roots are made as the
         /// trees' view models make them, one per domain (those view models need WPF for their drag sources).
         /// </summary>
@@ -197,7 +197,7 @@ namespace RcardService.Tests
             int workId = 0;
             var progress = new List<int>();
             _provider.ServerAscWorkResultEvents += (s, e) => { workId = e.Id; done.Set(); };
-            // The drawing list (010) moves its progress bar on the publish's work type only.
+            // The drawing list (DrawingModule) moves its progress bar on the publish's work type only.
             _provider.ServerWorkInfoEvents += (s, e) => { if (e.Id == 77 && e.WorkType == (int)ServerWork.ServerWorkEnum.PublishDrawings) progress.Add(e.Param1); };
             _provider.SubscribeToAsynWorkEvents();
             drawings.PublishDrawings(77);

@@ -87,7 +87,7 @@ namespace SecurityTools.Tests
             // answers it.
             const string server = "::1";
             Environment.SetEnvironmentVariable("RASERVER_DATA", Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
-                "..", "..", "..", "..", "..", "004_DaldaLiaM5AttendanceListsPrinter", "example", "RaServerData.xml"));
+                "..", "..", "..", "..", "..", "DaldaLia.M5.AttendanceListsPrinter", "example", "RaServerData.xml"));
             File.Delete(_clientIni);
             RaClientSecurity.DialogMain.InitDcomSecurity();
             var form = new RaClientSecurity.DialogMain();
