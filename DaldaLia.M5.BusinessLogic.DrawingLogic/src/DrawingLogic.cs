@@ -363,11 +363,11 @@ namespace DaldaLia.M5.BusinessLogic.DrawingLogic
         /// </summary>
         private List<Unit> GetAlarmSectionUnits(IRaSystemConnection connection, List<DrawingAlarmSection> alarmSecs)
         {
-            if (!alarmSecs.Any(a => a.AlarmSection != null))
+            var alarmSecUnitIds = alarmSecs.Where(a => a.AlarmSection != null).Select(a => a.AlarmSection.CompositeId.UnitId).Distinct().ToList();
+            if (!alarmSecUnitIds.Any())
             {
                 return new List<Unit>();
             }
-            var alarmSecUnitIds = alarmSecs.Where(a => a.AlarmSection != null).Select(a => a.AlarmSection.CompositeId.UnitId).Distinct().ToList();
             return _unitDao.GetUnitByIds(connection, alarmSecUnitIds);
         }
 
@@ -376,11 +376,11 @@ namespace DaldaLia.M5.BusinessLogic.DrawingLogic
         /// </summary>
         private List<Unit> GetDoorUnits(IRaSystemConnection connection, List<DrawingDoor> doors)
         {
-            if (!doors.Any(d => d.Unit != null))
+            var doorUnitIds = doors.Where(d => d.Unit != null).Select(d => d.Unit.UnitId).Distinct().ToList();
+            if (!doorUnitIds.Any())
             {
                 return new List<Unit>();
             }
-            var doorUnitIds = doors.Where(d => d.Unit != null).Select(d => d.Unit.UnitId).Distinct().ToList();
             return _unitDao.GetUnitByIds(connection, doorUnitIds);
         }
 

@@ -74,9 +74,8 @@ namespace DaldaLia.M5.ODM.InternalDeviceTest
                         break;
                     case (int)DeviceChangeNotificationCodes.DEVICE_REMOVE_COMPLETE:
                         _logger.Info("HID USB device disconnected");
-                        // Any completed removal clears the connected device and searches again; the
-                        // reader is reported removed only if no connected device is found.
-                        _usbHidDeviceController.ConnectedUsbHidDevice = null;
+                        // Any completed removal searches again; the reader is reported removed only
+                        // if no connected device is found.
                         _usbHidDeviceController.RefreshConnectedDevice(true);
                         if (_usbHidDeviceController.ConnectedUsbHidDevice == null)
                         {

@@ -69,9 +69,8 @@ namespace DaldaLia.M5.ODM.InternalDeviceTest
                         _usbHidDeviceController.RefreshConnectedDevice(true);
                         if (_usbHidDeviceController.ConnectedUsbHidDevice == null)
                         {
-                            // The controller and view model are cleared before Disconnect so the
-                            // button is disabled at once.
-                            _usbHidDeviceController.ConnectedUsbHidDevice = null;
+                            // The view model is cleared before Disconnect so the button is
+                            // disabled at once.
                             _viewModel.IsReaderConnected = false;
                             _viewModel.Disconnect();
                         }
