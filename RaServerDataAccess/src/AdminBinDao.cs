@@ -129,25 +129,27 @@ namespace DaldaLia.M5.RaServerDataAccess {
             IList<AdminItem> items = paResult as IList<AdminItem> ?? paResult.ToList();
             countOfItems = items.Count;
 
-            // The bin is re-read at the same startRow after each pass. The loop stops only once a
-            // page comes back empty, which depends on the handled entries leaving the bin. Remove,
-            // block and restore all delete the bin entry they act on.
+            // The bin is re-read after each pass until a page comes back empty. Remove, block and
+            // restore all delete the bin entry they act on; an entry that no flag handles, or whose
+            // action fails, stays in the bin, so the next page starts one row further for each.
             if (!multiRequest) {
                 while (items.Count != 0) {
                     foreach (var item in items) {
+                        var handled = false;
                         switch (item.type) {
                             // Type 2 entries are cards. Their ref_id is the card key and their id
                             // is the bin row.
                             case (int)AdminItemType.Card:
-                                if (argDict.ContainsKey("remallcards")) { RemoveCard(connection, item.ref_id); result++; }
-                                else if (argDict.ContainsKey("resallcards")) { UnBlockCard(connection, item.ref_id, item.id); result++; }
-                                else if (argDict.ContainsKey("blockallcards")) { BlockCard(connection, item.ref_id, item.id); result++; }
+                                if (argDict.ContainsKey("remallcards")) { handled = RemoveCard(connection, item.ref_id); result++; }
+                                else if (argDict.ContainsKey("resallcards")) { handled = UnBlockCard(connection, item.ref_id, item.id); result++; }
+                                else if (argDict.ContainsKey("blockallcards")) { handled = BlockCard(connection, item.ref_id, item.id); result++; }
                                 break;
                             // Type 16 entries are users. Their ref_id is the user key.
                             case (int)AdminItemType.User:
-                                if (argDict.ContainsKey("remallusers")) { RemoveUser(connection, item.ref_id); result++; }
+                                if (argDict.ContainsKey("remallusers")) { handled = RemoveUser(connection, item.ref_id); result++; }
                                 break;
                         }
+                        if (!handled) startRow++;
                     }
 
                     // The result of the paging helper is a List, so the "as" cast succeeds and the
@@ -483,11 +485,11 @@ namespace DaldaLia.M5.RaServerDataAccess {
                         _repository.CreateObject<AdminItemBase>(connection, "SP_87_Get_Item_By_Index", AdminItemConverter.ToBase(adminItem), -1);
                     }
                     catch (Exception e) {
-                        // A unique-key error stops the batch and reports success. Items after the
-                        // duplicate are not inserted. Any other error is kept in CurrentException
-                        // and returns false.
+                        // A unique-key error means the item is in the bin already: it is skipped
+                        // and the items after it are still inserted. Any other error is kept in
+                        // CurrentException and returns false.
                         if (e.ToString().ToLower().IndexOf("unique key", StringComparison.Ordinal) != -1) {
-                            return true;
+                            continue;
                         }
                         else {
                             CurrentException = e;

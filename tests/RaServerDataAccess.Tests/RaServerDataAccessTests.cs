@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Threading;
+using System.Threading.Tasks;
 using DaldaLia.M5.BusinessObjects;
 using DaldaLia.M5.BusinessObjects.Drawings;
 using DaldaLia.M5.DataAccessContract;
@@ -17,6 +19,7 @@ using DaldaLia.M5.RaServerDataAccess.DbHelpers;
 using DaldaLia.M5.RaServerDataAccess.DbWorkers;
 using DaldaLia.M5.RaServerDataAccess.Storage;
 using M5ServerTypes;
+using Moq;
 using RACLILib;
 using SystemResources;
 using Xunit;
@@ -299,6 +302,10 @@ namespace RaServerDataAccess.Tests
             Assert.Equal(1, adminBin.BatchSearchWithCriteria(connection, new[] { "-b" }, 1, 10, true));
             AdminItem blocked = adminBin.GetAllAdminBinObjectsByPaging(connection, false, 1, 10).Single();
             Assert.Equal(new[] { 101, (int)AdminItemType.Card, (int)AdminItem.Action.Blocked }, new[] { blocked.ref_id, blocked.type, blocked.code });
+            // The looping run passes over the card, which no flag given handles, and ends.
+            var looping = Task.Run(() => adminBin.BatchProcessExtraArgsByPaging(connection, new[] { "-remallusers" }, false, 1, 10, false));
+            Assert.True(looping.Wait(TimeSpan.FromSeconds(30)));
+            Assert.Equal(0, looping.Result["hits"]);
 
             Dictionary<string, int> processed = adminBin.BatchProcessExtraArgsByPaging(connection, new[] { "-resallcards" }, false, 1, 10, true);
             Assert.Equal(1, processed["hits"]);
@@ -310,6 +317,17 @@ namespace RaServerDataAccess.Tests
             Assert.Empty(_repository.ReadObjectsById<UsersBase>(connection, "SP_16_All_Data_From_User_By_Index", 2));
             Assert.Empty(_repository.ReadObjectsByParams<CardsBase>(connection, "SP_2_Get_Cards_By_User", new List<object> { 2 }));
             Assert.Empty(adminBin.GetAllAdminBinObjectsByPaging(connection, false, 1, 10));
+
+            // An item that the server refuses as in the bin already (its unique key) is skipped, and the items after it
+            // are still added.
+            var added = new List<int>();
+            var server = new Mock<IRepository>();
+            server.Setup(r => r.CreateObject(connection, "SP_87_Get_Item_By_Index", It.IsAny<AdminItemBase>(), -1))
+                .Callback<IRaSystemConnection, string, AdminItemBase, int>((c, procedure, item, id) => added.Add(item.ref_id))
+                .Returns<IRaSystemConnection, string, AdminItemBase, int>((c, procedure, item, id) =>
+                    item.ref_id == 101 ? throw new COMException("Violation of UNIQUE KEY constraint") : item);
+            Assert.True(new AdminBinDao(Log, server.Object).UpdateAdminBin(connection, new List<AdminItem> { blocked, new AdminItem { ref_id = 102, type = (int)AdminItemType.Card } }));
+            Assert.Equal(new[] { 101, 102 }, added);
         }
     }
 }
