@@ -68,9 +68,14 @@ namespace DaldaLia.M5.RcardService.Service
                         (pair.Value.RcardSystemDao.RaSystemConnection.UserName.Equals(request.UserName, StringComparison.CurrentCultureIgnoreCase)) && 
                             (pair.Value.ApplicationId == myAppId));
 
+                // The session's events move with its connection: AttachEventHandlers below joins the one it takes.
+                DetachEventHandlers();
                 if (cachedConnection.Key == null) //Cached operator connection does not exist => create this cached connection
                 {
                     _operatorAccessToken = Guid.NewGuid().ToString();
+                    // A connection that another cache entry holds (this session took it earlier) stays with that entry.
+                    if (CachedConnections.Values.Any(c => c.RcardSystemDao == _rcardSystemDao))
+                        _rcardSystemDao = new RcardSystemDao(_log, _languageService);
                     _rcardSystemDao.Logon(rcardSystem, request.UserName, request.Password, myAppId, true);
                     _eventBufferDao = new EventBufferDao(_rcardSystemDao.RaSystemConnection, _log);
                     CachedConnections.TryAdd(_operatorAccessToken, new CachedConnection

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.Serialization;
 using System.Security.Cryptography;
 using System.Threading;
@@ -16,6 +17,7 @@ using DaldaLia.M5.LanguageServices;
 using DaldaLia.M5.OutputWindowLogging;
 using DaldaLia.M5.RcardModel;
 using DaldaLia.M5.RcardService;
+using DaldaLia.M5.RcardService.DataTransferObjects;
 using DaldaLia.M5.RcardService.MessageBase;
 using DaldaLia.M5.RcardService.Messages;
 using DaldaLia.M5.RcardService.Proxy;
@@ -94,6 +96,30 @@ namespace RcardService.Tests
 
             _provider.Logoff();
             Assert.Equal(MessageResponseType.Error, Service.GetSystemTime(Stamped(new DefaultRequest())).MessageResponse);
+        }
+
+        /// <summary>
+        /// A web user's logon caches the operator connection it makes; a later one in the same session to a system that no
+        /// cached connection holds makes its own, and the first entry keeps its connection.
+        /// </summary>
+        [Fact]
+        public void AWebLogonToAnotherSystemLeavesTheFirstCachedConnectionAsItWas()
+        {
+            string WebLogon(string system, string user, string password)
+            {
+                var request = Stamped(new LogonRequest { RcardSystem = new RcardSystemTransferObject { SystemName = system }, UserName = user, Password = password });
+                request.ApplicationId = M5ApplicationId.M5Application.M5ApiUserRCard;
+                request.AccessToken = null;
+                return Service.LogonUserEx(request).Message;
+            }
+
+            // The web user's own check needs SQL Server, which is not here; the connection is cached before it.
+            Assert.Equal("The underlying provider failed on Open.", WebLogon("Demo", "operator", "secret"));
+            Assert.Equal("The underlying provider failed on Open.", WebLogon("Branch", "admin", "admin"));
+            var cached = (IDictionary<string, CachedConnection>)typeof(DaldaLia.M5.RcardService.Service.RcardService)
+                .GetField("CachedConnections", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            Assert.Equal(new[] { "Branch admin", "Demo operator" }, cached.Values.Select(c => c.RcardSystemDao.RaSystemConnection)
+                .Select(c => c.SystemName + " " + c.UserName).OrderBy(name => name));
         }
 
         /// <summary>
