@@ -141,10 +141,10 @@ namespace DaldaLia.M5.BusinessLogic.DrawingLogic
 		        // In the full layout the nine permission values start at index 3, so an entry
 		        // needs at least 12 values.
 		        accessLevelStart = 3;
-				// Entries with fewer than 11 values are the compact layout: they are laid out in
+				// Entries with fewer than 12 values are the compact layout: they are laid out in
 				// one row 20 pixels apart, read from index 1, and their stored x and y are
 				// ignored.
-				if (opt.OptionValues.Count < 11) //unitstyle = 0
+				if (opt.OptionValues.Count < 12) //unitstyle = 0
 				{
 					accessLevelStart = 1;
 					x = unitIndex;

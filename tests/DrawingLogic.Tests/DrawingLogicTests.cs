@@ -235,7 +235,7 @@ namespace DrawingLogic.Tests
         [Fact]
         public void StateWindowsAreListedAndUpgradedToDrawings()
         {
-            Assert.Equal(new[] { "Old hall", "Empty" }, _drawings.GetStateWindows(_connection, false).Select(w => w.Name));
+            Assert.Equal(new[] { "Old hall", "Empty", "One row" }, _drawings.GetStateWindows(_connection, false).Select(w => w.Name));
 
             Drawing upgraded = _drawings.UpgradeStateWindow(_connection, 1);
             Assert.Equal(new object[] { "Old hall", true, 0 }, new object[] { upgraded.Name, upgraded.OperationalModeRequiresPassword, upgraded.Id });
@@ -247,6 +247,9 @@ namespace DrawingLogic.Tests
             var camera = upgraded.Items.OfType<DrawingCamera>().Single();
             Assert.Equal(new object[] { 2, 90 }, new object[] { camera.Camera.Id, camera.CameraDirection.Angle });
             Assert.Empty(_drawings.UpgradeStateWindow(_connection, 2).Items);
+            // A door entry of fewer than 12 values is laid out in a row, its permissions read from the second value on.
+            door = _drawings.UpgradeStateWindow(_connection, 3).Items.OfType<DrawingDoor>().Single();
+            Assert.Equal(new object[] { new Point(9, 9), true, 5 }, new object[] { door.LocationOnDrawing, door.AllowDoorOpenType1.IsActivated, door.AllowUnlockDoor.TimeSpan });
         }
 
         [Fact]
