@@ -30,8 +30,8 @@ namespace DaldaLia.M5.RaServerDataAccess
 				// A read-only icon whose Name is not a number is left untranslated.
 				if (Int32.TryParse(drawingItemIcon.Name, out textId))
 				{
-					// Here the text goes into Description and the Name is kept as stored.
-					drawingItemIcon.Description = connection.LanguageService.GetText(textId);
+					// As in Read, the translated text replaces Name.
+					drawingItemIcon.Name = connection.LanguageService.GetText(textId);
 				}
 			}
 
@@ -49,8 +49,7 @@ namespace DaldaLia.M5.RaServerDataAccess
 				int textId;
 				if (Int32.TryParse(drawingItemIcon.Name, out textId))
 				{
-					// In the list the translated text replaces Name, unlike ReadById which fills
-					// Description.
+					// The translated text replaces Name, as in ReadById.
 					drawingItemIcon.Name = connection.LanguageService.GetText(textId);
 				}
 			}

@@ -214,7 +214,12 @@ namespace RaServerDataAccess.Tests
             DrawingDoor door = doors.ReadByDrawingId(connection, drawing.Id).Single();
             Assert.Equal(new object[] { 4098, 10, 20, true, 30, 2, 80, false }, new object[] { door.Unit.Id, door.LocationOnDrawing.X, door.LocationOnDrawing.Y, door.AllowBlockDoor.IsActivated, door.AllowBlockDoor.TimeSpan, door.AllowBlockDoor.AccessLevel, door.IconSize.IconSizeInPercent, door.ShowPosOnDrawing.IsActivated });
             Assert.Equal("Main entrance", door.Description);
-            Assert.Equal(new byte[] { 1, 2, 3 }, new DrawingItemIconDao(new DrawingItemIconWorker(_repository)).ReadById(connection, 1).ItemIcon);
+            var icons = new DrawingItemIconDao(new DrawingItemIconWorker(_repository));
+            Assert.Equal(new byte[] { 1, 2, 3 }, icons.ReadById(connection, 1).ItemIcon);
+            // A built-in icon named by a text id is read by its id under that text, as in the list, and keeps its description.
+            DrawingItemIcon builtIn = icons.ReadById(connection, 2);
+            Assert.Equal(new[] { connection.LanguageService.GetText(62095), "Built in" }, new[] { builtIn.Name, builtIn.Description });
+            Assert.Equal(builtIn.Name, icons.Read(connection).Single(icon => icon.Id == 2).Name);
 
             read.Name = "Ground floor, west";
             Thread.Sleep(1000);
