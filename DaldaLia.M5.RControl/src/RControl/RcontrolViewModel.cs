@@ -658,6 +658,8 @@ namespace DaldaLia.M5.RControl
                         activeHostWindow.TabsContainer.SelectedItem = wrappedDrawing;
                         PlayLoadEffect(activeHostWindow);
                     }));
+                    // The new tab's window now holds the drawing, so the focus below goes there.
+                    hostWindow = activeHostWindow;
                 }
 
                 drawingToFocus = wrappedDrawing;
