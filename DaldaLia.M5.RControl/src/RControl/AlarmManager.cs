@@ -73,6 +73,7 @@ namespace DaldaLia.M5.RControl
                                 // thread. Invoke waits, so each removal finishes before the next
                                 // one starts.
                                 Application.Current.Dispatcher.Invoke(() => _avModel.Alarms.Remove(avm));
+                                avm.Dispose();
                             }
                             break;
 

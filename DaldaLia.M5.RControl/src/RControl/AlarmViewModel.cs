@@ -12,7 +12,7 @@ using System.Linq;
 
 namespace DaldaLia.M5.RControl
 {
-    public class AlarmViewModel : NotificationObject
+    public class AlarmViewModel : NotificationObject, IDisposable
     {
         private RaAlarm _alarm;
         private AbstractUnitStatus _unitStatusForPrinting;
@@ -21,6 +21,8 @@ namespace DaldaLia.M5.RControl
         private bool _redBackgroundOn;
 
         private bool _hasUnitStatuses;
+
+        private readonly Timer _alarmRefreshTimer;
 
         public RaAlarm Alarm
         {
@@ -105,12 +107,8 @@ namespace DaldaLia.M5.RControl
             // fixed update that leaves the background red.
             if (NeedsSigning)
             {
-                // The handler captures this instance, so the singleton keeps the view model alive
-                // for as long as it keeps raising TickChange.
-                VisualTickManager.Instance.TickChange += (sender, args) =>
-                {
-                    UpdateRedBackground();
-                };
+                // The singleton keeps the view model alive until Dispose takes the handler off.
+                VisualTickManager.Instance.TickChange += OnTickChange;
             }
             else
             {
@@ -118,7 +116,7 @@ namespace DaldaLia.M5.RControl
             }
             // Once a second the Alarm property is re-announced so bindings pick up changes made
             // inside the same alarm object.
-            var t = new Timer();
+            var t = _alarmRefreshTimer = new Timer();
             t.Elapsed += (o, args) =>
             {
                 // Elapsed runs on a thread-pool thread, not on the UI thread.
@@ -127,6 +125,20 @@ namespace DaldaLia.M5.RControl
             // A new Timer starts at 100 ms, so adding 1000 gives an interval of 1100 ms.
             t.Interval += 1000;
             t.Start();
+        }
+
+        private void OnTickChange(object sender, TickEventArgs args)
+        {
+            UpdateRedBackground();
+        }
+
+        /// <summary>
+        /// Called when the alarm leaves the list: the view model stops following the shared tick and its timer.
+        /// </summary>
+        public void Dispose()
+        {
+            VisualTickManager.Instance.TickChange -= OnTickChange;
+            _alarmRefreshTimer.Dispose();
         }
 
         /// <summary>
