@@ -199,8 +199,9 @@ namespace DaldaLia.M5.ODM
                     break;
             }
             // Bindings are refreshed on every switch, so the view reflects the current data before
-            // it is displayed.
-            result.UpdateBindings();
+            // it is displayed. The test states have no view here (the tests run in their own
+            // windows), so the main window shows none.
+            result?.UpdateBindings();
             return result;
         }
     }
