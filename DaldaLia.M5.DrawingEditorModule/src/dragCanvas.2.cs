@@ -138,14 +138,11 @@ namespace DaldaLia.M5.DrawingEditorModule
         /// </summary>
         public void UpdateZOrder()
         {
-            //for some reason, we have to start from the highest z-order value.
-            //obviously a new item has the max values so it works this way, trying to wrap the code up or repeat the same order
-            // of the canvas.children list does not work!
             _zIndex = 0;
-            // Children are sorted by their DragCanvas.ZIndex, highest first, then renumbered from
-            // 0. Values 7, 4, 2 become 0, 1, 2, so the item that was highest is now lowest.
-            // OrderBy is stable, so ties keep Children order, and gaps close on every call.
-            foreach (UIElement item in from UIElement item in Children let curz = GetZIndex(item) orderby curz descending select item)
+            // Children are sorted by their DragCanvas.ZIndex, lowest first, then renumbered from
+            // 0. Values 2, 4, 7 become 0, 1, 2, so the stacking order stays and the gaps close.
+            // OrderBy is stable, so ties keep Children order.
+            foreach (UIElement item in from UIElement item in Children let curz = GetZIndex(item) orderby curz select item)
             {
                 SetZIndex(item, _zIndex);
                 ++_zIndex;
