@@ -530,11 +530,10 @@ namespace DaldaLia.M5.RcardService.Service
         }
 
         /// <summary>
-        /// The element maps come from the runtime type of the array. TDestination is constrained to
-        /// BusinessObject yet receives the mapped array.
+        /// The element maps come from the runtime type of the array. TDestination is therefore a
+        /// collection type, such as List&lt;AdminItem&gt; for an array of AdminItemTransferObject.
         /// </summary>
         public static TDestination FromDataTransferObjects<TDestination>(Object[] obj)
-            where TDestination : BusinessObject
         {
             return Mapper.Map<TDestination>((Object)obj);
         }

@@ -377,6 +377,8 @@ namespace RcardService.Tests
             LogOn();
             var bin = Service.GetAdminBinItems(Stamped(new AdminBinRequest { Paging = true, StartRow = 1, PageSize = 10 }));
             Assert.Equal(new[] { 101 }, bin.AdminItemObjectsToSet.Select(i => i.ref_id));
+            // The generic array mapping gives the service's business objects back.
+            Assert.Equal(new[] { 101 }, ServiceDtoMapper.FromDataTransferObjects<List<DaldaLia.M5.BusinessObjects.AdminItem>>(bin.AdminItemObjectsToSet).Select(i => i.ref_id));
         }
     }
 }
