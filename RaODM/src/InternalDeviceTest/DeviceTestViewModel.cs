@@ -450,11 +450,9 @@ namespace DaldaLia.M5.ODM.InternalDeviceTest
         #endregion
         private static System.Security.SecureString GetPasswordForTest()
         {
+            // The stored data is opened with the setting TestDataPassword.
             var secureString = new System.Security.SecureString();
-            secureString.AppendChar('1');
-            secureString.AppendChar('2');
-            secureString.AppendChar('3');
-            secureString.AppendChar('4');
+            foreach (char c in System.Configuration.ConfigurationManager.AppSettings["TestDataPassword"]) secureString.AppendChar(c);
             return secureString;
         }
     }

@@ -177,11 +177,9 @@ namespace DaldaLia.M5.ODM.InternalDeviceTest
             }
 
             _rtcTimer.Stop();
+            // The stored data is opened with the setting TestDataPassword.
             var pinCode = new SecureString();
-            pinCode.AppendChar('1');
-            pinCode.AppendChar('2');
-            pinCode.AppendChar('3');
-            pinCode.AppendChar('4');
+            foreach (char c in System.Configuration.ConfigurationManager.AppSettings["TestDataPassword"]) pinCode.AppendChar(c);
             bool identifyOk = false;
             var identifyData = _dataStorage.GetData(pinCode, _deviceAddress, OdmFileType.IdentifyBlob);
             if (identifyData == null)

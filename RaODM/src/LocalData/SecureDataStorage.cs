@@ -60,11 +60,9 @@ namespace DaldaLia.M5.ODM.LocalData
         private string GetDomainDirectory()
         {
             // LoadDomains throws if any domain's "lock" cannot be verified with this password.
+            // The password of the test modes' data is the setting TestDataPassword.
             SecureString temppassword = new SecureString();
-            temppassword.AppendChar('1');
-            temppassword.AppendChar('2');
-            temppassword.AppendChar('3');
-            temppassword.AppendChar('4');
+            foreach (char c in System.Configuration.ConfigurationManager.AppSettings["TestDataPassword"]) temppassword.AppendChar(c);
             List<StoredDomainModel> list = _fileRepository.LoadDomains(temppassword);
             if (list != null && list.Count > 0)
             {
