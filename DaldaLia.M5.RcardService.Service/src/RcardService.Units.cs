@@ -201,7 +201,7 @@ namespace DaldaLia.M5.RcardService.Service
             for (var i = 14; i < logData.Length; i+=32)
             {
                 // The last block may be shorter than 32 bytes. It still needs at least 10 bytes
-                // for the address and CRC reads, or ToInt16 throws and a negative payload length
+                // for the address and CRC reads, or ToUInt16 throws and a negative payload length
                 // fails the copy.
                 var blockSize = Math.Min(32, logData.Length - i);
                 chunk = new byte[blockSize];
